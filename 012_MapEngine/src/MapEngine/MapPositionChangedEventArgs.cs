@@ -1,0 +1,12 @@
+namespace MapEngine
+{
+	public class MapPositionChangedEventArgs
+	{
+		public MapPositionChangedState State;
+
+		public MapPositionChangedEventArgs(MapPositionChangedState state)
+		{
+			State = state;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Security.Cryptography;
+
+using MapSend.Communication.DeviceProtocol;
+
+namespace MapSend.Communication
+{
+    /// <summary>
+    /// Internal; raised before a device connection closes.
+    /// </summary>
+    internal delegate void BeforeConnectionClosedDelegate(object sender, EventArgs e);
+}

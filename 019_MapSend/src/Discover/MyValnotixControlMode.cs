@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+using System.Security.Cryptography;
+using MapSend.Discover.Web;
+using MapSend.Discover.Web.ForumsService;
+using MapSend.Server.UserManager;
+
+namespace MapSend.Discover
+{
+    /// <summary>
+    /// States the login screen can be in, from account creation through to showing maps.
+    /// </summary>
+    public enum MyValnotixControlMode
+    {
+        GoToCreateAcc,
+        GoToLogin,
+        Logged,
+        ShowMaps
+    }
+}

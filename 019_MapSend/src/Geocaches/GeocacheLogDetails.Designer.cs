@@ -1,0 +1,126 @@
+namespace MapSend.Geocaches
+{
+    partial class GeocacheLogDetails
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GeocacheLogDetails));
+            this.textBoxLogText = new DevComponents.DotNetBar.Controls.TextBoxX();
+            this.buttonCancel = new DevComponents.DotNetBar.ButtonX();
+            this.buttonSave = new DevComponents.DotNetBar.ButtonX();
+            this.dateTimePicker = new System.Windows.Forms.DateTimePicker();
+            this.labelDate = new DevComponents.DotNetBar.LabelX();
+            this.labelReporter = new DevComponents.DotNetBar.LabelX();
+            this.labelType = new DevComponents.DotNetBar.LabelX();
+            this.comboBoxType = new MapSend.CommonControls.ComboBoxExFixed();
+            this.textBoxReporter = new DevComponents.DotNetBar.Controls.TextBoxX();
+            this.SuspendLayout();
+            // 
+            // textBoxLogText
+            // 
+            this.textBoxLogText.AcceptsReturn = true;
+            this.textBoxLogText.Border.Class = "TextBoxBorder";
+            resources.ApplyResources(this.textBoxLogText, "textBoxLogText");
+            this.textBoxLogText.Name = "textBoxLogText";
+            // 
+            // buttonCancel
+            // 
+            this.buttonCancel.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
+            this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            resources.ApplyResources(this.buttonCancel, "buttonCancel");
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            // 
+            // buttonSave
+            // 
+            this.buttonSave.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
+            resources.ApplyResources(this.buttonSave, "buttonSave");
+            this.buttonSave.Name = "buttonSave";
+            this.buttonSave.Click += new System.EventHandler(this.buttonSave_Click);
+            // 
+            // dateTimePicker
+            // 
+            this.dateTimePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            resources.ApplyResources(this.dateTimePicker, "dateTimePicker");
+            this.dateTimePicker.Name = "dateTimePicker";
+            // 
+            // labelDate
+            // 
+            resources.ApplyResources(this.labelDate, "labelDate");
+            this.labelDate.Name = "labelDate";
+            // 
+            // labelReporter
+            // 
+            resources.ApplyResources(this.labelReporter, "labelReporter");
+            this.labelReporter.Name = "labelReporter";
+            // 
+            // labelType
+            // 
+            resources.ApplyResources(this.labelType, "labelType");
+            this.labelType.Name = "labelType";
+            // 
+            // comboBoxType
+            // 
+            this.comboBoxType.DisplayMember = "Text";
+            this.comboBoxType.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
+            this.comboBoxType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxType.FormattingEnabled = true;
+            resources.ApplyResources(this.comboBoxType, "comboBoxType");
+            this.comboBoxType.Name = "comboBoxType";
+            // 
+            // textBoxReporter
+            // 
+            this.textBoxReporter.Border.Class = "TextBoxBorder";
+            resources.ApplyResources(this.textBoxReporter, "textBoxReporter");
+            this.textBoxReporter.Name = "textBoxReporter";
+            // 
+            // GeocacheLogDetails
+            // 
+            this.AcceptButton = this.buttonSave;
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.buttonCancel;
+            this.Controls.Add(this.textBoxReporter);
+            this.Controls.Add(this.comboBoxType);
+            this.Controls.Add(this.labelType);
+            this.Controls.Add(this.labelReporter);
+            this.Controls.Add(this.dateTimePicker);
+            this.Controls.Add(this.labelDate);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonSave);
+            this.Controls.Add(this.textBoxLogText);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "GeocacheLogDetails";
+            this.ShowInTaskbar = false;
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private DevComponents.DotNetBar.Controls.TextBoxX textBoxLogText;
+        private DevComponents.DotNetBar.ButtonX buttonCancel;
+        private DevComponents.DotNetBar.ButtonX buttonSave;
+        private System.Windows.Forms.DateTimePicker dateTimePicker;
+        private DevComponents.DotNetBar.LabelX labelDate;
+        private DevComponents.DotNetBar.LabelX labelReporter;
+        private DevComponents.DotNetBar.LabelX labelType;
+        private MapSend.CommonControls.ComboBoxExFixed comboBoxType;
+        private DevComponents.DotNetBar.Controls.TextBoxX textBoxReporter;
+    }
+}

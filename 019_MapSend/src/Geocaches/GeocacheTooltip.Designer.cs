@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+using DevComponents.DotNetBar;
+
+namespace MapSend.Geocaches
+{
+}

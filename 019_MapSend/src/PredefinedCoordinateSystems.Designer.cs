@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+using MapEngine;
+
+namespace MapSend
+{
+    public partial class PredefinedCoordinateSystems
+    {
+    }
+}
