@@ -207,7 +207,7 @@ namespace ImportExportKML
             {
                 wpt.time = dateTime;
             }
-            userObjectsManager.AddUserObject(wpt, OperationsForEqualObjects.Add);
+            userObjectsManager.AddUserObject(wpt, OperationsForEqualObjects.Duplicate);
         }
 
         static void ImportRoute(UserObjectsManager userObjectsManager, string name, string comment, DateTime dateTime, string[] coordsString)
@@ -249,7 +249,7 @@ namespace ImportExportKML
                     //Skip to next point
                 }
             }
-            userObjectsManager.AddUserObject(route, OperationsForEqualObjects.Add);
+            userObjectsManager.AddUserObject(route, OperationsForEqualObjects.Duplicate);
         }
     }
 }

@@ -220,7 +220,7 @@ namespace ImportExportLOC
                     geoCache.GeocacheType = "Traditional Cache";
 
                     // An equal object already in the collection is left as is.
-                    userObjectsManager.AddUserObject(geoCache, OperationsForEqualObjects.doNothing);
+                    userObjectsManager.AddUserObject(geoCache, OperationsForEqualObjects.Skip);
                 }
                 catch (Exception e)
                 {

@@ -8,7 +8,7 @@ namespace UserObjectsBase
     /// Target of exported data; Track treats ToTouch and ToVPBase differently from the other
     /// values.
     /// </summary>
-    public enum ExportDirection { ToVPBase, ToGPXFile, ToTouch,ToCompass } ;
+    public enum ExportDirection { ToVPBase, ToGPXFile, ToTouch,ToCompass, ToGarmin } ;
     /// <summary>
     /// Operations to consider when two objects for the operation are equal
     /// These operations are also used when the domain object for an object with a unique Id does not exist

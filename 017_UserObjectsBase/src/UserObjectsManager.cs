@@ -11,12 +11,6 @@ using GPXParser;
 
 namespace UserObjectsBase
 {
-    #region Enumerations
-
-    public enum ExportDirection { ToVPBase, ToTouch, ToCompass }
-
-    #endregion
-
     [Serializable()]
     public class UserObjectsManager : ISerializable
     {
