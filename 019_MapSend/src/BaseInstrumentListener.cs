@@ -2,11 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using MapEngine;
 using MapSend.Properties;
-using MSP;
-using MapSend.Instruments.GigaleaserSurveyInstrument;
-using MapSend.Instruments.SurveySystems_Surveyor_Survey_Instrument;
-using MapSend.Instruments.ManualSurveyInstrument;
-using MapSend.Instruments.HglR8Survey;
 
 namespace MapSend
 {

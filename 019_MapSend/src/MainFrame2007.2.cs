@@ -7,7 +7,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Rendering;
 using MSPLibrary;
 using MapSend.Utils;
-using MapSend.Library;
+using ImportExportUI;
 using MapSend.RMP;
 using MapSend.Discover;
 using Resources = MapSend.Properties.Resources;
@@ -99,7 +99,7 @@ namespace MapSend
                 {
                     // GuessFileFormat may throw on an unreadable file; any exception leaves
                     // isTopoGenieFile false, so the .tpo file is treated as map data.
-                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.TopoGenieTPO;
+                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.IF_NATIONAL_GEOGRAPHIC_TPO_W_R_T;
                 }
                 catch { }
             }
@@ -114,9 +114,9 @@ namespace MapSend
             // A format the current profile does not accept is downgraded to Unknown, so it is
             // reported as invalid rather than imported.
             if (!UserProfile.CurrentProfile.IsValidFileFormat(format))
-                format = ImportExportConverter.EInputFormat.Unknown;
+                format = ImportExportConverter.EInputFormat.IF_UNKNOWN;
             // TOP is rejected alongside Unknown even when the profile accepts it.
-            if ((format == ImportExportConverter.EInputFormat.Unknown) || (format == ImportExportConverter.EInputFormat.TOP))
+            if ((format == ImportExportConverter.EInputFormat.IF_UNKNOWN) || (format == ImportExportConverter.EInputFormat.TOP))
                 return OpenDataType.InvalidData;
             return OpenDataType.UserData;
         }
@@ -147,7 +147,7 @@ namespace MapSend
             {
                 try
                 {
-                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.TopoGenieTPO;
+                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.IF_NATIONAL_GEOGRAPHIC_TPO_W_R_T;
                 }
                 catch { }
             }
@@ -161,7 +161,7 @@ namespace MapSend
                 {
                     switchToMap = false;
                 }
-                LayerBase newLayer = mapsendContext.AddMap(fileName, switchToMap, true, ref errReport);
+                MapEngine.MapInfo newLayer = mapsendContext.AddMap(fileName, switchToMap, true, ref errReport);
                 // Listeners are notified only when AddMap returns a layer. A failed load leaves
                 // errReport filled but shows nothing here.
                 if (newLayer != null)

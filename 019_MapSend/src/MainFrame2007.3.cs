@@ -11,16 +11,12 @@ using MapEngine;
 using MapSend.Tracks;
 
 using MapSend.CommonControls;
-using MapSend.IO;
 using MapSend.MyGPS;
 using MapSend.MyGPS.NewDBScheme;
-using MapSend.Params;
 using MapSend.Search;
-using USER_OBJECT_PROPERTIES;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Utils;
-using MapSend.Library;
 
 namespace MapSend
 {

@@ -11,19 +11,13 @@ using System.Runtime.Remoting.Channels.Ipc;
 using MapInfoAccess;
 using DevComponents.DotNetBar;
 using MapEngine;
-using MapSend.Common;
 using MapSend.Communication;
-using MapSend.CommonControls.SignsOfTheZodiac;
-using MapSend.Communication.FileTransferProtocol;
-using MapSend.ContentManagement;
 using MapSend.Discover;
-using MapSend.MapPlaces;
 using MapSend.MyGPS;
 using MapSend.Planner;
 using MapSend.Properties;
 using MapSend.RMP;
 using MapSend.Tracks;
-using MapSend.UnitDataProvider;
 using MapSend.UserProfile;
 using MSPLibrary;
 using VPInterface;
@@ -40,6 +34,21 @@ namespace MapSend
         MyGPS.UnitsInfoMan unitsInfoMan = new MyGPS.UnitsInfoMan();
         System.Windows.Forms.Timer checkInternetConnectionTimer = new System.Windows.Forms.Timer();
         System.Windows.Forms.Timer checkUpdateTimer = new System.Windows.Forms.Timer();
+        static MainFrame2007 mainFrameInstance;
+        const int WM_COPYDATA = 0x004A;
+        Queue<string[]> filesQueue;
+        bool filesQueueIsRun;
+        bool isFileOperationPerformed;
+        bool isJCPConnected;
+        bool needToRestart;
+        bool isAutoUpdate;
+        bool isUpdatePerformed;
+        string selectedRibbonTab;
+        MapSendContext mapsendContext;
+        MainWindowControl2 mainControl;
+        MainMapView mainMap;
+        PrintControl prntControl;
+        MapSend.Discover.MyValnotixControl myValnotixControl;
         #endregion
 
         public MainFrame2007()
@@ -126,13 +135,13 @@ namespace MapSend
          bool CheckDirectX()
         {
             DeviceError result = MapEngine2.CheckDeviceCreation();
-            if (result == DeviceError.Success)
+            if (result == DeviceError.NoError)
                 return true;
-            if (result == DeviceError.DeviceCreationFailed)
+            if (result == DeviceError.DirectXDeviceWasUnableToCreate)
                 MessageBoxEx.Show(Instance, Resources.StringDXErrorUnableToCreateDevice, Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            else if (result == DeviceError.D3DNotFound)
+            else if (result == DeviceError.DirectXIsNotInstalled)
                 MessageBoxEx.Show(Instance, Resources.StringDXErrorIsNotInstalled, Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            else if (result == DeviceError.InvalidCallResult)
+            else if (result == DeviceError.IncorrectDisplayMode)
                 MessageBoxEx.Show(Instance, Resources.StringDXErrorDisplayMode, Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             return false;
@@ -154,20 +163,6 @@ namespace MapSend
                 ribbonBarGPSCable.Visible = false;
                 buttonItemMyGPSToolsDisconnect.CanCustomize = false;
                 buttonItemMyGPSToolsReconnect.CanCustomize = false;
-            }
-            if (UserProfile.CurrentProfile.GPSType == GPSType.FileTransferProtocol)
-            {
-                ribbonBarGPSCable.Visible = false;
-                buttonItemMyGPSToolsDisconnect.CanCustomize = false;
-                buttonItemMyGPSToolsReconnect.CanCustomize = false;
-
-                ribbonBarGPSSync.Visible = false;
-                buttonItemGPSSync.CanCustomize = false;
-                buttonItemTransfertoGPS.CanCustomize = false;
-
-                ribbonBarGPSTools.Visible = false;
-                buttonItemMyGPSToolsBackup.CanCustomize = false;
-                buttonItemMyGPSToolsRestore.CanCustomize = false;
             }
             if (UserProfile.CurrentProfile.GPSType != GPSType.Triton)
             {

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using MapEngine;
 using MapSend.Multimedia;
 using MapSend.RMP;
-using MapSend.Utils.StandardStyle;
-using MapSend.UserObjects;
 using MapSend.Map;
 
 namespace MapSend

@@ -5,7 +5,6 @@ using System.IO;
 using MapSend.Multimedia;
 using MapSend.Utils;
 using DevComponents.DotNetBar;
-using MapInfo.Data;
 using MapSend.Properties;
 
 namespace MapSend

@@ -6,7 +6,7 @@ using UserObjectsBase;
 using MapEngine;
 
 using MapSend.Utils;
-using MapSend.Multimedia.MediaContainer;
+using static MapSend.Multimedia.MediaContainer;
 
 using MapSend.Contacts;
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using MapEngine;
 using MapSend.Utils;
 using MapSend.Multimedia;
-using MapSend.Multimedia.MediaContainer;
+using static MapSend.Multimedia.MediaContainer;
 using MapSend.Contacts;
 using MapSend.Properties;
 using System.IO;

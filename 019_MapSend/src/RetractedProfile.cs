@@ -2,8 +2,6 @@ using System;
 
 using System.Windows.Forms;
 using System.Drawing;
-using MapEngine.Tools.BaseItems;
-using MapEngine.LayerStyles;
 
 
 namespace MapSend

@@ -5,7 +5,6 @@ using DevComponents.Editors;
 using Microsoft.Win32;
 using MapEngine;
 using MapSend.Properties;
-using MapSend.Common;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar;
 

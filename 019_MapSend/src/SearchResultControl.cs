@@ -7,7 +7,6 @@ using MapEngine;
 using MapSend.Contacts;
 using MapSend.Search;
 using MapSend.Utils;
-using MapSend.Utils.Controls;
 
 namespace MapSend
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.Utils;
-using MapSend.Types;
 
 namespace MapSend
 {

@@ -1,5 +1,3 @@
-using Layers;
-
 namespace MapSend
 {
 	/// <summary>

@@ -1,7 +1,5 @@
 using System;
-using ImportExport;
 using MapEngine;
-using MapEngine.Map;
 
 namespace MapSend
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using MapEngine;
 using MapSend.Utils;
 using UserObjectsBase;
-using MapSend.Multimedia.MediaContainer;
+using static MapSend.Multimedia.MediaContainer;
 using MapSend.Contacts;
 
 namespace MapSend

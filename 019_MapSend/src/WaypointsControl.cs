@@ -5,9 +5,7 @@ using System.Windows.Forms;
 
 using DevComponents.DotNetBar;
 
-using CommonUtils;
 using MapEngine;
-using SpecialTools;
 using UserObjectsBase;
 
 using mgnUds;
@@ -16,7 +14,6 @@ using MapSend;
 using MapSend.Multimedia;
 using MapSend.CommonControls;
 using MapSend.Utils;
-using MapSend.Utils.Common;
 using MapSend.Properties;
 
 // This control - and several similar controls which manage lists of user data items -
