@@ -164,7 +164,7 @@ namespace ImportExportUI
 			FirstLine = m_nudFirstLine.Value;
 
 			// decrement by 1 in order to translate into a zero based index.
-			decimal remainder = FirstLine-- - RemovedLines.Count;
+			decimal remainder = --FirstLine - RemovedLines.Count;
 
 			// remainder is the gap between the requested zero-based first line and the lines
 			// already removed. For example, moving from line 2 (one line removed) to line 5 gives
