@@ -241,8 +241,9 @@ namespace Update
             if (isFirstLaunch)
             {
                 // Registers a per-user logon entry only when the tool was absent before this
-                // update. The path is quoted because it contains a space.
-                RegistryKey rKey = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+                // update. The path is quoted because it contains a space. CreateSubKey opens the key
+                // for writing and creates it where it is missing (Mono's registry starts without it).
+                RegistryKey rKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
                 rKey.SetValue("VantagePointLite.exe", "\"" + dstDir + @"VPLite\VantagePoint Lite.exe" + "\"");
             }
             Process.Start(dstDir + @"VPLite\VantagePoint Lite.exe");
