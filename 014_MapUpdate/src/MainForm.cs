@@ -305,7 +305,7 @@ namespace MapUpdate
             {
                 // A failed backup also ends the run here, before the existing map on the device is
                 // deleted.
-                if (fileCopyingMan.CopyResult != FileCopyProgress.CopyResultType.Ok)
+                if (fileCopyingMan.CopyResult != FileCopyResult.Success)
                 {
                     MessageBox.Show(Resources.stringMapCopyErr, Resources.stringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     CloseConnection();

@@ -149,7 +149,7 @@ namespace MapUpdate.Communication
                 {
                     return false;
                 }
-                if (rapiWrapper.GetDiskFreeSpaceExW(deviceStoragePath, out freeSpace, out totalSpace, out totalFreeSpace) == 0)
+                if (rapiWrapper.GetDiskFreeSpaceExW(deviceStoragePath, ref freeSpace, ref totalSpace, ref totalFreeSpace) == 0)
                 {
                     freeSpace = totalSpace = totalFreeSpace = 0;
                 }
@@ -379,7 +379,7 @@ namespace MapUpdate.Communication
                     uint writeBytes = 0;
                     IntPtr ptrBuffer = Marshal.AllocHGlobal(readBytes);
                     Marshal.Copy(bytes, 0, ptrBuffer, readBytes);
-                    if (!rapiWrapper.WriteFile(dstFile, ref ptrBuffer, (uint)readBytes, out writeBytes))
+                    if (!rapiWrapper.WriteFile(dstFile, ref ptrBuffer, (uint)readBytes, ref writeBytes))
                     {
                         throw new DeviceException(CopyResult.CannotWriteFileOnUnit, "");
                     }
@@ -568,7 +568,7 @@ namespace MapUpdate.Communication
             {
                 // An unmapped folder leaves csidl at -1. That value, a zero result, or an
                 // exception all produce null.
-                res = (rapiWrapper.GetSpecialFolderPath(csidl, out folderPath) != 0);
+                res = (rapiWrapper.GetSpecialFolderPath(csidl, ref folderPath) != 0);
             }
             catch
             {

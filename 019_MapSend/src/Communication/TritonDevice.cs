@@ -270,8 +270,8 @@ namespace MapSend.Communication
             bool success = false;
             try
             {
-                // A nonzero return code or an exception gives null.
-                success = !(rapiWrapper.GetSpecialFolderPath(folderID, ref ret) != 0);
+                // A zero return code or an exception gives null.
+                success = (rapiWrapper.GetSpecialFolderPath(folderID, ref ret) != 0);
             }
             catch
             {
