@@ -375,7 +375,7 @@ namespace MapSend
         /// </summary>
         public void OpenMap()
         {
-            mapEngine.OpenMaps(mapsContainer);
+            mapEngine.ApplyMaps(mapsContainer);
             mapsContainer.Save(MapsFile);
         }
 
