@@ -11,7 +11,10 @@ namespace ManagedTools
         UnknownError = 1,
         TimeoutError = 2,
         Unavailable = 3,
-        Forbidden = 4
+        Forbidden = 4,
+        BadRespStatus = 5,
+        DownloadAborted = 6,
+        BadResponse = 7
 
     }
 
