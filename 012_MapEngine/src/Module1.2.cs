@@ -317,65 +317,12 @@ internal partial class Module1
     internal static unsafe bool TryGetAddressPoint(UnmanagedAddrSearchImpl* self, uint index, tag_GPOINT* pt) {
         return fbc((AddressSearcher*)(((nint)self) + 8), index, pt);
     }
-    /// <summary>
-    /// djy runs on the current state before the new session pointer replaces it.
-    /// </summary>
-    internal static unsafe void SetMapSession(UnmanagedAddrSearchImpl* self, CMapSession* p_new_map_session) {
-        {
-            djy(self);
-            *(CMapSession**)(((nint)self) + 0) = p_new_map_session;
-        }
-    }
     internal static unsafe bool SearchAddressByString(UnmanagedAddrSearchImpl* self, ATL.NativeHandle* search_string, bool is_exact, int max_results) {
         // Runs against the session stored at offset 0, so SetMapSession must be called first.
         return fba((AddressSearcher*)(((nint)self) + 8), *(CMapSession**)(((nint)self) + 0), evq((ATL.StringView*)search_string), is_exact, max_results);
     }
     internal static unsafe bool SearchAddressByParts(UnmanagedAddrSearchImpl* self, ATL.NativeHandle* house, ATL.NativeHandle* street, ATL.NativeHandle* city, ATL.NativeHandle* state, ATL.NativeHandle* zip, int max_results) {
         return fay((AddressSearcher*)(((nint)self) + 8), *(CMapSession**)(((nint)self) + 0), evq((ATL.StringView*)house), evq((ATL.StringView*)street), evq((ATL.StringView*)city), evq((ATL.StringView*)state), evq((ATL.StringView*)zip), max_results);
-    }
-    /// <summary>
-    /// Address searches use the searcher at +8, and the other kind uses the one at +144. Each query
-    /// method below picks by the same flag.
-    /// </summary>
-    internal static unsafe uint GetAddressMatchCount(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
-        if (is_address_searching) {
-            return fax((AddressSearcher*)(((nint)self) + 8));
-        }
-        else {
-            return fax((AddressSearcher*)(((nint)self) + 144));
-        }
-    }
-    internal static unsafe uint GetAddressPageCount(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
-        if (is_address_searching) {
-            return faw((AddressSearcher*)(((nint)self) + 8));
-        }
-        else {
-            return faw((AddressSearcher*)(((nint)self) + 144));
-        }
-    }
-    internal static unsafe bool IsAddressSearchComplete(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
-        if (is_address_searching) {
-            return fav((AddressSearcher*)(((nint)self) + 8));
-        }
-        else {
-            return fav((AddressSearcher*)(((nint)self) + 144));
-        }
-    }
-    internal static unsafe bool IsAddressSearchCanceled(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
-        if (is_address_searching) {
-            return fau((AddressSearcher*)(((nint)self) + 8));
-        }
-        else {
-            return fau((AddressSearcher*)(((nint)self) + 144));
-        }
-    }
-    internal static unsafe uint GetAddressSearchProgress(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
-        if (is_address_searching) {
-            return fat((AddressSearcher*)(((nint)self) + 8));
-        }
-        else {
-            return fat((AddressSearcher*)(((nint)self) + 144));
-        }
     }
     /// <summary>
     /// Copies the seven string handles of the address one by one, each 4 bytes apart.

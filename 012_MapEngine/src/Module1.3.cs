@@ -729,21 +729,6 @@ internal partial class Module1
 		return point;
 	}
 
-	internal static System.Xml.XmlNode GetOrCreateXmlElement(System.Xml.XmlDocument doc, System.Xml.XmlNode parent, string name)
-	{
-		// name is used as an XPath expression relative to parent, so only the first match is
-		// returned. A new element is appended only when nothing matches, which makes repeated
-		// calls idempotent.
-		System.Xml.XmlNode node = parent.SelectSingleNode(name);
-		if (node == null)
-		{
-			// The element is created with an empty namespace URI.
-			node = doc.CreateNode("element", name, "");
-			parent.AppendChild(node);
-		}
-		return node;
-	}
-
 	internal static float floorf(float _X)
 	{
 		return (float)System.Math.Floor((double)_X);

@@ -36,6 +36,11 @@ namespace MapEngine
            hGlobal = IntPtr.Zero;
        }
 
+       public static unsafe implicit operator sbyte*(ANSIString str)
+       {
+           return (sbyte*)str.hGlobal;
+       }
+
        public static ANSIString Convert(String str) 
        {
            return new ANSIString(str);

@@ -645,8 +645,8 @@ namespace MapEngine
 			{
 				return false;
 			}
-			FileInfo fileInfo = new FileInfo(mapInfo.map_path);
-			FileInfo fileInfo2 = new FileInfo(map_info.map_path);
+			System.IO.FileInfo fileInfo = new System.IO.FileInfo(mapInfo.map_path);
+			System.IO.FileInfo fileInfo2 = new System.IO.FileInfo(map_info.map_path);
 			if (fileInfo.Length != fileInfo2.Length)
 			{
 				return false;

@@ -1,4 +1,3 @@
-using mapinfo;
 
 namespace MapEngine
 {

@@ -17,13 +17,6 @@ namespace MapEngine
         LonAndLatError = 4
     };
 
-    public enum CoordinateTransformType
-    {
-        Geographic = 0,
-        Custom = 1,
-        UTM = 2
-    }
-
     public enum GeographicCoordinatesFormat
     {
         DegMinSec = 0,

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Xml;
-using gpx;
 
 namespace MapEngine
 {
@@ -97,7 +96,7 @@ namespace MapEngine
 		}
 	}
 
-	public abstract class RmpDownloaderBase
+	public abstract partial class RmpDownloaderBase
 	{
 		public enum DetailsType
 		{
@@ -430,7 +429,7 @@ namespace MapEngine
 	/// inherited CalculateImagesSizeForCurrentDetailsType goes through DetailsType_, so it uses the
 	/// OCM setting and the OCM level range.
 	/// </summary>
-	public class RmpDownloaderOCM : RmpDownloaderOSM
+	public partial class RmpDownloaderOCM : RmpDownloaderOSM
 	{
 		public static DetailsType detailsType = DetailsType.OCM_Better;
 
@@ -896,6 +895,16 @@ namespace MapEngine
 	
 	public abstract class UDSCachedData : IDisposable
 	{
+		/// <summary>Object types of the display list; the values are those of UserDataType.</summary>
+		public enum UDStype : uint
+		{
+			UDS_T_WAYPOINT = 1,
+			UDS_T_GEOCACHE = 2,
+			UDS_T_ROUTE = 32,
+			UDS_T_TRACK = 64,
+			UDS_T_OPTROUTE = 128
+		}
+
 		public abstract void Assign(UDSCachedData another, UDSObjectPart part_to_assign);
 
 		public abstract UserDataOrigin Origin { get; }

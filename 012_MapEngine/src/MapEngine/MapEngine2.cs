@@ -350,12 +350,12 @@ namespace MapEngine
 				
 				for(int map_num = 0; map_num < maps.Size; map_num++)
 				{
-					MapInfo map = maps[map_num];
+					MapInfo map = maps.At(map_num);
 					if(map.active == false)
 						continue;
 					MapType mt = map.map_type;
 					// POI data is present only in these map types, so skip map if type differs
-					if(mt != MapType.Basemap && mt != MapType.Detailed && mt != MapType.POI)
+					if(mt != MapType.Base && mt != MapType.Detailed && mt != MapType.POI)
 					{
 						loc_regs_total += map.regions_qty;
 						continue;
@@ -480,11 +480,11 @@ namespace MapEngine
 				int loc_regs_total = 0;
 				for(int map_num = 0; map_num < maps.Size; map_num++)
 				{
-					MapInfo map = maps[map_num];
+					MapInfo map = maps.At(map_num);
 					if(map.active == false)
 						continue;
 					MapType mt = map.map_type;
-					if(mt != MapType.Basemap && mt != MapType.Detailed && mt != MapType.POI)
+					if(mt != MapType.Base && mt != MapType.Detailed && mt != MapType.POI)
 					{
 						loc_regs_total += map.regions_qty;
 						continue;

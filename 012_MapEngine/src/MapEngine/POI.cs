@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using mapinfo;
 using System.Drawing;
 
 namespace MapEngine

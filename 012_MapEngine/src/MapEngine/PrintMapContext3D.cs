@@ -1,4 +1,3 @@
-using GuidanceMapSurface;
 using MapInfoAccess;
 
 namespace MapEngine

@@ -31,7 +31,7 @@ namespace MapEngine
 
     
 
-    public class RMPCreator
+    public partial class RMPCreator
     {
         bool cancel;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 
-using std;
 
 
 namespace MapEngine
@@ -72,7 +71,7 @@ namespace MapEngine
 
             ERoutingCalcResult res =Connect(segment);
 
-            if (res != ERoutingCalcResult.ERCR_SUCCESSFUL)
+            if (res != ERoutingCalcResult.ERCR_OK)
             {
                 return res;
             }
@@ -85,7 +84,7 @@ namespace MapEngine
             Clear();
             ERoutingCalcResult res = Connect(route); 
 
-            if (res != ERoutingCalcResult.ERCR_SUCCESSFUL)
+            if (res != ERoutingCalcResult.ERCR_OK)
             {
                 return res;
             }

@@ -134,7 +134,7 @@ namespace MapEngine
         /// </summary>
         public void Add(UDSCachedData cachedData, bool remove_existing)
         {
-            switch (cachedData.UDSType)
+            switch ((uint)cachedData.UDSType)
             {
                 case (uint)UDSCachedData.UDStype.UDS_T_WAYPOINT:
                     Add((WaypointCachedData)cachedData, remove_existing);

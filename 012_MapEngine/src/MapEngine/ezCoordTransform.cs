@@ -337,11 +337,11 @@ namespace MapEngine
       if (coordY >= -84.0)
       {
         int num = 0;
-        // Everything at 72 degrees and above maps to index 0, the 12-degree X band. Example: 60
-        // degrees gives (140/8) = 17 → letter E... index 17, the entry read from the string.
-        if (coordY > -72.0)
+        // Everything at 72 degrees and above maps to index 0, the 12-degree X band. Example: 50
+        // degrees gives (22/8) + 1 = 3, letter U.
+        if (coordY < 72.0)
         {
-          num = (int)((coordY + 80.0) / 8.0);
+          num = (int)((72.0 - coordY) / 8.0) + 1;
           if (num < 0) { return false; }
         }
         if (num < letters.Length)
@@ -603,7 +603,7 @@ namespace MapEngine
   /// <summary>
   /// Singleton класс - фабрика всех преобразователей координат, с которыми работает SDK
   /// </summary>
-  public class CoordinateTransformFactory: IDisposable
+  public partial class CoordinateTransformFactory: IDisposable
   {
     /// <summary>
     /// Текущий преобразователь

@@ -1,0 +1,110 @@
+using System;
+using System.Drawing;
+
+namespace MapEngine
+{
+    public partial class RmpFrame
+    {
+        /// <summary>
+        /// Detail choices of the RMP package, with the same values as the downloaders' own.
+        /// </summary>
+        public enum DetailsType
+        {
+            DG_Best = 1,
+            DG_Better,
+            DG_Good,
+            NG_24000,
+            NG_100000,
+            NG_Both,
+            OSM_Best,
+            OSM_Better,
+            OSM_Good,
+            OCM_Best,
+            OCM_Better,
+            OCM_Good
+        }
+
+        private Rectangle scrRect = Rectangle.Empty;
+
+        /// <summary>
+        /// The frame on the screen, in view pixels.
+        /// </summary>
+        public Rectangle ScrRect
+        {
+            get { return scrRect; }
+            set { scrRect = value; }
+        }
+
+        public DetailsType DGDetailsType
+        {
+            get { return (DetailsType)RmpDownloaderDG.detailsType; }
+            set { RmpDownloaderDG.detailsType = (RmpDownloaderBase.DetailsType)value; }
+        }
+
+        public DetailsType NGDetailsType
+        {
+            get { return (DetailsType)RmpDownloaderNG.detailsType; }
+            set { RmpDownloaderNG.detailsType = (RmpDownloaderBase.DetailsType)value; }
+        }
+
+        public int GetMinLevel(DetailsType type)
+        {
+            return CreateDownloader(type).GetMinLevel((RmpDownloaderBase.DetailsType)type);
+        }
+
+        public int GetMaxLevel(DetailsType type)
+        {
+            return CreateDownloader(type).GetMaxLevel((RmpDownloaderBase.DetailsType)type);
+        }
+
+        /// <summary>
+        /// Estimated size in bytes of the package of the frame's area from the named provider
+        /// ("DG", "NG", "OSM" or "OCM", or the provider's full name) at its current details.
+        /// </summary>
+        public double FileSize(string providerName)
+        {
+            string name = providerName.ToUpper();
+            RmpDownloaderBase downloader;
+            if (name.StartsWith("NG"))
+                downloader = new RmpDownloaderNG("", "", "", "");
+            else if (name.StartsWith("OSM"))
+                downloader = new RmpDownloaderOSM("", "", "", "");
+            else if (name.StartsWith("OCM"))
+                downloader = new RmpDownloaderOCM("", "", "", "");
+            else
+                downloader = new RmpDownloaderDG("", "", "", "");
+            return downloader.CalculateImagesSizeForCurrentDetailsType(this.worldRect);
+        }
+
+        private static RmpDownloaderBase CreateDownloader(DetailsType type)
+        {
+            if (type <= DetailsType.DG_Good)
+                return new RmpDownloaderDG("", "", "", "");
+            if (type <= DetailsType.NG_Both)
+                return new RmpDownloaderNG("", "", "", "");
+            if (type <= DetailsType.OSM_Good)
+                return new RmpDownloaderOSM("", "", "", "");
+            return new RmpDownloaderOCM("", "", "", "");
+        }
+
+        /// <summary>
+        /// The frame and its buttons are drawn by the 3-D renderer; the map view draws them from
+        /// ScrRect and the buttons' states instead.
+        /// </summary>
+        private unsafe void DrawScreenRect(IDirect3DDevice9* device)
+        {
+        }
+
+        private unsafe void DrawButton(RmpFrame.ButtonType type, IDirect3DDevice9* device)
+        {
+        }
+
+        /// <summary>
+        /// The frame holds no textures of its own.
+        /// </summary>
+        private void Release()
+        {
+            this.isActive = false;
+        }
+    }
+}

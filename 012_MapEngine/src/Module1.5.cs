@@ -1,0 +1,71 @@
+internal partial class Module1
+{
+    internal static System.Xml.XmlNode GetOrCreateXmlElement(System.Xml.XmlDocument doc, System.Xml.XmlNode parent, string name)
+    {
+        // name is used as an XPath expression relative to parent, so only the first match is
+        // returned. A new element is appended only when nothing matches, which makes repeated
+        // calls idempotent.
+        System.Xml.XmlNode node = parent.SelectSingleNode(name);
+        if (node == null)
+        {
+            // The element is created with an empty namespace URI.
+            node = doc.CreateNode("element", name, "");
+            parent.AppendChild(node);
+        }
+        return node;
+    }
+
+    /// <summary>
+    /// djy runs on the current state before the new session pointer replaces it.
+    /// </summary>
+    internal static unsafe void SetMapSession(UnmanagedAddrSearchImpl* self, CMapSession* p_new_map_session) {
+        {
+            djy(self);
+            *(CMapSession**)(((nint)self) + 0) = p_new_map_session;
+        }
+    }
+    /// <summary>
+    /// Address searches use the searcher at +8, and the other kind uses the one at +144. Each query
+    /// method below picks by the same flag.
+    /// </summary>
+    internal static unsafe uint GetAddressMatchCount(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
+        if (is_address_searching) {
+            return fax((AddressSearcher*)(((nint)self) + 8));
+        }
+        else {
+            return fax((AddressSearcher*)(((nint)self) + 144));
+        }
+    }
+    internal static unsafe uint GetAddressPageCount(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
+        if (is_address_searching) {
+            return faw((AddressSearcher*)(((nint)self) + 8));
+        }
+        else {
+            return faw((AddressSearcher*)(((nint)self) + 144));
+        }
+    }
+    internal static unsafe bool IsAddressSearchComplete(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
+        if (is_address_searching) {
+            return fav((AddressSearcher*)(((nint)self) + 8));
+        }
+        else {
+            return fav((AddressSearcher*)(((nint)self) + 144));
+        }
+    }
+    internal static unsafe bool IsAddressSearchCanceled(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
+        if (is_address_searching) {
+            return fau((AddressSearcher*)(((nint)self) + 8));
+        }
+        else {
+            return fau((AddressSearcher*)(((nint)self) + 144));
+        }
+    }
+    internal static unsafe uint GetAddressSearchProgress(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
+        if (is_address_searching) {
+            return fat((AddressSearcher*)(((nint)self) + 8));
+        }
+        else {
+            return fat((AddressSearcher*)(((nint)self) + 144));
+        }
+    }
+}
