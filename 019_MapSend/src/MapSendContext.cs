@@ -464,12 +464,12 @@ namespace MapSend
             foreach (Route route in userObjectsManager.Routes)
             {
                 if (route.Visible)
-                    dc.Add(new RouteCachedData(route, UserDataOrigin.LocalUDSData, UDSObjectPart.Full), false);
+                    dc.Add(new RouteCachedData(route, UserDataOrigin.LocalUDSData, UDSObjectPart.Full));
             }
             foreach (Track track in userObjectsManager.Tracks)
             {
                 if (track.Visible)
-                    dc.Add(new TrackCachedData(track, UserDataOrigin.LocalUDSData, UDSObjectPart.Full), false);
+                    dc.Add(new TrackCachedData(track, UserDataOrigin.LocalUDSData, UDSObjectPart.Full));
             }
             // Addresses are placed at (longitude, -latitude), the map's y convention.
             foreach (Contact contact in userObjectsManager.Contacts)
