@@ -153,9 +153,13 @@ namespace MapSend
             get { return CurrentProfile.DataFolder + "UserObjects.gpx"; }
         }
 
+        /// <summary>
+        /// Beside the program (found from this assembly, so that it holds when the program's
+        /// window runs inside another process, e.g. a test runner).
+        /// </summary>
         private static string IconsFolder
         {
-            get { return Application.StartupPath + "\\Icons\\"; }
+            get { return Path.GetDirectoryName(typeof(MapSendContext).Assembly.Location) + "\\Icons\\"; }
         }
 
         /// <summary>
