@@ -1453,7 +1453,7 @@ namespace MapSend
             // qatCustomizeItem1
             // 
             this.qatCustomizeItem1.Name = "qatCustomizeItem1";
-            this.qatCustomizeItem1.PopupOpen += new DevComponents.DotNetBar.DotNetBarManager.PopupOpenEventHandler(this.qatCustomizeItem1_PopupOpen);
+            this.qatCustomizeItem1.PopupOpen += new DevComponents.DotNetBar.PopupOpenEventHandler(this.qatCustomizeItem1_PopupOpen);
             // 
             // barStatus
             // 
