@@ -19,7 +19,7 @@ namespace MUTWrapper
         {
             unsafe
             {
-                UInt32 ret = Module1.MUTCreateFile(m_CMUTRuby, (UInt16 *)m_conversion.ConvertStringToLPCWSTR(lpszFileName), Convert.ToUInt32(dwDesiredAccess), Convert.ToUInt32(dwShareMode), Convert.ToUInt32(dwCreateionDisposition), Convert.ToUInt32(lphFile));
+                UInt32 ret = Module1.MUTCreateFile(m_CMUTRuby, (UInt16 *)m_conversion.ConvertStringToLPCWSTR(lpszFileName), Convert.ToUInt32(dwDesiredAccess), Convert.ToUInt32(dwShareMode), Convert.ToUInt32(dwCreateionDisposition), ref lphFile);
                 return ret;
             }
         }

@@ -8,7 +8,6 @@ using UserObjectsBase;
 using MapSend.CommonControls;
 using MapSend.Properties;
 using System.IO;
-using MapInfoAccess.BaseObjects;
 
 namespace MapSend.Multimedia
 {
