@@ -4,7 +4,8 @@
 //   <r id="5" k="WayPoint"><f n="Name" t="String" v="..."/><f n="GeoPoint" t="Link" v="4"/></r>
 //   <d id="5"/>                       record 5 deleted
 //   <x k="WayPoint" v="name"/>        a named record deleted (read by the deletion pass of a sync)
-// The journal is rewritten compactly on Flush/Commit and when the last context closes it.
+// Inside BeginTrans..Commit the changes reach the file at Commit. The journal is rewritten with
+// the current records only on Flush and when the last context on the file closes it.
 // Contexts that open the same file share one in-memory copy, so what one writes the other reads.
 using System;
 using System.Collections.Generic;

@@ -140,7 +140,7 @@ namespace mgnUds
         /// <summary>The records of a sequence field, in order.</summary>
         internal List<mgnUdsObjectBaseRoot> Sequence(string name)
         {
-            List<object> l = SequenceField(name);
+            List<object> l = m_fields.ContainsKey(name) ? SequenceField(name) : new List<object>();
             for (int i = 0; i < l.Count; i++)
                 if (l[i] is UdsLink)
                     l[i] = m_context.Load(((UdsLink)l[i]).Oid) ?? l[i];
