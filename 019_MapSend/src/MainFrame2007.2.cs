@@ -504,16 +504,16 @@ namespace MapSend
         {
             // This is raised when the measure system changes, so the unit click handlers only set
             // the value and the check marks follow from here.
-            buttonItemPreferencesUnitsMetric.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.Metric;
+            buttonItemPreferencesUnitsMetric.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.METRIC;
             buttonItemPreferencesUnitsUS.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.US;
-            buttonItemPreferencesUnitsNauticalMeters.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NauticalMeters;
-            buttonItemPreferencesUnitsNauticalFeet.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NauticalFeet;
+            buttonItemPreferencesUnitsNauticalMeters.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NAUTICAL_MT;
+            buttonItemPreferencesUnitsNauticalFeet.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NAUTICAL_US;
         }
 
 
         private void buttonItemPreferencesUnitsMetric_Click(object sender, EventArgs e)
         {
-            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.Metric;
+            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.METRIC;
         }
 
         private void buttonItemPreferencesUnitsUS_Click(object sender, EventArgs e)
@@ -523,12 +523,12 @@ namespace MapSend
 
         private void buttonItemPreferencesUnitsNauticalMeters_Click(object sender, EventArgs e)
         {
-            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NauticalMeters;
+            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NAUTICAL_MT;
         }
 
         private void buttonItemPreferencesUnitsNauticalFeet_Click(object sender, EventArgs e)
         {
-            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NauticalFeet;
+            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NAUTICAL_US;
         }
 
 

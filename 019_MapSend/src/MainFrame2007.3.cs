@@ -508,15 +508,15 @@ namespace MapSend
       private void buttonItemSave_Click( object sender, EventArgs e )
       {
          List<MapEngine.UserDataType> userDataTypes = new List<MapEngine.UserDataType>();
-         userDataTypes.Add( MapEngine.UserDataType.GPS_ROUTE );
-         userDataTypes.Add( MapEngine.UserDataType.GPS_TRK );
+         userDataTypes.Add( MapEngine.UserDataType.Route );
+         userDataTypes.Add( MapEngine.UserDataType.Track );
          
          SelectUserObjectsForm dlg = new SelectUserObjectsForm(mapsendContext, userDataTypes);
          if( dlg.ShowDialog() == DialogResult.OK )
          {
             SaveFileDialog sfd = mapsendContext.CreateSaveFileDialog();
             // Routes are offered the .caldarel extension, and everything else is offered .gpx.
-            if( dlg.SelectedResult == MapEngine.UserDataType.GPS_ROUTE )
+            if( dlg.SelectedResult == MapEngine.UserDataType.Route )
                sfd.Filter = Properties.Resources.stringFileFormatCALDAREL + "|*.caldarel";
             else
                sfd.Filter = Properties.Resources.stringFileFormatGPX + "|*.gpx";

@@ -168,7 +168,6 @@ namespace MapSend
             // 
             // ribbonControl
             // 
-            this.ribbonControl.CaptionVisible = true;
             this.ribbonControl.Controls.Add(this.ribbonPanelHome);
             this.ribbonControl.Controls.Add(this.ribbonPanelGPS);
             this.ribbonControl.Controls.Add(this.ribbonPanelLive);
