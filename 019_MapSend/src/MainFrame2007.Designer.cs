@@ -19,14 +19,20 @@ namespace MapSend
             this.ribbonControl = new DevComponents.DotNetBar.RibbonControl();
             this.ribbonPanelHome = new DevComponents.DotNetBar.RibbonPanel();
             this.ribbonBarMapTools = new DevComponents.DotNetBar.RibbonBar();
-            this.ribbonBarMapView = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonBarMyItems = new DevComponents.DotNetBar.RibbonBar();
+            this.ribbonPanelView = new DevComponents.DotNetBar.RibbonPanel();
+            this.ribbonBarMapView = new DevComponents.DotNetBar.RibbonBar();
+            this.ribbonBarMap = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonPanelGPS = new DevComponents.DotNetBar.RibbonPanel();
             this.ribbonBarGPSDevice = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonBarGPSSync = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonBarGPSTools = new DevComponents.DotNetBar.RibbonBar();
+            this.ribbonBarPublish = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonBarGPSCable = new DevComponents.DotNetBar.RibbonBar();
+            this.ribbonPanelNavigate = new DevComponents.DotNetBar.RibbonPanel();
             this.ribbonBarNavigate = new DevComponents.DotNetBar.RibbonBar();
+            this.ribbonBarMapOrientation = new DevComponents.DotNetBar.RibbonBar();
+            this.ribbonBarPositionIcon = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonPanelLive = new DevComponents.DotNetBar.RibbonPanel();
             this.ribbonBarPartners = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonBarImagery = new DevComponents.DotNetBar.RibbonBar();
@@ -43,7 +49,9 @@ namespace MapSend
             this.ribbonBarUpdates = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonBarHelp = new DevComponents.DotNetBar.RibbonBar();
             this.ribbonTabItemHome = new DevComponents.DotNetBar.RibbonTabItem();
+            this.ribbonTabItemView = new DevComponents.DotNetBar.RibbonTabItem();
             this.ribbonTabItemGPS = new DevComponents.DotNetBar.RibbonTabItem();
+            this.ribbonTabItemNavigate = new DevComponents.DotNetBar.RibbonTabItem();
             this.ribbonTabItemLive = new DevComponents.DotNetBar.RibbonTabItem();
             this.ribbonTabItemPreferences = new DevComponents.DotNetBar.RibbonTabItem();
             this.ribbonTabItemDiscover = new DevComponents.DotNetBar.RibbonTabItem();
@@ -67,6 +75,12 @@ namespace MapSend
             this.buttonItemMapToolsGeocache = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapToolsContact = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapToolsRMP = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemMyItemsWaypoints = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemMyItemsGeocaches = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemMyItemsTracks = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemMyItemsRoutes = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemPlannerCreatePlanNewRoute = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonSearch = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapViewLatLonGrid = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapViewWaypointLabels = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapViewGeocacheLabels = new DevComponents.DotNetBar.ButtonItem();
@@ -81,12 +95,6 @@ namespace MapSend
             this.buttonItemMapViewLayersVisibility = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapSkin = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapRegion = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonItemMyItemsWaypoints = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonItemMyItemsGeocaches = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonItemMyItemsTracks = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonItemMyItemsRoutes = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonItemPlannerCreatePlanNewRoute = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonSearch = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemGPSConnected = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemGPSBrowseMaps = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemGPSUploadFile = new DevComponents.DotNetBar.ButtonItem();
@@ -160,7 +168,9 @@ namespace MapSend
             this.mainPanel = new System.Windows.Forms.Panel();
             this.ribbonControl.SuspendLayout();
             this.ribbonPanelHome.SuspendLayout();
+            this.ribbonPanelView.SuspendLayout();
             this.ribbonPanelGPS.SuspendLayout();
+            this.ribbonPanelNavigate.SuspendLayout();
             this.ribbonPanelLive.SuspendLayout();
             this.ribbonPanelPreferences.SuspendLayout();
             this.ribbonPanelDiscover.SuspendLayout();
@@ -169,7 +179,9 @@ namespace MapSend
             // ribbonControl
             // 
             this.ribbonControl.Controls.Add(this.ribbonPanelHome);
+            this.ribbonControl.Controls.Add(this.ribbonPanelView);
             this.ribbonControl.Controls.Add(this.ribbonPanelGPS);
+            this.ribbonControl.Controls.Add(this.ribbonPanelNavigate);
             this.ribbonControl.Controls.Add(this.ribbonPanelLive);
             this.ribbonControl.Controls.Add(this.ribbonPanelPreferences);
             this.ribbonControl.Controls.Add(this.ribbonPanelDiscover);
@@ -177,7 +189,9 @@ namespace MapSend
             this.ribbonControl.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
             this.buttonFile,
             this.ribbonTabItemHome,
+            this.ribbonTabItemView,
             this.ribbonTabItemGPS,
+            this.ribbonTabItemNavigate,
             this.ribbonTabItemLive,
             this.ribbonTabItemPreferences,
             this.ribbonTabItemDiscover});
@@ -185,7 +199,7 @@ namespace MapSend
             this.ribbonControl.Name = "ribbonControl";
             this.ribbonControl.QuickToolbarItems.AddRange(new DevComponents.DotNetBar.BaseItem[] {
             this.qatCustomizeItem1});
-            this.ribbonControl.Size = new System.Drawing.Size(1000, 140);
+            this.ribbonControl.Size = new System.Drawing.Size(1280, 140);
             this.ribbonControl.TabIndex = 0;
             this.ribbonControl.SelectedRibbonTabChanged += new System.EventHandler(this.ribbonControl_SelectedRibbonTabChanged);
             this.ribbonControl.AfterQatDialogChangesApplied += new System.EventHandler(this.ribbonControl_AfterQatDialogChangesApplied);
@@ -193,13 +207,12 @@ namespace MapSend
             // ribbonPanelHome
             // 
             this.ribbonPanelHome.Controls.Add(this.ribbonBarMyItems);
-            this.ribbonPanelHome.Controls.Add(this.ribbonBarMapView);
             this.ribbonPanelHome.Controls.Add(this.ribbonBarMapTools);
             this.ribbonPanelHome.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ribbonPanelHome.Location = new System.Drawing.Point(0, 50);
             this.ribbonPanelHome.Name = "ribbonPanelHome";
             this.ribbonPanelHome.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
-            this.ribbonPanelHome.Size = new System.Drawing.Size(1000, 90);
+            this.ribbonPanelHome.Size = new System.Drawing.Size(1280, 90);
             this.ribbonPanelHome.TabIndex = 1;
             // 
             // ribbonBarMapTools
@@ -219,24 +232,6 @@ namespace MapSend
             this.ribbonBarMapTools.TabIndex = 0;
             this.ribbonBarMapTools.Text = "Map Tools";
             // 
-            // ribbonBarMapView
-            // 
-            this.ribbonBarMapView.AutoOverflowEnabled = true;
-            this.ribbonBarMapView.Dock = System.Windows.Forms.DockStyle.Left;
-            this.ribbonBarMapView.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
-            this.buttonItemMapViewLatLonGrid,
-            this.buttonItemMapViewWaypointLabels,
-            this.buttonItemMapViewGeocacheLabels,
-            this.buttonItemMapViewIsolines,
-            this.buttonItemMapViewShadedRelief,
-            this.buttonItemMapViewOverviewMap,
-            this.buttonItemMapViewLayersVisibility,
-            this.buttonItemMapSkin,
-            this.buttonItemMapRegion});
-            this.ribbonBarMapView.Name = "ribbonBarMapView";
-            this.ribbonBarMapView.TabIndex = 1;
-            this.ribbonBarMapView.Text = "Map View";
-            // 
             // ribbonBarMyItems
             // 
             this.ribbonBarMyItems.AutoOverflowEnabled = true;
@@ -249,13 +244,52 @@ namespace MapSend
             this.buttonItemPlannerCreatePlanNewRoute,
             this.buttonSearch});
             this.ribbonBarMyItems.Name = "ribbonBarMyItems";
-            this.ribbonBarMyItems.TabIndex = 2;
+            this.ribbonBarMyItems.TabIndex = 1;
             this.ribbonBarMyItems.Text = "My Items";
+            // 
+            // ribbonPanelView
+            // 
+            this.ribbonPanelView.Controls.Add(this.ribbonBarMap);
+            this.ribbonPanelView.Controls.Add(this.ribbonBarMapView);
+            this.ribbonPanelView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ribbonPanelView.Location = new System.Drawing.Point(0, 50);
+            this.ribbonPanelView.Name = "ribbonPanelView";
+            this.ribbonPanelView.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
+            this.ribbonPanelView.Size = new System.Drawing.Size(1280, 90);
+            this.ribbonPanelView.TabIndex = 2;
+            this.ribbonPanelView.Visible = false;
+            // 
+            // ribbonBarMapView
+            // 
+            this.ribbonBarMapView.AutoOverflowEnabled = true;
+            this.ribbonBarMapView.Dock = System.Windows.Forms.DockStyle.Left;
+            this.ribbonBarMapView.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
+            this.buttonItemMapViewLatLonGrid,
+            this.buttonItemMapViewWaypointLabels,
+            this.buttonItemMapViewGeocacheLabels,
+            this.buttonItemMapViewIsolines,
+            this.buttonItemMapViewShadedRelief,
+            this.buttonItemMapViewOverviewMap,
+            this.buttonItemMapViewLayersVisibility});
+            this.ribbonBarMapView.Name = "ribbonBarMapView";
+            this.ribbonBarMapView.TabIndex = 0;
+            this.ribbonBarMapView.Text = "Map View";
+            // 
+            // ribbonBarMap
+            // 
+            this.ribbonBarMap.AutoOverflowEnabled = true;
+            this.ribbonBarMap.Dock = System.Windows.Forms.DockStyle.Left;
+            this.ribbonBarMap.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
+            this.buttonItemMapSkin,
+            this.buttonItemMapRegion});
+            this.ribbonBarMap.Name = "ribbonBarMap";
+            this.ribbonBarMap.TabIndex = 1;
+            this.ribbonBarMap.Text = "Map";
             // 
             // ribbonPanelGPS
             // 
-            this.ribbonPanelGPS.Controls.Add(this.ribbonBarNavigate);
             this.ribbonPanelGPS.Controls.Add(this.ribbonBarGPSCable);
+            this.ribbonPanelGPS.Controls.Add(this.ribbonBarPublish);
             this.ribbonPanelGPS.Controls.Add(this.ribbonBarGPSTools);
             this.ribbonPanelGPS.Controls.Add(this.ribbonBarGPSSync);
             this.ribbonPanelGPS.Controls.Add(this.ribbonBarGPSDevice);
@@ -263,8 +297,8 @@ namespace MapSend
             this.ribbonPanelGPS.Location = new System.Drawing.Point(0, 50);
             this.ribbonPanelGPS.Name = "ribbonPanelGPS";
             this.ribbonPanelGPS.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
-            this.ribbonPanelGPS.Size = new System.Drawing.Size(1000, 90);
-            this.ribbonPanelGPS.TabIndex = 2;
+            this.ribbonPanelGPS.Size = new System.Drawing.Size(1280, 90);
+            this.ribbonPanelGPS.TabIndex = 3;
             this.ribbonPanelGPS.Visible = false;
             // 
             // ribbonBarGPSDevice
@@ -297,12 +331,21 @@ namespace MapSend
             this.ribbonBarGPSTools.Dock = System.Windows.Forms.DockStyle.Left;
             this.ribbonBarGPSTools.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
             this.buttonItemMyGPSToolsBackup,
-            this.buttonItemMyGPSToolsRestore,
-            this.buttonItemPublishNewCaches,
-            this.buttonItemPublishLogs});
+            this.buttonItemMyGPSToolsRestore});
             this.ribbonBarGPSTools.Name = "ribbonBarGPSTools";
             this.ribbonBarGPSTools.TabIndex = 2;
             this.ribbonBarGPSTools.Text = "Tools";
+            // 
+            // ribbonBarPublish
+            // 
+            this.ribbonBarPublish.AutoOverflowEnabled = true;
+            this.ribbonBarPublish.Dock = System.Windows.Forms.DockStyle.Left;
+            this.ribbonBarPublish.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
+            this.buttonItemPublishNewCaches,
+            this.buttonItemPublishLogs});
+            this.ribbonBarPublish.Name = "ribbonBarPublish";
+            this.ribbonBarPublish.TabIndex = 3;
+            this.ribbonBarPublish.Text = "Publish";
             // 
             // ribbonBarGPSCable
             // 
@@ -312,8 +355,21 @@ namespace MapSend
             this.buttonItemMyGPSToolsDisconnect,
             this.buttonItemMyGPSToolsReconnect});
             this.ribbonBarGPSCable.Name = "ribbonBarGPSCable";
-            this.ribbonBarGPSCable.TabIndex = 3;
+            this.ribbonBarGPSCable.TabIndex = 4;
             this.ribbonBarGPSCable.Text = "Cable";
+            // 
+            // ribbonPanelNavigate
+            // 
+            this.ribbonPanelNavigate.Controls.Add(this.ribbonBarPositionIcon);
+            this.ribbonPanelNavigate.Controls.Add(this.ribbonBarMapOrientation);
+            this.ribbonPanelNavigate.Controls.Add(this.ribbonBarNavigate);
+            this.ribbonPanelNavigate.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ribbonPanelNavigate.Location = new System.Drawing.Point(0, 50);
+            this.ribbonPanelNavigate.Name = "ribbonPanelNavigate";
+            this.ribbonPanelNavigate.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
+            this.ribbonPanelNavigate.Size = new System.Drawing.Size(1280, 90);
+            this.ribbonPanelNavigate.TabIndex = 4;
+            this.ribbonPanelNavigate.Visible = false;
             // 
             // ribbonBarNavigate
             // 
@@ -324,15 +380,33 @@ namespace MapSend
             this.buttonItemGPSLoggingStop,
             this.buttonItemGPSLoggingClear,
             this.buttonItemGPSLoggingSave,
-            this.buttonItemGPSLoggingShow,
+            this.buttonItemGPSLoggingShow});
+            this.ribbonBarNavigate.Name = "ribbonBarNavigate";
+            this.ribbonBarNavigate.TabIndex = 0;
+            this.ribbonBarNavigate.Text = "GPS Log";
+            // 
+            // ribbonBarMapOrientation
+            // 
+            this.ribbonBarMapOrientation.AutoOverflowEnabled = true;
+            this.ribbonBarMapOrientation.Dock = System.Windows.Forms.DockStyle.Left;
+            this.ribbonBarMapOrientation.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
             this.buttonItemGPSLoggingAutoPan,
             this.buttonItemNorthUp,
-            this.buttonItemTrackUp,
+            this.buttonItemTrackUp});
+            this.ribbonBarMapOrientation.Name = "ribbonBarMapOrientation";
+            this.ribbonBarMapOrientation.TabIndex = 1;
+            this.ribbonBarMapOrientation.Text = "Map";
+            // 
+            // ribbonBarPositionIcon
+            // 
+            this.ribbonBarPositionIcon.AutoOverflowEnabled = true;
+            this.ribbonBarPositionIcon.Dock = System.Windows.Forms.DockStyle.Left;
+            this.ribbonBarPositionIcon.Items.AddRange(new DevComponents.DotNetBar.BaseItem[] {
             this.buttonItemArrow,
             this.buttonItemCar});
-            this.ribbonBarNavigate.Name = "ribbonBarNavigate";
-            this.ribbonBarNavigate.TabIndex = 4;
-            this.ribbonBarNavigate.Text = "GPS Log";
+            this.ribbonBarPositionIcon.Name = "ribbonBarPositionIcon";
+            this.ribbonBarPositionIcon.TabIndex = 2;
+            this.ribbonBarPositionIcon.Text = "Position Icon";
             // 
             // ribbonPanelLive
             // 
@@ -344,8 +418,8 @@ namespace MapSend
             this.ribbonPanelLive.Location = new System.Drawing.Point(0, 50);
             this.ribbonPanelLive.Name = "ribbonPanelLive";
             this.ribbonPanelLive.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
-            this.ribbonPanelLive.Size = new System.Drawing.Size(1000, 90);
-            this.ribbonPanelLive.TabIndex = 3;
+            this.ribbonPanelLive.Size = new System.Drawing.Size(1280, 90);
+            this.ribbonPanelLive.TabIndex = 5;
             this.ribbonPanelLive.Visible = false;
             // 
             // ribbonBarPartners
@@ -409,8 +483,8 @@ namespace MapSend
             this.ribbonPanelPreferences.Location = new System.Drawing.Point(0, 50);
             this.ribbonPanelPreferences.Name = "ribbonPanelPreferences";
             this.ribbonPanelPreferences.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
-            this.ribbonPanelPreferences.Size = new System.Drawing.Size(1000, 90);
-            this.ribbonPanelPreferences.TabIndex = 4;
+            this.ribbonPanelPreferences.Size = new System.Drawing.Size(1280, 90);
+            this.ribbonPanelPreferences.TabIndex = 6;
             this.ribbonPanelPreferences.Visible = false;
             // 
             // ribbonBarCoordinates
@@ -479,8 +553,8 @@ namespace MapSend
             this.ribbonPanelDiscover.Location = new System.Drawing.Point(0, 50);
             this.ribbonPanelDiscover.Name = "ribbonPanelDiscover";
             this.ribbonPanelDiscover.Padding = new System.Windows.Forms.Padding(3, 0, 3, 3);
-            this.ribbonPanelDiscover.Size = new System.Drawing.Size(1000, 90);
-            this.ribbonPanelDiscover.TabIndex = 5;
+            this.ribbonPanelDiscover.Size = new System.Drawing.Size(1280, 90);
+            this.ribbonPanelDiscover.TabIndex = 7;
             this.ribbonPanelDiscover.Visible = false;
             // 
             // ribbonBarMyValnotix
@@ -530,11 +604,23 @@ namespace MapSend
             this.ribbonTabItemHome.Panel = this.ribbonPanelHome;
             this.ribbonTabItemHome.Text = "Home";
             // 
+            // ribbonTabItemView
+            // 
+            this.ribbonTabItemView.Name = "ribbonTabItemView";
+            this.ribbonTabItemView.Panel = this.ribbonPanelView;
+            this.ribbonTabItemView.Text = "View";
+            // 
             // ribbonTabItemGPS
             // 
             this.ribbonTabItemGPS.Name = "ribbonTabItemGPS";
             this.ribbonTabItemGPS.Panel = this.ribbonPanelGPS;
             this.ribbonTabItemGPS.Text = "GPS";
+            // 
+            // ribbonTabItemNavigate
+            // 
+            this.ribbonTabItemNavigate.Name = "ribbonTabItemNavigate";
+            this.ribbonTabItemNavigate.Panel = this.ribbonPanelNavigate;
+            this.ribbonTabItemNavigate.Text = "Navigate";
             // 
             // ribbonTabItemLive
             // 
@@ -670,7 +756,7 @@ namespace MapSend
             this.buttonItemMapToolsProfile.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMapToolsProfile.Image")));
             this.buttonItemMapToolsProfile.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemMapToolsProfile.Name = "buttonItemMapToolsProfile";
-            this.buttonItemMapToolsProfile.Text = "Elevation Profile";
+            this.buttonItemMapToolsProfile.Text = "Profile";
             this.buttonItemMapToolsProfile.Click += new System.EventHandler(this.buttonItemMapToolsProfile_Click);
             // 
             // buttonItemMapToolsPin
@@ -709,7 +795,61 @@ namespace MapSend
             this.buttonItemMapToolsRMP.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMapToolsRMP.Image")));
             this.buttonItemMapToolsRMP.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemMapToolsRMP.Name = "buttonItemMapToolsRMP";
-            this.buttonItemMapToolsRMP.Text = "Imagery Area";
+            this.buttonItemMapToolsRMP.Text = "Imagery";
+            // 
+            // buttonItemMyItemsWaypoints
+            // 
+            this.buttonItemMyItemsWaypoints.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonItemMyItemsWaypoints.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsWaypoints.Image")));
+            this.buttonItemMyItemsWaypoints.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+            this.buttonItemMyItemsWaypoints.Name = "buttonItemMyItemsWaypoints";
+            this.buttonItemMyItemsWaypoints.Text = "Waypoints";
+            this.buttonItemMyItemsWaypoints.Click += new System.EventHandler(this.buttonItemMyItemsWaypoints_Click);
+            // 
+            // buttonItemMyItemsGeocaches
+            // 
+            this.buttonItemMyItemsGeocaches.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonItemMyItemsGeocaches.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsGeocaches.Image")));
+            this.buttonItemMyItemsGeocaches.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+            this.buttonItemMyItemsGeocaches.Name = "buttonItemMyItemsGeocaches";
+            this.buttonItemMyItemsGeocaches.Text = "Geocaches";
+            this.buttonItemMyItemsGeocaches.Click += new System.EventHandler(this.buttonItemMyItemsGeocaches_Click);
+            // 
+            // buttonItemMyItemsTracks
+            // 
+            this.buttonItemMyItemsTracks.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonItemMyItemsTracks.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsTracks.Image")));
+            this.buttonItemMyItemsTracks.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+            this.buttonItemMyItemsTracks.Name = "buttonItemMyItemsTracks";
+            this.buttonItemMyItemsTracks.Text = "Tracks";
+            this.buttonItemMyItemsTracks.Click += new System.EventHandler(this.buttonItemMyItemsTracks_Click);
+            // 
+            // buttonItemMyItemsRoutes
+            // 
+            this.buttonItemMyItemsRoutes.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonItemMyItemsRoutes.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsRoutes.Image")));
+            this.buttonItemMyItemsRoutes.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+            this.buttonItemMyItemsRoutes.Name = "buttonItemMyItemsRoutes";
+            this.buttonItemMyItemsRoutes.Text = "Routes";
+            this.buttonItemMyItemsRoutes.Click += new System.EventHandler(this.buttonItemMyItemsRoutes_Click);
+            // 
+            // buttonItemPlannerCreatePlanNewRoute
+            // 
+            this.buttonItemPlannerCreatePlanNewRoute.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonItemPlannerCreatePlanNewRoute.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemPlannerCreatePlanNewRoute.Image")));
+            this.buttonItemPlannerCreatePlanNewRoute.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+            this.buttonItemPlannerCreatePlanNewRoute.Name = "buttonItemPlannerCreatePlanNewRoute";
+            this.buttonItemPlannerCreatePlanNewRoute.Text = "New Route";
+            this.buttonItemPlannerCreatePlanNewRoute.Click += new System.EventHandler(this.buttonItemPlannerCreatePlanNewRoute_Click);
+            // 
+            // buttonSearch
+            // 
+            this.buttonSearch.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonSearch.Image = ((System.Drawing.Image)(resources.GetObject("buttonSearch.Image")));
+            this.buttonSearch.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+            this.buttonSearch.Name = "buttonSearch";
+            this.buttonSearch.Text = "Search";
+            this.buttonSearch.Click += new System.EventHandler(this.buttonSearch_Click);
             // 
             // buttonItemMapViewLatLonGrid
             // 
@@ -826,60 +966,6 @@ namespace MapSend
             this.buttonItemMapRegion.Name = "buttonItemMapRegion";
             this.buttonItemMapRegion.Text = "Regions";
             // 
-            // buttonItemMyItemsWaypoints
-            // 
-            this.buttonItemMyItemsWaypoints.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.buttonItemMyItemsWaypoints.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsWaypoints.Image")));
-            this.buttonItemMyItemsWaypoints.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
-            this.buttonItemMyItemsWaypoints.Name = "buttonItemMyItemsWaypoints";
-            this.buttonItemMyItemsWaypoints.Text = "Waypoints";
-            this.buttonItemMyItemsWaypoints.Click += new System.EventHandler(this.buttonItemMyItemsWaypoints_Click);
-            // 
-            // buttonItemMyItemsGeocaches
-            // 
-            this.buttonItemMyItemsGeocaches.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.buttonItemMyItemsGeocaches.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsGeocaches.Image")));
-            this.buttonItemMyItemsGeocaches.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
-            this.buttonItemMyItemsGeocaches.Name = "buttonItemMyItemsGeocaches";
-            this.buttonItemMyItemsGeocaches.Text = "Geocaches";
-            this.buttonItemMyItemsGeocaches.Click += new System.EventHandler(this.buttonItemMyItemsGeocaches_Click);
-            // 
-            // buttonItemMyItemsTracks
-            // 
-            this.buttonItemMyItemsTracks.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.buttonItemMyItemsTracks.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsTracks.Image")));
-            this.buttonItemMyItemsTracks.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
-            this.buttonItemMyItemsTracks.Name = "buttonItemMyItemsTracks";
-            this.buttonItemMyItemsTracks.Text = "Tracks";
-            this.buttonItemMyItemsTracks.Click += new System.EventHandler(this.buttonItemMyItemsTracks_Click);
-            // 
-            // buttonItemMyItemsRoutes
-            // 
-            this.buttonItemMyItemsRoutes.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.buttonItemMyItemsRoutes.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyItemsRoutes.Image")));
-            this.buttonItemMyItemsRoutes.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
-            this.buttonItemMyItemsRoutes.Name = "buttonItemMyItemsRoutes";
-            this.buttonItemMyItemsRoutes.Text = "Routes";
-            this.buttonItemMyItemsRoutes.Click += new System.EventHandler(this.buttonItemMyItemsRoutes_Click);
-            // 
-            // buttonItemPlannerCreatePlanNewRoute
-            // 
-            this.buttonItemPlannerCreatePlanNewRoute.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.buttonItemPlannerCreatePlanNewRoute.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemPlannerCreatePlanNewRoute.Image")));
-            this.buttonItemPlannerCreatePlanNewRoute.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
-            this.buttonItemPlannerCreatePlanNewRoute.Name = "buttonItemPlannerCreatePlanNewRoute";
-            this.buttonItemPlannerCreatePlanNewRoute.Text = "New Route";
-            this.buttonItemPlannerCreatePlanNewRoute.Click += new System.EventHandler(this.buttonItemPlannerCreatePlanNewRoute_Click);
-            // 
-            // buttonSearch
-            // 
-            this.buttonSearch.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.buttonSearch.Image = ((System.Drawing.Image)(resources.GetObject("buttonSearch.Image")));
-            this.buttonSearch.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
-            this.buttonSearch.Name = "buttonSearch";
-            this.buttonSearch.Text = "Search";
-            this.buttonSearch.Click += new System.EventHandler(this.buttonSearch_Click);
-            // 
             // buttonItemGPSConnected
             // 
             this.buttonItemGPSConnected.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
@@ -895,7 +981,7 @@ namespace MapSend
             this.buttonItemGPSBrowseMaps.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemGPSBrowseMaps.Image")));
             this.buttonItemGPSBrowseMaps.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemGPSBrowseMaps.Name = "buttonItemGPSBrowseMaps";
-            this.buttonItemGPSBrowseMaps.Text = "Maps on GPS";
+            this.buttonItemGPSBrowseMaps.Text = "GPS Maps";
             this.buttonItemGPSBrowseMaps.Click += new System.EventHandler(this.buttonItemGPSBrowseMaps_Click);
             // 
             // buttonItemGPSUploadFile
@@ -904,7 +990,7 @@ namespace MapSend
             this.buttonItemGPSUploadFile.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemGPSUploadFile.Image")));
             this.buttonItemGPSUploadFile.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemGPSUploadFile.Name = "buttonItemGPSUploadFile";
-            this.buttonItemGPSUploadFile.Text = "Upload GPX File";
+            this.buttonItemGPSUploadFile.Text = "Upload GPX";
             this.buttonItemGPSUploadFile.Click += new System.EventHandler(this.buttonItemGPSUploadFile_Click);
             // 
             // buttonItemGPSSync
@@ -958,7 +1044,7 @@ namespace MapSend
             this.buttonItemPublishNewCaches.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemPublishNewCaches.Image")));
             this.buttonItemPublishNewCaches.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemPublishNewCaches.Name = "buttonItemPublishNewCaches";
-            this.buttonItemPublishNewCaches.Text = "Publish New Caches";
+            this.buttonItemPublishNewCaches.Text = "New Caches";
             this.buttonItemPublishNewCaches.Click += new System.EventHandler(this.buttonItemPublishNewCaches_Click);
             // 
             // buttonItemPublishLogs
@@ -967,7 +1053,7 @@ namespace MapSend
             this.buttonItemPublishLogs.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemPublishLogs.Image")));
             this.buttonItemPublishLogs.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemPublishLogs.Name = "buttonItemPublishLogs";
-            this.buttonItemPublishLogs.Text = "Publish Logs";
+            this.buttonItemPublishLogs.Text = "Logs";
             this.buttonItemPublishLogs.Click += new System.EventHandler(this.buttonItemPublishLogs_Click);
             // 
             // buttonItemMyGPSToolsDisconnect
@@ -1110,7 +1196,7 @@ namespace MapSend
             this.buttonItemFilters.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemFilters.Image")));
             this.buttonItemFilters.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemFilters.Name = "buttonItemFilters";
-            this.buttonItemFilters.Text = "Search Filters";
+            this.buttonItemFilters.Text = "Filters";
             this.buttonItemFilters.Click += new System.EventHandler(this.buttonItemFilters_Click);
             // 
             // buttonItemPocketQuery
@@ -1131,7 +1217,7 @@ namespace MapSend
             this.buttonItemDisplayImagery.SubItems.AddRange(new DevComponents.DotNetBar.BaseItem[] {
             this.buttonItemDGImagery,
             this.buttonItemNGImagery});
-            this.buttonItemDisplayImagery.Text = "Download Imagery";
+            this.buttonItemDisplayImagery.Text = "Imagery";
             this.buttonItemDisplayImagery.Click += new System.EventHandler(this.buttonItemDisplayImagery_Click);
             // 
             // buttonItemDGImagery
@@ -1251,7 +1337,7 @@ namespace MapSend
             this.buttonItemPreferencesUnitsNauticalMeters.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemPreferencesUnitsNauticalMeters.Image")));
             this.buttonItemPreferencesUnitsNauticalMeters.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemPreferencesUnitsNauticalMeters.Name = "buttonItemPreferencesUnitsNauticalMeters";
-            this.buttonItemPreferencesUnitsNauticalMeters.Text = "Nautical (Meters)";
+            this.buttonItemPreferencesUnitsNauticalMeters.Text = "Nautical m";
             this.buttonItemPreferencesUnitsNauticalMeters.Click += new System.EventHandler(this.buttonItemPreferencesUnitsNauticalMeters_Click);
             // 
             // buttonItemPreferencesUnitsNauticalFeet
@@ -1260,7 +1346,7 @@ namespace MapSend
             this.buttonItemPreferencesUnitsNauticalFeet.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemPreferencesUnitsNauticalFeet.Image")));
             this.buttonItemPreferencesUnitsNauticalFeet.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemPreferencesUnitsNauticalFeet.Name = "buttonItemPreferencesUnitsNauticalFeet";
-            this.buttonItemPreferencesUnitsNauticalFeet.Text = "Nautical (Feet)";
+            this.buttonItemPreferencesUnitsNauticalFeet.Text = "Nautical ft";
             this.buttonItemPreferencesUnitsNauticalFeet.Click += new System.EventHandler(this.buttonItemPreferencesUnitsNauticalFeet_Click);
             // 
             // buttonItemNorthReferenceTrue
@@ -1269,7 +1355,7 @@ namespace MapSend
             this.buttonItemNorthReferenceTrue.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemNorthReferenceTrue.Image")));
             this.buttonItemNorthReferenceTrue.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemNorthReferenceTrue.Name = "buttonItemNorthReferenceTrue";
-            this.buttonItemNorthReferenceTrue.Text = "True North";
+            this.buttonItemNorthReferenceTrue.Text = "True";
             this.buttonItemNorthReferenceTrue.Click += new System.EventHandler(this.buttonItemNorthReferenceTrue_Click);
             // 
             // buttonItemNorthReferenceMagnetic
@@ -1278,7 +1364,7 @@ namespace MapSend
             this.buttonItemNorthReferenceMagnetic.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemNorthReferenceMagnetic.Image")));
             this.buttonItemNorthReferenceMagnetic.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemNorthReferenceMagnetic.Name = "buttonItemNorthReferenceMagnetic";
-            this.buttonItemNorthReferenceMagnetic.Text = "Magnetic North";
+            this.buttonItemNorthReferenceMagnetic.Text = "Magnetic";
             this.buttonItemNorthReferenceMagnetic.Click += new System.EventHandler(this.buttonItemNorthReferenceMagnetic_Click);
             // 
             // buttonItemLanguage
@@ -1341,7 +1427,7 @@ namespace MapSend
             this.buttonItemDiscoverMyValnotixVisit.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemDiscoverMyValnotixVisit.Image")));
             this.buttonItemDiscoverMyValnotixVisit.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemDiscoverMyValnotixVisit.Name = "buttonItemDiscoverMyValnotixVisit";
-            this.buttonItemDiscoverMyValnotixVisit.Text = "Visit Web Site";
+            this.buttonItemDiscoverMyValnotixVisit.Text = "Web Site";
             this.buttonItemDiscoverMyValnotixVisit.Click += new System.EventHandler(this.buttonItemDiscoverMyValnotixVisit_Click);
             // 
             // buttonItemMyValnotixCreateAccount
@@ -1377,7 +1463,7 @@ namespace MapSend
             this.buttonItemMyValnotixSubmitTicket.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMyValnotixSubmitTicket.Image")));
             this.buttonItemMyValnotixSubmitTicket.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemMyValnotixSubmitTicket.Name = "buttonItemMyValnotixSubmitTicket";
-            this.buttonItemMyValnotixSubmitTicket.Text = "Submit Ticket";
+            this.buttonItemMyValnotixSubmitTicket.Text = "Ticket";
             this.buttonItemMyValnotixSubmitTicket.Click += new System.EventHandler(this.buttonItemMyValnotixSubmitTicket_Click);
             // 
             // buttonItemDiscoverUpdateMapSend
@@ -1386,7 +1472,7 @@ namespace MapSend
             this.buttonItemDiscoverUpdateMapSend.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemDiscoverUpdateMapSend.Image")));
             this.buttonItemDiscoverUpdateMapSend.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemDiscoverUpdateMapSend.Name = "buttonItemDiscoverUpdateMapSend";
-            this.buttonItemDiscoverUpdateMapSend.Text = "Update Program";
+            this.buttonItemDiscoverUpdateMapSend.Text = "Program";
             this.buttonItemDiscoverUpdateMapSend.Click += new System.EventHandler(this.buttonItemDiscoverUpdateMapSend_Click);
             // 
             // buttonItemDiscoverUpdateGPS
@@ -1395,7 +1481,7 @@ namespace MapSend
             this.buttonItemDiscoverUpdateGPS.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemDiscoverUpdateGPS.Image")));
             this.buttonItemDiscoverUpdateGPS.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemDiscoverUpdateGPS.Name = "buttonItemDiscoverUpdateGPS";
-            this.buttonItemDiscoverUpdateGPS.Text = "Update GPS";
+            this.buttonItemDiscoverUpdateGPS.Text = "GPS";
             this.buttonItemDiscoverUpdateGPS.Click += new System.EventHandler(this.buttonItemDiscoverUpdateGPS_Click);
             // 
             // buttonItemDiscoverUpdateMap
@@ -1404,7 +1490,7 @@ namespace MapSend
             this.buttonItemDiscoverUpdateMap.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemDiscoverUpdateMap.Image")));
             this.buttonItemDiscoverUpdateMap.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemDiscoverUpdateMap.Name = "buttonItemDiscoverUpdateMap";
-            this.buttonItemDiscoverUpdateMap.Text = "Update Maps";
+            this.buttonItemDiscoverUpdateMap.Text = "Maps";
             this.buttonItemDiscoverUpdateMap.Click += new System.EventHandler(this.buttonItemDiscoverUpdateMap_Click);
             // 
             // buttonItemDiscoverUpdateAll
@@ -1413,7 +1499,7 @@ namespace MapSend
             this.buttonItemDiscoverUpdateAll.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemDiscoverUpdateAll.Image")));
             this.buttonItemDiscoverUpdateAll.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemDiscoverUpdateAll.Name = "buttonItemDiscoverUpdateAll";
-            this.buttonItemDiscoverUpdateAll.Text = "Update All";
+            this.buttonItemDiscoverUpdateAll.Text = "All";
             this.buttonItemDiscoverUpdateAll.Click += new System.EventHandler(this.buttonItemDiscoverUpdateAll_Click);
             // 
             // buttonItemAbout
@@ -1463,9 +1549,9 @@ namespace MapSend
             this.inspectionLabel3,
             this.inspectionLabel4,
             this.buttonItemOnline});
-            this.barStatus.Location = new System.Drawing.Point(0, 676);
+            this.barStatus.Location = new System.Drawing.Point(0, 776);
             this.barStatus.Name = "barStatus";
-            this.barStatus.Size = new System.Drawing.Size(1000, 24);
+            this.barStatus.Size = new System.Drawing.Size(1280, 24);
             this.barStatus.TabIndex = 2;
             this.barStatus.TitleVisible = false;
             // 
@@ -1493,13 +1579,13 @@ namespace MapSend
             this.mainPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mainPanel.Location = new System.Drawing.Point(0, 140);
             this.mainPanel.Name = "mainPanel";
-            this.mainPanel.Size = new System.Drawing.Size(1000, 536);
+            this.mainPanel.Size = new System.Drawing.Size(1280, 636);
             this.mainPanel.TabIndex = 1;
             // 
             // MainFrame2007
             // 
             this.AllowDrop = true;
-            this.ClientSize = new System.Drawing.Size(1000, 700);
+            this.ClientSize = new System.Drawing.Size(1280, 800);
             this.Controls.Add(this.mainPanel);
             this.Controls.Add(this.barStatus);
             this.Controls.Add(this.ribbonControl);
@@ -1509,7 +1595,9 @@ namespace MapSend
             this.DragDrop += new System.Windows.Forms.DragEventHandler(this.MainFrame2007_DragDrop);
             this.DragEnter += new System.Windows.Forms.DragEventHandler(this.MainFrame2007_DragEnter);
             this.ribbonPanelHome.ResumeLayout(false);
+            this.ribbonPanelView.ResumeLayout(false);
             this.ribbonPanelGPS.ResumeLayout(false);
+            this.ribbonPanelNavigate.ResumeLayout(false);
             this.ribbonPanelLive.ResumeLayout(false);
             this.ribbonPanelPreferences.ResumeLayout(false);
             this.ribbonPanelDiscover.ResumeLayout(false);
@@ -1524,15 +1612,23 @@ namespace MapSend
         private DevComponents.DotNetBar.RibbonTabItem ribbonTabItemHome;
         private DevComponents.DotNetBar.RibbonPanel ribbonPanelHome;
         private DevComponents.DotNetBar.RibbonBar ribbonBarMapTools;
-        private DevComponents.DotNetBar.RibbonBar ribbonBarMapView;
         private DevComponents.DotNetBar.RibbonBar ribbonBarMyItems;
+        private DevComponents.DotNetBar.RibbonTabItem ribbonTabItemView;
+        private DevComponents.DotNetBar.RibbonPanel ribbonPanelView;
+        private DevComponents.DotNetBar.RibbonBar ribbonBarMapView;
+        private DevComponents.DotNetBar.RibbonBar ribbonBarMap;
         private DevComponents.DotNetBar.RibbonTabItem ribbonTabItemGPS;
         private DevComponents.DotNetBar.RibbonPanel ribbonPanelGPS;
         private DevComponents.DotNetBar.RibbonBar ribbonBarGPSDevice;
         private DevComponents.DotNetBar.RibbonBar ribbonBarGPSSync;
         private DevComponents.DotNetBar.RibbonBar ribbonBarGPSTools;
+        private DevComponents.DotNetBar.RibbonBar ribbonBarPublish;
         private DevComponents.DotNetBar.RibbonBar ribbonBarGPSCable;
+        private DevComponents.DotNetBar.RibbonTabItem ribbonTabItemNavigate;
+        private DevComponents.DotNetBar.RibbonPanel ribbonPanelNavigate;
         private DevComponents.DotNetBar.RibbonBar ribbonBarNavigate;
+        private DevComponents.DotNetBar.RibbonBar ribbonBarMapOrientation;
+        private DevComponents.DotNetBar.RibbonBar ribbonBarPositionIcon;
         private DevComponents.DotNetBar.RibbonTabItem ribbonTabItemLive;
         private DevComponents.DotNetBar.RibbonPanel ribbonPanelLive;
         private DevComponents.DotNetBar.RibbonBar ribbonBarPartners;
@@ -1571,6 +1667,12 @@ namespace MapSend
         private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsGeocache;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsContact;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsRMP;
+        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsWaypoints;
+        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsGeocaches;
+        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsTracks;
+        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsRoutes;
+        private DevComponents.DotNetBar.ButtonItem buttonItemPlannerCreatePlanNewRoute;
+        private DevComponents.DotNetBar.ButtonItem buttonSearch;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapViewLatLonGrid;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapViewWaypointLabels;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapViewGeocacheLabels;
@@ -1585,12 +1687,6 @@ namespace MapSend
         private DevComponents.DotNetBar.ButtonItem buttonItemMapViewLayersVisibility;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapSkin;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapRegion;
-        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsWaypoints;
-        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsGeocaches;
-        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsTracks;
-        private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsRoutes;
-        private DevComponents.DotNetBar.ButtonItem buttonItemPlannerCreatePlanNewRoute;
-        private DevComponents.DotNetBar.ButtonItem buttonSearch;
         private DevComponents.DotNetBar.ButtonItem buttonItemGPSConnected;
         private DevComponents.DotNetBar.ButtonItem buttonItemGPSBrowseMaps;
         private DevComponents.DotNetBar.ButtonItem buttonItemGPSUploadFile;
