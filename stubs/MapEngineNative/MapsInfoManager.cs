@@ -77,7 +77,7 @@ namespace MapEngine
 	}
 
 	/// <summary>A map object found by a search or an inspection.</summary>
-	public abstract class MapObjectInfoBase
+	public abstract partial class MapObjectInfoBase
 	{
 	}
 

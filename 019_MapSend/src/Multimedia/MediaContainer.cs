@@ -516,12 +516,12 @@ namespace MapSend.Multimedia
             string mimeType = MediaUtils.GetMimeType(ext);
 
             MediaUtils.CopyMediaResult res = MediaUtils.CopyMediaResult.Failed;
-            localPath = MediaUtils.CopyMediaToDefaultFolder(fileName, control, ref res);
+            localPath = MediaUtils.CopyMediaToDefaultFolder(fileName, control, out res);
             if (localPath != null && localPath != "")
             {
-                // The container is refreshed only when the copy produced a file in place (skipped
-                // or overwritten). Other results return without touching the lists.
-                if ((res == MediaUtils.CopyMediaResult.Skipped) || (res == MediaUtils.CopyMediaResult.Overwritten))
+                // The container is refreshed when the copy produced a file in place (copied,
+                // already there or overwritten). Other results return without touching the lists.
+                if ((res == MediaUtils.CopyMediaResult.Copied) || (res == MediaUtils.CopyMediaResult.AlreadyExist) || (res == MediaUtils.CopyMediaResult.Overwritten))
                 {
                     bool isAdded = false;
                     AddFileToContainer(localPath, ref isAdded);

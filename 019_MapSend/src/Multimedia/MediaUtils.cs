@@ -132,7 +132,7 @@ namespace MapSend.Multimedia
                 return srcName;
 
             bool aborted = false;
-            bool ok = FileOperationWrapper.FileOp(control, MapEngine.EFileOpType.FO_COPY,
+            bool ok = FileOperationWrapper.FileOp(control, MapEngine.EFileOpType.EFOT_COPY,
                 srcName + '\0', destName + '\0',
                 0x10u,
                 null, out aborted);
@@ -241,21 +241,21 @@ namespace MapSend.Multimedia
             }
         }
 
-        public static String GetAttachedObjName(MapSend.UserObjectsBase.Media media)
+        public static String GetAttachedObjName(UserObjectsBase.Media media)
         {
             // Returns a label for the first attached object of a known kind; objects of other
             // kinds are skipped, and null comes back if none match.
-            foreach (MapSend.UserObjectsBase.UserObject obj in media.UserObjects)
+            foreach (UserObjectsBase.UserObject obj in media.UserObjects)
             {
-                if (obj is MapSend.UserObjectsBase.Geocache)
-                    return Properties.Resources.stringUDSGeocache + " '" + (obj as MapSend.UserObjectsBase.Geocache).Name + "'";
-                else if (obj is MapSend.UserObjectsBase.Route)
-                    return Properties.Resources.stringUDSRoute + " '" + (obj as MapSend.UserObjectsBase.Route).Name + "'";
-                else if (obj is MapSend.UserObjectsBase.Track)
-                    return Properties.Resources.stringUDSTrack + " '" + (obj as MapSend.UserObjectsBase.Track).Name + "'";
-                else if (obj is MapSend.UserObjectsBase.Waypoint)
+                if (obj is UserObjectsBase.Geocache)
+                    return Properties.Resources.stringUDSGeocache + " '" + (obj as UserObjectsBase.Geocache).Name + "'";
+                else if (obj is UserObjectsBase.Route)
+                    return Properties.Resources.stringUDSRoute + " '" + (obj as UserObjectsBase.Route).Name + "'";
+                else if (obj is UserObjectsBase.Track)
+                    return Properties.Resources.stringUDSTrack + " '" + (obj as UserObjectsBase.Track).Name + "'";
+                else if (obj is UserObjectsBase.Waypoint)
                 {
-                    MapSend.UserObjectsBase.Waypoint pnt = obj as MapSend.UserObjectsBase.Waypoint;
+                    UserObjectsBase.Waypoint pnt = obj as UserObjectsBase.Waypoint;
                     String name = MapSend.Utils.UDSAccess.GetWaypointNameWithoutCoords(pnt);
                     String print = name;
                     // The URL name is shown only when it adds something beyond the waypoint name.
