@@ -305,7 +305,7 @@ namespace MapSend
 			// stored hint.
 			if(textBoxHint.Enabled)
 				geoCache.Hint = textBoxHint.Text;
-			geoCache.Container = GeocacheLangHelper.Instance.GetContSizeEnglName(comboBoxContainerSize.SelectedIndex);
+			geoCache.ContainerText = GeocacheLangHelper.Instance.GetContSizeEnglName(comboBoxContainerSize.SelectedIndex);
 			// Inverse of ShowItem: index 3 gives 1 + 3 * 0.5 = 2.5.
 			geoCache.Difficulty = 1 + comboBoxDifficulty.SelectedIndex * .5;
 			geoCache.Terrain = 1 + comboBoxTerrain.SelectedIndex * .5;
@@ -315,9 +315,9 @@ namespace MapSend
 			geoCache.PlacedBy = textBoxHider.Text;
 			geoCache.time = dateTimePicker.Value;
 			mapsendContext.GeocacheIcons.ImageSelected(geoCache.GeocacheType);
-			// ReplaceSilent overwrites an equal stored object without prompting, so editing
+			// Replace overwrites an equal stored object without prompting, so editing
 			// updates in place.
-			mapsendContext.UserObjectsManager.AddUserObject(geoCache, OperationsForEqualObjects.ReplaceSilent);
+			mapsendContext.UserObjectsManager.AddUserObject(geoCache, OperationsForEqualObjects.Replace);
 			if (need_update_objects)
 			{// if coordinates were changed in the editor - need to recalc indicators
 				// A full rebuild is only needed when the cache has route points; otherwise adding
@@ -331,7 +331,7 @@ namespace MapSend
 			else
 			{
 				GeocacheCachedData gdata = new GeocacheCachedData(geoCache, 
-					UserDataOrigin.UserInformation, UDSObjectPart.storage);
+					UserDataOrigin.LocalUDSData, UDSObjectPart.Full);
 				mapsendContext.MapEngine.GetUserDataDisplayContainer().Add(gdata, true);
 			}
 			// add to recent places

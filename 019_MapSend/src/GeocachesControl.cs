@@ -95,7 +95,7 @@ namespace MapSend
         double distance = Calculations.GetIntervalLength(mapCenter.x, mapCenter.y,
           geocache.Longitude, -geocache.Latitude);
         ListItem listItem = new ListItem(geocache, distance);
-        listItem.isVisible = geocache.visible;
+        listItem.isVisible = geocache.Visible;
 
         itemsList.Add(listItem);
         itemsDict.Add(geocache.ID, listItem);
@@ -173,14 +173,14 @@ namespace MapSend
             itemsDict[id].lastFound = UDSAccess.GetFoundDate(geocache);
             itemsDict[id].foundStatus = UDSAccess.GetFoundStatus(geocache);
             itemsDict[id].travelBug = geocache.TravelBugs.Count;
-            itemsDict[id].isVisible = geocache.visible;
+            itemsDict[id].isVisible = geocache.Visible;
           }
           else
           {
             double distance = Calculations.GetIntervalLength(mapCenter.x, mapCenter.y,
               geocache.Longitude, -geocache.Latitude);
             ListItem listItem = new ListItem(geocache, distance);
-            listItem.isVisible = geocache.visible;
+            listItem.isVisible = geocache.Visible;
 
             itemsList.Add(listItem);
             itemsDict.Add(id, listItem);
@@ -226,12 +226,12 @@ namespace MapSend
         {
           listItem.isVisible = true;
           
-          if (listItem.geocache.visible==false)
+          if (listItem.geocache.Visible==false)
           {
-            listItem.geocache.visible = true;
+            listItem.geocache.Visible = true;
 
             GeocacheCachedData gcUOD = new GeocacheCachedData(listItem.geocache,
-              UserDataOrigin.UD_Standard, UDSObjectPart.UDSObjParam);
+              UserDataOrigin.LocalUDSData, UDSObjectPart.Full);
             udc.Add(gcUOD, false);
           }
           // When the filter names a target folder, every matching cache is moved there.
@@ -244,9 +244,9 @@ namespace MapSend
         {
           listItem.isVisible = false;
           
-          if (listItem.geocache.visible == true)
+          if (listItem.geocache.Visible == true)
           {
-            listItem.geocache.visible = false;
+            listItem.geocache.Visible = false;
             UserObjectDesc desc = new UserObjectDesc(listItem.geocache);
 
             udc.DeleteObject(desc.id, (uint)desc.type, (uint)desc.orig);
@@ -1130,7 +1130,7 @@ namespace MapSend
           {
             // An empty container name is looked up as "Other", and a name with no localized entry
             // falls back to the "other" text.
-            string containerBuf = geoCache.Container == "" ? "Other" : geoCache.Container;
+            string containerBuf = geoCache.ContainerText == "" ? "Other" : geoCache.ContainerText;
             string contName = GeocacheLangHelper.Instance.GetContSizeLocalName(containerBuf);
 
             if (contName == null)
