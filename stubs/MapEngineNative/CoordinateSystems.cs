@@ -31,12 +31,26 @@ public struct CS_CoordinateSystem
 		return Create(ProjectedCoordinateSystem.WGS84_UTM(zone, north));
 	}
 
-	/// <summary>Null when the text is no coordinate system.</summary>
+	/// <summary>Null when the text is no coordinate system. A compound system (COMPD_CS) stands
+	/// for its horizontal part under the compound's name; a closing ';' is ignored.</summary>
 	internal static unsafe CS_CoordinateSystem* CreateFromWkt(string wkt)
 	{
 		try
 		{
+			wkt = wkt.Trim().TrimEnd(';');
+			string name = null;
+			if (wkt.StartsWith("COMPD_CS["))
+			{
+				int start = wkt.IndexOf('"') + 1;
+				int end = wkt.IndexOf('"', start);
+				name = wkt.Substring(start, end - start);
+				int head = wkt.IndexOf(',', end) + 1;
+				int vert = wkt.LastIndexOf(",VERT_CS[");
+				wkt = wkt.Substring(head, (vert > head ? vert : wkt.Length - 1) - head);
+			}
 			CoordinateSystem cs = new CoordinateSystemFactory().CreateFromWkt(wkt) as CoordinateSystem;
+			if (cs != null && name != null)
+				cs.Name = name;
 			return cs == null ? null : Create(cs);
 		}
 		catch (Exception)
@@ -181,6 +195,20 @@ public struct COGCSCoordinateSystemFactory
 	{
 		FreeItems();
 		Save(new List<string>());
+	}
+
+	/// <summary>Adds a definition (WKT) unless it describes no coordinate system.</summary>
+	public unsafe void AddCoordinateSystemDef(string wkt)
+	{
+		CS_CoordinateSystem* cs = CS_CoordinateSystem.CreateFromWkt(wkt);
+		if (cs == null)
+			return;
+		List<string> wkts = GetDefinitions();
+		wkts.Add(CS_CoordinateSystem.Get(cs).WKT);
+		CS_CoordinateSystem.Release(cs);
+		FreeItems();
+		SetDefinitions(wkts);
+		Save(wkts);
 	}
 
 	public unsafe void RemoveCoordinateSystemDef(CS_Info* item)

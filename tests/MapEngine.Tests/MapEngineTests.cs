@@ -111,12 +111,13 @@ namespace MapEngine.Tests
         public void UtmTextReadsBack()
         {
             UTMCoordinateTransform ct = new UTMCoordinateTransform();
-            List<string> info = ct.GetCoordinatesInfo(15.0, 50.0);
+            // 15E 50N: the map gives latitudes negated.
+            List<string> info = ct.GetCoordinatesInfo(15.0, -50.0);
             Assert.Equal(new[] { "500000E", "5538631N", "33U" }, info.ToArray());
             double x = 0, y = 0;
-            Assert.Equal(CoordinatesError.OK, ct.ParseCoordinates(ct.GetCoordinatesString(15.0, 50.0), ref x, ref y));
+            Assert.Equal(CoordinatesError.OK, ct.ParseCoordinates(ct.GetCoordinatesString(15.0, -50.0), ref x, ref y));
             Assert.Equal(15.0, x, 4);
-            Assert.Equal(50.0, y, 4);
+            Assert.Equal(-50.0, y, 4);
             Assert.Equal(CoordinatesError.UTMZoneError, ct.ParseCoordinates("99Z 500000E 5538631N", ref x, ref y));
         }
     }

@@ -6,6 +6,12 @@ namespace MapEngine
   /// </summary>
   public struct MPoint3D
   {
+    public MPoint3D(double x, double y, double elevation)
+    {
+      this.pos = new MPoint(x, y);
+      this.elevation = elevation;
+    }
+
     /// <summary>
     /// Координаты точки (долгота, широта) в формате WGS84
     /// </summary>

@@ -8,15 +8,23 @@ namespace MapEngine
 {
   public abstract partial class CoordinateTransform
   {
+    public string Name { get { return name; } }
+
     /// <summary>
-    /// Converts coordinates of the current system back to WGS-84 longitude/latitude.
+    /// Converts coordinates of the current system back to WGS-84 longitude/latitude, the
+    /// latitude in map form (negated, as everywhere the map code uses it).
     /// </summary>
     public unsafe bool ConvertCoordinatesToWGS84(MPoint sourceCS, ref MPoint outCS)
     {
+      if (coordinateSystem == geogrWGS84)
+      {
+        outCS = sourceCS;
+        return true;
+      }
       double x = sourceCS.x, y = sourceCS.y;
       if (!CS_CoordinateSystem.Transform(coordinateSystem, geogrWGS84, ref x, ref y)) { return false; }
       outCS.x = x;
-      outCS.y = y;
+      outCS.y = -y;
       return true;
     }
 
@@ -73,18 +81,20 @@ namespace MapEngine
 
     /// <summary>
     /// Longitude then latitude, in the current format: "E15.500000°", "E15°30.000'" or
-    /// "E15°30'00.0\"" (W and S for negative values).
+    /// "E15°30'00.0\"" (W for negative longitudes; y is the map's negated latitude, so a
+    /// negative y is N).
     /// </summary>
     public override List<string> GetCoordinatesInfo(double x, double y)
     {
       List<string> strList = new List<string>();
       strList.Add(FormatDegrees(x, 'E', 'W'));
-      strList.Add(FormatDegrees(y, 'N', 'S'));
+      strList.Add(FormatDegrees(-y, 'N', 'S'));
       return strList;
     }
 
     /// <summary>
-    /// Parses "latitude, longitude", the order GetCoordinatesString writes.
+    /// Parses "latitude, longitude", the order GetCoordinatesString writes; y is returned in map
+    /// form (negated latitude).
     /// </summary>
     public override CoordinatesError ParseCoordinates(string coordinates, ref double x, ref double y)
     {
@@ -107,7 +117,7 @@ namespace MapEngine
       if (!lonOk) { return CoordinatesError.LongitudeError; }
       if (!latOk) { return CoordinatesError.LatitudeError; }
       x = lon;
-      y = lat;
+      y = -lat;
       return CoordinatesError.OK;
     }
 
@@ -181,8 +191,6 @@ namespace MapEngine
 
     protected CustomCoordinateTransform() { }
 
-    public string Name { get { return name; } }
-
     public unsafe string WKT
     {
       get
@@ -192,9 +200,12 @@ namespace MapEngine
       }
     }
 
+    /// <summary>
+    /// targetCS is longitude and map-form (negated) latitude.
+    /// </summary>
     public override unsafe bool ConvertCoordinatesToCurrentCS(MPoint targetCS, ref MPoint outCS)
     {
-      double x = targetCS.x, y = targetCS.y;
+      double x = targetCS.x, y = -targetCS.y;
       if (!CS_CoordinateSystem.Transform(geogrWGS84, coordinateSystem, ref x, ref y)) { return false; }
       outCS.x = x;
       outCS.y = y;
@@ -225,6 +236,7 @@ namespace MapEngine
       if (!eastOk) { return CoordinatesError.LongitudeError; }
       if (!northOk) { return CoordinatesError.LatitudeError; }
       MPoint wgs84 = new MPoint();
+      // ConvertCoordinatesToWGS84 gives the map's negated latitude.
       if (!ConvertCoordinatesToWGS84(new MPoint(east, north), ref wgs84) || !wgs84.IsValid()) { return CoordinatesError.LonAndLatError; }
       x = wgs84.x;
       y = wgs84.y;
@@ -259,22 +271,33 @@ namespace MapEngine
       if (band.Length > 1 || (band.Length == 1 && "CDEFGHJKLMNPQRSTUVWX".IndexOf(band[0]) < 0)) { return false; }
       bool south = band.Length == 1 && band[0] < 'N';
       zoneName = zoneNum.ToString() + band;
-      this.SetCurrentUTMZone(zoneNum, south);
+      this.SetCurrentUTMZone(zoneNum, !south);
       return true;
     }
 
     /// <summary>
-    /// Switches the projection to the zone; south selects the southern-hemisphere false northing.
+    /// Switches the projection to the zone; north false selects the southern-hemisphere false
+    /// northing.
     /// </summary>
-    private unsafe void SetCurrentUTMZone(int zone, bool south)
+    private unsafe void SetCurrentUTMZone(int zone, bool north)
     {
       CS_CoordinateSystem.Release(coordinateSystem);
-      coordinateSystem = CS_CoordinateSystem.CreateUTM(zone, !south);
+      coordinateSystem = CS_CoordinateSystem.CreateUTM(zone, north);
     }
   }
 
   public partial class CoordinateTransformCollection
   {
+    /// <summary>
+    /// Adds the item's definition; a text that describes no coordinate system is not added (the
+    /// count stays as it was).
+    /// </summary>
+    public unsafe void Add(ItemCT item)
+    {
+      if (this.factory == null) { this.InitializeFactory(); }
+      this.factory->AddCoordinateSystemDef(item.WKT);
+    }
+
     private unsafe void InitializeFactory()
     {
       this.factory = COGCSCoordinateSystemFactory.Create(this.fileName);

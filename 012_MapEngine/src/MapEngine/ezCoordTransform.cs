@@ -327,7 +327,8 @@ namespace MapEngine
 
     /// <summary>
     /// Computes the zone name from longitude/latitude and switches to it only when it differs.
-    /// Returns false south of -84 or outside zones 1–60.
+    /// Latitude comes in map form (negated: north is negative), so -84 is the northern limit.
+    /// Returns false north of 84 degrees or outside zones 1–60.
     /// </summary>
     private bool SetCurrentUTMZone(double coordX, double coordY)
     {
@@ -337,11 +338,11 @@ namespace MapEngine
       if (coordY >= -84.0)
       {
         int num = 0;
-        // Everything at 72 degrees and above maps to index 0, the 12-degree X band. Example: 50
-        // degrees gives (22/8) + 1 = 3, letter U.
-        if (coordY < 72.0)
+        // Everything at 72 degrees north and above maps to index 0, the 12-degree X band.
+        // Example: 50 degrees north (coordY -50) gives (30/8) = 3, letter U.
+        if (coordY > -72.0)
         {
-          num = (int)((72.0 - coordY) / 8.0) + 1;
+          num = (int)((coordY + 80.0) / 8.0);
           if (num < 0) { return false; }
         }
         if (num < letters.Length)
@@ -401,8 +402,7 @@ namespace MapEngine
           if (zoneNum >= 1 && zoneNum <= 60)
           {
             zoneName = zoneNumStr;
-            // The flag is 1 for southern latitudes despite its name; the value passed on is
-            // therefore true in the south.
+            // Map latitudes are negated, so a negative coordY is in the northern hemisphere.
             byte northernHemisphere = coordY < 0 ? (byte)1 : (byte)0;
             this.SetCurrentUTMZone(zoneNum, northernHemisphere == 1);
             return true;
@@ -729,6 +729,37 @@ namespace MapEngine
       byte result = (System.Math.Abs((coordsWGS84.x - point.x)) < 0.00001
         && System.Math.Abs((coordsWGS84.y - point.y)) < 0.00001) ? (byte)1 : (byte)0;
       return result == 1;
+    }
+
+    /// <summary>
+    /// Parses a pair of coordinate texts in the current coordinate system into a point
+    /// (longitude and map-form latitude).
+    /// </summary>
+    public static CoordinatesError ParseCoordinates(string xCoordinate, string yCoordinate, ref MPoint point)
+    {
+      return CoordinateTransformFactory.currentCT.ParseCoordinates(xCoordinate, yCoordinate, ref point.x, ref point.y);
+    }
+
+    /// <summary>
+    /// Parses a geographic longitude ("12.5W", "E12°30'").
+    /// </summary>
+    public static CoordinatesError ParseLongitude(string str, ref double longitude)
+    {
+      double x = 0, y = 0;
+      CoordinatesError err = CoordinateTransformFactory.GeographicCT.ParseCoordinates(str, "0", ref x, ref y);
+      if (err == CoordinatesError.OK) { longitude = x; }
+      return err;
+    }
+
+    /// <summary>
+    /// Parses a geographic latitude ("80N"); the value comes back in map form (negated).
+    /// </summary>
+    public static CoordinatesError ParseLatitude(string str, ref double latitude)
+    {
+      double x = 0, y = 0;
+      CoordinatesError err = CoordinateTransformFactory.GeographicCT.ParseCoordinates("0", str, ref x, ref y);
+      if (err == CoordinatesError.OK) { latitude = y; }
+      return err;
     }
 
     public static double ParseElevation(string str)
