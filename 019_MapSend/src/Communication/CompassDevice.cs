@@ -25,7 +25,7 @@ namespace MapSend.Communication
             List<string> drives = new List<string>();
             
             // Use .NET DriveInfo library to handle non-ready drives better
-            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            foreach (ProbedDrive drive in ProbedDrive.GetDrives())
             {
                 if (drive.DriveType == DriveType.Removable)
                 {
@@ -33,7 +33,7 @@ namespace MapSend.Communication
                     // That drive is skipped so that the rest can still be scanned.
                     try
                     {
-                        string driveLetter = drive.Name.Substring(0,1);
+                        string driveLetter = drive.Letter;
 
                         // Skip floppy drives:
                         if (driveLetter == "A" || driveLetter == "B") continue;
@@ -62,8 +62,8 @@ namespace MapSend.Communication
 
         protected CompassDevice(string driveName)
         {
-            // Only the first character of driveName is kept, so both "E" and "E:\\" work.
-            driveLetter = driveName.Substring(0, 1);
+            // driveName is the drive's Letter as the probe gives it ("E", or a folder posing as one).
+            driveLetter = driveName;
 
             // Open PC filesystem to read Compass GUID
             deviceGUID = CreateGUIDFromFile(driveLetter + ":\\SYS\\USBTRANS\\UNIT_ID.DAT");

@@ -265,10 +265,10 @@ namespace MapSend.Communication
 				return false;
 			}
 
-			// A RAPI device is checked through its root folder, and others through AppData. An
-			// empty or null path means the link is lost. Only the non-RAPI path restarts the
-			// search.
-			if (currentProtocol.Type == DeviceProtocol.DeviceType.RAPI)
+			// A mass storage device is checked through its root folder, and a RAPI device through
+			// AppData. An empty or null path means the link is lost. Only the RAPI path restarts
+			// the search.
+			if (currentProtocol.Type != DeviceProtocol.DeviceType.RAPI)
 			{
 				string rootFolder = currentProtocol.GetSpecialFolderPath(DeviceProtocol.SpecialFolder.RootFolder);
 				if (rootFolder == null || rootFolder.Length == 0)
@@ -352,6 +352,8 @@ namespace MapSend.Communication
 				msDevice = CompassDevice.Create();
             if (msDevice == null)
                 msDevice = TouchDevice.Create();
+            if (msDevice == null)
+                msDevice = MiniULCDevice.Create();
 			if (msDevice == null)
 				return;
 

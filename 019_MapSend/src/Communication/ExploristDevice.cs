@@ -24,14 +24,14 @@ namespace MapSend.Communication
             // Each drive is tried on its own, so a drive that is not ready or not readable is
             // skipped without stopping the scan. Drives A and B are never checked.
             List<string> DriveNames = new List<string>();
-            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            foreach (ProbedDrive drive in ProbedDrive.GetDrives())
             {
                 if (drive.DriveType != DriveType.Removable)
                     continue;
 
                 try
                 {
-                    string driveLetter = drive.Name.Substring(0, 1);
+                    string driveLetter = drive.Letter;
                     if (driveLetter == "A"||driveLetter == "B")
                         continue;       // Skip floppy drives.
 
@@ -76,7 +76,7 @@ namespace MapSend.Communication
 
         protected ExploristDevice(string driveName)
         {
-            this.driveLetter = driveName.Substring(0, 1);
+            this.driveLetter = driveName;
 
             deviceGUID = this.CreateGUIDFromFile(this.driveLetter + ":" + @"\USBTRANS\UNIT_ID.DAT");
             if (deviceGUID != null)

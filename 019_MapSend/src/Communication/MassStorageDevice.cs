@@ -300,5 +300,52 @@ namespace MapSend.Communication
         {
             Disconnect();
         }
+
+        /// <summary>
+        /// A drive as the mass storage probes see it: each drive of this machine, then the folder
+        /// named by the setting GPS_DRIVE_FOLDER, which poses as a removable drive. The units build
+        /// their paths as Letter + ":\...", so the name of that folder ends in a drive and its colon
+        /// (for example /tmp/units/E:), and its Letter is the path before that colon.
+        /// </summary>
+        protected class ProbedDrive
+        {
+            public string Name;
+            public DriveType DriveType;
+
+            /// <summary>
+            /// What the units put before ":\": "E" for "E:\", "/tmp/units/E" for "/tmp/units/E:".
+            /// A name without a colon gives its first character, as the probes took before.
+            /// </summary>
+            public string Letter
+            {
+                get
+                {
+                    int colon = Name.LastIndexOf(':');
+                    return colon > 0 ? Name.Substring(0, colon) : Name.Substring(0, 1);
+                }
+            }
+
+            public static List<ProbedDrive> GetDrives()
+            {
+                List<ProbedDrive> drives = new List<ProbedDrive>();
+                foreach (DriveInfo drive in DriveInfo.GetDrives())
+                {
+                    ProbedDrive probed = new ProbedDrive();
+                    probed.Name = drive.Name;
+                    probed.DriveType = drive.DriveType;
+                    drives.Add(probed);
+                }
+
+                string folder = Environment.GetEnvironmentVariable("GPS_DRIVE_FOLDER");
+                if (!String.IsNullOrEmpty(folder) && Directory.Exists(folder))
+                {
+                    ProbedDrive probed = new ProbedDrive();
+                    probed.Name = Path.GetFullPath(folder).TrimEnd('/', '\\');
+                    probed.DriveType = DriveType.Removable;
+                    drives.Add(probed);
+                }
+                return drives;
+            }
+        }
     }
 }

@@ -26,9 +26,9 @@ namespace MapSend.Communication
 
             List<string> foundDevices = new List<string>();
 
-            DriveInfo[] drivesInfo = DriveInfo.GetDrives();
+            List<ProbedDrive> drivesInfo = ProbedDrive.GetDrives();
 
-            foreach (DriveInfo item in drivesInfo)
+            foreach (ProbedDrive item in drivesInfo)
             {
                 if (item.DriveType == DriveType.Network)
                 {
@@ -38,7 +38,7 @@ namespace MapSend.Communication
                 // Any exception while probing a drive skips only that drive.
                 try
                 {
-                    string letter = item.Name.Substring(0, 1);
+                    string letter = item.Letter;
 
                     if (letter == "A" || letter == "B")
                     {
@@ -74,7 +74,7 @@ namespace MapSend.Communication
         /// </summary>
         protected MiniULCDevice(string driveName)
         {
-            this.driveLetter = driveName.Substring(0, 1);
+            this.driveLetter = driveName;
 
             deviceGUID = new XmlDocument();
             deviceGUID.Load(this.driveLetter + ":\\APP\\Unit.xml");
@@ -229,9 +229,9 @@ namespace MapSend.Communication
         /// </summary>
         private void FindSdCard()
         {
-            DriveInfo[] drivesInfo = DriveInfo.GetDrives();
+            List<ProbedDrive> drivesInfo = ProbedDrive.GetDrives();
 
-            foreach (DriveInfo item in drivesInfo)
+            foreach (ProbedDrive item in drivesInfo)
             {
                 try
                 {
@@ -240,7 +240,7 @@ namespace MapSend.Communication
                         continue;
                     }
 
-                    string letter = item.Name.Substring(0, 1);
+                    string letter = item.Letter;
 
                     if (letter == "A" || letter == "B")
                     {

@@ -20,13 +20,13 @@ namespace MapSend.Communication
         public static TouchDevice Create()
         {
             List<string> driveLetters = new List<string>();
-            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            foreach (ProbedDrive drive in ProbedDrive.GetDrives())
             {
                 if (drive.DriveType == System.IO.DriveType.Removable)
                 {
                     try
                     {
-                        string driveLetter = drive.Name.Substring(0, 1);
+                        string driveLetter = drive.Letter;
                         // A and B are skipped, so legacy floppy letters are never touched during
                         // the scan.
                         if (driveLetter == "A" || driveLetter == "B")
@@ -57,7 +57,7 @@ namespace MapSend.Communication
         protected TouchDevice(string driveName)
             : base()
         {
-            this.driveLetter = driveName.Substring(0, 1);
+            this.driveLetter = driveName;
             // CreateGUIDFromFile either returns a document or throws, so the final throw is
             // reached only if that ever changes.
             deviceGUID = CreateGUIDFromFile(driveLetter + ":\\SYS\\USBTRANS\\UNIT_ID.DAT");
@@ -499,13 +499,13 @@ namespace MapSend.Communication
         protected string GetSDCardDrive()
         {
             List<string> driveLetters = new List<string>();
-            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            foreach (ProbedDrive drive in ProbedDrive.GetDrives())
             {
                 if (drive.DriveType == System.IO.DriveType.Removable)
                 {
                     try
                     {
-                        string driveLetter = drive.Name.Substring(0, 1);
+                        string driveLetter = drive.Letter;
                         if (driveLetter == "A" || driveLetter == "B")
                             continue;
                         // The card keeps USBTRANS at its root, while the unit keeps it under SYS.

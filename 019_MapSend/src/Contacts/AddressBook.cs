@@ -13,7 +13,6 @@ namespace MapSend.Contacts
     using System.Runtime.InteropServices;
     using MapSend.RMP;
     using UserObjectsBase;
-    using MapSend.ActiveConnectionsBase;
 
     /// <summary>
     /// Summary description for AddressBook.
@@ -105,7 +104,7 @@ namespace MapSend.Contacts
             TreeNode addressGroup = new TreeNode(Properties.Resources.stringCommonAll);
 
             addressGroup.ImageIndex = addressGroup.SelectedImageIndex =
-            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.udtUserObject_Contact);
+            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.AddressBookContact);
 
             addressGroup.ContextMenuStrip = contextMenuTree;
 
@@ -168,7 +167,7 @@ namespace MapSend.Contacts
                 item = new ListItem();
                 item.contact = contact;
                 item.icon = mapsendContext.CommonIconsListSmall.GetIconIndex(
-                    MapEngine.UserDataType.udtUserObject_Contact, (uint)item.contact.Icon);
+                    MapEngine.UserDataType.AddressBookContact, item.contact.Icon);
                 items.Add(item);
             }
 
@@ -331,7 +330,7 @@ namespace MapSend.Contacts
                 {
                     TreeNode newNode = new TreeNode(f);
                     newNode.ImageIndex = newNode.SelectedImageIndex =
-                    mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.udtCategory_UserObject_Contact);
+                    mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.Folder);
 
                     // Any Tag that is not a ListItem marks the node as a folder.
                     newNode.Tag = Properties.Resources.stringCommonAll;
@@ -1040,7 +1039,7 @@ namespace MapSend.Contacts
 
             TreeNode node = new TreeNode(name);
             node.ImageIndex = node.SelectedImageIndex =
-            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.udtCategory_UserObject_Contact);
+            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.Folder);
 
             node.ContextMenuStrip = contextMenuTree;
 
@@ -1453,8 +1452,8 @@ namespace MapSend.Contacts
 
                 uint h = home.ID;
                 uint w = work.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.udtUserObject_Contact);
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.udtUserObject_Contact);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(homeDesc);
                 userObjects.Add(workDesc);
@@ -1469,7 +1468,7 @@ namespace MapSend.Contacts
                 //we have only home
                 mainView.GoTo(homeMPoint.x, homeMPoint.y, 1500);
                 uint h = home.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.udtUserObject_Contact);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(homeDesc);
 
@@ -1484,7 +1483,7 @@ namespace MapSend.Contacts
                 mainView.GoTo(workMPoint.x, workMPoint.y, 1500);
                 uint w = work.ID;
 
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.udtUserObject_Contact);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(workDesc);
 

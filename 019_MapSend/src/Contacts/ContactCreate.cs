@@ -7,7 +7,6 @@ namespace MapSend.Contacts
     using MapSend;
     using MapSend.CommonControls;
     using MapSend.Properties;
-    using MapSend.UserData;
     using MapSend.Utils;
     using System;
     using System.Collections.Generic;
@@ -287,7 +286,7 @@ namespace MapSend.Contacts
                     {
                         // Both markers are labelled "Name (Type)" and placed at (longitude,
                         // -latitude), the map's y convention.
-                        this.mapsendContext.UserObjectsManager.AddUserObject(this.contact, OperationsForEqualObjects.ForbidAdd);
+                        this.mapsendContext.UserObjectsManager.AddUserObject(this.contact, OperationsForEqualObjects.Skip);
                         AddressCachedData data = new AddressCachedData(this.contact.NameOrCompany + " (" + this.homeAddress.Type + ")", this.contact.Icon, new MPoint(this.homeAddress.Longitude, -this.homeAddress.Latitude), this.contact.HomeAddress.ID);
                         this.mapsendContext.MapEngine.GetUserDataDisplayContainer().Add(data, true);
                         AddressCachedData by = new AddressCachedData(this.contact.NameOrCompany + " (" + this.workAddress.Type + ")", this.contact.Icon, new MPoint(this.workAddress.Longitude, -this.workAddress.Latitude), this.contact.WorkAddress.ID);

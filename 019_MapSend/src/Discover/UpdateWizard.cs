@@ -11,7 +11,7 @@ using System.Net.Sockets;
 using System.IO;
 using System.Collections.Generic;
 
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Communication;
 using MapSend.Properties;
 

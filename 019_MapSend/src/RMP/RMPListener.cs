@@ -7,7 +7,6 @@ using MapSend.DigitalGlobe;
 using MapSend.Communication.GarminService;
 using MapSend.Reports;
 using MapSend.Properties;
-using MapSend.Communication.CurrentDevice;
 
 namespace MapSend.RMP
 {

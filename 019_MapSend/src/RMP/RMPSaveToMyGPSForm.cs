@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using DevComponents.DotNetBar;
 using System.IO;
 using MapSend.Utils;

@@ -7,8 +7,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using ImportExportGS;
-
 namespace MapSend.UserProfile
 {
     public class UserProfilesList
@@ -331,11 +329,11 @@ namespace MapSend.UserProfile
             {
                 case EInputFormat.SFP:
                 case EInputFormat.XML:
-                case EInputFormat.GPX:
+                case EInputFormat.IF_GPX_XML_W_R_T:
                 case EInputFormat.TRL:
-                case EInputFormat.PCX:
+                case EInputFormat.IF_GARMIN_PCX5_W_R_T:
                 case EInputFormat.RSD:
-                case EInputFormat.KML:
+                case EInputFormat.IF_GOOGLE_KML_W_R_T:
                 case EInputFormat.MM_MOD:
                     return true;
             }
