@@ -2,8 +2,6 @@ namespace MapSend.GroundSpeakAPI {
     using System.Diagnostics;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     public partial class LiveClient : System.ServiceModel.ClientBase<ILive>, ILive {
         
         public void GetUsersCacheCountsAsync(GetUsersCacheCountsRequest request, object userState) {

@@ -92,13 +92,13 @@ namespace MapSend.GroundSpeakAPI
 		/// </summary>
 		private void OnGetYourUserProfileCompleted(object state)
 		{
-			// When fw is null the completion, including any error, is dropped without notice.
-			if ((this.fw != null))
+			// When no handler is attached the completion, including any error, is dropped without notice.
+			if ((this.GetYourUserProfileCompleted != null))
 			{
 				// Results is null when the call failed or was cancelled; Error and Cancelled then
 				// carry the outcome.
 				InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-				this.fw(this, new GetYourUserProfileCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+				this.GetYourUserProfileCompleted(this, new GetYourUserProfileCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
 			}
 		}
 		
@@ -132,8 +132,8 @@ namespace MapSend.GroundSpeakAPI
 		/// <summary>
 		/// The members from here on repeat the GetYourUserProfile pattern for image upload,
 		/// trackable logs, bookmark lists and cache status. Only the request type, the response
-		/// type and the field checked before reporting (fx, fy, fz, ga, gb) differ. As above, a
-		/// completion is silently dropped when that field is null.
+		/// type and the event raised differ. As above, a
+		/// completion is silently dropped when no handler is attached.
 		/// </summary>
 		public UploadImageResponse UploadImageToGeocacheLog(UploadImageToGeocacheLogRequest request)
 		{
@@ -167,10 +167,10 @@ namespace MapSend.GroundSpeakAPI
 		
 		private void OnUploadImageToGeocacheLogCompleted(object state)
 		{
-			if ((this.fx != null))
+			if ((this.UploadImageToGeocacheLogCompleted != null))
 			{
 				InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-				this.fx(this, new UploadImageToGeocacheLogCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+				this.UploadImageToGeocacheLogCompleted(this, new UploadImageToGeocacheLogCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
 			}
 		}
 		
@@ -229,10 +229,10 @@ namespace MapSend.GroundSpeakAPI
 		
 		private void OnCreateTrackableLogCompleted(object state)
 		{
-			if ((this.fy != null))
+			if ((this.CreateTrackableLogCompleted != null))
 			{
 				InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-				this.fy(this, new CreateTrackableLogCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+				this.CreateTrackableLogCompleted(this, new CreateTrackableLogCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
 			}
 		}
 		
@@ -291,10 +291,10 @@ namespace MapSend.GroundSpeakAPI
 		
 		private void OnGetBookmarkListByGuidCompleted(object state)
 		{
-			if ((this.fz != null))
+			if ((this.GetBookmarkListByGuidCompleted != null))
 			{
 				InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-				this.fz(this, new GetBookmarkListByGuidCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+				this.GetBookmarkListByGuidCompleted(this, new GetBookmarkListByGuidCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
 			}
 		}
 		
@@ -357,10 +357,10 @@ namespace MapSend.GroundSpeakAPI
 		
 		private void OnAddGeocachesToBookmarkListCompleted(object state)
 		{
-			if ((this.ga != null))
+			if ((this.AddGeocachesToBookmarkListCompleted != null))
 			{
 				InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-				this.ga(this, new AddGeocachesToBookmarkListCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+				this.AddGeocachesToBookmarkListCompleted(this, new AddGeocachesToBookmarkListCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
 			}
 		}
 		
@@ -419,10 +419,10 @@ namespace MapSend.GroundSpeakAPI
 		
 		private void OnGetGeocacheStatusCompleted(object state)
 		{
-			if ((this.gb != null))
+			if ((this.GetGeocacheStatusCompleted != null))
 			{
 				InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-				this.gb(this, new GetGeocacheStatusCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+				this.GetGeocacheStatusCompleted(this, new GetGeocacheStatusCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
 			}
 		}
 		

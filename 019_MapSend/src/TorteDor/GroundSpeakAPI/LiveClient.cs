@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Web.Services;
 
-namespace TorteDor.GroundSpeakAPI
+namespace MapSend.GroundSpeakAPI
 {
     public partial class LiveClient : System.ServiceModel.ClientBase<ILive>, ILive
     {
