@@ -21,6 +21,7 @@ using MapSend.UserProfile;
 using MapSend.Utils;
 using mgnUds;
 using Resources = MapSend.Properties.Resources;
+using Geocache = UserObjectsBase.Geocache;
 
 namespace MapSend
 {
