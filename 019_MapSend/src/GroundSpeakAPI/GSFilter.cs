@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using UserObjectsBase;
-using Projections;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
@@ -12,7 +11,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using DevComponents.DotNetBar;
-using GroundSpeakAPIWebService = MapSend.GroundSpeakAPIWebService;
+using GroundSpeakAPIWebService = MapSend.GroundSpeakAPI.GroundSpeakAPIWebService;
 using UserProfile = MapSend.UserProfile;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -308,7 +307,7 @@ namespace MapSend.GroundSpeakAPI
 		//Получить очередной порцию данных поиска в памяти
 		private void LocalSearchPartDownloadComplete(List<UserObjectsBase.Geocache> partCaches)
 		{
-			PartCachesDownloadComplete(partCaches, new List<Waypoint>(), OperationsForEqualObjects.UpdateOld);
+			PartCachesDownloadComplete(partCaches, new List<Waypoint>(), OperationsForEqualObjects.Skip);
 		}
 
 		//закончен поиск в памяти получаем сообшение
@@ -407,7 +406,7 @@ namespace MapSend.GroundSpeakAPI
 				foreach (long l in longList)
 				{
 					temp = GetContainerSizeByContainerId(l);
-					if (geocache.Container.ToLower() == temp.ToLower())	//Сравниваем нижние регистры т.к. если Other-другой может не совпасть                           
+					if (geocache.ContainerText.ToLower() == temp.ToLower())	//Сравниваем нижние регистры т.к. если Other-другой может не совпасть                           
 					{
 						find = true;
 						break;
@@ -587,7 +586,7 @@ namespace MapSend.GroundSpeakAPI
 				}
 			}
 
-			PartCachesDownloadComplete(partCaches, partWaypoints, OperationsForEqualObjects.UpdateNew);
+			PartCachesDownloadComplete(partCaches, partWaypoints, OperationsForEqualObjects.Replace);
 
 			//если есть необходимость получаем следующие данные
 			if ((geocaches.Count == maxDownloadPartCount) && (downloadCount < maxDownloadCount))

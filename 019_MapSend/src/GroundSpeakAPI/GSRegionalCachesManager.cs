@@ -6,7 +6,6 @@ using System.ServiceModel;
 using DevComponents.DotNetBar;
 using UserObjectsBase;
 using MapEngine;
-using MapSendCommonTools;
 
 namespace MapSend.GroundSpeakAPI
 {

@@ -106,7 +106,7 @@ namespace MapSend.GroundSpeakAPI
 
             if (webCache.ContainerType != null)
                 if (webCache.ContainerType.ContainerTypeName != null)
-                    geocache.Container = webCache.ContainerType.ContainerTypeName;
+                    geocache.ContainerText = webCache.ContainerType.ContainerTypeName;
             if (webCache.LongDescription != null) geocache.LongDescription = webCache.LongDescription;
             if (webCache.ShortDescription != null) geocache.ShortDescription = webCache.ShortDescription;
             if (webCache.PlacedBy != null) geocache.PlacedBy = webCache.PlacedBy;
@@ -120,13 +120,13 @@ namespace MapSend.GroundSpeakAPI
                     log.foundDate = wl.VisitDate;
                     if (wl.LogType != null)
                         if (wl.LogType.WptLogTypeName != null)
-                            log.type = wl.LogType.WptLogTypeName;
+                            log.Type = wl.LogType.WptLogTypeName;
                     if (wl.Finder != null)
                     {
                         if (wl.Finder.UserName != null)
                             log.finderText = wl.Finder.UserName;
                         if ((wl.Finder.Id != null) && (wl.Finder.Id != null))
-                            log.finderId = (int)wl.Finder.Id.Value;
+                            log.finderId = wl.Finder.Id.Value.ToString();
                     }
                     if (wl.LogText != null) log.text = wl.LogText;
                     log.textEncoded = wl.LogIsEncoded;
@@ -139,7 +139,7 @@ namespace MapSend.GroundSpeakAPI
                 {
                     GeocacheAttribute attr = new GeocacheAttribute();
                     // The service's on/off flag becomes inc 1 or 0.
-                    attr.id = wa.AttributeTypeID;
+                    attr.attributeID = wa.AttributeTypeID;
                     if (wa.IsOn)
                         attr.inc = 1;
                     else

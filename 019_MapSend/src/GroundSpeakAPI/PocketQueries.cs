@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using DevComponents.DotNetBar;
 using System.Windows.Forms;
-using MGN.WIN.VantagePoint;
-using VPInterfaceWrapper;
-using PenUserObjects;
 
 namespace MapSend.GroundSpeakAPI
 {
@@ -104,7 +101,7 @@ namespace MapSend.GroundSpeakAPI
 							mapsendContext.UserObjectsManager.DefaultSource = Properties.Resources.stringPocketQueries + "\\" + theData.Name;
 							foreach (string theFilename in theFilenames)
 							{
-								mapsendContext.ImportData(theFilename, ImportExportConverter.EInputFormat.GeocachingLoc, null);
+								mapsendContext.ImportData(theFilename, ImportExportConverter.EInputFormat.IF_GPX_XML_W_R_T, null);
 							}
 							mapsendContext.UserObjectsManager.DefaultSource = "";
 						}

@@ -82,11 +82,11 @@ namespace MapSend.GroundSpeakAPI
                     }
                     // A cache or waypoint already in the user's data is replaced by the downloaded
                     // one.
-                    mapsendContext.UserObjectsManager.AddUserObject(gcWpt, OperationsForEqualObjects.OverwriteObject);
+                    mapsendContext.UserObjectsManager.AddUserObject(gcWpt, OperationsForEqualObjects.Replace);
                     List<UserObjectsBase.Waypoint> additionalWpts = GroundSpeakAPIWebService.GetAdditionalWaypointsByWebCache(geocache);
                     foreach (UserObjectsBase.Waypoint wpt in additionalWpts)
                     {
-                            mapsendContext.UserObjectsManager.AddUserObject(wpt, OperationsForEqualObjects.OverwriteObject);
+                            mapsendContext.UserObjectsManager.AddUserObject(wpt, OperationsForEqualObjects.Replace);
                     }
                 }
             }            
