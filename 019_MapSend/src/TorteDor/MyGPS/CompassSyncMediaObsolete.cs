@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 
-using TorteDor.Multimedia;
-using TorteDor.Utils;
+using MapSend.Multimedia;
+using MapSend.Utils;
 
-namespace TorteDor.MyGPS
+namespace MapSend.MyGPS
 {
     public class CompassSyncMediaObsolete
     {
-        public CompassSyncMediaObsolete(TorteDorContext context,
+        public CompassSyncMediaObsolete(MapSendContext context,
                                         CompassUserDataManagerObsolete compassDataMan)
         {
             this.context = context;
@@ -31,7 +31,7 @@ namespace TorteDor.MyGPS
         {
             // Only the Waypoints media folder is considered, so only waypoint bindings are
             // restored.
-            string folder = TorteDor.Communication.CurrentDevice.Device.GetSpecialFolderPath(TorteDor.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
+            string folder = MapSend.Communication.CurrentDevice.Device.GetSpecialFolderPath(MapSend.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
             if (!Directory.Exists(folder))
                 return;
             foreach (GPXObjectInfo info in oldObjects.Items)
@@ -47,8 +47,8 @@ namespace TorteDor.MyGPS
                             // each binding is saved before the next one is added.
                             XmlDocument doc = new XmlDocument();
                             doc.Load(newGpxFile);
-                            GPXParser.AddMediaToUserObj(doc, info.Type, info.Name, fileName, false, null, true);
-                            GPXParser.SafeWriteXML(doc, newGpxFile);
+                            MapSend.Utils.GPXParser.AddMediaToUserObj(doc, info.Type, info.Name, fileName, false, null, true);
+                            MapSend.Utils.GPXParser.SafeWriteXML(doc, newGpxFile);
                         }
                     }
             }
@@ -111,7 +111,7 @@ namespace TorteDor.MyGPS
             {
                 if (info.Type == MapEngine.UserDataType.Waypoint)
                     result.Items.Add(info);
-                else if (info.Type == MapEngine.UserDataType.Image)
+                else if (info.Type == MapEngine.UserDataType.Media)
                 {
                     // Unbound images are still counted, with their weight, in the caller's totals
                     // even though they are left out of the result and never copied.
@@ -154,9 +154,9 @@ namespace TorteDor.MyGPS
                     // finishes first.
                     if (abort) return CompassSynchronizationObsolete.SynchResult.Aborted;
 
-                    if (info.Type == MapEngine.UserDataType.Image)
+                    if (info.Type == MapEngine.UserDataType.Media)
                     {
-                        string localWaypointMediaFolder = TorteDor.Communication.CurrentDevice.Device.GetSpecialFolderPath(TorteDor.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
+                        string localWaypointMediaFolder = MapSend.Communication.CurrentDevice.Device.GetSpecialFolderPath(MapSend.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
                         if (!Directory.Exists(localWaypointMediaFolder))
                             Directory.CreateDirectory(localWaypointMediaFolder);
                         string fileName = localWaypointMediaFolder + info.Name;
@@ -189,7 +189,7 @@ namespace TorteDor.MyGPS
             {
                 // The IOException text is kept only while a device is still connected. Any other
                 // failure returns UnknownError and leaves ErrorMessage empty.
-                if (TorteDor.Communication.CurrentDevice.Device != null)
+                if (MapSend.Communication.CurrentDevice.Device != null)
                     errMessage = e.Message;
                 return CompassSynchronizationObsolete.SynchResult.UnknownError;
             }
@@ -207,7 +207,7 @@ namespace TorteDor.MyGPS
                 {
                     if (abort) return CompassSynchronizationObsolete.SynchResult.Aborted;
 
-                    if (info.Type == MapEngine.UserDataType.Image)
+                    if (info.Type == MapEngine.UserDataType.Media)
                     {
                         // The target folder depends on the media type, and it is created on first
                         // use.
@@ -246,7 +246,7 @@ namespace TorteDor.MyGPS
             CompassUserDataManagerObsolete.EnumerateResult res;
             try
             {
-                root = TorteDor.Communication.CurrentDevice.Device.GetSpecialFolderPath(TorteDor.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
+                root = MapSend.Communication.CurrentDevice.Device.GetSpecialFolderPath(MapSend.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
                 if (!Directory.Exists(root))
                     return CompassSynchronizationObsolete.SynchResult.OK;
             }
@@ -337,11 +337,11 @@ namespace TorteDor.MyGPS
             // add media to the user object
             XmlDocument doc = new XmlDocument();
             doc.Load(gpxFileName);
-            bool res = GPXParser.AddMediaToUserObj(doc, userObj.Type, objName, mediaFileName, false, null, true);
+            bool res = MapSend.Utils.GPXParser.AddMediaToUserObj(doc, userObj.Type, objName, mediaFileName, false, null, true);
             if (res)
             {
                 // matches, so write changes to the disk
-                GPXParser.SafeWriteXML(doc, gpxFileName);
+                MapSend.Utils.GPXParser.SafeWriteXML(doc, gpxFileName);
 
                 // schedule updating our cache (IMPORTANT: remember we're modifying cache objects pulled by user object name, 
                 // so SOLE attached media objects may become obsolete!)
@@ -366,7 +366,7 @@ namespace TorteDor.MyGPS
                                                   GPXObjectsList compassObjsAfterSync)
         {
             // compose media path
-            string multimediaFolder = TorteDor.Communication.CurrentDevice.Device.GetSpecialFolderPath(TorteDor.Communication.DeviceProtocol.SpecialFolder.Multimedia);
+            string multimediaFolder = MapSend.Communication.CurrentDevice.Device.GetSpecialFolderPath(MapSend.Communication.DeviceProtocol.SpecialFolder.Multimedia);
             string geocacheFolder = multimediaFolder + @"\Geocaches\";
             string waypointFolder = multimediaFolder + @"\Waypoints\";
 
@@ -413,7 +413,7 @@ namespace TorteDor.MyGPS
 
             // match local attached media files to objects
             foreach (GPXObjectInfo info in compassObjectsToSync.Items)
-                if (info.Type != MapEngine.UserDataType.Image &&
+                if (info.Type != MapEngine.UserDataType.Media &&
                     info.udsObject.attachedMedia != null &&
                     info.udsObject.attachedMedia.Count > 0)
                 {
@@ -459,7 +459,7 @@ namespace TorteDor.MyGPS
             return CompassSynchronizationObsolete.SynchResult.OK;
         }
 
-        private TorteDorContext context;
+        private MapSendContext context;
 
         private UserObjectsList     VPObjectsToSync;
         private GPXObjectsList      compassObjectsToSync;
