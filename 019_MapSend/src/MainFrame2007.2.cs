@@ -7,7 +7,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Rendering;
 using MSPLibrary;
 using MapSend.Utils;
-using MapSend.Library;
+using ImportExportUI;
 using MapSend.RMP;
 using MapSend.Discover;
 using Resources = MapSend.Properties.Resources;
@@ -99,7 +99,7 @@ namespace MapSend
                 {
                     // GuessFileFormat may throw on an unreadable file; any exception leaves
                     // isTopoGenieFile false, so the .tpo file is treated as map data.
-                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.TopoGenieTPO;
+                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.IF_NATIONAL_GEOGRAPHIC_TPO_W_R_T;
                 }
                 catch { }
             }
@@ -114,9 +114,9 @@ namespace MapSend
             // A format the current profile does not accept is downgraded to Unknown, so it is
             // reported as invalid rather than imported.
             if (!UserProfile.CurrentProfile.IsValidFileFormat(format))
-                format = ImportExportConverter.EInputFormat.Unknown;
+                format = ImportExportConverter.EInputFormat.IF_UNKNOWN;
             // TOP is rejected alongside Unknown even when the profile accepts it.
-            if ((format == ImportExportConverter.EInputFormat.Unknown) || (format == ImportExportConverter.EInputFormat.TOP))
+            if ((format == ImportExportConverter.EInputFormat.IF_UNKNOWN) || (format == ImportExportConverter.EInputFormat.TOP))
                 return OpenDataType.InvalidData;
             return OpenDataType.UserData;
         }
@@ -147,7 +147,7 @@ namespace MapSend
             {
                 try
                 {
-                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.TopoGenieTPO;
+                    isTopoGenieFile = ImportExportConverter.ImportExport.GuessFileFormat(fileName) == ImportExportConverter.EInputFormat.IF_NATIONAL_GEOGRAPHIC_TPO_W_R_T;
                 }
                 catch { }
             }
@@ -161,7 +161,7 @@ namespace MapSend
                 {
                     switchToMap = false;
                 }
-                LayerBase newLayer = mapsendContext.AddMap(fileName, switchToMap, true, ref errReport);
+                MapEngine.MapInfo newLayer = mapsendContext.AddMap(fileName, switchToMap, true, ref errReport);
                 // Listeners are notified only when AddMap returns a layer. A failed load leaves
                 // errReport filled but shows nothing here.
                 if (newLayer != null)
@@ -504,16 +504,16 @@ namespace MapSend
         {
             // This is raised when the measure system changes, so the unit click handlers only set
             // the value and the check marks follow from here.
-            buttonItemPreferencesUnitsMetric.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.Metric;
+            buttonItemPreferencesUnitsMetric.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.METRIC;
             buttonItemPreferencesUnitsUS.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.US;
-            buttonItemPreferencesUnitsNauticalMeters.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NauticalMeters;
-            buttonItemPreferencesUnitsNauticalFeet.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NauticalFeet;
+            buttonItemPreferencesUnitsNauticalMeters.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NAUTICAL_MT;
+            buttonItemPreferencesUnitsNauticalFeet.Checked = MapEngine.MeasureSystem.CurrentMeasureSystem == MapEngine.MeasureEnum.NAUTICAL_US;
         }
 
 
         private void buttonItemPreferencesUnitsMetric_Click(object sender, EventArgs e)
         {
-            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.Metric;
+            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.METRIC;
         }
 
         private void buttonItemPreferencesUnitsUS_Click(object sender, EventArgs e)
@@ -523,12 +523,12 @@ namespace MapSend
 
         private void buttonItemPreferencesUnitsNauticalMeters_Click(object sender, EventArgs e)
         {
-            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NauticalMeters;
+            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NAUTICAL_MT;
         }
 
         private void buttonItemPreferencesUnitsNauticalFeet_Click(object sender, EventArgs e)
         {
-            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NauticalFeet;
+            MapEngine.MeasureSystem.CurrentMeasureSystem = MapEngine.MeasureEnum.NAUTICAL_US;
         }
 
 
