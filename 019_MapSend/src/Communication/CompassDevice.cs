@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 
-using DeviceProtocol;
 
 #endregion
 
@@ -165,7 +164,7 @@ namespace MapSend.Communication
         /// Tracks can be exported from the device but are not in the import list, so tracks are
         /// never written back to it.
         /// </summary>
-        public override List<DeviceSupportedType> CanExportDataTypes
+        public override DeviceSupportedType[] CanExportDataTypes
         {
             get
             {
@@ -174,10 +173,10 @@ namespace MapSend.Communication
                 types.Add(DeviceSupportedType.Geocache);
                 types.Add(DeviceSupportedType.Track);
                 types.Add(DeviceSupportedType.Media);
-                return types;
+                return types.ToArray();
             }
         }
-        public override List<DeviceSupportedType> CanImportDataTypes
+        public override DeviceSupportedType[] CanImportDataTypes
         {
             get
             {
@@ -185,7 +184,7 @@ namespace MapSend.Communication
                 types.Add(DeviceSupportedType.Waypoint);
                 types.Add(DeviceSupportedType.Geocache);
                 types.Add(DeviceSupportedType.Media);
-                return types;
+                return types.ToArray();
             }
         }
 

@@ -126,6 +126,7 @@ namespace MapSend.Communication
             Routes,
             Tracks,
             AddressBook,
+            Trips,
         }
         public class UDSDBLocation
         {

@@ -10,6 +10,7 @@ namespace MapSend.Communication
         Route,
         Track,
         Contact,
-        Media
+        Media,
+        Trip
     }
 }

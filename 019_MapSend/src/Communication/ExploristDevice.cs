@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using DeviceProtocol;
 using MapSend.Properties;
 using System.Windows.Forms;
-using ProgressBarEx;
 
 
 namespace MapSend.Communication

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using System.IO;
-using DeviceProtocol;
 
 namespace MapSend.Communication
 {
@@ -202,7 +201,7 @@ namespace MapSend.Communication
             get { return true; }
         }
 
-        public override List<DeviceSupportedType> CanExportDataTypes
+        public override DeviceSupportedType[] CanExportDataTypes
         {
             get
             {
@@ -211,9 +210,9 @@ namespace MapSend.Communication
                 // replaces ID. After that overwrite ID holds four serial characters, so this test
                 // depends on what those characters are.
                 if (ID == "163" || ID == "0163")
-                    return new List<DeviceSupportedType> { DeviceSupportedType.Trip };
+                    return new DeviceSupportedType[] { DeviceSupportedType.Trip };
 
-                return new List<DeviceSupportedType>{
+                return new DeviceSupportedType[]{
                     DeviceSupportedType.Waypoint,
                     DeviceSupportedType.Geocache,
 		            DeviceSupportedType.Route,
@@ -223,15 +222,15 @@ namespace MapSend.Communication
             }
         }
 
-        public override List<DeviceSupportedType> CanImportDataTypes
+        public override DeviceSupportedType[] CanImportDataTypes
         {
             get
             {
                 string ID = deviceGUID.SelectSingleNode(@"/ValnotixGPS/ID").InnerText;
                 if (ID == "163" || ID == "0163")
-                    return new List<DeviceSupportedType> { DeviceSupportedType.Trip };
+                    return new DeviceSupportedType[] { DeviceSupportedType.Trip };
 
-                return new List<DeviceSupportedType>{
+                return new DeviceSupportedType[]{
                     DeviceSupportedType.Waypoint,
                     DeviceSupportedType.Geocache,
 		            DeviceSupportedType.Route,

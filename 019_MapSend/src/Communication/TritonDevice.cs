@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RAPIWrapper;
-using DeviceProtocol;
 using System.Xml;
 
 namespace MapSend.Communication
@@ -196,7 +195,7 @@ namespace MapSend.Communication
         {
             get
             {
-                return new DeviceSupportedType[] {DeviceSupportedType.None, DeviceSupportedType.Geocache, DeviceSupportedType.Route,
+                return new DeviceSupportedType[] {DeviceSupportedType.Waypoint, DeviceSupportedType.Geocache, DeviceSupportedType.Route,
 					                               DeviceSupportedType.Track, DeviceSupportedType.Media};
             }
         }
@@ -205,7 +204,7 @@ namespace MapSend.Communication
         {
             get
             {
-                return new DeviceSupportedType[] { DeviceSupportedType.None, DeviceSupportedType.Geocache, DeviceSupportedType.Route,
+                return new DeviceSupportedType[] { DeviceSupportedType.Waypoint, DeviceSupportedType.Geocache, DeviceSupportedType.Route,
 					                               DeviceSupportedType.Track, DeviceSupportedType.Media};
             }
         }
