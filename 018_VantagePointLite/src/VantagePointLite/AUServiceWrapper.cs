@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Xml;
-using VantagePointLite.BELNOTIAService;
+using MapSend.AUService;
 using VantagePointLite.Properties;
 
 namespace VantagePointLite
@@ -11,13 +11,13 @@ namespace VantagePointLite
     /// </summary>
     public class AUServiceWrapper
     {
-        private VantagePointLite.BELNOTIAService.Service service;
+        private MapSend.AUService.AUService service;
         /// <summary>
         /// Initializes
         /// </summary>
         public AUServiceWrapper()
         {
-            service = new Service();
+            service = new AUService();
             if (service == null)
                 return;
             service.Url = "http://updates.example/vantagePoint/Service.asmx";

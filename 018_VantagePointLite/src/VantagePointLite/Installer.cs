@@ -238,7 +238,7 @@ namespace VantagePointLite
                     return false;
                 }
             }
-            symlink =  Application.StartupPath + "\\Update.exe";
+            symlink =  Path.Combine(Application.StartupPath, "Update.exe");
 
             if (isVPLite) {
                 if (File.Exists(updateDir + "\\Update.exe")){
@@ -288,7 +288,7 @@ namespace VantagePointLite
             upArgs += " " + "\"" + pathOnDevice + "\"";
             ProcessStartInfo startInfo ;
             
-            string symlink = Application.StartupPath + "\\MapUpdate.exe";
+            string symlink = Path.Combine(Application.StartupPath, "MapUpdate.exe");
             if (File.Exists(updateDir + "\\SpecMapUpdate.exe")) {
 
                 symlink = updateDir + "\\SpecMapUpdate.exe";

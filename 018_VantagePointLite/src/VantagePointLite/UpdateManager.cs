@@ -496,8 +496,8 @@ namespace VantagePointLite
 
             // If the connection fails, only the desktop software is checked. deviceGUID keeps the
             // last connected device because the check only overwrites it with a non-null GUID.
-            XmlDocument gui = (data.status == ConnectionResult.Success) ? data.gpsGUID : null;
-            List<MapGUIDInfo> MapsGUIDs = (data.status == ConnectionResult.Success) ? data.mapsGUIDs : null;
+            XmlDocument gui = (data.status == ConnectionResult.ConnectedSuccessfully) ? data.gpsGUID : null;
+            List<MapGUIDInfo> MapsGUIDs = (data.status == ConnectionResult.ConnectedSuccessfully) ? data.mapsGUIDs : null;
 
             LookForUpdateResult res = CheckUpdatesAvailability(gui, MapsGUIDs);
             if (res == LookForUpdateResult.Available)
