@@ -78,6 +78,10 @@ namespace VantagePointLite
             toolStripMenuItemCheckAutomatically.Checked = updateManager.CheckAutomatically;
         }
 
+        /// <summary>
+        /// The window is hidden once Application.Run has shown it (minimized); under Mono a form
+        /// that is never shown gets no timer ticks.
+        /// </summary>
         private void MainForm_Shown(object sender, EventArgs e)
         {
             Hide();
