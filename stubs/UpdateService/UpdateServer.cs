@@ -128,6 +128,8 @@ namespace UpdateService
             XmlNode id = call.SelectSingleNode("s:GUID/*/ID", ns);
             XmlDocument package = id == null ? null : FindNewestPackage(id.InnerText.Trim());
             XmlDocument answer = MakeAnswer(package, response, "http://" + context.Request.Url.Authority + "/");
+            Console.WriteLine("{0} {1}: {2}", call.LocalName, id == null ? "(no ID)" : id.InnerText.Trim(),
+                package == null ? "no update" : "version " + VersionOf(package));
 
             context.Response.ContentType = "text/xml; charset=utf-8";
             using (XmlWriter writer = XmlWriter.Create(context.Response.OutputStream, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))

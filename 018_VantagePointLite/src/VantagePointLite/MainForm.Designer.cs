@@ -85,6 +85,8 @@ namespace VantagePointLite
             this.Name = "MainForm";
             this.ShowInTaskbar = false;
             this.Text = "VantagePointLiteMainForm";
+            this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
+            this.Shown += new System.EventHandler(this.MainForm_Shown);
             this.contextMenuStrip.ResumeLayout(false);
             this.ResumeLayout(false);
 

@@ -78,9 +78,13 @@ namespace VantagePointLite
             toolStripMenuItemCheckAutomatically.Checked = updateManager.CheckAutomatically;
         }
 
-        protected override void SetVisibleCore(bool value)
+        /// <summary>
+        /// The window is hidden once Application.Run has shown it (minimized); under Mono a form
+        /// that is never shown gets no timer ticks.
+        /// </summary>
+        private void MainForm_Shown(object sender, EventArgs e)
         {
-            base.SetVisibleCore(false);
+            Hide();
         }
 
         private void updateManager_UpdateAvailable(object sender, UpdateAvailableEventArgs e)
