@@ -3,7 +3,7 @@ using System;
 namespace MapEngine
 {
     /// <summary>
-    /// Each value is a distinct bit, so types combine with OR; the next free bit is 32768.
+    /// Each value is a distinct bit, so types combine with OR; the next free bit is 65536.
     /// </summary>
     [Flags]
     public enum UserDataType
@@ -22,6 +22,8 @@ namespace MapEngine
         Folder = 8192,
         Media = 2048,
         AddressBookContact = 1024,
-        Trip = 16384
+        Trip = 16384,
+        /// <summary>The icon of the position on the moving map (019's icon lists).</summary>
+        MovingMap = 32768
     }
 }
