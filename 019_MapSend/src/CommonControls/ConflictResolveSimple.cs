@@ -6,7 +6,6 @@ using UserObjectsBase;
 using MapEngine;
 using MapSend.CommonControls;
 using MapSend.Utils;
-using MapSend.service;
 using mgnUds;
 using System.Drawing;
 using MapSend.Properties;

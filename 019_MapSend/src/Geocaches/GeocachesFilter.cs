@@ -45,7 +45,7 @@ namespace MapSend.Geocaches
                 // entries in the array.
                 string[] containingArr = containing.Trim().Split(new Char[] { ' ', ',' });
                 bool showDisabled = false;
-                if (!UDSAccess.IsGeoCacheMatch(cache, containingArr, out showDisabled))
+                if (!UDSAccess.IsGeoCacheMatch(cache, containingArr, ref showDisabled))
                 {
                     return false;
                 }

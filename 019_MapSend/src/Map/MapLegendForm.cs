@@ -130,7 +130,7 @@ namespace MapSend.Map
                 mapInfo = container.At(i);
                 if (mapInfo.active)
                 {
-                    uint regionsQty = mapInfo.regions_qty;
+                    uint regionsQty = (uint)mapInfo.regions_qty;
                     for (uint j = 0; j < regionsQty; j++)
                     {
                         uint layersQty = manager.GetLayersQtyInMap(absMapPos);
@@ -146,15 +146,15 @@ namespace MapSend.Map
 
                                 switch (layerInfo.ObjType)
                                 {
-                                    case ObjectType.GeoLine:
+                                    case ObjectType.Chain:
                                         mnemonicsVector = this.actual_mnemonics[MapSkinObjectType.Line];
                                         break;
 
-                                    case ObjectType.GeoArea:
+                                    case ObjectType.Area:
                                         mnemonicsVector = this.actual_mnemonics[MapSkinObjectType.Area];
                                         break;
 
-                                    case ObjectType.GeoPoint:
+                                    case ObjectType.Point:
                                         mnemonicsVector = this.actual_mnemonics[MapSkinObjectType.Point];
                                         break;
 
@@ -186,7 +186,7 @@ namespace MapSend.Map
 
         /// <summary>
         /// Line, Area and Point show only the skin mnemonics present in active maps. Shield shows
-        /// every skin mnemonic. Poi and Route add nothing, so the "POIs" group stays empty.
+        /// every skin mnemonic. POI (and any other type) adds nothing, so the "POIs" group stays empty.
         /// </summary>
         void FillListWithObjects(MapSkinObjectType type)
         {
@@ -211,8 +211,7 @@ namespace MapSend.Map
                     isActualListUsed = false;
                     break;
 
-                case MapSkinObjectType.Poi:
-                case MapSkinObjectType.Route:
+                case MapSkinObjectType.POI:
                     return;
                 
                 default:

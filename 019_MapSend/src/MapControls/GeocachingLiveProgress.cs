@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using MapEngine;
 using MapSend.Properties;
-using ImportExport;
 using MapSend.GroundSpeakAPI;
 using DevComponents.DotNetBar;
-using MapSendCommonTools;
 
 namespace MapSend.MapControls
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using MapSend.Utils;
-using MSP;
 
 
 namespace MapSend.Multimedia

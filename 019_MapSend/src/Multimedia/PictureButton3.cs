@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.Utils;
-using MapSend.Utils.GIS;
 using UserObjectsBase;
 using MapSend.CommonControls;
 using MapSend.Properties;

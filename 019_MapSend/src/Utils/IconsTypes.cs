@@ -88,72 +88,72 @@ namespace MapSend.Utils
 
 		public static void CorrectLogType(GeocacheLog gcLog)
 		{
-			string type = gcLog.type;
+			string type = gcLog.Type;
 			// Matching is case-insensitive, and any unrecognized type, including the legacy
 			// "note", is stored as "Write note".
 			switch (type.ToLower())
 			{
 				case "archive (show)":
-					gcLog.type = "Archive (show)";
+					gcLog.Type = "Archive (show)";
 					break;
 				case "attended":
-					gcLog.type = "Attended";
+					gcLog.Type = "Attended";
 					break;
 				case "didn't find it":
 				case "not found":
-					gcLog.type = "Didn't find it";
+					gcLog.Type = "Didn't find it";
 					break;
 				case "enable listing":
-					gcLog.type = "Enable Listing";
+					gcLog.Type = "Enable Listing";
 					break;
 				case "found it":
-					gcLog.type = "Found it";
+					gcLog.Type = "Found it";
 					break;
 				case "needs archived":
-					gcLog.type = "Needs Archived";
+					gcLog.Type = "Needs Archived";
 					break;
 				case "needs maintenance":
-					gcLog.type = "Needs Maintenance";
+					gcLog.Type = "Needs Maintenance";
 					break;
 				case "owner maintenance":
-					gcLog.type = "Owner Maintenance";
+					gcLog.Type = "Owner Maintenance";
 					break;
 				case "post reviewer note":
-					gcLog.type = "Post Reviewer Note";
+					gcLog.Type = "Post Reviewer Note";
 					break;
 				case "publish":
-					gcLog.type = "Publish";
+					gcLog.Type = "Publish";
 					break;
 				case "retract":
-					gcLog.type = "Retract";
+					gcLog.Type = "Retract";
 					break;
 				case "tb grabbed":
-					gcLog.type = "TB grabbed";
+					gcLog.Type = "TB grabbed";
 					break;
 				case "tb placed":
-					gcLog.type = "TB placed";
+					gcLog.Type = "TB placed";
 					break;
 				case "tb retrieved":
-					gcLog.type = "TB retrieved";
+					gcLog.Type = "TB retrieved";
 					break;
 				case "temporarily disable listing":
-					gcLog.type = "Temporarily Disable Listing";
+					gcLog.Type = "Temporarily Disable Listing";
 					break;
 				case "update coordinates":
-					gcLog.type = "Update Coordinates";
+					gcLog.Type = "Update Coordinates";
 					break;
 				case "webcam photo taken":
-					gcLog.type = "Webcam Photo Taken";
+					gcLog.Type = "Webcam Photo Taken";
 					break;
 				case "will attend":
-					gcLog.type = "Will attend";
+					gcLog.Type = "Will attend";
 					break;
 				case "write note":
 				case "note":
-					gcLog.type = "Write note";
+					gcLog.Type = "Write note";
 					break;
 				default:
-					gcLog.type = "Write note";
+					gcLog.Type = "Write note";
 					break;
 			}
 		}
@@ -179,7 +179,7 @@ namespace MapSend.Utils
 
 		public static bool IsWaypointTypeSupported(string type)
 		{
-			return (UserObjectsBase.Utils.GetWaypointType(type) != null);
+			return (UserObjectsBase.Utils.GetWaypointType(type, false) != null);
 		}
 
 		/// <summary>

@@ -179,7 +179,7 @@ namespace MapSend.Utils
 			PointF point = new PointF((float)pos.x, (float)pos.y);
 			wp.Latitude = -pos.y;
 			wp.Longitude = pos.x;
-			int el = (int)TopDataAccess.GetElevation(point);
+			int el = (int)TopDataAccess.GetElevation(new List<PointF> { point })[0];
 			wp.Elevation = el;
 			wp.time = DateTime.Now;
 

@@ -357,6 +357,23 @@ namespace MapSend.Utils
             return null;
         }
         
+        /// <summary>
+        /// A waypoint of a store of a unit by name (strict: any case, else through the name index);
+        /// the lookup of UDSAccessOld.
+        /// </summary>
+        public static mgnCUdsWayPoint GetWaypointByName(mgnUdsContext udsContext, string name, bool strict)
+        {
+            return UDSAccessOld.GetWaypointByName(udsContext, name, strict);
+        }
+
+        /// <summary>
+        /// A route of a store of a unit by name; the lookup of UDSAccessOld.
+        /// </summary>
+        public static mgnCUdsRoute GetRouteByName(mgnUdsContext udsContext, string name)
+        {
+            return UDSAccessOld.GetRouteByName(udsContext, name);
+        }
+
 		public static Route GetRouteByName(UserObjectsManager userObjectsManager, string name)
 		{
 			foreach (Route r in userObjectsManager.Routes)
@@ -973,6 +990,30 @@ namespace MapSend.Utils
                 }
             }
         }
+        /// <summary>
+        /// The first free "VP1", "VP2", ... for the waypoint name of a geocache: no geocache uses
+        /// it as waypoint name or as cache id.
+        /// </summary>
+        public static string GetDefaultGeocacheID(UserObjectsManager userObjectsManager)
+        {
+            for (int i = 1; ; i++)
+            {
+                string def = "VP" + i.ToString();
+                if (UDSAccess.CheckWaypointName(userObjectsManager, def, null) && UDSAccess.CheckGeocacheID(userObjectsManager, def))
+                {
+                    return def;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The same for a store of a unit (UDSAccessOld holds the store's lookups).
+        /// </summary>
+        public static string GetDefaultGeocacheID(mgnUdsContext udsContext)
+        {
+            return UDSAccessOld.GetDefaultGeocacheID(udsContext);
+        }
+
         public static string GetDefaultGeocacheIDInt(UserObjectsManager userObjectsManager)
         {
             while (true)
@@ -1112,7 +1153,7 @@ namespace MapSend.Utils
 
 			switch (type)
 			{
-			case UserDataType.UDT_WAYPOINT:			
+			case UserDataType.Waypoint:			
 				foreach (Waypoint w in userObjectsManager.Waypoints)
 				{
 					if (IsWayPointMatch(w, words, ref isFullNameMatch))
@@ -1129,7 +1170,7 @@ namespace MapSend.Utils
 				}
 				break;			
 
-			case UserDataType.UDT_GEOCACHE:			
+			case UserDataType.Geocache:			
 				foreach (Geocache g in userObjectsManager.Geocaches)
 				{
 					if (IsGeoCacheMatch(g, words, ref isFullNameMatch ))
@@ -1146,7 +1187,7 @@ namespace MapSend.Utils
 				}
 				break;
 
-			case UserDataType.UDT_ROUTE:
+			case UserDataType.Route:
 				foreach (Route r in userObjectsManager.Routes)
 				{
 					if (IsRouteMatch(r, words, ref isFullNameMatch ))
@@ -1163,7 +1204,7 @@ namespace MapSend.Utils
 				}
 				break;
 
-			case UserDataType.UDT_TRACK:
+			case UserDataType.Track:
 				foreach (Track t in userObjectsManager.Tracks)
 				{
 					if (IsTrackMatch(t, words, ref isFullNameMatch ))
@@ -1180,7 +1221,7 @@ namespace MapSend.Utils
 				}
 				break;
 
-			case UserDataType.UDT_MULTIMEDIA:
+			case UserDataType.Media:
 				foreach (Media m in userObjectsManager.MediaList)
 				{
 					if (IsMediaMatch(m, words, ref isFullNameMatch ))
@@ -1243,7 +1284,7 @@ namespace MapSend.Utils
 				if (log.logID != "VPID")
 					continue;
 
-				if (log.type == "")
+				if (log.Type == "")
 					continue;
 
 				if (log.foundDate == DateTime.MinValue)
@@ -1251,7 +1292,7 @@ namespace MapSend.Utils
 
 				// The first VPID log with a recognised type decides the result. A log of type "not
 				// attempted" doesn't match any case, so the search continues past it.
-				switch (log.type.ToLower())
+				switch (log.Type.ToLower())
 				{
 				case "found it":
 				case "needs maintenance":
@@ -1270,10 +1311,10 @@ namespace MapSend.Utils
 				if (log.logID != "VPID")
 					continue;
 
-				if (log.type == "")
+				if (log.Type == "")
 					continue;
 
-				switch (log.type.ToLower())
+				switch (log.Type.ToLower())
 				{
 				case "found it":
 					return FoundStatus.Found;
@@ -1325,10 +1366,10 @@ namespace MapSend.Utils
 				if (log.logID != "VPID")
 					continue;
 
-				if (log.type == "")
+				if (log.Type == "")
 					continue;
 
-				switch (log.type.ToLower())
+				switch (log.Type.ToLower())
 				{
 				case "found it":
 					return true;
@@ -1453,16 +1494,16 @@ namespace MapSend.Utils
 			}
 
 			if (foundStatus == FoundStatus.NotFound)
-				VPLog.type = "didn't find it";
+				VPLog.Type = "didn't find it";
 
 			if (foundStatus == FoundStatus.NotAttempted)
-				VPLog.type = "not attempted";
+				VPLog.Type = "not attempted";
 
 			if (foundStatus == FoundStatus.NeedsMaintenance)
-				VPLog.type = "needs maintenance";
+				VPLog.Type = "needs maintenance";
 
 			if (foundStatus == FoundStatus.Found)
-				VPLog.type = "found it";
+				VPLog.Type = "found it";
 
 			VPLog.foundDate = date;
 
@@ -1561,7 +1602,7 @@ namespace MapSend.Utils
 				// reloading the file adds no duplicates.
 				foreach (GeocacheLog log in cache.Logs)
 				{
-					if (log.foundDate == date && log.type == status && log.text == text)
+					if (log.foundDate == date && log.Type == status && log.text == text)
 					{
 						return false;
 					}
@@ -1569,7 +1610,7 @@ namespace MapSend.Utils
 
 				GeocacheLog VPLog = CreateLog(cache);
 				VPLog.foundDate = date;
-				VPLog.type = status;
+				VPLog.Type = status;
 				VPLog.text = text;
 				VPLog.logID = "VPID";
 				VPLog.finderText = "User";
@@ -1608,9 +1649,9 @@ namespace MapSend.Utils
 		public static GeocacheLog CreateLog(Geocache cache)
 		{
 			GeocacheLog l = new GeocacheLog();
-			l.finderId = -1;
+			l.finderId = "-1";
 			l.logID = UDSAccess.GetDefaultLogID(cache);
-			l.type = "Found it";
+			l.Type = "Found it";
 			l.foundDate = DateTime.Now;
 			cache.AddLog(l);
 			return l;
@@ -1729,7 +1770,7 @@ namespace MapSend.Utils
 				fields.Add(obj.GeocacheType);
 			}
 
-			fields.Add(Utils.CorrectContainerName(obj));
+			fields.Add(UserObjectsBase.Utils.CorrectContainerName(obj));
 
 			if (obj.Hint != "")
 			{
@@ -1889,17 +1930,17 @@ namespace MapSend.Utils
         {
             switch (type)
             {
-                    case UserDataType.UDT_GEOCACHE:
+                    case UserDataType.Geocache:
                         return Properties.Resources.stringUDSGeocache;
-                    case UserDataType.UDT_ROUTE:
+                    case UserDataType.Route:
                         return Properties.Resources.stringUDSRoute;
-                    case UserDataType.UDT_MULTIMEDIA:
+                    case UserDataType.Media:
                         return Properties.Resources.stringUDSMultimedia;
-                    case UserDataType.UDT_TRACK:
+                    case UserDataType.Track:
                         return Properties.Resources.stringUDSTrack;
-                    case UserDataType.UDT_WAYPOINT:
+                    case UserDataType.Waypoint:
                         return Properties.Resources.stringUDSWaypoint;
-                    case UserDataType.UDT_POI:
+                    case UserDataType.UserPOI:
                         return Properties.Resources.stringUDSUserPOI;
             }
 

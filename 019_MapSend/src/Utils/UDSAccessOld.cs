@@ -6,8 +6,6 @@ using DevComponents.DotNetBar;
 using mgnUds;
 using MapSend.Properties;
 using System.IO;
-using VPGeocaching;
-using MapEngine.UserDataRes;
 
 namespace MapSend.Utils
 {
@@ -776,7 +774,7 @@ namespace MapSend.Utils
                                 lResult2.Add(new UserObjectHolder(obj));
                     }
                     break;
-                case MapEngine.UserDataType.Multimedia://mediafile
+                case MapEngine.UserDataType.Media://mediafile
                     mediaList = udsContext.MultiMedia();
                     foreach (mgnCUdsMultiMedia obj in mediaList)
                     {
@@ -1241,7 +1239,7 @@ namespace MapSend.Utils
             }
 
             newLog.SeqNo = seqNo + 1;
-            newLog.FinderID = -1;
+            newLog.FinderID = "-1";
             newLog.LogID = GetDefaultLogID(context, cache);
             newLog.Type = "Found it";
             // Defaults are overwritten by callers that know the real type and date.
@@ -1730,7 +1728,7 @@ namespace MapSend.Utils
             {
                 case MapEngine.UserDataType.Geocache: return Resources.stringUDSGeocache;
                 case MapEngine.UserDataType.Route: return Resources.stringUDSRoute;
-                case MapEngine.UserDataType.Multimedia: return Resources.stringUDSMultimedia;
+                case MapEngine.UserDataType.Media: return Resources.stringUDSMultimedia;
                 case MapEngine.UserDataType.Track: return Resources.stringUDSTrack;
                 case MapEngine.UserDataType.Waypoint: return Resources.stringUDSWaypoint;
                 case MapEngine.UserDataType.UserPOI: return Resources.stringUDSUserPOI;
