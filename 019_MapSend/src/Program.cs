@@ -63,6 +63,10 @@ namespace MapSend
                 return;
             }
 
+            // The service addresses (Data\UrlSettings.xml) replace the built-in ones before any
+            // service is asked.
+            MapSend.Utils.URLSettings.Load();
+
             MainFrame2007 mainFrame = new MainFrame2007();
             // The window disposes itself when the 3-D device or the user data cannot be set up.
             if (mainFrame.IsDisposed)
