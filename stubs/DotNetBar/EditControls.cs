@@ -146,6 +146,13 @@ namespace DevComponents.DotNetBar.Controls
 				Style = value == eProgressItemType.Marquee ? ProgressBarStyle.Marquee : ProgressBarStyle.Blocks;
 			}
 		}
+
+		/// <summary>A value beyond the range shows as an empty or a full bar (it does not throw).</summary>
+		public new int Value
+		{
+			get { return base.Value; }
+			set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
+		}
 	}
 
 	/// <summary>A slider (track bar).</summary>
