@@ -1452,8 +1452,8 @@ namespace MapSend.Contacts
 
                 uint h = home.ID;
                 uint w = work.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(homeDesc);
                 userObjects.Add(workDesc);
@@ -1468,7 +1468,7 @@ namespace MapSend.Contacts
                 //we have only home
                 mainView.GoTo(homeMPoint.x, homeMPoint.y, 1500);
                 uint h = home.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(homeDesc);
 
@@ -1483,7 +1483,7 @@ namespace MapSend.Contacts
                 mainView.GoTo(workMPoint.x, workMPoint.y, 1500);
                 uint w = work.ID;
 
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(workDesc);
 
