@@ -274,7 +274,7 @@ namespace MapSend
                                 break;
                             case ParameterType.Longitude:
                                 if (CoordinatesConvertor.ParseLongitude(value, ref val) !=
-                                    CoordinatesError.NoError)
+                                    CoordinatesError.OK)
                                 {
                                     return false;
                                 }
@@ -287,7 +287,7 @@ namespace MapSend
                                 break;
                             case ParameterType.Latitude:
                                  if (CoordinatesConvertor.ParseLatitude(value, ref val) !=
-                                    CoordinatesError.NoError)
+                                    CoordinatesError.OK)
                                 {
                                     return false;
                                 }

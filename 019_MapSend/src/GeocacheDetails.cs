@@ -331,7 +331,7 @@ namespace MapSend
 			else
 			{
 				GeocacheCachedData gdata = new GeocacheCachedData(geoCache, 
-					UserDataOrigin.UserInformation, UDSObjectPart.storage);
+					UserDataOrigin.LocalUDSData, UDSObjectPart.Full);
 				mapsendContext.MapEngine.GetUserDataDisplayContainer().Add(gdata, true);
 			}
 			// add to recent places

@@ -343,12 +343,12 @@ namespace MapSend
         {
             // Only user-owned waypoints, geocaches and geo areas become route nodes; anything else
             // is ignored silently.
-            if (userObject.orig != UserDataOrigin.UDO_USER)
+            if (userObject.orig != UserDataOrigin.LocalUDSData)
                 return;
 
-            if (userObject.type != UserDataType.UDT_WAYPOINT &&
-                userObject.type != UserDataType.UDT_GEOCACHE &&
-                userObject.type != UserDataType.UDT_GEO_AREA)
+            if (userObject.type != UserDataType.Waypoint &&
+                userObject.type != UserDataType.Geocache &&
+                userObject.type != UserDataType.AddressBookContact)
                 return;
 
             MapSend.Planner.RouteVpt newVpt = new MapSend.Planner.RouteVpt(routeVpts);

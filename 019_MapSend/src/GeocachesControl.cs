@@ -231,7 +231,7 @@ namespace MapSend
             listItem.geocache.visible = true;
 
             GeocacheCachedData gcUOD = new GeocacheCachedData(listItem.geocache,
-              UserDataOrigin.UD_Standard, UDSObjectPart.UDSObjParam);
+              UserDataOrigin.LocalUDSData, UDSObjectPart.Full);
             udc.Add(gcUOD, false);
           }
           // When the filter names a target folder, every matching cache is moved there.

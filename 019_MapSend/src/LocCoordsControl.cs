@@ -63,7 +63,7 @@ namespace MapSend
 			// slot. The order matters: each box takes the old spot of the one above it before that
 			// one moves.
 			if (CoordinateTransformFactory.currentCT.Type
-						!= MapEngine.CoordinateTransformType.MTCT_UTM)
+						!= MapEngine.CoordinateTransformType.UTM)
 			{
 				this.textBoxXUTMZone.Visible = false;
 				this.Height -= (this.textBoxXLat.Top - this.textBoxXUTMZone.Top);
@@ -130,7 +130,7 @@ namespace MapSend
 			// Outside geographic mode, the lat and lon boxes swap both position and tab order. The
 			// fields and start values keep their names.
 			if (CoordinateTransformFactory.currentCT.Type
-								!= CoordinateTransformType.MTCT_GEOGRAPHIC)
+								!= CoordinateTransformType.Geographic)
 			{
 				Point p = textBoxXLat.Location;
 				textBoxXLat.Location = this.textBoxXLon.Location;
@@ -196,16 +196,16 @@ namespace MapSend
 				MapEngine.MPoint pt = new MPoint();
 				CoordinatesError err = MapEngine.CoordinatesConvertor.ParseCoordinates(
 					textBoxXLon.Text.Replace('°', ' '),	textBoxXLat.Text.Replace('°', ' '), ref pt);
-				if (err != CoordinatesError.CE_NONE)
+				if (err != CoordinatesError.OK)
 				{
 					if (CoordinateTransformFactory.currentCT.Type
-								== CoordinateTransformType.MTCT_GEOGRAPHIC)
+								== CoordinateTransformType.Geographic)
 					{
-						if(err == CoordinatesError.CE_WRONG_LATITUDE || err == CoordinatesError.CE_BOTH_WRONG)
+						if(err == CoordinatesError.LatitudeError || err == CoordinatesError.LonAndLatError)
 						{
 							throw new LocControlException(Resources.stringCoordsErrWrongLat);
 						}
-						else if (err == CoordinatesError.CE_WRONG_LONGITUDE)
+						else if (err == CoordinatesError.LongitudeError)
 						{
 							throw new LocControlException(Resources.stringCoordsErrWrongLong);
 						}
@@ -215,11 +215,11 @@ namespace MapSend
 						// Outside geographic mode, longitude errors are reported as easting and
 						// latitude errors as northing. CE_BOTH_WRONG reports only the first of the
 						// two.
-						if (err == CoordinatesError.CE_WRONG_LONGITUDE || err == CoordinatesError.CE_BOTH_WRONG)
+						if (err == CoordinatesError.LongitudeError || err == CoordinatesError.LonAndLatError)
 						{
 							throw new LocControlException(Resources.stringCoordsErrWrongEast);
 						}
-						else if (err == CoordinatesError.CE_WRONG_LATITUDE)
+						else if (err == CoordinatesError.LatitudeError)
 						{
 							throw new LocControlException(Resources.stringCoordsErrWrongNorth);
 						}
@@ -233,7 +233,7 @@ namespace MapSend
 				// The typed zone must match the zone computed from the parsed point, compared
 				// case-insensitively.
 				if (CoordinateTransformFactory.currentCT.Type
-						== CoordinateTransformType.MTCT_UTM)
+						== CoordinateTransformType.UTM)
 				{
 					List<string> info = CoordinateTransformFactory.currentCT.GetCoordinatesInfo(pt.x, pt.y);
 
@@ -316,14 +316,14 @@ namespace MapSend
 						textBoxXLon.Text.Replace('°', ' '), textBoxXLat.Text.Replace('°', ' '), ref pt);
 
 					if (CoordinateTransformFactory.currentCT.Type 
-							== CoordinateTransformType.MTCT_GEOGRAPHIC)
+							== CoordinateTransformType.Geographic)
 					{
-						if (err == CoordinatesError.CE_WRONG_LATITUDE || err == CoordinatesError.CE_BOTH_WRONG)
+						if (err == CoordinatesError.LatitudeError || err == CoordinatesError.LonAndLatError)
 						{
 							textBoxXLat.Focus();
 							return;
 						}
-						else if (err == CoordinatesError.CE_WRONG_LONGITUDE)
+						else if (err == CoordinatesError.LongitudeError)
 						{
 							textBoxXLon.Focus();
 							return;
@@ -331,12 +331,12 @@ namespace MapSend
 					}
 					else
 					{
-						if (err == CoordinatesError.CE_WRONG_LONGITUDE || err == CoordinatesError.CE_BOTH_WRONG)
+						if (err == CoordinatesError.LongitudeError || err == CoordinatesError.LonAndLatError)
 						{
 							textBoxXLon.Focus();
 							return;
 						}
-						else if (err == CoordinatesError.CE_WRONG_LATITUDE)
+						else if (err == CoordinatesError.LatitudeError)
 						{
 							textBoxXLat.Focus();
 							return;

@@ -130,8 +130,8 @@ namespace MapSend
 
             // Local and utility objects are looked up by id in the context's own stores; cached
             // objects come from the cache; any other origin shows nothing and returns false.
-            if (userObjectDescr.orig == UserDataOrigin.UDS_LOCAL ||
-                    userObjectDescr.orig == UserDataOrigin.UDS_UTILITY)
+            if (userObjectDescr.orig == UserDataOrigin.LocalUDSData ||
+                    userObjectDescr.orig == UserDataOrigin.WebData)
             {
                 if ((UserObjectType)userObjectDescr.type == UserObjectType.Media)
                 {
@@ -153,7 +153,7 @@ namespace MapSend
                 }
             }
             else
-                if (userObjectDescr.orig == UserDataOrigin.UDS_CACHE)
+                if (userObjectDescr.orig == UserDataOrigin.RemoteUDSData)
                 {
 
                     UDSCachedData cachedData = mapsendContext.GetUDSCachedData(userObjectDescr);

@@ -132,12 +132,12 @@ namespace MapSend
         /// </summary>
         private void onMapPositionChanged(object sender, MapEngine.MapPositionChangedEventArgs e)
         {
-            if (e.State != MapEngine.MapPositionChangedState.Idle)
+            if (e.State != MapEngine.MapPositionChangedState.Other)
             {
                 // Сбросить центр поворота.
                 l.pos.Invalidate();
             }
-            if (e.State != MapEngine.MapPositionChangedState.AccelerationAnimationInProgress)
+            if (e.State != MapEngine.MapPositionChangedState.Scroll)
             {
                 continuousScrollVec = PointF.Empty;
                 continuousScrollTimer.Stop();
@@ -179,24 +179,24 @@ namespace MapSend
                     MapSend.Multimedia.MediaContainer.MediaItem item = mapsendContext.MediaContainer.MediaItems[(int)objectsInfo[0].userObjectDesc.id];
                     return System.IO.Path.GetFileName(item.name);
                 }
-                else if (objectsInfo[0].userObjectDesc.type == UserDataType.Address)
+                else if (objectsInfo[0].userObjectDesc.type == UserDataType.AddressBookContact)
                 {
                     // Временное хранение UDS контакт
                     UserObjectsBase.Contact contact = mapsendContext.UserObjectsManager.GetContactByAddressID(objectsInfo[0].userObjectDesc.id);
                     UserObjectsBase.Address address = mapsendContext.UserObjectsManager.GetAddress(objectsInfo[0].userObjectDesc.id);
                     return contact.NameOrCompany + " (" + address.Type + ")";
                 }
-                else if (objectsInfo[0].userObjectDesc.type == UserDataType.Ballon)
+                else if (objectsInfo[0].userObjectDesc.type == UserDataType.Balloon)
                 {
                     return mapsendContext.Balloons.GetBalloon(objectsInfo[0].userObjectDesc).GetObjectName();
                 }
-                else if (objectsInfo[0].userObjectDesc.orig == UserDataOrigin.External || 
-							objectsInfo[0].userObjectDesc.orig == UserDataOrigin.Online)
+                else if (objectsInfo[0].userObjectDesc.orig == UserDataOrigin.LocalUDSData || 
+							objectsInfo[0].userObjectDesc.orig == UserDataOrigin.WebData)
                 {
                     UserObjectHolder objectHolder = mapsendContext.GetObjectHolder(objectsInfo[0].userObjectDesc);
                     return objectHolder.NameUI;
                 }
-                else if (objectsInfo[0].userObjectDesc.orig == UserDataOrigin.Cached)
+                else if (objectsInfo[0].userObjectDesc.orig == UserDataOrigin.RemoteUDSData)
                 {
                     UDSCachedData UDSObj = mapsendContext.GetUDSCachedData(objectsInfo[0].userObjectDesc);
                     if (UDSObj != null) 
@@ -446,7 +446,7 @@ namespace MapSend
                     return;
                 }
 
-                if (mapsendContext.MapEngine.ActiveMapMode == MapMode.Plane)
+                if (mapsendContext.MapEngine.ActiveMapMode == MapMode.Normal)
                 {
                     mainMapView.InputListener = new RotateListener(mainMapView, mapsendContext, e.Location);
                 }
@@ -475,18 +475,18 @@ namespace MapSend
             {
                 if (objectsInfo[i].userObjectDesc != null)
                 {
-                    if (objectsInfo[i].userObjectDesc.orig != UserDataOrigin.Cached )
+                    if (objectsInfo[i].userObjectDesc.orig != UserDataOrigin.RemoteUDSData )
                     {
                         // Because of short-circuiting, GetObjectHolder is reached only for types
                         // other than Address and Media.
-                        if (objectsInfo[i].userObjectDesc.type == UserDataType.Address || 
+                        if (objectsInfo[i].userObjectDesc.type == UserDataType.AddressBookContact || 
                             objectsInfo[i].userObjectDesc.type == UserDataType.Media ||
 							mapsendContext.GetObjectHolder(objectsInfo[i].userObjectDesc).Initialized)
                         {
                             infoObject.Add(objectsInfo[i]);
                         }
                     }
-                    else if (objectsInfo[i].userObjectDesc.orig == UserDataOrigin.Cached)
+                    else if (objectsInfo[i].userObjectDesc.orig == UserDataOrigin.RemoteUDSData)
                     {
                         UDSCachedData UDSObj = mapsendContext.GetUDSCachedData(objectsInfo[i].userObjectDesc);
                         if (UDSObj != null)
@@ -510,8 +510,8 @@ namespace MapSend
                     // Смотрим, содержится ли в infoObject один объект, если да, то определяем его тип.
                     if (infoObject[0].userObjectDesc != null)
                     {
-                        if (infoObject[0].userObjectDesc.type == UserDataType.Address
-                            && infoObject[0].userObjectDesc.orig == UserDataOrigin.External)
+                        if (infoObject[0].userObjectDesc.type == UserDataType.AddressBookContact
+                            && infoObject[0].userObjectDesc.orig == UserDataOrigin.LocalUDSData)
                         {
                             UserObjectsBase.Contact contact = mapsendContext.UserObjectsManager.GetContactByAddressID(
                                 infoObject[0].userObjectDesc.id);
@@ -521,7 +521,7 @@ namespace MapSend
                             openObjectInfoForm = false;
                         }
                         else if (infoObject[0].userObjectDesc.type == UserDataType.Geocache &&
-								 infoObject[0].userObjectDesc.orig != UserDataOrigin.Cached)
+								 infoObject[0].userObjectDesc.orig != UserDataOrigin.RemoteUDSData)
                         {
                             UserObjectHolder objectHolder = mapsendContext.GetObjectHolder(infoObject[0].userObjectDesc);
                             if (objectHolder.Geocache != null)
@@ -539,7 +539,7 @@ namespace MapSend
                             }
                         }
                         else if (infoObject[0].userObjectDesc.type == UserDataType.Waypoint &&
-                                infoObject[0].userObjectDesc.orig == UserDataOrigin.External)
+                                infoObject[0].userObjectDesc.orig == UserDataOrigin.LocalUDSData)
                         {
                             UserObjectsBase.Waypoint waypoint = UDSAccess.GetWaypointByID(mapsendContext.UserObjectsManager,
                                 infoObject[0].userObjectDesc.id);

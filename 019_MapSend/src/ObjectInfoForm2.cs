@@ -182,13 +182,13 @@ namespace MapSend
             {
                 if (this.userAndPOIObjects[i].userObjectDesc != null)
                 {
-                    if (this.userAndPOIObjects[i].userObjectDesc.type == UserDataType.Media && this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.VP)
+                    if (this.userAndPOIObjects[i].userObjectDesc.type == UserDataType.Media && this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.LocalUDSData)
                     {
                         // The descriptor id is used directly as an index into MediaItems.
                         MediaItem media = context.MediaContainer.MediaItems[(int)this.userAndPOIObjects[i].userObjectDesc.id];
                         AddMedia(media, this.userAndPOIObjects[i].userObjectDesc.orig);
                     }
-                    else if ((this.userAndPOIObjects[i].userObjectDesc.type == UserDataType.Contact) && this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.VP)
+                    else if ((this.userAndPOIObjects[i].userObjectDesc.type == UserDataType.AddressBookContact) && this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.LocalUDSData)
                     {
                         // The same id is used both to find the contact that owns the address and
                         // to fetch the address itself.
@@ -196,8 +196,8 @@ namespace MapSend
                         UserObjectsBase.Address address = context.UserObjectsManager.GetAddress(this.userAndPOIObjects[i].userObjectDesc.id);
                         AddContact(contact, address, this.userAndPOIObjects[i].userObjectDesc.orig);
                     }
-                    else if (this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.VP ||
-                             this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.GeocachingLive &&
+                    else if (this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.LocalUDSData ||
+                             this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.WebData &&
                              this.userAndPOIObjects[i].userObjectDesc.type == UserDataType.Geocache)
                     {
                         // Objects whose holder cannot be created are left out of the tree.
@@ -211,7 +211,7 @@ namespace MapSend
                             // ignore if UDSObject holder cannot be created
                         }
                     }
-                    else if (this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.GPS)
+                    else if (this.userAndPOIObjects[i].userObjectDesc.orig == UserDataOrigin.RemoteUDSData)
                     {
                         var holder = context.GetUDSCachedData(this.userAndPOIObjects[i].userObjectDesc);
                         AddUserObject(holder, this.userAndPOIObjects[i].userObjectDesc.orig);
@@ -262,7 +262,7 @@ namespace MapSend
 
                 // Live geocaches go into the Geocaching Live subfolder, while the others sit
                 // directly in the Geocache folder.
-                if (origin == UserDataOrigin.GeocachingLive)
+                if (origin == UserDataOrigin.WebData)
                 {
                     GetFolder("Geocaching Live").Nodes.Add(n);
                 }
@@ -315,7 +315,7 @@ namespace MapSend
             info.contact = contact;
             info.address = address;
 
-            int iconIndex = this.iconsImageList.GetIconIndex(UserDataType.Contact, contact.Icon);
+            int iconIndex = this.iconsImageList.GetIconIndex(UserDataType.AddressBookContact, contact.Icon);
 
             TreeNode n = new TreeNode(contact.NameOrCompany + " (" + address.Type + ")", iconIndex, iconIndex);
             n.Tag = info;
@@ -400,7 +400,7 @@ namespace MapSend
             else if (folderName == "MapPOI")
             {
                 nodeText = Resources.stringPOIPOIs;
-                iconIndex = this.iconsImageList.GetIconIndex(UserDataType.POI, "All");
+                iconIndex = this.iconsImageList.GetIconIndex(UserDataType.MapPOI, "All");
             }
             else if (folderName == "Waypoint")
             {
@@ -415,7 +415,7 @@ namespace MapSend
             else if (folderName == "Contact")
             {
                 nodeText = Resources.stringUDSContacts;
-                iconIndex = this.iconsImageList.GetIconIndex(UserDataType.Contact);
+                iconIndex = this.iconsImageList.GetIconIndex(UserDataType.AddressBookContact);
             }
             else if (folderName == "Route")
             {
@@ -476,13 +476,13 @@ namespace MapSend
                 if (mnem == UInt32.MaxValue)
                 {
                     string szIconName = Common.GetPOIIconNameByGroup(poiHolder.GetGroupName());
-                    return this.iconsImageList.GetIconIndex(UserDataType.POI, szIconName);
+                    return this.iconsImageList.GetIconIndex(UserDataType.MapPOI, szIconName);
                 }
                 else
                 {
                     // With the skin active, the decimal mnemonic id is the icon key in the image
                     // list.
-                    return this.iconsImageList.GetIconIndex(UserDataType.POI, mnem.ToString());
+                    return this.iconsImageList.GetIconIndex(UserDataType.MapPOI, mnem.ToString());
                 }
             }
             else
@@ -504,7 +504,7 @@ namespace MapSend
                     }
                 }
 
-                return this.iconsImageList.GetIconIndex(UserDataType.POI, szIconName);
+                return this.iconsImageList.GetIconIndex(UserDataType.MapPOI, szIconName);
             }
         }
 
@@ -541,7 +541,7 @@ namespace MapSend
             }
 
             // The GPS location row is appended after the attributes so it is always the last row.
-            if (origin == UserDataOrigin.GPS)
+            if (origin == UserDataOrigin.RemoteUDSData)
             {
                 ListViewItem li = new ListViewItem(new string[] { Resources.stringObjInfoLocation + " ", Resources.stringGPSReceiver });
                 this.listViewInfo.Items.Add(li);
@@ -594,7 +594,7 @@ namespace MapSend
                 }
             }
             
-            if (origin == UserDataOrigin.GPS)
+            if (origin == UserDataOrigin.RemoteUDSData)
             {
                 ListViewItem li = new ListViewItem(new string[] { Resources.stringObjInfoLocation + " ", Resources.stringGPSReceiver});
                 this.listViewInfo.Items.Add(li);
@@ -958,7 +958,7 @@ namespace MapSend
                         if (userInfo != null)
                         {
                             // Objects read from the GPS receiver are never opened for editing.
-                            if (userInfo.origin != UserDataOrigin.GPS)
+                            if (userInfo.origin != UserDataOrigin.RemoteUDSData)
                             {
                                 if (userInfo.userObjectHolder != null)
                                 {
@@ -1018,7 +1018,7 @@ namespace MapSend
                 {
                     // The holder is reselected with VP origin whatever its origin was, and the
                     // tree's highlighted node is not changed to match it.
-                    SelectUserObj(curSelectedUdsObj, UserDataOrigin.VP);
+                    SelectUserObj(curSelectedUdsObj, UserDataOrigin.LocalUDSData);
                 }
             }
         }

@@ -378,7 +378,7 @@ namespace MapSend
             li.Tag = in_list_item;
             li.Group = GetGroup(in_list_item);
 
-            li.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.UDTRoute, "");
+            li.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Route, "");
 
             return li;
         }
@@ -449,7 +449,7 @@ namespace MapSend
             UserObjectHolder uoh = ph.userObj;
 
             //if uo is not saved to UDS skip it or uo is geocache and we don't need geocaches
-            if ((uoh != null) && (uoh.Initialized) && (uoh.Type == UserDataType.UDTGeocache) && ((comboBoxExPointsSelect.SelectedItem == comboItemNoGeocaches)))
+            if ((uoh != null) && (uoh.Initialized) && (uoh.Type == UserDataType.Geocache) && ((comboBoxExPointsSelect.SelectedItem == comboItemNoGeocaches)))
                 return null;
 
             ListViewItem li = new ListViewItem();
@@ -463,13 +463,13 @@ namespace MapSend
                 if (ph.maneuverType >= 0)
             {
                 li.Text = StreetRouteControl.GetManeuverName((EManeuverNo)ph.maneuverType);
-                li.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.UDTManeuver, 
+                li.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Maneuver, 
                     StreetRouteControl.GetManeuverIconName((EManeuverNo)ph.maneuverType));
             }
             else
             {
                 li.Text = Resources.DefaultViaPointName;
-                li.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.UDTWayPoint, "");
+                li.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Waypoint, "");
             }
 
             li.SubItems.Add(MeasureSystem.GetDistanceString(distance));

@@ -126,7 +126,7 @@ namespace MapSend
 				{
 					ListViewItem newItem = new ListViewItem(addresses[i].GetObjectName());
 					newItem.Tag = addresses[i];
-					newItem.ImageIndex = context.CommonIconsListSmall.GetIconIndex(UserDataType.EKT_Address, "House");
+					newItem.ImageIndex = context.CommonIconsListSmall.GetIconIndex(UserDataType.AddressBookContact, "House");
 					// Groups are looked up by the key given in the first loop. An address whose
 					// category has no group is dropped and not counted in totalFound.
 					newItem.Group = listViewAddresses.Groups[addresses[i].GetCategoryName()];
@@ -161,17 +161,17 @@ namespace MapSend
 					string sIconName;
 					
 					sIconName = Utils.Common.GetPOIIconNameByGroup(poiHolder.GetGroupName());
-					nImageIndex = context.CommonIconsListWithSkin.GetIconIndex(UserDataType.EKT_POI, sIconName);
+					nImageIndex = context.CommonIconsListWithSkin.GetIconIndex(UserDataType.MapPOI, sIconName);
 				}
 				else
 				{
-					nImageIndex = context.CommonIconsListWithSkin.GetIconIndex(UserDataType.EKT_POI, uiMnemonicID.ToString());
+					nImageIndex = context.CommonIconsListWithSkin.GetIconIndex(UserDataType.MapPOI, uiMnemonicID.ToString());
 				}
 
 				// If no icon was found, -1 falls back to the default POI icon of the skin list.
 				if (nImageIndex == -1)
 				{
-					nImageIndex = context.CommonIconsListWithSkin.GetIconIndex(UserDataType.EKT_POI, "Default POI");
+					nImageIndex = context.CommonIconsListWithSkin.GetIconIndex(UserDataType.MapPOI, "Default POI");
 				}
 				
 				return nImageIndex;
@@ -194,7 +194,7 @@ namespace MapSend
 						strIconName = "Default POI";
 					}
 				}
-				return context.CommonIconsListSmall.GetIconIndex(UserDataType.EKT_POI, strIconName);
+				return context.CommonIconsListSmall.GetIconIndex(UserDataType.MapPOI, strIconName);
 			}
 		}
 		
@@ -255,23 +255,23 @@ namespace MapSend
 			ListViewGroup group = null;
 			switch (type)
 			{
-				case UserDataType.EKT_Geocache:
+				case UserDataType.Geocache:
 					group = groupCaches;
 					break;
 
-				case UserDataType.EKT_Route:
+				case UserDataType.Route:
 					group = groupRoutes;
 					break;
 
-				case UserDataType.EKT_Track:
+				case UserDataType.Track:
 					group = groupTracks;
 					break;
 
-				case UserDataType.EKT_Waypoint:
+				case UserDataType.Waypoint:
 					group = groupWaypoints;
 					break;
 
-				case UserDataType.EKT_UserPOI:
+				case UserDataType.UserPOI:
 					group = groupUserPOIs;
 					break;
 			}
@@ -308,11 +308,11 @@ namespace MapSend
 
 					SetAddresses(manager.StatesNames, manager.FoundAddresses);
 					SetPOIs(manager.POICategoriesNames, manager.FoundPOIs);
-					SetUserData(UserDataType.EKT_Geocache, manager.FoundCaches);
-					SetUserData(UserDataType.EKT_Route, manager.FoundRoutes);
-					SetUserData(UserDataType.EKT_Track, manager.FoundTracks);
-					SetUserData(UserDataType.EKT_Waypoint, manager.FoundWaypoints);
-					SetUserData(UserDataType.EKT_UserPOI, manager.FoundUserPOIs);
+					SetUserData(UserDataType.Geocache, manager.FoundCaches);
+					SetUserData(UserDataType.Route, manager.FoundRoutes);
+					SetUserData(UserDataType.Track, manager.FoundTracks);
+					SetUserData(UserDataType.Waypoint, manager.FoundWaypoints);
+					SetUserData(UserDataType.UserPOI, manager.FoundUserPOIs);
 					break;
 
 				case SearchManager.ESearchType.EST_POI:
@@ -327,16 +327,16 @@ namespace MapSend
 
 				case SearchManager.ESearchType.EST_CACHE:
 					ClearUserData();
-					SetUserData(UserDataType.EKT_Geocache, manager.FoundCaches);
+					SetUserData(UserDataType.Geocache, manager.FoundCaches);
 					break;
 
 				case SearchManager.ESearchType.EST_USER_DATA:
 					ClearUserData();
-					SetUserData(UserDataType.EKT_Geocache, manager.FoundCaches);
-					SetUserData(UserDataType.EKT_Waypoint, manager.FoundWaypoints);
-					SetUserData(UserDataType.EKT_UserPOI, manager.FoundUserPOIs);
-					SetUserData(UserDataType.EKT_Route, manager.FoundRoutes);
-					SetUserData(UserDataType.EKT_Track, manager.FoundTracks);
+					SetUserData(UserDataType.Geocache, manager.FoundCaches);
+					SetUserData(UserDataType.Waypoint, manager.FoundWaypoints);
+					SetUserData(UserDataType.UserPOI, manager.FoundUserPOIs);
+					SetUserData(UserDataType.Route, manager.FoundRoutes);
+					SetUserData(UserDataType.Track, manager.FoundTracks);
 					break;
 			}
 
@@ -482,7 +482,7 @@ namespace MapSend
 
 			// Only point shapes move the pointer. For other shapes the pointer is cleared and the
 			// map redrawn so an old pointer does not stay on screen.
-			if (mapObjHolder.ShapeType == EObjectShapeType.EST_Point)
+			if (mapObjHolder.ShapeType == EObjectShapeType.Point)
 			{
 				mainMap.MapView.Pointer.Position = point;
 			}
@@ -501,14 +501,14 @@ namespace MapSend
 
 			switch (userObjHolder.Type)
 			{
-				case UserDataType.EKT_Waypoint:
-				case UserDataType.EKT_Geocache:
-				case UserDataType.EKT_UserPOI:
+				case UserDataType.Waypoint:
+				case UserDataType.Geocache:
+				case UserDataType.UserPOI:
 					mainMap.GoTo(userObjHolder.Position, 500d);
 					break;
 
-				case UserDataType.EKT_Route:
-				case UserDataType.EKT_Track:
+				case UserDataType.Route:
+				case UserDataType.Track:
 					// A route or track with an invalid bounding box only moves the pointer; the
 					// map is not panned.
 					if (userObjHolder.WorldRect.IsValid())

@@ -358,7 +358,7 @@ namespace MapSend
             item.Tag = list_item;
             // This key is what ListItemsStates uses to find items again after a rebuild, so two
             // tracks with the same name share one key.
-            item.Name = UserDataType.TRACK.ToString() + "\\" + pt.Name;
+            item.Name = UserDataType.Track.ToString() + "\\" + pt.Name;
             item.Group = GetGroup(list_item);
             item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(pt);
             return item;

@@ -417,7 +417,7 @@ namespace MapSend
 				}
 				else
 				{
-					item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.tUDSWayPoints, wpt.SymbolName);
+					item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Waypoint, wpt.SymbolName);
 				}
 				item.SubItems.Add(wpt.SymbolName);
 				item.SubItems.Add(MeasureSystem.GetDistanceString(itemData.distance));

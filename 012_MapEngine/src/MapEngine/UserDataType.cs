@@ -3,11 +3,12 @@ using System;
 namespace MapEngine
 {
     /// <summary>
-    /// Each value is a distinct bit, so types combine with OR; the next free bit is 32768.
+    /// Each value is a distinct bit, so types combine with OR; the next free bit is 65536.
     /// </summary>
     [Flags]
     public enum UserDataType
     {
+        Unknown = 0,
         Waypoint = 1,
         Geocache = 2,
         UserPOI = 4,
@@ -22,6 +23,7 @@ namespace MapEngine
         Folder = 8192,
         Media = 2048,
         AddressBookContact = 1024,
-        Trip = 16384
+        Trip = 16384,
+        MovingMap = 32768
     }
 }

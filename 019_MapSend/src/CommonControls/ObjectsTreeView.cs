@@ -29,8 +29,8 @@ namespace MapSend.CommonControls
 
 		protected int GetImageIndex(MapEngine.UserDataType dataType, MapSend.Multimedia.MediaType mediaType)
 		{
-			if (dataType == MapEngine.UserDataType.AttachedMultimedia)
-			    return icons.GetIconIndex(MapEngine.UserDataType.AttachedMultimedia,
+			if (dataType == MapEngine.UserDataType.Media)
+			    return icons.GetIconIndex(MapEngine.UserDataType.Media,
 			                              mediaType.ToString());
 		    return icons.GetIconIndex(dataType);
 		}
@@ -72,7 +72,7 @@ namespace MapSend.CommonControls
 				case MapEngine.UserDataType.Waypoint:
 					names.Add(Properties.Resources.stringUDSWaypoints);
 					break;
-				case MapEngine.UserDataType.Geocach:
+				case MapEngine.UserDataType.Geocache:
 					names.Add(Properties.Resources.stringUDSGeocaches);
 					break;
 				case MapEngine.UserDataType.Route:
@@ -81,10 +81,10 @@ namespace MapSend.CommonControls
 				case MapEngine.UserDataType.Track:
 					names.Add(Properties.Resources.stringUDSTracks);
 					break;
-				case MapEngine.UserDataType.Contact:
+				case MapEngine.UserDataType.AddressBookContact:
 					names.Add(Properties.Resources.stringUDSContacts);
 					break;
-				case MapEngine.UserDataType.AttachedMultimedia:
+				case MapEngine.UserDataType.Media:
 					names.Add(Properties.Resources.stringUDSMultimedia);
 					switch (mediaType)
 					{
@@ -111,11 +111,11 @@ namespace MapSend.CommonControls
 			parent.ImageIndex = parent.SelectedImageIndex =
 				GetImageIndex(udsType, mediaType);
 
-			if (udsType == MapEngine.UserDataType.AttachedMultimedia)
+			if (udsType == MapEngine.UserDataType.Media)
 			{
 				// The multimedia group gets the generic icon, its subgroups the per-type icon.
 				parent.Parent.ImageIndex = parent.Parent.SelectedImageIndex =
-					GetImageIndex(MapEngine.UserDataType.AttachedMultimedia,
+					GetImageIndex(MapEngine.UserDataType.Media,
 					MapSend.Multimedia.MediaType.Unknown);
 			}
 
@@ -248,11 +248,11 @@ namespace MapSend.CommonControls
 			if (item.mediaObject != null)
 			{
 				MapSend.Multimedia.MediaType type = item.mediaObject.Type;
-			    return icons.GetIconIndex(MapEngine.UserDataType.AttachedMultimedia,
+			    return icons.GetIconIndex(MapEngine.UserDataType.Media,
 			                              type.ToString());
 			}
 			if (item.userObject != null && item.userObject is UserObjectsBase.Contact)
-				return icons.GetIconIndex(MapEngine.UserDataType.Contact,
+				return icons.GetIconIndex(MapEngine.UserDataType.AddressBookContact,
 					(item.userObject as UserObjectsBase.Contact).Icon);
 		    if (item.udsObject != null)
 		        return icons.GetIconIndex(item.udsObject);

@@ -141,7 +141,7 @@ namespace MapSend.CommonControls
                             // Children of non-POI groups are objects. Children of the POI group,
                             // or of any node whose Tag fails the cast, are treated as subgroups,
                             // and their checked children are collected.
-                            if ((MapEngine.UserDataType)node.Tag != MapEngine.UserDataType.POIs)
+                            if ((MapEngine.UserDataType)node.Tag != MapEngine.UserDataType.UserPOI)
                             {
                                 GetSelectedObjectsInNode(node, ref objectsList);
                                 continue;
@@ -175,7 +175,7 @@ namespace MapSend.CommonControls
                     // Every checked top-level node must have a UserDataType tag, because this cast
                     // is not guarded. Only checked POI subgroups are counted, and only the first
                     // checked POI group found.
-                    if (node.Checked && (MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.POIs)
+                    if (node.Checked && (MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.UserPOI)
                     {
                         int result = 0;
                         foreach (TreeNode childrenNode in node.Nodes)
@@ -197,15 +197,15 @@ namespace MapSend.CommonControls
         {
             switch (type)
             {
-                case MapEngine.UserDataType.Geocaches:
+                case MapEngine.UserDataType.Geocache:
                     return Properties.Resources.stringUDSGeocaches;
-                case MapEngine.UserDataType.Waypoints:
+                case MapEngine.UserDataType.Waypoint:
                     return Properties.Resources.stringUDSWaypoints;
-                case MapEngine.UserDataType.Routes:
+                case MapEngine.UserDataType.Route:
                     return Properties.Resources.stringUDSRoutes;
-                case MapEngine.UserDataType.Tracks:
+                case MapEngine.UserDataType.Track:
                     return Properties.Resources.stringUDSTracks;
-                case MapEngine.UserDataType.POIs:
+                case MapEngine.UserDataType.UserPOI:
                     return Properties.Resources.stringUDSUserPOIs;
             }
             // Null for any type other than these five. ShowNodesText stops when it meets it.
@@ -292,7 +292,7 @@ namespace MapSend.CommonControls
             isSkipData = true;
             isSetData = true;
             treeViewUserObjects.Nodes.Clear();
-            if ((correctObjectGroup & MapEngine.UserDataType.Waypoints) == MapEngine.UserDataType.Waypoints)
+            if ((correctObjectGroup & MapEngine.UserDataType.Waypoint) == MapEngine.UserDataType.Waypoint)
             {
                 List<Waypoint> sortedList = new List<Waypoint>();
                 foreach (Waypoint waypoint in mgr.Waypoints)
@@ -307,7 +307,7 @@ namespace MapSend.CommonControls
                     this.AddObject(waypoint);
                 }
             }
-            if ((correctObjectGroup & MapEngine.UserDataType.Geocaches) == MapEngine.UserDataType.Geocaches)
+            if ((correctObjectGroup & MapEngine.UserDataType.Geocache) == MapEngine.UserDataType.Geocache)
             {
                 List<Geocache> sortedList = new List<Geocache>();
                 foreach (Geocache geocache in mgr.Geocaches)
@@ -321,7 +321,7 @@ namespace MapSend.CommonControls
                 }
             }
 
-            if ((correctObjectGroup & MapEngine.UserDataType.Routes) == MapEngine.UserDataType.Routes)
+            if ((correctObjectGroup & MapEngine.UserDataType.Route) == MapEngine.UserDataType.Route)
             {
                 List<Route> sortedList = new List<Route>();
                 foreach (Route route in mgr.Routes)
@@ -334,7 +334,7 @@ namespace MapSend.CommonControls
                     this.AddObject(route);
                 }
             }
-            if ((correctObjectGroup & MapEngine.UserDataType.Tracks) == MapEngine.UserDataType.Tracks)
+            if ((correctObjectGroup & MapEngine.UserDataType.Track) == MapEngine.UserDataType.Track)
             {
                 List<Track> sortedList = new List<Track>();
                 foreach (Track track in mgr.Tracks)
@@ -371,19 +371,19 @@ namespace MapSend.CommonControls
 
                 switch ((MapEngine.UserDataType)node.Tag)
                 {
-                    case MapEngine.UserDataType.Geocaches:
+                    case MapEngine.UserDataType.Geocache:
                         node.Text = userDataTypeName + " (" + String.Format(Properties.Resources.stringTrackPlayerProgress, geocacheCheckedCount.ToString(), countOfGeocache.ToString()) + ")";
                         break;
-                    case MapEngine.UserDataType.Waypoints:
+                    case MapEngine.UserDataType.Waypoint:
                         node.Text = userDataTypeName + " (" + String.Format(Properties.Resources.stringTrackPlayerProgress, wptCheckedCount.ToString(), countOfWpt.ToString()) + ")";
                         break;
-                    case MapEngine.UserDataType.Routes:
+                    case MapEngine.UserDataType.Route:
                         node.Text = userDataTypeName + " (" + String.Format(Properties.Resources.stringTrackPlayerProgress, routeCheckedCount.ToString(), countOfRoute.ToString()) + ")";
                         break;
-                    case MapEngine.UserDataType.Tracks:
+                    case MapEngine.UserDataType.Track:
                         node.Text = userDataTypeName + " (" + String.Format(Properties.Resources.stringTrackPlayerProgress, trackCheckedCount.ToString(), countOfTrack.ToString()) + ")";
                         break;
-                    case MapEngine.UserDataType.POIs:
+                    case MapEngine.UserDataType.UserPOI:
                         node.Text = userDataTypeName + " (" + String.Format(Properties.Resources.stringTrackPlayerProgress, POICheckedCount.ToString(), countOfPOI.ToString()) + ")";
                         break;
                 }
@@ -504,19 +504,19 @@ namespace MapSend.CommonControls
             //determine UserDataType for current node and increase or decrease count
             switch (holder.Type)
             {
-                case MapEngine.UserDataType.Geocaches:
+                case MapEngine.UserDataType.Geocache:
                     geocacheCheckedCount += actionCount;
                     break;
-                case MapEngine.UserDataType.Waypoints:
+                case MapEngine.UserDataType.Waypoint:
                     wptCheckedCount += actionCount;
                     break;
-                case MapEngine.UserDataType.Routes:
+                case MapEngine.UserDataType.Route:
                     routeCheckedCount += actionCount;
                     break;
-                case MapEngine.UserDataType.Tracks:
+                case MapEngine.UserDataType.Track:
                     trackCheckedCount += actionCount;
                     break;
-                case MapEngine.UserDataType.POIs:
+                case MapEngine.UserDataType.UserPOI:
                     POICheckedCount += actionCount;
                     break;
             }
@@ -534,7 +534,7 @@ namespace MapSend.CommonControls
                     // The group node's own state is returned, and it is checked whenever any child
                     // is. If no group exists for the type, the result is false. The same holds for
                     // the four properties below.
-                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Waypoints)
+                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Waypoint)
                     {
                         return node.Checked;
                     }
@@ -552,7 +552,7 @@ namespace MapSend.CommonControls
             {
                 foreach (TreeNode node in treeViewUserObjects.Nodes)
                 {
-                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Geocaches)
+                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Geocache)
                     {
                         return node.Checked;
                     }
@@ -570,7 +570,7 @@ namespace MapSend.CommonControls
             {
                 foreach (TreeNode node in treeViewUserObjects.Nodes)
                 {
-                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Tracks)
+                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Track)
                     {
                         return node.Checked;
                     }
@@ -588,7 +588,7 @@ namespace MapSend.CommonControls
             {
                 foreach (TreeNode node in treeViewUserObjects.Nodes)
                 {
-                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Routes)
+                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.Route)
                     {
                         return node.Checked;
                     }
@@ -606,7 +606,7 @@ namespace MapSend.CommonControls
             {
                 foreach (TreeNode node in treeViewUserObjects.Nodes)
                 {
-                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.POIs)
+                    if ((MapEngine.UserDataType)node.Tag == MapEngine.UserDataType.UserPOI)
                     {
                         return node.Checked;
                     }

@@ -105,7 +105,7 @@ namespace MapSend.Contacts
             TreeNode addressGroup = new TreeNode(Properties.Resources.stringCommonAll);
 
             addressGroup.ImageIndex = addressGroup.SelectedImageIndex =
-            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.udtUserObject_Contact);
+            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.AddressBookContact);
 
             addressGroup.ContextMenuStrip = contextMenuTree;
 
@@ -168,7 +168,7 @@ namespace MapSend.Contacts
                 item = new ListItem();
                 item.contact = contact;
                 item.icon = mapsendContext.CommonIconsListSmall.GetIconIndex(
-                    MapEngine.UserDataType.udtUserObject_Contact, (uint)item.contact.Icon);
+                    MapEngine.UserDataType.AddressBookContact, (uint)item.contact.Icon);
                 items.Add(item);
             }
 
@@ -331,7 +331,7 @@ namespace MapSend.Contacts
                 {
                     TreeNode newNode = new TreeNode(f);
                     newNode.ImageIndex = newNode.SelectedImageIndex =
-                    mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.udtCategory_UserObject_Contact);
+                    mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.Folder);
 
                     // Any Tag that is not a ListItem marks the node as a folder.
                     newNode.Tag = Properties.Resources.stringCommonAll;
@@ -1040,7 +1040,7 @@ namespace MapSend.Contacts
 
             TreeNode node = new TreeNode(name);
             node.ImageIndex = node.SelectedImageIndex =
-            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.udtCategory_UserObject_Contact);
+            mapsendContext.CommonIconsListSmall.GetIconIndex(MapEngine.UserDataType.Folder);
 
             node.ContextMenuStrip = contextMenuTree;
 
@@ -1453,8 +1453,8 @@ namespace MapSend.Contacts
 
                 uint h = home.ID;
                 uint w = work.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.udtUserObject_Contact);
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.udtUserObject_Contact);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact);
 
                 userObjects.Add(homeDesc);
                 userObjects.Add(workDesc);
@@ -1469,7 +1469,7 @@ namespace MapSend.Contacts
                 //we have only home
                 mainView.GoTo(homeMPoint.x, homeMPoint.y, 1500);
                 uint h = home.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.udtUserObject_Contact);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact);
 
                 userObjects.Add(homeDesc);
 
@@ -1484,7 +1484,7 @@ namespace MapSend.Contacts
                 mainView.GoTo(workMPoint.x, workMPoint.y, 1500);
                 uint w = work.ID;
 
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.udtUserObject_Contact);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact);
 
                 userObjects.Add(workDesc);
 

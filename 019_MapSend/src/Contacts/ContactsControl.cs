@@ -419,7 +419,7 @@ namespace MapSend.Contacts
 
                 UserObjectsBase.Contact contact = item.contact;
 
-                Image image = mapsendContext.CommonIconsList.GetIcon(MapEngine.UserDataType.udtContact, contact.Icon);
+                Image image = mapsendContext.CommonIconsList.GetIcon(MapEngine.UserDataType.AddressBookContact, contact.Icon);
                 ListViewItem lvItem = new ListViewItem(contact.NameOrCompany);
                 ListViewItem.ListViewSubItem lvSubItem = new ListViewItem.ListViewSubItem();
 
@@ -427,7 +427,7 @@ namespace MapSend.Contacts
                 lvItem.SubItems[0].Tag = image;
                 lvItem.ImageIndex =
                     mapsendContext.CommonIconsList.GetIconIndex(
-                    MapEngine.UserDataType.udtContact, contact.Icon);
+                    MapEngine.UserDataType.AddressBookContact, contact.Icon);
 
                 UserObjectsBase.Address addr = contact.HomeAddress;
                 lvItem.SubItems.Add(addr.AddressString);
@@ -516,11 +516,11 @@ namespace MapSend.Contacts
                 uint homeID = home.ID;
                 uint workID = work.ID;
                 MapEngine.UserObjectDesc desc1 = new MapEngine.UserObjectDesc(
-                    homeID, MapEngine.UserDataType.udtContact,
-                    MapEngine.UserDataOrigin.udoNative);
+                    homeID, MapEngine.UserDataType.AddressBookContact,
+                    MapEngine.UserDataOrigin.LocalUDSData);
                 MapEngine.UserObjectDesc desc2 = new MapEngine.UserObjectDesc(
-                    workID, MapEngine.UserDataType.udtContact,
-                    MapEngine.UserDataOrigin.udoNative);
+                    workID, MapEngine.UserDataType.AddressBookContact,
+                    MapEngine.UserDataOrigin.LocalUDSData);
                 descList.Add(desc1);
                 descList.Add(desc2);
 
@@ -532,8 +532,8 @@ namespace MapSend.Contacts
 
                 uint homeID = home.ID;
                 MapEngine.UserObjectDesc desc = new MapEngine.UserObjectDesc(
-                    homeID, MapEngine.UserDataType.udtContact,
-                    MapEngine.UserDataOrigin.udoNative);
+                    homeID, MapEngine.UserDataType.AddressBookContact,
+                    MapEngine.UserDataOrigin.LocalUDSData);
                 descList.Add(desc);
 
                 mainView.SetSelectedIcon(descList);
@@ -544,8 +544,8 @@ namespace MapSend.Contacts
 
                 uint workID = work.ID;
                 MapEngine.UserObjectDesc desc = new MapEngine.UserObjectDesc(
-                    workID, MapEngine.UserDataType.udtContact,
-                    MapEngine.UserDataOrigin.udoNative);
+                    workID, MapEngine.UserDataType.AddressBookContact,
+                    MapEngine.UserDataOrigin.LocalUDSData);
                 descList.Add(desc);
 
                 mainView.SetSelectedIcon(descList);

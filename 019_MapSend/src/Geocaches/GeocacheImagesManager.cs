@@ -186,7 +186,7 @@ namespace MapSend.Geocaches
                 return cachedTypeImages[iconName];
 
             //the image is not cached, so try to find it and cache it
-            Image image = mapsendContext.CommonIconsList.GetIcon(UserDataType.UD_POINT, iconName);
+            Image image = mapsendContext.CommonIconsList.GetIcon(UserDataType.Waypoint, iconName);
             // A null result from GetIcon is cached as well, so a failed lookup is not retried on
             // later calls.
             cachedTypeImages.Add(iconName, image);

@@ -48,30 +48,30 @@ namespace MapSend.LeftControlPanel
                 MapType type1 = item1.map.map_type;
                 MapType type2 = item2.map.map_type;
 
-                if (type1 == MapType.MAP_TYPE_POI)
-                    type1 = MapType.MAP_TYPE_DETAILED;
+                if (type1 == MapType.POI)
+                    type1 = MapType.Detailed;
 
                 if (item1.map.IsWebService())
                     // Digital Globe goes only after local maps
-                    type1 = MapType.MAP_TYPE_DIGITAL_GLOBE;
+                    type1 = MapType.InternetData;
 
-                if (type2 == MapType.MAP_TYPE_POI)
-                    type2 = MapType.MAP_TYPE_DETAILED;
+                if (type2 == MapType.POI)
+                    type2 = MapType.Detailed;
 
                 if (item2.map.IsWebService())
                     // Digital Globe goes only after local maps
-                    type2 = MapType.MAP_TYPE_DIGITAL_GLOBE;
+                    type2 = MapType.InternetData;
 
                 res = type1.CompareTo(type2);
                 if (res != 0)
                     return res;
 
                 string product1 = item1.map.Product;
-                if (item1.map.map_type == MapType.MAP_TYPE_BASE)
+                if (item1.map.map_type == MapType.Base)
                     product1 = "";
 
                 string product2 = item2.map.Product;
-                if (item2.map.map_type == MapType.MAP_TYPE_BASE)
+                if (item2.map.map_type == MapType.Base)
                     product2 = "";
 
                 // Base maps count as having no product. When either side has no product the result
@@ -325,11 +325,11 @@ namespace MapSend.LeftControlPanel
             TreeNode node = null;
 
             string type = "Detailed";
-            if (map.map_type == MapType.MAP_TYPE_BASE)
+            if (map.map_type == MapType.Base)
                 type = "Base";
-            if (map.map_type == MapType.MAP_TYPE_OVERLAY)
+            if (map.map_type == MapType.LightLayer)
                 type = "Overlay";
-            if (map.map_type == MapType.MAP_TYPE_RASTER)
+            if (map.map_type == MapType.Raster)
             {
                 // Each web provider gets a root category of its own, keyed by the provider path.
                 if ((map.map_path == "DigitalGlobeDataProvider") || (map.map_path == "NationalGeographicDataProvider"))
@@ -343,7 +343,7 @@ namespace MapSend.LeftControlPanel
             string prod = "";
             // Base maps never get a product level. Other maps go under a product node when their
             // tags hold a non-empty "product".
-            if ((map.map_type != MapType.MAP_TYPE_BASE) && (map.tags != null) && (map.tags.Count > 0) && (map.tags.ContainsKey("product")))
+            if ((map.map_type != MapType.Base) && (map.tags != null) && (map.tags.Count > 0) && (map.tags.ContainsKey("product")))
                 prod = map.tags["product"];
 
             // Product now goes as a node for the detailed and raster maps
@@ -372,7 +372,7 @@ namespace MapSend.LeftControlPanel
                     }
                     else
                     {
-                        if (map.map_type == MapType.MAP_TYPE_BASE)
+                        if (map.map_type == MapType.Base)
                             node = parentNode.Nodes.Add(type + "," + map.map_path, map.map_name);
                         else
                             node = parentNode.Nodes.Add(type + "," + map.map_path, Path.GetFileName(map.map_path));
@@ -587,7 +587,7 @@ namespace MapSend.LeftControlPanel
 
                 // Any active base map other than Empty.mgi, Basemap.mgi included, means nothing
                 // needs switching on.
-                if (map.map_type == MapType.MAP_TYPE_BASE && map.map_path != Application.StartupPath + "\\Empty.mgi" && map.active == true)
+                if (map.map_type == MapType.Base && map.map_path != Application.StartupPath + "\\Empty.mgi" && map.active == true)
                 {
                     // Some "real" basemap is active
                     basemap = null;
@@ -681,7 +681,7 @@ namespace MapSend.LeftControlPanel
             }
 
             // A base map may be switched off only while the Digital Globe layer is active.
-            if (mapInfo.active && mapInfo.map_type == MapType.MAP_TYPE_BASE)
+            if (mapInfo.active && mapInfo.map_type == MapType.Base)
             {
                 // If current basemap going to be disactivated
                 MapInfo dgmap = this.mapsendContext.MapsContainer.FindByPath("DigitalGlobeDataProvider");
@@ -968,7 +968,7 @@ namespace MapSend.LeftControlPanel
             // The base category can never be toggled by the user. A mouse click reports this at
             // once. A keyboard toggle sets baseMapDelete, and the message is then shown from
             // KeyUp.
-            if (node.Name == this.mapDataTypes.Find(MapType.MAP_TYPE_BASE).name)
+            if (node.Name == this.mapDataTypes.Find(MapType.Base).name)
             {
                 // Cannot disable all the base maps because Base Map always should be loaded - 
                 // basically to show the coastline at least

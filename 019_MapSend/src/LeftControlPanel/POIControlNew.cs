@@ -112,7 +112,7 @@ namespace MapSend.LeftControlPanel
             {
                 treeViewPOICats.Nodes.Add(Properties.Resources.stringCommonAll);
                 var rootNode = treeViewPOICats.Nodes[0];
-                rootNode.ImageIndex = iconsImageList.GetIconIndex(MapEngine.UserDataType.METAOBJECT_TYPE_POINT, "All");
+                rootNode.ImageIndex = iconsImageList.GetIconIndex(MapEngine.UserDataType.MapPOI, "All");
                 rootNode.SelectedImageIndex = rootNode.ImageIndex;
 
                 bool isRootChecked = false;
@@ -136,7 +136,7 @@ namespace MapSend.LeftControlPanel
                     // POI".
                     string iconName = (isSkin ? (info.GetPOICatMnemonicID((uint)catItem.catOrd)).ToString() : engine.GetIconName((int)info.GetPOICatIconID((uint)catItem.catOrd)));
                     if (iconName == "") { iconName = "Default POI"; }
-                    catNode.ImageIndex = iconsImageList.GetIconIndex(MapEngine.UserDataType.METAOBJECT_TYPE_POINT, iconName);
+                    catNode.ImageIndex = iconsImageList.GetIconIndex(MapEngine.UserDataType.MapPOI, iconName);
                     catNode.SelectedImageIndex = catNode.ImageIndex;
 
                     if (catItem.subcats != null)
@@ -157,7 +157,7 @@ namespace MapSend.LeftControlPanel
 
                             string subiconName = (isSkin ? (info.GetPOISubcatMnemonicID((uint)catItem.catOrd, (uint)subcatItem.subcatOrd)).ToString() : engine.GetIconName((int)info.GetPOISubcatIconID((uint)catItem.catOrd, (uint)subcatItem.subcatOrd)));
                             if (subiconName == "") { subiconName = "Default POI"; }
-                            subcatNode.ImageIndex = iconsImageList.GetIconIndex(MapEngine.UserDataType.METAOBJECT_TYPE_POINT, subiconName);
+                            subcatNode.ImageIndex = iconsImageList.GetIconIndex(MapEngine.UserDataType.MapPOI, subiconName);
                             subcatNode.SelectedImageIndex = subcatNode.ImageIndex;
                         }
                     }

@@ -294,7 +294,7 @@ namespace MapSend.LeftControlPanel
                 this.labelUTM.Hide();
                 this.labelUTMValue.Hide();
 			}
-			if (CoordinateTransformFactory.currentCT.Type == CoordinateTransformType.Degrees)
+			if (CoordinateTransformFactory.currentCT.Type == CoordinateTransformType.Geographic)
 			{
 				this.labelCoordinates1.Text = Resources.stringCoordsLatitude + divider;
 				this.labelCoordinates2.Text = Resources.stringCoordsLongitude + divider;

@@ -108,10 +108,10 @@ namespace MapSend.Map
                     switch (objectType)
                     {
                         // no need them
-                        case MapEngine.ObjectType.ObjMarks:
+                        case MapEngine.ObjectType.TxtLabel:
                         // Mark and object layers are never listed, so ApplyChanges never changes
                         // their visibility.
-                        case MapEngine.ObjectType.Object:
+                        case MapEngine.ObjectType.NotVisible:
                             continue;
                     }
 
@@ -174,12 +174,12 @@ namespace MapSend.Map
         /// </summary>
         private bool IsMapGood(MapInfo map)
         {
-            if(map.map_type != MapType.MAP_TYPE_MARKS)
+            if(map.map_type != MapType.LightLayer)
             {
                 return false;
             }
 
-            if (map.map_subtype == MapSubtype.MAP_SUBTYPE_MSF || map.map_subtype == MapSubtype.MAP_SUBTYPE_GST)
+            if (map.map_subtype == MapSubtype.Other || map.map_subtype == MapSubtype.Unknown)
             {
                 return true;
             }

@@ -14,33 +14,33 @@ namespace MapSend.Map
             labelMapName.Text = mapInfo.map_name;
             switch (mapInfo.map_type)
             {
-                case MapEngine.MapType.BASE:
+                case MapEngine.MapType.Base:
                     pictureBox1.Image = MapSend.Properties.Resources.imageBaseMap;
                     break;
-                case MapEngine.MapType.MAP:
+                case MapEngine.MapType.Detailed:
                     // Subtypes not listed here leave the image unchanged.
                     switch (mapInfo.map_subtype)
                     {
-                        case MapEngine.MapSubtype.MARINE:
+                        case MapEngine.MapSubtype.Marine:
                             pictureBox1.Image = MapSend.Properties.Resources.imageMarineChart;
                             break;
-                        case MapEngine.MapSubtype.DETAILED:
+                        case MapEngine.MapSubtype.Routable:
                             pictureBox1.Image = MapSend.Properties.Resources.imageDetailedMap;
                             break;
-                        case MapEngine.MapSubtype.TOPO:
-                        case MapEngine.MapSubtype.AERONAV:
-                        case MapEngine.MapSubtype.LOCAL:
+                        case MapEngine.MapSubtype.Topo:
+                        case MapEngine.MapSubtype.Other:
+                        case MapEngine.MapSubtype.Lakes:
                             pictureBox1.Image = MapSend.Properties.Resources.imageTopoMap;
                             break;
                     }
                     break;
-                case MapEngine.MapType.RASTER:
+                case MapEngine.MapType.Raster:
                     pictureBox1.Image = MapSend.Properties.Resources.imageRasterMap;
                     break;
                 case MapEngine.MapType.POI:
                     pictureBox1.Image = MapSend.Properties.Resources.imagePOIMap;
                     break;
-                case MapEngine.MapType.SATELLITE:
+                case MapEngine.MapType.InternetData:
                     pictureBox1.Image = MapSend.Properties.Resources.imageTopoMap;
                     break;
             }

@@ -146,15 +146,15 @@ namespace MapSend.Map
 
                                 switch (layerInfo.ObjType)
                                 {
-                                    case ObjectType.GeoLine:
+                                    case ObjectType.Chain:
                                         mnemonicsVector = this.actual_mnemonics[MapSkinObjectType.Line];
                                         break;
 
-                                    case ObjectType.GeoArea:
+                                    case ObjectType.Area:
                                         mnemonicsVector = this.actual_mnemonics[MapSkinObjectType.Area];
                                         break;
 
-                                    case ObjectType.GeoPoint:
+                                    case ObjectType.Point:
                                         mnemonicsVector = this.actual_mnemonics[MapSkinObjectType.Point];
                                         break;
 
@@ -211,8 +211,8 @@ namespace MapSend.Map
                     isActualListUsed = false;
                     break;
 
-                case MapSkinObjectType.Poi:
-                case MapSkinObjectType.Route:
+                case MapSkinObjectType.POI:
+                case MapSkinObjectType.Label:
                     return;
                 
                 default:

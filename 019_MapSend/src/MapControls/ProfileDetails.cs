@@ -156,7 +156,7 @@ namespace MapSend.MapControls
       labelSpeed.Text = Properties.Resources.stringCommonSpeed + Common.Colon;
       labelTime.Text = Properties.Resources.stringCommonTime + Common.Colon;
 
-      if (CoordinateTransformFactory.currentCT.Type == CoordinateTransformType.GEO)
+      if (CoordinateTransformFactory.currentCT.Type == CoordinateTransformType.Geographic)
       {
         labelLongitude.Text = Properties.Resources.stringCoordsLongitude + Common.Colon;
         labelLatitude.Text = Properties.Resources.stringCoordsLatitude + Common.Colon;

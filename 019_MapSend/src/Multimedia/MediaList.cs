@@ -169,7 +169,7 @@ namespace MapSend.Multimedia
             {
 				string mediaName = (listView1.SelectedItems[0].Tag as ListTag).media.name;
                 message = string.Format(MapSend.Properties.Resources.ObjectDeleteWarning,
-                    UDSAccess.GetUITypeName(MapEngine.UserDataType.tagMultimedia),
+                    UDSAccess.GetUITypeName(MapEngine.UserDataType.Media),
                     System.IO.Path.GetFileNameWithoutExtension(mediaName).Replace("&", "&&"));
             }
             else

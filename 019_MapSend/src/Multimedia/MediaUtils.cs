@@ -132,7 +132,7 @@ namespace MapSend.Multimedia
                 return srcName;
 
             bool aborted = false;
-            bool ok = FileOperationWrapper.FileOp(control, MapEngine.EFileOpType.FO_COPY,
+            bool ok = FileOperationWrapper.FileOp(control, MapEngine.EFileOpType.EFOT_COPY,
                 srcName + '\0', destName + '\0',
                 0x10u,
                 null, out aborted);

@@ -209,8 +209,8 @@ namespace MapSend.MyGPS
 			ECopyingImagesState eCopyingImagesState = state;
 			switch (eCopyingImagesState)
 			{
-				case ECopyingImagesState.NotStarted:
-				case ECopyingImagesState.SearchingLinks:
+				case ECopyingImagesState.Idle:
+				case ECopyingImagesState.Searching_Links:
 					if (this.waitDialog != null)
 					{
 						this.waitDialog.ProgressValue = 0;
@@ -222,7 +222,7 @@ namespace MapSend.MyGPS
 						}
 					}
 					break;
-				case ECopyingImagesState.CopyingImages:
+				case ECopyingImagesState.Downloading_Images:
 					if (this.waitDialog != null)
 					{
 						int percentComplete = (total > 0) ? (100 * curr / total) : 100;
@@ -236,8 +236,8 @@ namespace MapSend.MyGPS
 						}
 					}
 					break;
-				case ECopyingImagesState.UpdatingGPX:
-				case ECopyingImagesState.Finished:
+				case ECopyingImagesState.Updating_GPX_File:
+				case ECopyingImagesState.Finish:
 					if (this.waitDialog != null)
 					{
 						this.waitDialog.ProgressValue = 100;
@@ -299,14 +299,14 @@ namespace MapSend.MyGPS
 						ECopyingImagesResult eCopyingImagesResult = gpxPostProcessingResult;
 						switch (eCopyingImagesResult)
 						{
-							case ECopyingImagesResult.Error:
-							case ECopyingImagesResult.UnknownError:
+							case ECopyingImagesResult.Internal_Error:
+							case ECopyingImagesResult.Aborted:
 								message2 = Resources.stringUDSErrUnhandledEx;
 								break;
-							case ECopyingImagesResult.DeviceNotConnected:
+							case ECopyingImagesResult.Fail_To_Write_File:
 								message2 = Resources.stringGPSErrNotConnected;
 								break;
-							case ECopyingImagesResult.ServerNotConnected:
+							case ECopyingImagesResult.No_Internet:
 								message2 = Resources.stringLoginNotConnected;
 								break;
 						}

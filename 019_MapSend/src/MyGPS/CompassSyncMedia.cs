@@ -58,7 +58,7 @@ namespace MapSend.MyGPS
             {
                 // Only waypoints are restored here; other types and objects with no media are
                 // skipped.
-                if (oldObj.Type != MapEngine.UserDataType.WayPoint || oldObj.udsObject.attachedMedia == null) continue;
+                if (oldObj.Type != MapEngine.UserDataType.Waypoint || oldObj.udsObject.attachedMedia == null) continue;
 
                 foreach (string media in oldObj.udsObject.attachedMedia)
                 {
@@ -126,16 +126,16 @@ namespace MapSend.MyGPS
             // Used as a set of names. Add throws if two waypoints in the list share a name.
             Dictionary<string, string> waypointNames = new Dictionary<string, string>();
             foreach (MapSend.Utils.UDSObjectsList.UDSObjectInfo info in VPObjects.Items)
-                if (info.Type == MapEngine.UserDataType.WayPoint)
+                if (info.Type == MapEngine.UserDataType.Waypoint)
                     waypointNames.Add(info.Name, "");
 
 
             foreach (MapSend.Utils.UDSObjectsList.UDSObjectInfo info in VPObjects.Items)
             {
-                if (info.Type == MapEngine.UserDataType.WayPoint)
+                if (info.Type == MapEngine.UserDataType.Waypoint)
                 { ret.Items.Add(info); continue; }
 
-                if (info.Type != MapEngine.UserDataType.MultimediaObject) continue;
+                if (info.Type != MapEngine.UserDataType.Media) continue;
 
                 List<mgnCUdsMultiMedia> attachedMediaList = context.MediaContainer.GetAttachedMediaList(info.mediaObject.fileName);
                 bool waypointBoundFound = false;
@@ -181,7 +181,7 @@ namespace MapSend.MyGPS
                 {
                     if (this.abort) return CompassSynchronization.SynchResult.Aborted;
 
-                    if (info.Type != MapEngine.UserDataType.MultimediaObject) continue;
+                    if (info.Type != MapEngine.UserDataType.Media) continue;
                     
                     string compassMultimediaDir = CurrentDevice.Device.GetSpecialFolderPath(DeviceProtocol.SpecialFolder.Multimedia) + "\\Waypoints\\";
                     
@@ -248,7 +248,7 @@ namespace MapSend.MyGPS
                 {
                     if (this.abort) return CompassSynchronization.SynchResult.Aborted;                    
 
-                    if (compassObj.Type != MapEngine.UserDataType.MultimediaObject) continue;
+                    if (compassObj.Type != MapEngine.UserDataType.Media) continue;
 
                     string VPMultimediaDir = MapSend.Multimedia.MediaUtils.GetLocalMediaFolder(compassObj.MediaType);
 
@@ -354,7 +354,7 @@ namespace MapSend.MyGPS
 
                     switch (info.Type)
                     {
-                        case MapEngine.UserDataType.WayPoint:
+                        case MapEngine.UserDataType.Waypoint:
                             {
                                 MapSend.Utils.UserObjectHolder userObj = new MapSend.Utils.UserObjectHolder(MapSend.Utils.UDSAccess.GetWaypointByName(context.UDSContext, info.Name, true));
 
@@ -424,7 +424,7 @@ namespace MapSend.MyGPS
             switch (userObj.Type)
             {
                 case MapEngine.UserDataType.Geocache:  uniqID = (string)userObj.Geocache.WayPoint.Name; break;
-                case MapEngine.UserDataType.WayPoint:
+                case MapEngine.UserDataType.Waypoint:
                     {
                         // Waypoint IDs on the unit carry coordinates in the name; they are
                         // appended only when the name has none.
@@ -491,7 +491,7 @@ namespace MapSend.MyGPS
 
                 switch (info.Type)
                 {            
-                    case MapEngine.UserDataType.WayPoint:           compassMultimediaDir = compassMultimediaDirWaypoints; break;
+                    case MapEngine.UserDataType.Waypoint:           compassMultimediaDir = compassMultimediaDirWaypoints; break;
                     case MapEngine.UserDataType.Geocache:           compassMultimediaDir = compassMultimediaDirGeocaches; break;
                     default:                                        continue;
                 }
@@ -532,7 +532,7 @@ namespace MapSend.MyGPS
 
             foreach (MapSend.Utils.GPXObjectInfo objFromCompass in compassObjectsToSync.Items)
             {
-                if (objFromCompass.Type == MapEngine.UserDataType.MultimediaObject ||
+                if (objFromCompass.Type == MapEngine.UserDataType.Media ||
                     objFromCompass.udsObject.attachedMedia == null || objFromCompass.udsObject.attachedMedia.Count == 0)
                     continue;
 
@@ -540,7 +540,7 @@ namespace MapSend.MyGPS
 
                 switch (objFromCompass.Type)
                 {
-                    case MapEngine.UserDataType.WayPoint:
+                    case MapEngine.UserDataType.Waypoint:
                         {
                             mgnUds.mgnCUdsWayPoint userObjFromVP = MapSend.Utils.UDSAccess.GetWaypointByName(context.UDSContext, objFromCompass.Name, true);
                             if (userObjFromVP != null)

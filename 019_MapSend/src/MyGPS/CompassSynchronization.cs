@@ -530,7 +530,7 @@ namespace MapSend.MyGPS
                     // a GPX export of the local context.
                     switch (curObj.Type)
                     {
-                        case UserDataType.GeoCache:
+                        case UserDataType.Geocache:
                             mgnCUdsGeoCache gc = new mgnCUdsGeoCache();
                             // An object no longer found in the local context is skipped but still
                             // counted in quantity and weight. The counters therefore track
@@ -583,7 +583,7 @@ namespace MapSend.MyGPS
                             needToPost = true;
                             break;
                         // Copying geocache
-                        case UserDataType.GeoCache:
+                        case UserDataType.Geocache:
                             // Copying geocache
                             localContext.ExportGeoCache((mgnCUdsGeoCache)curObj.udsObject);
                             needToPost = true;
@@ -732,7 +732,7 @@ namespace MapSend.MyGPS
             // Sorting UDS objects by uniqueName
             foreach (GPXObjectInfo objInfo in objs.Items)
             {
-                if (objInfo.Type != UserDataType.Multimedia)
+                if (objInfo.Type != UserDataType.Media)
                 {
                     if (retDictionary.ContainsKey(objInfo.udsObject.gpxFileName))
                     {
@@ -804,7 +804,7 @@ namespace MapSend.MyGPS
                     ObjectMediaInfo mediaInfo = new ObjectMediaInfo();
                     if (curMM.GeoCache != null && !curMM.GeoCache.IsNull())
                     {
-                        mediaInfo.objectType = UserDataType.GeoCache;
+                        mediaInfo.objectType = UserDataType.Geocache;
                         mediaInfo.uniqObjName = curMM.GeoCache.WayPoint.Name;
                         mediaInfo.mediaName = curMM.Name;
                         mediaToRestoreList.Add(mediaInfo);
@@ -818,14 +818,14 @@ namespace MapSend.MyGPS
                     }
                     else if (curMM.Route != null && !curMM.Route.IsNull())
                     {
-                        mediaInfo.objectType = UserDataType.GPXRoute;
+                        mediaInfo.objectType = UserDataType.Route;
                         mediaInfo.uniqObjName = curMM.Route.Name;
                         mediaInfo.mediaName = curMM.Name;
                         mediaToRestoreList.Add(mediaInfo);
                     }
                     else if (curMM.Track != null && !curMM.Track.IsNull())
                     {
-                        mediaInfo.objectType = UserDataType.GPXTrack;
+                        mediaInfo.objectType = UserDataType.Track;
                         mediaInfo.uniqObjName = curMM.Track.Name;
                         mediaInfo.mediaName = curMM.Name;
                         mediaToRestoreList.Add(mediaInfo);
@@ -852,7 +852,7 @@ namespace MapSend.MyGPS
                             mediaHolder = new MultimediaHolder(localContext, true, wpt);
                         }
                         break;
-                    case UserDataType.GeoCache:
+                    case UserDataType.Geocache:
                         // The stored value is the geocache's waypoint name, passed here as the
                         // cache ID.
                         mgnCUdsGeoCache gc = UDSAccess.GetGeocacheByCacheID(localContext, curMediaInfo.uniqObjName);
@@ -861,14 +861,14 @@ namespace MapSend.MyGPS
                             mediaHolder = new MultimediaHolder(localContext, true, gc, true);
                         }
                         break;
-                    case UserDataType.GPXRoute:
+                    case UserDataType.Route:
                         mgnCUdsRoute route = UDSAccess.GetRouteByName(localContext, curMediaInfo.uniqObjName);
                         if (route != null)
                         {
                             mediaHolder = new MultimediaHolder(localContext, true, route);
                         }
                         break;
-                    case UserDataType.GPXTrack:
+                    case UserDataType.Track:
                         mgnCUdsTrack track = UDSAccess.GetTrackByName(localContext, curMediaInfo.uniqObjName);
                         if (track != null)
                         {
@@ -929,7 +929,7 @@ namespace MapSend.MyGPS
                                     }
                                 }
                                 break;
-                            case UserDataType.GPXRoute:
+                            case UserDataType.Route:
                                 {
                                     mgnCUdsRoute rt = UDSAccess.GetRouteByName(localContext, srcObjName);
                                     if (rt != null)
@@ -942,7 +942,7 @@ namespace MapSend.MyGPS
                                     }
                                 }
                                 break;
-                            case UserDataType.GPXTrack:
+                            case UserDataType.Track:
                                 {
                                     mgnCUdsTrack tr = UDSAccess.GetTrackByName(localContext, srcObjName);
                                     if (tr != null)
@@ -955,7 +955,7 @@ namespace MapSend.MyGPS
                                     }
                                 }
                                 break;
-                            case UserDataType.GeoCache:
+                            case UserDataType.Geocache:
                                 {
                                     // Generate an empty CacheID for unknown geocache to add uniqurness (bug #850 in bugzilla)
                                     if (objHolder.Geocache.WayPoint.GetOID() != 0)
@@ -1003,7 +1003,7 @@ namespace MapSend.MyGPS
                         {
                             expObjectInfo.udsObject = new GPXObjectInfo.GPXUserObjectInfo();
                             expObjectInfo.udsObject.name = curGc.CacheName; // Geocaches are not renamed by importer
-                            expObjectInfo.udsObject.type = UserDataType.GeoCache;
+                            expObjectInfo.udsObject.type = UserDataType.Geocache;
                             // A geocache is kept only if an entry in this file's subset has the
                             // same name and also a uniqID equal to the cache's waypoint name. A
                             // matching name alone is not enough.

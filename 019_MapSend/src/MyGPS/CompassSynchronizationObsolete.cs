@@ -640,7 +640,7 @@ namespace MapSend.MyGPS
                             destFileName = geoDestFileName;
                             break;
 
-                        case UserDataType.WayPoint:
+                        case UserDataType.Waypoint:
 
                             mgnCUdsWayPoint waypoint = new mgnCUdsWayPoint();
 
@@ -675,7 +675,7 @@ namespace MapSend.MyGPS
                     }
                     switch (ui.Type)
                     {
-                        case UserDataType.WayPoint:
+                        case UserDataType.Waypoint:
 
                             mgnCUdsWayPoint cs = (mgnCUdsWayPoint)ui.udsObject;
 
@@ -838,7 +838,7 @@ namespace MapSend.MyGPS
             Dictionary<string, GPXObjectsList> res = new Dictionary<string, GPXObjectsList>();
             
             foreach (GPXObjectInfo i in objs.Items)
-            {   if (i.Type == UserDataType.MediaFile)
+            {   if (i.Type == UserDataType.Media)
 			    {
 				    continue;
 			    }
@@ -886,7 +886,7 @@ namespace MapSend.MyGPS
                 }
                 gpxProcessor.CopyImages(gpx, mediaPath, false, "");
             }
-            if (gpxProcessor.GetCopyingImagesResult() != ECopyingImagesResult.OK)
+            if (gpxProcessor.GetCopyingImagesResult() != ECopyingImagesResult.Success)
             {
                 result = SynchResult.PostProcessingError; 
             }
@@ -930,7 +930,7 @@ namespace MapSend.MyGPS
                 }
                 else if (i.WayPoint != null && !i.WayPoint.IsNull())
                 {
-                    info.objectType = UserDataType.WayPoint;
+                    info.objectType = UserDataType.Waypoint;
 
                     info.uniqObjName = i.WayPoint.Name;
                     info.mediaName = i.Name;
@@ -973,7 +973,7 @@ namespace MapSend.MyGPS
 
                 switch (i.objectType)
                 {
-                    case UserDataType.WayPoint:
+                    case UserDataType.Waypoint:
                         
                         Waypoint curWayPoint = UDSAccess.GetWaypointByName(userObjectsManager, i.uniqObjName);
                         

@@ -390,8 +390,8 @@ namespace MapSend.MyGPS
         {
           return EnumerateResult.Aborted;
         } // if
-        if (remoteObjects.Items[i].Type != UserDataType.Invalid
-          && remoteObjects.Items[i - 1].Type != UserDataType.Invalid
+        if (remoteObjects.Items[i].Type != UserDataType.Unknown
+          && remoteObjects.Items[i - 1].Type != UserDataType.Unknown
           && remoteObjects.Items[i].Type == remoteObjects.Items[i - 1].Type
           && remoteObjects.Items[i].udsObject.uniqID != ""
           && remoteObjects.Items[i - 1].udsObject.uniqID != ""

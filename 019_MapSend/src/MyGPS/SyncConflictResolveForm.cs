@@ -51,7 +51,7 @@ namespace MapSend.MyGPS
 			{
 				string stype = UDSAccess.GetUITypeName(localHolder.Type);
 				string sname = localHolder.Name;
-				if (localHolder.Type == UserDataType.udtGeocache)
+				if (localHolder.Type == UserDataType.Geocache)
 					sname = UDSAccess.GetCacheNameWithID(localHolder.Geocache);
 
 				string fmt = Resources.stringSyncConflictResolveFormat;
@@ -70,7 +70,7 @@ namespace MapSend.MyGPS
 			    UserDataType type = localHolder.Type;
 				string stype = UDSAccess.GetUITypeName(localHolder.Type);
 				string sname = localHolder.Name;
-				if (localHolder.Type == UserDataType.udtGeocache)
+				if (localHolder.Type == UserDataType.Geocache)
 					sname = UDSAccess.GetCacheNameWithID(localHolder.Geocache);
 
 				string fmt = Resources.stringSyncConflictResolveFormatDeletedRemote;
@@ -85,7 +85,7 @@ namespace MapSend.MyGPS
 			    UserDataType type = remoteHolder.Type;
 				string stype = UDSAccess.GetUITypeName(remoteHolder.Type);
 				string sname = remoteHolder.Name;
-				if (remoteHolder.Type == UserDataType.udtGeocache)
+				if (remoteHolder.Type == UserDataType.Geocache)
 					sname = UDSAccess.GetCacheNameWithID(remoteHolder.Geocache);
 				
 				string fmt = Resources.stringSyncConflictResolveFormatDeletedLocal;

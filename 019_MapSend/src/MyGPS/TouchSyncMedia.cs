@@ -158,7 +158,7 @@ namespace MapSend.MyGPS
 					if (abort)
 						return TouchSynchronization.SynchResult.Aborted;
 
-					if (info.Type == UserDataType.MultiMedia)
+					if (info.Type == UserDataType.Media)
 						{
 						// Copy remote file to PC
 						string remoteFilePath = "";
@@ -202,7 +202,7 @@ namespace MapSend.MyGPS
 					if (abort)
 						return TouchSynchronization.SynchResult.Aborted;
 
-					if (info.Type == UserDataType.MultiMedia)
+					if (info.Type == UserDataType.Media)
 						{
 						// Copy file to device
 						string remoteFilePath = "";
@@ -329,7 +329,7 @@ namespace MapSend.MyGPS
 								if (abort)
 									return TouchSynchronization.SynchResult.Aborted;
 
-								if (oInfo.Type != UserDataType.MultiMedia)
+								if (oInfo.Type != UserDataType.Media)
 									{
 									UserObject usrObj = new UserObject(oInfo.Type, oInfo.udsObject.uniqID);
 									if (oInfo.udsObject.attachedMedia != null)
@@ -644,7 +644,7 @@ namespace MapSend.MyGPS
 			
 			foreach (UserObjectsList.UserObjectInfo info in objectsToSync.Items)
 				{
-				if (info.Type == UserDataType.MultiMedia)
+				if (info.Type == UserDataType.Media)
 					continue;
 
 				string uniqID;				

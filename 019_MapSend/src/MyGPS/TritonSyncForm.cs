@@ -580,13 +580,13 @@ namespace MapSend.MyGPS
 			UserObjectHolder uoh = new UserObjectHolder(obj);
 			switch (uoh.Type)
 			{
-				case MapEngine.UserDataType.mapObjectWayPoint:
+				case MapEngine.UserDataType.Waypoint:
 
 					break;
-				case MapEngine.UserDataType.mapObjectRoute:
+				case MapEngine.UserDataType.Route:
 
 					break;
-				case MapEngine.UserDataType.mapObjectTrack:
+				case MapEngine.UserDataType.Track:
 
 					break;
 			}

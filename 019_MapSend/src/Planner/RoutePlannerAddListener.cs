@@ -39,7 +39,7 @@ namespace MapSend.Planner {
             // Only local user objects are offered to the planner. The first one it accepts ends
             // the click, and the clicked coordinate is used only if none is accepted.
             foreach( InspectionInfoBase inspArgs2 in list ) {
-                if( inspArgs2.userObjectDesc.orig != UserDataOrigin.Local )
+                if( inspArgs2.userObjectDesc.orig != UserDataOrigin.LocalUDSData )
                     continue;
                 if( plannerPanel.AddNode( inspArgs2.userObjectDesc, Selectable.ALL ) ) {
                     // We can add object. So no other objects and/or coordinate request.

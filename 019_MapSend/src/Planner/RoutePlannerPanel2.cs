@@ -196,19 +196,19 @@ namespace MapSend.Planner
             else if (viaPoint.maneuverType >= 0)
             {
                 item.Text = StreetRouteControl.GetManeuverName((EManeuverNo)viaPoint.maneuverType);
-                item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.ePreparedRoute, StreetRouteControl.GetManeuverIconName((EManeuverNo)viaPoint.maneuverType));
+                item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Maneuver, StreetRouteControl.GetManeuverIconName((EManeuverNo)viaPoint.maneuverType));
             }
             else
             {
                 if (listViewEx1.Items.Count == 0)
                 {
                     item.Text = Properties.Resources.stringPlannerStart;
-                    item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.ePreparedRoute, "Start");
+                    item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Maneuver, "Start");
                 }
                 else
                 {
                     item.Text = Properties.Resources.stringPlannerFinish;
-                    item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.ePreparedRoute, "Finish");
+                    item.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.Maneuver, "Finish");
                 }
             }
             // Only the last plain point keeps the Finish label. When another point is appended, a
@@ -220,7 +220,7 @@ namespace MapSend.Planner
                 if (oldItem.Text == Properties.Resources.stringPlannerFinish)
                 {
                     oldItem.Text = Properties.Resources.DefaultViaPointName;
-                    oldItem.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.eViaPoint, "");
+                    oldItem.ImageIndex = mapsendContext.CommonIconsList.GetIconIndex(UserDataType.ViaPoint, "");
                 }
             }
 
@@ -322,13 +322,13 @@ namespace MapSend.Planner
       // route unchanged.
       if (userObject.orig != 0)
         return false;
-      if (userObject.type != UserDataType.ePlace && 
-        userObject.type != UserDataType.eSearchResult &&
-        userObject.type != UserDataType.eGeo)
+      if (userObject.type != UserDataType.Waypoint && 
+        userObject.type != UserDataType.Geocache &&
+        userObject.type != UserDataType.AddressBookContact)
         return false;
 
       RouteVpt viaPoint = new RouteVpt(routeVpts);
-      if (userObject.type == UserDataType.eGeo)
+      if (userObject.type == UserDataType.AddressBookContact)
       {
         // For an eGeo object the address is looked up by id instead of wrapping the descriptor.
         viaPoint.userObj = new UserObjectHolder(mapsendContext.UserObjectsManager.GetAddress(userObject.id));
@@ -363,9 +363,9 @@ namespace MapSend.Planner
 
     public bool AddNode(UserObjectHolder userObject, int pos)
     {
-      if (userObject.Type != UserDataType.ePlace &&
-        userObject.Type != UserDataType.eSearchResult &&
-        userObject.Type != UserDataType.eGeo)
+      if (userObject.Type != UserDataType.Waypoint &&
+        userObject.Type != UserDataType.Geocache &&
+        userObject.Type != UserDataType.AddressBookContact)
         return false;
 
       RouteVpt viaPoint = new RouteVpt(routeVpts);
@@ -576,7 +576,7 @@ namespace MapSend.Planner
             if (!isNew)
             {
                 mapsendContext.UserObjectsManager.DeleteUserObject(route.Route);
-                mapsendContext.DeleteDisplayObject(route.Route.ID, (uint)UserDataType.eUserRoute, 0);
+                mapsendContext.DeleteDisplayObject(route.Route.ID, (uint)UserDataType.Route, 0);
                 mapsendContext.MapEngine.ClearTilesCache(true);
 
                 mapsendContext.RaiseUserDataChanged(this, UserDataChangedEventArgs.FullUpdate);
@@ -650,14 +650,14 @@ namespace MapSend.Planner
           TreeNode node = e.Data.GetData(typeof(TreeNode)) as TreeNode;
           MapSend.LeftControlPanel.MyItemsNew2.UserObjectItem item = node.Tag as MapSend.LeftControlPanel.MyItemsNew2.UserObjectItem;
           if (item == null) return;
-          if (item.Type == UserDataType.ePlace || item.Type == UserDataType.eSearchResult || item.Type == UserDataType.eGeo)
+          if (item.Type == UserDataType.Waypoint || item.Type == UserDataType.Geocache || item.Type == UserDataType.AddressBookContact)
               e.Effect = DragDropEffects.Copy;
       }
       if (e.Data.GetDataPresent(typeof(UserObjectDesc)))
       {
           UserObjectDesc item = e.Data.GetData(typeof(UserObjectDesc)) as UserObjectDesc;
           if (item == null) return;
-          if (item.type == UserDataType.ePlace || item.type == UserDataType.eSearchResult || item.type == UserDataType.eGeo)
+          if (item.type == UserDataType.Waypoint || item.type == UserDataType.Geocache || item.type == UserDataType.AddressBookContact)
               e.Effect = DragDropEffects.Copy;
       }
       if (e.Data.GetDataPresent(typeof(MapSend.Contacts.AddressBook.ListItem)))
@@ -677,7 +677,7 @@ namespace MapSend.Planner
       {
           UserObjectHolder item = e.Data.GetData(typeof(UserObjectHolder)) as UserObjectHolder;
           if (item == null) return;
-          if (item.Type == UserDataType.ePlace || item.Type == UserDataType.eSearchResult || item.Type == UserDataType.eGeo)
+          if (item.Type == UserDataType.Waypoint || item.Type == UserDataType.Geocache || item.Type == UserDataType.AddressBookContact)
               e.Effect = DragDropEffects.Copy;
       }
       if (e.Data.GetDataPresent(typeof(CommonMapObjectInfo)))
@@ -726,14 +726,14 @@ namespace MapSend.Planner
           TreeNode node = e.Data.GetData(typeof(TreeNode)) as TreeNode;
           MapSend.LeftControlPanel.MyItemsNew2.UserObjectItem item = node.Tag as MapSend.LeftControlPanel.MyItemsNew2.UserObjectItem;
           if (item == null) return;
-          if (item.Type == UserDataType.ePlace || item.Type == UserDataType.eSearchResult || item.Type == UserDataType.eGeo)
+          if (item.Type == UserDataType.Waypoint || item.Type == UserDataType.Geocache || item.Type == UserDataType.AddressBookContact)
               AddNode(item.UserObjectDesc, pos);
       }
       if (e.Data.GetDataPresent(typeof(UserObjectDesc)))
       {
         UserObjectDesc item = e.Data.GetData(typeof(UserObjectDesc)) as UserObjectDesc;
         if (item == null) return;
-        if (item.type == UserDataType.ePlace || item.type == UserDataType.eSearchResult || item.type == UserDataType.eGeo)
+        if (item.type == UserDataType.Waypoint || item.type == UserDataType.Geocache || item.type == UserDataType.AddressBookContact)
           AddNode(item, pos);
       }
       if (e.Data.GetDataPresent(typeof(MapSend.Contacts.AddressBook.ListItem)))
@@ -755,12 +755,12 @@ namespace MapSend.Planner
           }
           else if (homeAddrPos.IsValid())
           {
-              UserObjectDesc homeAddrDesc = new UserObjectDesc(homeAddr.ID, UserDataType.eGeo, UserDataOrigin.eMyData);
+              UserObjectDesc homeAddrDesc = new UserObjectDesc(homeAddr.ID, UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
               this.AddNode(homeAddrDesc, pos);
           }
           else if (workAddrPos.IsValid())
           {
-              UserObjectDesc workAddrDesc = new UserObjectDesc(workAddr.ID, UserDataType.eGeo, UserDataOrigin.eMyData);
+              UserObjectDesc workAddrDesc = new UserObjectDesc(workAddr.ID, UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
               this.AddNode(workAddrDesc, pos);
           }
 
@@ -769,7 +769,7 @@ namespace MapSend.Planner
       {
           UserObjectHolder item = e.Data.GetData(typeof(UserObjectHolder)) as UserObjectHolder;
           if (item == null) return;
-          if (item.Type == UserDataType.ePlace || item.Type == UserDataType.eSearchResult || item.Type == UserDataType.eGeo)
+          if (item.Type == UserDataType.Waypoint || item.Type == UserDataType.Geocache || item.Type == UserDataType.AddressBookContact)
               AddNode(item, pos);
       }
       if (e.Data.GetDataPresent(typeof(CommonMapObjectInfo)))
@@ -1072,7 +1072,7 @@ namespace MapSend.Planner
     private void toolStripMenuItemHomeAddress_Click(object sender, EventArgs e)
     {
         UserObjectsBase.Address homeAddr = this.toolStripMenuItemHomeAddress.Tag as UserObjectsBase.Address;
-        UserObjectDesc homeAddrDesc = new UserObjectDesc(homeAddr.ID, UserDataType.eGeo, UserDataOrigin.eMyData);
+        UserObjectDesc homeAddrDesc = new UserObjectDesc(homeAddr.ID, UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
         // This is the drop position stored by DragDrop, and -1 means append.
         int pos = (int)contextMenuContact.Tag;
         this.AddNode(homeAddrDesc, pos);
@@ -1082,7 +1082,7 @@ namespace MapSend.Planner
     private void toolStripMenuItemWorkAddress_Click(object sender, EventArgs e)
     {
         UserObjectsBase.Address workAddr = this.toolStripMenuItemWorkAddress.Tag as UserObjectsBase.Address;
-        UserObjectDesc workAddrDesc = new UserObjectDesc(workAddr.ID, UserDataType.eGeo, UserDataOrigin.eMyData);
+        UserObjectDesc workAddrDesc = new UserObjectDesc(workAddr.ID, UserDataType.AddressBookContact, UserDataOrigin.LocalUDSData);
         int pos = (int)contextMenuContact.Tag;
         this.AddNode(workAddrDesc, pos);
         mapView.Focus();

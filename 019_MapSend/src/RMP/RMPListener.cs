@@ -152,11 +152,11 @@ namespace MapSend.RMP
             // used; otherwise combined mode.
             if (mapsendContext.MapEngine.RasterDataProviderUseOnlyRasterModeForRMP())
             {
-                mapsendContext.MapEngine.ActiveMapMode	= MapMode.mapHybrid;   
+                mapsendContext.MapEngine.ActiveMapMode	= MapMode.Raster;   
             }
             else
             {
-                mapsendContext.MapEngine.ActiveMapMode	= MapMode.mapCombined;   
+                mapsendContext.MapEngine.ActiveMapMode	= MapMode.Normal;   
             }
             
             // set mapbrowser in mainview to disable
@@ -200,7 +200,7 @@ namespace MapSend.RMP
         {
             if (rmpFrame == null) return;
 
-            if (userObject.type == UserDataType.UDT_ROUTE)
+            if (userObject.type == UserDataType.Route)
             {
                 UDSCachedData udsData = mapsendContext.GetUDSCachedData(userObject);
                 RouteCachedData rd = udsData as RouteCachedData;
@@ -211,7 +211,7 @@ namespace MapSend.RMP
                     mainMapView.GoTo(worldRect);
                 }
             }
-            else if( userObject.type == UserDataType.UDT_TRACK )
+            else if( userObject.type == UserDataType.Track )
             {
                 UDSCachedData udsData = mapsendContext.GetUDSCachedData(userObject);
                 TrackCachedData rd = udsData as TrackCachedData;

@@ -179,7 +179,7 @@ namespace MapSend.RMP
             // rebuilt here.
             labelArea.Text = labelAreaText + " " + MeasureSystem.GetAreaString(Calculations.CalculateArea(rmpFrame.WorldRect));
 
-            if (MeasureSystem.CurrentMeasureSystem == MeasureEnum.Metric || MeasureSystem.CurrentMeasureSystem == MeasureEnum.MetricForGPS)
+            if (MeasureSystem.CurrentMeasureSystem == MeasureEnum.METRIC || MeasureSystem.CurrentMeasureSystem == MeasureEnum.NAUTICAL_MT)
             {
                 // GetMinLevel is used as an index into mpp, so it must lie in 0..21 to match the
                 // 22 entries.

@@ -133,7 +133,7 @@ namespace MapSend.Search
 
                 // Longitude text goes first and fills x; latitude fills y.
                 CoordinatesError err = CoordinateTransformFactory.currentCT.ParseCoordinates(this.textBoxLon.Text,this.textBoxLat.Text,ref mpoint.x,ref mpoint.y);
-                if (err != CoordinatesError.ERR_NOERROR)
+                if (err != CoordinatesError.OK)
                 {
                     throw new CoordInputException(err);
                 }
@@ -141,7 +141,7 @@ namespace MapSend.Search
                 // geographic point error.
                 if(!(mpoint.IsValid()))
                 {
-                    throw new CoordInputException(CoordinatesError.ERR_GEOGRAPHICAL_POINT);
+                    throw new CoordInputException(CoordinatesError.LonAndLatError);
                 }
 
                 return mpoint;

@@ -22,13 +22,13 @@ namespace MapSend.Search
       // and sets the spinner ranges for that format.
       switch (inputType)
       {
-        case GeographicCoordinatesFormat.deg_min_sec:
+        case GeographicCoordinatesFormat.DegMinSec:
           this.radioButtonDegMinSec.Checked = true;
           break;
-        case GeographicCoordinatesFormat.deg_min:
+        case GeographicCoordinatesFormat.DegMin:
           this.radioButtonDegMin.Checked = true;
           break;
-        case GeographicCoordinatesFormat.decimal_deg:
+        case GeographicCoordinatesFormat.Deg:
           this.radioButtonDecimalDeg.Checked = true;
           break;
       }
@@ -48,7 +48,7 @@ namespace MapSend.Search
 
         switch(inputType)
         {
-          case GeographicCoordinatesFormat.deg_min_sec:
+          case GeographicCoordinatesFormat.DegMinSec:
             numericLatDeg.DecimalPlaces = numericLongDeg.DecimalPlaces = 0;
             numericLatDeg.Increment = numericLongDeg.Increment = 1;
             numericLatDeg.Maximum = 89;
@@ -64,7 +64,7 @@ namespace MapSend.Search
             numericLongSec.Enabled = true;
             break;
 
-          case GeographicCoordinatesFormat.deg_min:
+          case GeographicCoordinatesFormat.DegMin:
             numericLatDeg.DecimalPlaces = numericLongDeg.DecimalPlaces = 0;
             numericLatDeg.Increment = numericLongDeg.Increment = 1;
             numericLatDeg.Maximum = 89;
@@ -87,7 +87,7 @@ namespace MapSend.Search
             numericLongSec.Enabled = false;
             break;
 
-          case GeographicCoordinatesFormat.decimal_deg:
+          case GeographicCoordinatesFormat.Deg:
             numericLatDeg.DecimalPlaces = numericLongDeg.DecimalPlaces = 5;
             numericLatDeg.Increment = numericLongDeg.Increment = 0.00001m;
             // Only decimal degrees reach 90/180; the MapPoint setter still caps the shown value
@@ -158,7 +158,7 @@ namespace MapSend.Search
 
         switch (inputType)
         {
-          case GeographicCoordinatesFormat.deg_min_sec:
+          case GeographicCoordinatesFormat.DegMinSec:
             numericLongDeg.Value = (int)System.Math.Floor(longitude);
             numericLatDeg.Value = (int)System.Math.Floor(latitude);
 
@@ -173,7 +173,7 @@ namespace MapSend.Search
             numericLatSec.Value = s % 60;
             break;
 
-          case GeographicCoordinatesFormat.deg_min:
+          case GeographicCoordinatesFormat.DegMin:
             numericLongDeg.Value = (int)System.Math.Floor(longitude);
             numericLatDeg.Value = (int)System.Math.Floor(latitude);
 
@@ -181,7 +181,7 @@ namespace MapSend.Search
             numericLatMin.Value = (decimal)((latitude - (double)numericLatDeg.Value) * 60);
             break;
 
-          case GeographicCoordinatesFormat.decimal_deg:
+          case GeographicCoordinatesFormat.Deg:
             numericLongDeg.Value = (decimal)longitude;
             numericLatDeg.Value = (decimal)latitude;
             break;
@@ -215,19 +215,19 @@ namespace MapSend.Search
     {
       switch (inputType)
       {
-        case GeographicCoordinatesFormat.deg_min_sec:
+        case GeographicCoordinatesFormat.DegMinSec:
           currentCoords.x = (double)numericLongDeg.Value +
                             ((double)(numericLongMin.Value * 60 + numericLongSec.Value) / 3600.0);
           currentCoords.y = (double)numericLatDeg.Value +
                             ((double)(numericLatMin.Value * 60 + numericLatSec.Value) / 3600.0);
           break;
 
-        case GeographicCoordinatesFormat.deg_min:
+        case GeographicCoordinatesFormat.DegMin:
           currentCoords.x = (double)numericLongDeg.Value + (double)numericLongMin.Value / 60;
           currentCoords.y = (double)numericLatDeg.Value + (double)numericLatMin.Value / 60;
           break;
 
-        case GeographicCoordinatesFormat.decimal_deg:
+        case GeographicCoordinatesFormat.Deg:
           currentCoords.x = (double)numericLongDeg.Value;
           currentCoords.y = (double)numericLatDeg.Value;
           break;
@@ -321,19 +321,19 @@ namespace MapSend.Search
       // CheckedChanged fires on both the button being cleared and the one being checked. Only the
       // checked one changes the format.
       if (radioButtonDegMinSec.Checked == true)
-        InputType = GeographicCoordinatesFormat.deg_min_sec;
+        InputType = GeographicCoordinatesFormat.DegMinSec;
     }
 
     private void radioButtonDegMin_CheckedChanged(object sender, EventArgs e)
     {
       if (radioButtonDegMin.Checked == true)
-        InputType = GeographicCoordinatesFormat.deg_min;
+        InputType = GeographicCoordinatesFormat.DegMin;
     }
 
     private void radioButtonDecimalDeg_CheckedChanged(object sender, EventArgs e)
     {
       if (radioButtonDecimalDeg.Checked == true)
-        InputType = GeographicCoordinatesFormat.decimal_deg;
+        InputType = GeographicCoordinatesFormat.Deg;
     }
   }
 }

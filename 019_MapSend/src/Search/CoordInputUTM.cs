@@ -142,18 +142,18 @@ namespace MapSend.Search
                 
                 // Set current utm zone
                 if (!CoordinateTransformFactory.currentCT.SetCurrentUTMZone(textBoxUTMZoneName.Text))
-                    throw new CoordInputException(CoordinatesError.zoneIsNotSet);
+                    throw new CoordInputException(CoordinatesError.UTMZoneError);
 
                 // Parse coordinates
                 error = CoordinateTransformFactory.currentCT.ParseCoordinates(textBoxLon.Text, textBoxLat.Text, out point.x, out point.y);
                     
                 // Any parse error other than ok is rethrown as is.
-                if (error != CoordinatesError.ok)
+                if (error != CoordinatesError.OK)
                     throw new CoordInputException(error);
                 
                 // Validate coordinates
                 if(!point.IsValid())
-                    throw new CoordInputException(CoordinatesError.outsideOfRange);
+                    throw new CoordInputException(CoordinatesError.LonAndLatError);
 
                 return point;
             }

@@ -141,8 +141,8 @@ namespace MapSend.Search
                 // Any slider value of zero or less means a search at the current spot; every
                 // positive value means a search near it within SearchRadius.
                 if (sliderDistance.Value <= 0)
-                    return EPOISearchType.EPT_SEARCH_TYPE_HERE;
-                return EPOISearchType.EPT_SEARCH_TYPE_NEAR;
+                    return EPOISearchType.EPST_CUR_VIEW;
+                return EPOISearchType.EPST_WITHIN_A_DIST;
 		    }
 	    }
 
@@ -222,7 +222,7 @@ namespace MapSend.Search
                 ComboItem comboItem = new ComboItem();
                 switch (mapsInfo.GetMapType(i))
                 {
-                    case MapType.MAP_TYPE_BASE:
+                    case MapType.Base:
                         // The base map is listed only if it has a usable search group. Its
                         // poiMapID stays -1.
                         if (!IsAnyValidSearchGroupExist(i))
@@ -235,7 +235,7 @@ namespace MapSend.Search
                         imageInfo.searchGroupMapIDs.Add(i);
                         availImages.Add(imageInfo);
                         break;
-                    case MapType.MAP_TYPE_DETAIL:
+                    case MapType.Detailed:
                         ManPoiInMapInfo detMapPOIInfo = mapsInfo.GetPOIInfoForMap(i);
                         bool bThisDetMapHasPOI = detMapPOIInfo.ContainsPOI;
                         bool existSearchGroup = IsAnyValidSearchGroupExist(i);
@@ -268,7 +268,7 @@ namespace MapSend.Search
                                     }
                         }
                         break;
-                    case MapType.MAP_TYPE_POI:
+                    case MapType.POI:
                         ImageInfo poiImage = new ImageInfo(mapsInfo.GetImageName(i));
                         poiImage.poiMapID = (int) i;
                         availImages.Add(poiImage);
@@ -276,7 +276,7 @@ namespace MapSend.Search
                         comboBoxExMap.Items.Add(comboItem);
                         selectedMapIndex = comboBoxExMap.Items.Count - 1;
                         break;
-                    case MapType.MAP_TYPE_OVERLAY:
+                    case MapType.LightLayer:
                         ManPoiInMapInfo overlayMapPOIInfo = mapsInfo.GetPOIInfoForMap(i);
                         bool bThisOverlayMapHasPOI = overlayMapPOIInfo.ContainsPOI;
                         bool existOvSearchGroup = IsAnyValidSearchGroupExist(i);
@@ -364,12 +364,12 @@ namespace MapSend.Search
 				// is active.
 				if (groupsIcons[i] != null && ((string)groupsIcons[i]) != "")
 				{
-					comboItem.Image = iconList.GetIcon(UserDataType.GROUP, (string)groupsIcons[i]);
+					comboItem.Image = iconList.GetIcon(UserDataType.MapPOI, (string)groupsIcons[i]);
 					if (comboItem.Image == null)
-						comboItem.Image = iconList.GetIcon(UserDataType.GROUP, "Default POI");
+						comboItem.Image = iconList.GetIcon(UserDataType.MapPOI, "Default POI");
 				}
 				else
-					comboItem.Image = context.CommonIconsListSmall.GetIcon(UserDataType.GROUP, "Default POI");
+					comboItem.Image = context.CommonIconsListSmall.GetIcon(UserDataType.MapPOI, "Default POI");
 				comboBoxType.Items.Add(comboItem);
             }
 
@@ -427,7 +427,7 @@ namespace MapSend.Search
 					    string catName = grpInfo.Name;
 					    // Non-base maps hide railroad and railway groups, ignoring case. The base
 					    // map hides only its "low_res" group.
-					    if (mapsInfo.GetMapType(map_id) != MapType.MAP_TYPE_BASE)
+					    if (mapsInfo.GetMapType(map_id) != MapType.Base)
 					    {
 						    catName = catName.Replace('_', ' ');
 						    if (String.Compare(catName, "Railroads", true) == 0 || String.Compare(catName, "Railways", true) == 0)
@@ -475,15 +475,15 @@ namespace MapSend.Search
             MapType type = mapsInfo.GetMapType(mapID);
 		    switch(type)
 		    {
-                case MapType.MAP_TYPE_BASE: 
+                case MapType.Base: 
 				    map_name = mapsInfo.GetMapName(0);
 				    poiInfo = mapsInfo.BaseMapPOIInfo;
 				    break;
-			    case MapType.MAP_TYPE_DETAIL:
+			    case MapType.Detailed:
 				    map_name = "_DETAILED_MAP_";
                     poiInfo = mapsInfo.GetPOIInfoForMap((uint)curImage.poiMapID);
 				    break;
-			    case MapType.MAP_TYPE_POI:
+			    case MapType.POI:
 				    map_name = "_POI_MAP_";
                     poiInfo = mapsInfo.GetPOIInfoForMap((uint)curImage.poiMapID);
 				    break;
@@ -534,9 +534,9 @@ namespace MapSend.Search
 	    {
 		    switch(mapsInfo.GetMapType(mapID))
 		    {
-                case MapType.MAP_TYPE_BASE:	    return mapsInfo.GetMapName(0);
-                case MapType.MAP_TYPE_DETAIL:   return "_DETAILED_MAP_";
-                case MapType.MAP_TYPE_POI:	    return "_POI_MAP_";
+                case MapType.Base:	    return mapsInfo.GetMapName(0);
+                case MapType.Detailed:   return "_DETAILED_MAP_";
+                case MapType.POI:	    return "_POI_MAP_";
 			    default:					    return "";
 		    };
 	    }
@@ -544,7 +544,7 @@ namespace MapSend.Search
         private bool ArePOIMapsExist()
         {
             for (uint i = 1; i < mapsInfo.MapsQty; i++)
-                if (mapsInfo.GetMapType(i) == MapType.MAP_TYPE_POI)
+                if (mapsInfo.GetMapType(i) == MapType.POI)
 				    return true;
 		    return false;
 	    }
@@ -552,7 +552,7 @@ namespace MapSend.Search
 	    private bool AreDetMapsExist()
 	    {
             for (uint i = 1; i < mapsInfo.MapsQty; i++)
-                if (mapsInfo.GetMapType(i) == MapType.MAP_TYPE_DETAIL)
+                if (mapsInfo.GetMapType(i) == MapType.Detailed)
 				    return true;
 		    return false;
 	    }
@@ -573,7 +573,7 @@ namespace MapSend.Search
                 if (!grpInfo.IsPOIGroup && grpInfo.RecTypeInd != ushort.MaxValue && grpInfo.RecordsQty != 0)
 			    {
 				    string catName = grpInfo.Name;
-                    if (mapsInfo.GetMapType(map_id) != MapType.MAP_TYPE_BASE)
+                    if (mapsInfo.GetMapType(map_id) != MapType.Base)
 				    {
 					    catName = catName.Replace('_', ' ');
 					    if (String.Compare(catName, "Railroads", true) == 0 || String.Compare(catName, "Railways", true) == 0)

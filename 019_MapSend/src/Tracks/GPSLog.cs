@@ -201,7 +201,7 @@ namespace MapSend.Tracks
             currentTrack.Modified();
 
             ///// draw Track
-            TrackCachedData data = new TrackCachedData(currentTrack, UserDataOrigin.UD_SRC_LOADED, UDSObjectPart.UD_HAS_BASIC);
+            TrackCachedData data = new TrackCachedData(currentTrack, UserDataOrigin.LocalUDSData, UDSObjectPart.Full);
             // The saved track is added to the display container and the tile cache is cleared so
             // the map redraws with it.
             mapsendContext.MapEngine.GetUserDataDisplayContainer().Add(data);

@@ -174,13 +174,13 @@ namespace MapSend.Utils
                     return Properties.Resources.stringUDSGeocaches;
                 case UserDataType.Waypoint:
                     return Properties.Resources.stringUDSWaypoints;
-                case UserDataType.POI:
+                case UserDataType.UserPOI:
                     return Properties.Resources.stringUDSUserPOIs;
                 case UserDataType.Route:
                     return Properties.Resources.stringUDSRoutes;
                 case UserDataType.Track:
                     return Properties.Resources.stringUDSTracks;
-                case UserDataType.Image:
+                case UserDataType.Media:
                     return Properties.Resources.stringUDSMultimedia;
             }
             return Properties.Resources.stringCommonUnknown;

@@ -29,16 +29,16 @@ namespace MapSend.Utils
             MapEngine.LayerInfo laySpec = mapsManager.GetLayerInfo((UInt32)absLayNo);
             switch (laySpec.ObjType)
             {
-                case MapEngine.ObjectType.OT_AREA:
+                case MapEngine.ObjectType.Area:
                     return this.DrawAreaIcon(absLayNo, width, height);
 
-                case MapEngine.ObjectType.OT_CHAIN:
+                case MapEngine.ObjectType.Chain:
                     return this.DrawChainIcon(absLayNo, width, height);
 
-                case MapEngine.ObjectType.OT_POINT:
+                case MapEngine.ObjectType.Point:
                     return this.DrawPointIcon(absLayNo, width, height);
 
-                case MapEngine.ObjectType.OT_POI:
+                case MapEngine.ObjectType.POIPoint:
                     return this.DrawPOIPointIcon(absLayNo, width, height);
             }
 
@@ -62,14 +62,14 @@ namespace MapSend.Utils
             Rectangle rect = new Rectangle(2, 2, width - 4, height - 4);
             grp.FillRectangle(backBrush, rect);
 
-            if (backAreaAttribs.borderStyle != MapEngine.LineStyle.LS_NONE) 
+            if (backAreaAttribs.borderStyle != MapEngine.LineStyle.None) 
             {
                 MapEngine.SingleLineAttributes attrib = new MapEngine.SingleLineAttributes();
                 attrib.style = backAreaAttribs.borderStyle;
                 attrib.width = 1;
                 // Solid fills get a dark grey frame so the border stands out from a fill of the
                 // same colour. Other fill types reuse the area colour.
-                attrib.color = backAreaAttribs.fill_type == MapEngine.AreaFillType.AFT_SOLID ? new MapEngine.DrawingColor(64, 64, 64, 255) : backAreaAttribs.color;
+                attrib.color = backAreaAttribs.fill_type == MapEngine.AreaFillType.Color ? new MapEngine.DrawingColor(64, 64, 64, 255) : backAreaAttribs.color;
                 
                 this.DrawLine(grp, 1, 1, width - 2, 1, attrib);
                 this.DrawLine(grp, width - 2, 1, width - 2, height - 2, attrib);
@@ -89,17 +89,17 @@ namespace MapSend.Utils
 
             // A layer whose three line parts are all LS_NONE has nothing to show, so no icon is
             // made.
-            if (lineAttrs.wide_line_bottom.style == MapEngine.LineStyle.LS_NONE &&
-                lineAttrs.wide_line_centre.style == MapEngine.LineStyle.LS_NONE &&
-                lineAttrs.narrow_line.style == MapEngine.LineStyle.LS_NONE)
+            if (lineAttrs.wide_line_bottom.style == MapEngine.LineStyle.None &&
+                lineAttrs.wide_line_centre.style == MapEngine.LineStyle.None &&
+                lineAttrs.narrow_line.style == MapEngine.LineStyle.None)
             {
                 return null;
             }
 
             // A railroad bottom line is not treated as double, so it falls through to the single
             // narrow-line branch.
-            bool isDouble = lineAttrs.wide_line_bottom.style != MapEngine.LineStyle.LS_NONE && lineAttrs.wide_line_bottom.style != MapEngine.LineStyle.LS_RAILROAD &&
-                            lineAttrs.wide_line_centre.style != MapEngine.LineStyle.LS_NONE;
+            bool isDouble = lineAttrs.wide_line_bottom.style != MapEngine.LineStyle.None && lineAttrs.wide_line_bottom.style != MapEngine.LineStyle.RailRoad &&
+                            lineAttrs.wide_line_centre.style != MapEngine.LineStyle.None;
             if (isDouble)
             {
                 // Fully transparent colours (alpha 0) mean the line is invisible, so no icon is
@@ -134,7 +134,7 @@ namespace MapSend.Utils
                 // into the icon; the floor of 2 keeps the bottom line visible.
                 lineAttrs.wide_line_bottom.width /= 2;
 				lineAttrs.wide_line_bottom.width = Math.Max(lineAttrs.wide_line_bottom.width, (short)(2));
-				if (lineAttrs.wide_line_bottom.style == MapEngine.LineStyle.LS_ARROWS)
+				if (lineAttrs.wide_line_bottom.style == MapEngine.LineStyle.Wide)
                     lineAttrs.wide_line_bottom.width += 4;
 				lineAttrs.wide_line_centre.width /= 2;
 
@@ -174,11 +174,11 @@ namespace MapSend.Utils
 
             switch (areaAttrs.fill_type)
             {
-                case MapEngine.AreaFillType.AFT_SOLID:
+                case MapEngine.AreaFillType.Color:
                     brush = new SolidBrush(Color.FromArgb(areaAttrs.color.a, areaAttrs.color.r, areaAttrs.color.g, areaAttrs.color.b));
                     break;
             
-                case MapEngine.AreaFillType.AFT_TEXTURE:
+                case MapEngine.AreaFillType.Texture:
                     // A textured fill without a file name leaves brush null, so the method returns
                     // no icon. A missing file makes the Bitmap constructor throw.
                     if (areaAttrs.texture_file_name != null && areaAttrs.texture_file_name != "")
@@ -192,7 +192,7 @@ namespace MapSend.Utils
                     }
                     break;
 
-                case MapEngine.AreaFillType.AFT_TEXTURED_COLOR:
+                case MapEngine.AreaFillType.Combine:
                     if (areaAttrs.texture_file_name != null && areaAttrs.texture_file_name != "")
                     {
                         texture = new Bitmap(areaAttrs.texture_file_name);
@@ -213,12 +213,12 @@ namespace MapSend.Utils
             Rectangle rect = new Rectangle(2, 2, width - 4, height - 4);
             grp.FillRectangle(brush, rect);
 
-            if (areaAttrs.borderStyle != MapEngine.LineStyle.LS_NONE)
+            if (areaAttrs.borderStyle != MapEngine.LineStyle.None)
             {
                 MapEngine.SingleLineAttributes attrib = new MapEngine.SingleLineAttributes();
                 attrib.style = areaAttrs.borderStyle;
                 attrib.width = 1;
-                attrib.color = areaAttrs.fill_type == MapEngine.AreaFillType.AFT_SOLID ? new MapEngine.DrawingColor(64, 64, 64, 255) : areaAttrs.color;
+                attrib.color = areaAttrs.fill_type == MapEngine.AreaFillType.Color ? new MapEngine.DrawingColor(64, 64, 64, 255) : areaAttrs.color;
 
                 this.DrawLine(grp, 1, 1, width - 2, 1, attrib);
                 this.DrawLine(grp, width - 2, 1, width - 2, height - 2, attrib);
@@ -280,7 +280,7 @@ namespace MapSend.Utils
         {
             // Railroads ignore the colour and are drawn as alternating segments. Only the width is
             // passed on.
-            if (lineAttr.style == MapEngine.LineStyle.LS_RAILROAD)
+            if (lineAttr.style == MapEngine.LineStyle.RailRoad)
             {
                 this.DrawRailroad(g, xFrom, yFrom, xTo, yTo, lineAttr.width);
                 return;
@@ -290,25 +290,25 @@ namespace MapSend.Utils
 
             switch (lineAttr.style)
             {
-                case MapEngine.LineStyle.LS_SOLID: // Solid
-                case MapEngine.LineStyle.LS_ARROWS: // Arrows
-                case MapEngine.LineStyle.LS_DOUBLE:
+                case MapEngine.LineStyle.Solid: // Solid
+                case MapEngine.LineStyle.Wide: // Arrows
+                case MapEngine.LineStyle.DoubleDash:
                     drawPen.Width = (float)lineAttr.width;
                     drawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                     break;
 
-                case MapEngine.LineStyle.LS_DASH: // Dashed
+                case MapEngine.LineStyle.DashLine: // Dashed
                     drawPen.Width = (float)lineAttr.width;
                     drawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     drawPen.DashPattern = new float[2] { 4f, 4f };
                     break;
 
-                case MapEngine.LineStyle.LS_DOT: // Dotted
+                case MapEngine.LineStyle.DotLine: // Dotted
                     drawPen.Width = (float)lineAttr.width;
                     drawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                     break;
 
-                case MapEngine.LineStyle.LS_DASH_DOT: // Dashdotted
+                case MapEngine.LineStyle.AdminOutLine: // Dashdotted
                     drawPen.Width = (float)lineAttr.width;
                     drawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     // For wider pens, CompoundArray splits the stroke into two bands with a gap.

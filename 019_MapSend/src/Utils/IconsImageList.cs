@@ -259,9 +259,9 @@ namespace MapSend.Utils
                 return GetIconIndex(UserDataType.MovingMap, "House 2");
             }
             // This check compares case-sensitively, unlike the cache check above.
-            if (objectType == UserDataType.POI && name != "Default POI")
+            if (objectType == UserDataType.MapPOI && name != "Default POI")
             {
-                return GetIconIndex(UserDataType.POI, "Default POI");
+                return GetIconIndex(UserDataType.MapPOI, "Default POI");
             }
             return -1;
 		}
@@ -287,7 +287,7 @@ namespace MapSend.Utils
 
 				if (!mimeType.IsNull())
 				{
-					objectType = UserDataType.Multimedia;
+					objectType = UserDataType.Media;
 					objectName = MapSend.Multimedia.MediaUtils.GetMediaTypeByMime(multiMedia.MimeType).ToString();
 				}
 			}

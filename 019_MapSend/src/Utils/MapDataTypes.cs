@@ -22,11 +22,11 @@ namespace MapSend.Utils
 		public MapDataTypes()
 		{
 			// Exactly one background, at most one detailed map, and up to 255 of each other type.
-			AddType(Properties.Resources.stringMapsBackground, MapType.Background, 1, 1);
+			AddType(Properties.Resources.stringMapsBackground, MapType.Base, 1, 1);
 			AddType(Properties.Resources.stringMapsDetailed, MapType.Detailed, 0, 1);
 			AddType(Properties.Resources.stringMapsPOI, MapType.POI, 0, 255);
 			AddType(Properties.Resources.stringMapsRaster, MapType.Raster, 0, 255);
-			AddType(Properties.Resources.stringMapsOverlay, MapType.Overlay, 0, 255);
+			AddType(Properties.Resources.stringMapsOverlay, MapType.LightLayer, 0, 255);
 		}
 
 		public void AddType(string name, MapType type, int min, int max)

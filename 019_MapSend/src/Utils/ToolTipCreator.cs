@@ -115,7 +115,7 @@ namespace MapSend.Utils {
             SuperTooltipInfo tip = new SuperTooltipInfo();
             tip.HeaderText = contact.NameOrCompany + " (" + address.Type + ")";
             tip.BodyText += Resources.stringObjInfoAddress + " " + address.AddressString;
-            tip.BodyImage = imageList.GetIcon(UserDataType.Address, contact.Icon);
+            tip.BodyImage = imageList.GetIcon(UserDataType.AddressBookContact, contact.Icon);
 
             tip.Color = GetColor();
 

@@ -1112,7 +1112,7 @@ namespace MapSend.Utils
 
 			switch (type)
 			{
-			case UserDataType.UDT_WAYPOINT:			
+			case UserDataType.Waypoint:			
 				foreach (Waypoint w in userObjectsManager.Waypoints)
 				{
 					if (IsWayPointMatch(w, words, ref isFullNameMatch))
@@ -1129,7 +1129,7 @@ namespace MapSend.Utils
 				}
 				break;			
 
-			case UserDataType.UDT_GEOCACHE:			
+			case UserDataType.Geocache:			
 				foreach (Geocache g in userObjectsManager.Geocaches)
 				{
 					if (IsGeoCacheMatch(g, words, ref isFullNameMatch ))
@@ -1146,7 +1146,7 @@ namespace MapSend.Utils
 				}
 				break;
 
-			case UserDataType.UDT_ROUTE:
+			case UserDataType.Route:
 				foreach (Route r in userObjectsManager.Routes)
 				{
 					if (IsRouteMatch(r, words, ref isFullNameMatch ))
@@ -1163,7 +1163,7 @@ namespace MapSend.Utils
 				}
 				break;
 
-			case UserDataType.UDT_TRACK:
+			case UserDataType.Track:
 				foreach (Track t in userObjectsManager.Tracks)
 				{
 					if (IsTrackMatch(t, words, ref isFullNameMatch ))
@@ -1180,7 +1180,7 @@ namespace MapSend.Utils
 				}
 				break;
 
-			case UserDataType.UDT_MULTIMEDIA:
+			case UserDataType.Media:
 				foreach (Media m in userObjectsManager.MediaList)
 				{
 					if (IsMediaMatch(m, words, ref isFullNameMatch ))
@@ -1889,17 +1889,17 @@ namespace MapSend.Utils
         {
             switch (type)
             {
-                    case UserDataType.UDT_GEOCACHE:
+                    case UserDataType.Geocache:
                         return Properties.Resources.stringUDSGeocache;
-                    case UserDataType.UDT_ROUTE:
+                    case UserDataType.Route:
                         return Properties.Resources.stringUDSRoute;
-                    case UserDataType.UDT_MULTIMEDIA:
+                    case UserDataType.Media:
                         return Properties.Resources.stringUDSMultimedia;
-                    case UserDataType.UDT_TRACK:
+                    case UserDataType.Track:
                         return Properties.Resources.stringUDSTrack;
-                    case UserDataType.UDT_WAYPOINT:
+                    case UserDataType.Waypoint:
                         return Properties.Resources.stringUDSWaypoint;
-                    case UserDataType.UDT_POI:
+                    case UserDataType.UserPOI:
                         return Properties.Resources.stringUDSUserPOI;
             }
 

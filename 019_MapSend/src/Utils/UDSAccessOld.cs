@@ -733,7 +733,7 @@ namespace MapSend.Utils
         /// find user data by name and/or some text
         /// </summary>
         /// <param name="searchText">source string</param>
-        /// <param name="objectType">object type(WPT/POI/...) or MapEngine.UserDataType.None</param>
+        /// <param name="objectType">object type(WPT/POI/...) or MapEngine.UserDataType.Unknown</param>
         /// <returns>filtered and sorted objects list</returns>
         public static List<UserObjectHolder> Find(mgnUdsContext udsContext, MapEngine.UserDataType type,
             string searchText)
@@ -776,7 +776,7 @@ namespace MapSend.Utils
                                 lResult2.Add(new UserObjectHolder(obj));
                     }
                     break;
-                case MapEngine.UserDataType.Multimedia://mediafile
+                case MapEngine.UserDataType.Media://mediafile
                     mediaList = udsContext.MultiMedia();
                     foreach (mgnCUdsMultiMedia obj in mediaList)
                     {
@@ -1730,7 +1730,7 @@ namespace MapSend.Utils
             {
                 case MapEngine.UserDataType.Geocache: return Resources.stringUDSGeocache;
                 case MapEngine.UserDataType.Route: return Resources.stringUDSRoute;
-                case MapEngine.UserDataType.Multimedia: return Resources.stringUDSMultimedia;
+                case MapEngine.UserDataType.Media: return Resources.stringUDSMultimedia;
                 case MapEngine.UserDataType.Track: return Resources.stringUDSTrack;
                 case MapEngine.UserDataType.Waypoint: return Resources.stringUDSWaypoint;
                 case MapEngine.UserDataType.UserPOI: return Resources.stringUDSUserPOI;

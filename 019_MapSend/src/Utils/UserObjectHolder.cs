@@ -28,7 +28,7 @@ namespace MapSend.Utils
 		/// <summary>
 		/// Type of the data.
 		/// </summary>
-		private UserDataType dataType = UserDataType.UNKNOWN;
+		private UserDataType dataType = UserDataType.Unknown;
 
 		/// <summary>
 		/// Complex Ctor.
@@ -43,36 +43,36 @@ namespace MapSend.Utils
 
 			switch (objectDesc.type)
 			{
-				case UserDataType.WPT:
+				case UserDataType.Waypoint:
 					{
 						userObject = UDSAccess.GetWaypointByID(userObjectsManager, objectDesc.id);
 					}
 					break;
 
-				case UserDataType.CACHE:
+				case UserDataType.Geocache:
 					{
 						// Caches of any other origin are left unloaded here; regional caches come
 						// through the constructor that takes the regional list.
-						if (objectDesc.orig == UserDataOrigin.File || objectDesc.orig == UserDataOrigin.GPS)
+						if (objectDesc.orig == UserDataOrigin.LocalUDSData || objectDesc.orig == UserDataOrigin.RemoteUDSData)
 						{
 							userObject = UDSAccess.GetGeocacheByID(userObjectsManager, objectDesc.id);
 						}					
 					}
 					break;
 
-				case UserDataType.ROUTE:
+				case UserDataType.Route:
 					{
 						userObject = UDSAccess.GetRouteByID(userObjectsManager, objectDesc.id);
 					}
 					break;
 
-				case UserDataType.TRACK:
+				case UserDataType.Track:
 					{
 						userObject = UDSAccess.GetTrackByID(userObjectsManager, objectDesc.id);
 					}
 					break;
 
-				case UserDataType.MEDIA:
+				case UserDataType.Media:
 					{
 						media = UDSAccess.GetMediaByID(userObjectsManager, objectDesc.id);
 					}
@@ -88,11 +88,11 @@ namespace MapSend.Utils
 		public UserObjectHolder(List<Geocache> regionalCaches, UserObjectDesc objectDesc)
 		{
 			// Non-regional descriptors leave the holder empty with type UNKNOWN.
-			if (objectDesc.orig != UserDataOrigin.Regional)
+			if (objectDesc.orig != UserDataOrigin.WebData)
 				return;
 
 			dataType = objectDesc.type;
-			if (dataType != UserDataType.CACHE)
+			if (dataType != UserDataType.Geocache)
 				return;
 
 			// Linear search; the first cache with a matching ID wins, and no match leaves the
@@ -126,14 +126,14 @@ namespace MapSend.Utils
 			address = obj as Address;
 			if (address != null)
 			{
-				dataType = UserDataType.ADDRESS;
+				dataType = UserDataType.AddressBookContact;
 				return;
 			}
 
 			media = obj as Media;
 			if (media != null)
 			{
-				dataType = UserDataType.MEDIA;
+				dataType = UserDataType.Media;
 				return;
 			}
 
@@ -170,19 +170,19 @@ namespace MapSend.Utils
 			// The first matching type wins; an unmatched subclass keeps the current type.
 			if (this.userObject is Waypoint)
 			{
-				dataType = UserDataType.WPT;
+				dataType = UserDataType.Waypoint;
 			}
 			else if (this.userObject is Geocache)
 			{
-				dataType = UserDataType.CACHE;
+				dataType = UserDataType.Geocache;
 			}
 			else if (this.userObject is Track)
 			{
-				dataType = UserDataType.TRACK;
+				dataType = UserDataType.Track;
 			}
 			else if (this.userObject is Route)
 			{
-				dataType = UserDataType.ROUTE;
+				dataType = UserDataType.Route;
 			}
 
 		}

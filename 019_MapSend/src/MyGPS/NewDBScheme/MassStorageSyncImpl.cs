@@ -51,7 +51,7 @@ namespace MapSend.MyGPS.NewDBScheme
             // Counts are reported only while images are being copied. Otherwise both are zero.
             status = gpxProcessor.GetCopyingImagesState();
 
-            if (status == ECopyingImagesState.ECI_COPYING_IMAGES)
+            if (status == ECopyingImagesState.Downloading_Images)
             {
                 imagesProcessed = (uint)gpxProcessor.GetCurLoadedImagesQty();
                 imagesTotalQty = (uint)gpxProcessor.GetQtyOfImagesToLoad();
@@ -539,7 +539,7 @@ namespace MapSend.MyGPS.NewDBScheme
             // NONE (nothing copied) and SUCCESS pass silently.
             ECopyingImagesResult result = gpxProcessor.GetCopyingImagesResult();
 
-            if (result == ECopyingImagesResult.ECIRES_NONE || result == ECopyingImagesResult.ECIRES_SUCCESS)
+            if (result == ECopyingImagesResult.Aborted || result == ECopyingImagesResult.Success)
                 return;
 
             String errMessage = MapSend.Properties.Resources.stringGPSImagesLoadErr;
@@ -547,14 +547,14 @@ namespace MapSend.MyGPS.NewDBScheme
             // Results not listed here get only the general message.
             switch (result)
             {
-                case ECopyingImagesResult.ECIRES_FILE_IO_ERR:
-                case ECopyingImagesResult.ECIRES_ERROR:
+                case ECopyingImagesResult.Fail_To_Read_File:
+                case ECopyingImagesResult.Internal_Error:
                     errMessage += "\n" + MapSend.Properties.Resources.stringUDSErrUnhandledEx;
                     break;
-                case ECopyingImagesResult.ECIRES_LOGIN_NOT_CONNECTED:
+                case ECopyingImagesResult.No_Internet:
                     errMessage += "\n" + MapSend.Properties.Resources.stringLoginNotConnected;
                     break;
-                case ECopyingImagesResult.ECIRES_GPS_NOT_CONNECTED:
+                case ECopyingImagesResult.Fail_To_Write_File:
                     errMessage += "\n" + MapSend.Properties.Resources.stringGPSErrNotConnected;
                     break;
             }

@@ -111,7 +111,7 @@ namespace TorteDor.MyGPS
             {
                 if (info.Type == MapEngine.UserDataType.Waypoint)
                     result.Items.Add(info);
-                else if (info.Type == MapEngine.UserDataType.Image)
+                else if (info.Type == MapEngine.UserDataType.Media)
                 {
                     // Unbound images are still counted, with their weight, in the caller's totals
                     // even though they are left out of the result and never copied.
@@ -154,7 +154,7 @@ namespace TorteDor.MyGPS
                     // finishes first.
                     if (abort) return CompassSynchronizationObsolete.SynchResult.Aborted;
 
-                    if (info.Type == MapEngine.UserDataType.Image)
+                    if (info.Type == MapEngine.UserDataType.Media)
                     {
                         string localWaypointMediaFolder = TorteDor.Communication.CurrentDevice.Device.GetSpecialFolderPath(TorteDor.Communication.DeviceProtocol.SpecialFolder.Multimedia) + @"\Waypoints\";
                         if (!Directory.Exists(localWaypointMediaFolder))
@@ -207,7 +207,7 @@ namespace TorteDor.MyGPS
                 {
                     if (abort) return CompassSynchronizationObsolete.SynchResult.Aborted;
 
-                    if (info.Type == MapEngine.UserDataType.Image)
+                    if (info.Type == MapEngine.UserDataType.Media)
                     {
                         // The target folder depends on the media type, and it is created on first
                         // use.
@@ -413,7 +413,7 @@ namespace TorteDor.MyGPS
 
             // match local attached media files to objects
             foreach (GPXObjectInfo info in compassObjectsToSync.Items)
-                if (info.Type != MapEngine.UserDataType.Image &&
+                if (info.Type != MapEngine.UserDataType.Media &&
                     info.udsObject.attachedMedia != null &&
                     info.udsObject.attachedMedia.Count > 0)
                 {
