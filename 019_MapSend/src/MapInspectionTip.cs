@@ -133,14 +133,14 @@ namespace MapSend
             if (userObjectDescr.orig == UserDataOrigin.LocalUDSData ||
                     userObjectDescr.orig == UserDataOrigin.WebData)
             {
-                if ((UserObjectType)userObjectDescr.type == UserObjectType.Media)
+                if (userObjectDescr.type == UserDataType.Media)
                 {
                     // The descriptor id is used as an index into MediaItems, so it must lie within
                     // the list.
                     MediaContainer.MediaItem mediaItem = mapsendContext.MediaContainer.MediaItems[(int)userObjectDescr.id];
                     return toolTipWrapper.ShowMedia(mediaItem, position);
                 }
-                else if ((UserObjectType)userObjectDescr.type == UserObjectType.Address)
+                else if (userObjectDescr.type == UserDataType.AddressBookContact)
                 {
                     UserObjectsBase.Contact contact = mapsendContext.UserObjectsManager.GetContactByAddressID(userObjectDescr.id);
                     UserObjectsBase.Address address = mapsendContext.UserObjectsManager.GetAddress(userObjectDescr.id);

@@ -24,6 +24,7 @@ namespace MapEngine
         Media = 2048,
         AddressBookContact = 1024,
         Trip = 16384,
+        /// <summary>The icon of the position on the moving map (019's icon lists).</summary>
         MovingMap = 32768
     }
 }

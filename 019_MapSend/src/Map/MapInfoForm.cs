@@ -29,7 +29,6 @@ namespace MapSend.Map
                             break;
                         case MapEngine.MapSubtype.Topo:
                         case MapEngine.MapSubtype.Other:
-                        case MapEngine.MapSubtype.Lakes:
                             pictureBox1.Image = MapSend.Properties.Resources.imageTopoMap;
                             break;
                     }

@@ -137,7 +137,7 @@ namespace MapSend.Map
                         for (uint k = 0; k < layersQty; k++)
                         {
                             uint absLayerInMap = manager.GetAbsLayNoInMap(absMapPos, k);
-                            ManLayerInfo layerInfo = manager.GetLayerInfo(absLayerInMap);
+                            LayerInfo layerInfo = manager.GetLayerInfo(absLayerInMap);
 
                             if (layerInfo.ObjectMnemonics != null && layerInfo.ObjectMnemonics.Count != 0)
                             {
@@ -212,7 +212,6 @@ namespace MapSend.Map
                     break;
 
                 case MapSkinObjectType.POI:
-                case MapSkinObjectType.Label:
                     return;
                 
                 default:

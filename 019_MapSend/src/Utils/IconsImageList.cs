@@ -259,9 +259,9 @@ namespace MapSend.Utils
                 return GetIconIndex(UserDataType.MovingMap, "House 2");
             }
             // This check compares case-sensitively, unlike the cache check above.
-            if (objectType == UserDataType.MapPOI && name != "Default POI")
+            if (objectType == UserDataType.UserPOI && name != "Default POI")
             {
-                return GetIconIndex(UserDataType.MapPOI, "Default POI");
+                return GetIconIndex(UserDataType.UserPOI, "Default POI");
             }
             return -1;
 		}

@@ -28,7 +28,7 @@ namespace MapSend.Utils
 		/// <summary>
 		/// Type of the data.
 		/// </summary>
-		private UserDataType dataType = UserDataType.Unknown;
+		private UserDataType dataType = 0;
 
 		/// <summary>
 		/// Complex Ctor.
