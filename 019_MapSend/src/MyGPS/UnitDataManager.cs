@@ -156,7 +156,7 @@ namespace MapSend.MyGPS
                 names = waypoints;
                 id = wp.WPID;
                 newname = wp.Name;
-                newData = new WaypointCachedData(wp, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
+                newData = new WaypointCachedData(wp, UserDataOrigin.RemoteUDSData, UDSObjectPart.WithoutGeometry);
             }
 
             mgnCUdsGeoCache gc = obj as mgnCUdsGeoCache;
@@ -165,7 +165,7 @@ namespace MapSend.MyGPS
                 names = geocaches;
                 id = gc.GCID;
                 newname = gc.WayPoint.Name.ToLower();
-                newData = new GeocacheCachedData(gc, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
+                newData = new GeocacheCachedData(gc, UserDataOrigin.RemoteUDSData, UDSObjectPart.WithoutGeometry);
             }
 
             mgnCUdsRoute route = obj as mgnCUdsRoute;
@@ -219,7 +219,7 @@ namespace MapSend.MyGPS
             {
                 case UserDataType.Waypoint:
                 case UserDataType.Geocache:
-                    udsData[id].cachedData.Assign(newData, UDSObjectPart.Full);
+                    udsData[id].cachedData.Assign(newData, UDSObjectPart.WithoutGeometry);
                     break;
                 case UserDataType.Route:
                 case UserDataType.Track:

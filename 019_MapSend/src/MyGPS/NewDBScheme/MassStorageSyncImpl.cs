@@ -536,10 +536,10 @@ namespace MapSend.MyGPS.NewDBScheme
                 gpxProcessor.CopyImages(f, geocacheImageFolder, false, "");
             }
 
-            // NONE (nothing copied) and SUCCESS pass silently.
+            // Success (also when nothing was to be copied) passes silently.
             ECopyingImagesResult result = gpxProcessor.GetCopyingImagesResult();
 
-            if (result == ECopyingImagesResult.Aborted || result == ECopyingImagesResult.Success)
+            if (result == ECopyingImagesResult.Success)
                 return;
 
             String errMessage = MapSend.Properties.Resources.stringGPSImagesLoadErr;
