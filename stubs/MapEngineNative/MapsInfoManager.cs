@@ -5,12 +5,12 @@ using System.Collections.Generic;
 
 namespace MapEngine
 {
-	public class ManGroupInfo
+	public partial class ManGroupInfo
 	{
 	}
 
 	/// <summary>POI categories and subcategories of one map.</summary>
-	public class ManPoiInMapInfo
+	public partial class ManPoiInMapInfo
 	{
 		internal readonly List<string> categories = new List<string>();
 		internal readonly List<List<string>> subcategories = new List<List<string>>();
@@ -45,10 +45,12 @@ namespace MapEngine
 			m_session = session;
 		}
 
-		/// <summary>The POI database of a map of the session; null when it has none.</summary>
+		/// <summary>The POI database of a map of the session (without categories here).</summary>
 		public ManPoiInMapInfo GetPOIInfoForMap(uint map_id)
 		{
-			return null;
+			ManPoiInMapInfo info = new ManPoiInMapInfo();
+			info.mapId = map_id;
+			return info;
 		}
 
 		public uint GetLayersQtyInMap(uint map_id)
@@ -77,7 +79,7 @@ namespace MapEngine
 	}
 
 	/// <summary>A map object found by a search or an inspection.</summary>
-	public abstract class MapObjectInfoBase
+	public abstract partial class MapObjectInfoBase
 	{
 	}
 

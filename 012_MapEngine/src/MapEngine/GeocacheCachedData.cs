@@ -120,6 +120,30 @@ namespace MapEngine
 			get { return cacheID; }
 		}
 
+		/// <summary>
+		/// From a geocache of the user's data, named and placed as it is. As in Assign, the part
+		/// decides what is read; origin, ID and the geocache itself always are.
+		/// </summary>
+		public GeocacheCachedData(UserObjectsBase.Geocache gc, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.GCID = gc.ID;
+			this.geocache = gc;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.cacheID = gc.CacheID;
+				this.name = gc.Name;
+				this.cacheType = gc.GeocacheType;
+				this.comment = gc.ShortDescription;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				this.lat = gc.Latitude;
+				this.lon = gc.Longitude;
+				this.is_geometry_initialized = true;
+			}
+		}
+
 		public double Latitude
 		{
 			get { return lat; }

@@ -1026,6 +1026,30 @@ namespace MapEngine
 		{
 			get { return is_geometry_initialized; }
 		}
+
+		/// <summary>
+		/// From a waypoint of the user's data. As in Assign, the part decides whether the
+		/// descriptive fields, the coordinates, or both are read; origin, ID and the waypoint
+		/// itself always are.
+		/// </summary>
+		public WaypointCachedData(UserObjectsBase.Waypoint wp, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.WPID = wp.ID;
+			this.waypoint = wp;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.name = wp.Name;
+				this.symbolName = wp.SymbolName;
+				this.comment = wp.Comment;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				this.lat = wp.Latitude;
+				this.lon = wp.Longitude;
+				this.is_geometry_initialized = true;
+			}
+		}
 	}
 
 	public class AddressCachedData

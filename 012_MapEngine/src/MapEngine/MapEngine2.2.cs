@@ -69,6 +69,8 @@ namespace MapEngine
 			SetLayersVisibility(maps);
 			ActivateMapSkinForCurrentMaps(maps);
 			ClearTilesCache(false);
+			if (m_maps_info_man != null)
+				m_maps_info_man.RaiseUpdated();
 			if (MapDataChanged != null)
 				MapDataChanged(this, EventArgs.Empty);
 		}

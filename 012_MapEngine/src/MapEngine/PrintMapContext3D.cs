@@ -5,7 +5,7 @@ namespace MapEngine
     /// <summary>
     /// Holds the main map view passed to the constructor.
     /// </summary>
-    public class PrintMapContext3D
+    public partial class PrintMapContext3D
     {
         protected MapView2 mapView;
 

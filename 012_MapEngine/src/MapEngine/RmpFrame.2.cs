@@ -27,12 +27,19 @@ namespace MapEngine
         private Rectangle scrRect = Rectangle.Empty;
 
         /// <summary>
-        /// The frame on the screen, in view pixels.
+        /// The frame on the screen, in view pixels. Setting it (a drag of the frame) moves the
+        /// frame on the ground to what lies under the new rectangle.
         /// </summary>
         public Rectangle ScrRect
         {
             get { return scrRect; }
-            set { scrRect = value; }
+            set
+            {
+                scrRect = value;
+                MWorldRect world;
+                if (isActive && ScreenToWorld(value, out world))
+                    worldRect = world;
+            }
         }
 
         public DetailsType DGDetailsType

@@ -113,6 +113,28 @@ namespace MapEngine
 		{
 			get { return points; }
 		}
+
+		/// <summary>
+		/// From a route of the user's data: its points make the geometry. As in Assign, the part
+		/// decides what is read; origin, ID and the route itself always are.
+		/// </summary>
+		public RouteCachedData(UserObjectsBase.Route route, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.RID = route.ID;
+			this.route = route;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.name = route.Name;
+				this.comment = route.Comment;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				this.points = new List<RoutePointCachedData>();
+				foreach (RoutePoint point in route.RoutePoints)
+					this.points.Add(new RoutePointCachedData(point));
+			}
+		}
 		#region Overrides
 		/// <summary>
 		/// Loaded means a point list exists; an empty list still counts as loaded.

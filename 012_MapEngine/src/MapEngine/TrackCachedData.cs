@@ -99,7 +99,8 @@ namespace MapEngine
 		}
 
 		/// <summary>
-		/// Returns the stored box; nothing shown fills it, so it is default unless set elsewhere.
+		/// Returns the stored box; only the constructor from a track of the user's data fills it,
+		/// so it is default otherwise.
 		/// </summary>
 		public MWorldRect WorldRect
 		{
@@ -109,6 +110,43 @@ namespace MapEngine
 		public List<TrackPointCachedData> Points
 		{
 			get { return points; }
+		}
+
+		/// <summary>
+		/// From a track of the user's data: the points of its segments that have coordinates make
+		/// the geometry, and their extent the bounding box. As in Assign, the part decides what is
+		/// read; origin, ID and the track itself always are.
+		/// </summary>
+		public TrackCachedData(UserObjectsBase.Track track, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.udsTID = track.ID;
+			this.track = track;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.name = track.Name;
+				this.color = track.Color;
+				this.comment = track.Comment;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				this.points = new List<TrackPointCachedData>();
+				this.boundingBox = new MWorldRect(180, 90, -180, -90);
+				foreach (TrackSegment seg in track.TrackSegments)
+				{
+					foreach (TrackPoint pt in seg.trackPoints)
+					{
+						if (pt.longitude == double.MinValue || pt.latitude == double.MinValue)
+							continue;
+						this.points.Add(new TrackPointCachedData(pt));
+						// y is the negated latitude, as in the route's WorldRect.
+						boundingBox.x0 = Math.Min(boundingBox.x0, pt.longitude);
+						boundingBox.x1 = Math.Max(boundingBox.x1, pt.longitude);
+						boundingBox.y0 = Math.Min(boundingBox.y0, -pt.latitude);
+						boundingBox.y1 = Math.Max(boundingBox.y1, -pt.latitude);
+					}
+				}
+			}
 		}
 
 		#region Overrides

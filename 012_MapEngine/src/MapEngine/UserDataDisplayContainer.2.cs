@@ -59,8 +59,9 @@ namespace MapEngine
             obj.origin = (uint)UserDataOrigin.LocalUDSData;
             obj.name = address.name;
             obj.icon = address.icon;
+            // The position is a map point (y the negated latitude); the list keeps latitudes.
             MPoint pos = (MPoint)address.pos;
-            obj.points.Add(new tag_GPOINT { x = pos.x, y = pos.y });
+            obj.points.Add(new tag_GPOINT { x = pos.x, y = -pos.y });
             AddObject(obj, remove_existing);
         }
 
