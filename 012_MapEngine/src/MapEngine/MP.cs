@@ -15,15 +15,6 @@ namespace MapEngine
     /// </summary>
     public double elevation;
 
-    /// <param name="x">Longitude.</param>
-    /// <param name="y">Negated latitude (the map's y).</param>
-    /// <param name="elevation">Metres above sea level.</param>
-    public MPoint3D(double x, double y, double elevation)
-    {
-      pos = new MPoint(x, y);
-      this.elevation = elevation;
-    }
-
     /// <summary>
     /// Проверка, является ли точка корректной
     /// </summary>
