@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
+using MapEngine;
+using UserObjectsBase;
+using Xunit;
+
+namespace MapSend.Tests
+{
+    public class MapWorkspaceTests
+    {
+        /// <summary>
+        /// Opens the main window, runs the test on its map once the window is shown, then closes
+        /// it; a failure of the test is thrown again here.
+        /// </summary>
+        private static void InMainWindow(Action<MainFrame2007, MainMapView> test)
+        {
+            MainFrame2007 frame = new MainFrame2007();
+            Assert.False(frame.IsDisposed);
+            // No welcome dialog: nobody is there to close it.
+            frame.MapsendContext.MyProfile.WelcomeWindow = false;
+            ExceptionDispatchInfo failure = null;
+            Timer timer = new Timer();
+            timer.Interval = 500;
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                try
+                {
+                    test(frame, frame.MainWindowControl.MainView);
+                }
+                catch (Exception e)
+                {
+                    failure = ExceptionDispatchInfo.Capture(e);
+                }
+                frame.Close();
+            };
+            frame.Load += delegate { timer.Start(); };
+            Application.Run(frame);
+            if (failure != null)
+                failure.Throw();
+        }
+
+        private static MouseEventArgs LeftClick(Point p)
+        {
+            return new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+        }
+
+        /// <summary>
+        /// GoTo puts the camera over the point at the height asked; a click of the zoom-in tool
+        /// halves the height and leaves the point clicked where it was on the screen; a right
+        /// click goes back to plain navigation.
+        /// </summary>
+        [Fact]
+        public void GoToAndZoomInToolMoveTheCamera()
+        {
+            InMainWindow((frame, view) =>
+            {
+                ManagedCoordSystem camera = view.MapView.coordinateSystem;
+                Assert.True(view.GoTo(8.25, -47.5, 1500.0));
+                Assert.Equal(8.25, camera.Center.pos.x, 6);
+                Assert.Equal(-47.5, camera.Center.pos.y, 6);
+                Assert.Equal(1500.0, camera.Center.elevation, 3);
+
+                view.InputListener = new ZoomInListener(view, frame.MapsendContext);
+                Point click = new Point(view.ClientSize.Width / 4, view.ClientSize.Height / 3);
+                MPoint before = view.MapView.inspectionTool.GetCoordinates(click).pos;
+                view.InputListener.OnMouseDown(view, LeftClick(click));
+                MPoint after = view.MapView.inspectionTool.GetCoordinates(click).pos;
+                Assert.Equal(750.0, camera.Center.elevation, 3);
+                Assert.Equal(before.x, after.x, 6);
+                Assert.Equal(before.y, after.y, 6);
+
+                view.InputListener.OnMouseDown(view, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+                Assert.IsType<NavigationListener>(view.InputListener);
+            });
+        }
+
+        /// <summary>
+        /// A click of the waypoint tool opens the new-waypoint dialog for the point clicked; saved,
+        /// the waypoint is in the user's data at that point and is found on the map there.
+        /// </summary>
+        [Fact]
+        public void PlaceWayPointToolCreatesAndShowsTheWaypoint()
+        {
+            InMainWindow((frame, view) =>
+            {
+                MapSendContext context = frame.MapsendContext;
+                view.GoTo(8.25, -47.5, 1500.0);
+                view.InputListener = new PlaceWayPointListener(view, context);
+                Point click = new Point(view.ClientSize.Width / 3, view.ClientSize.Height / 2);
+                MPoint point = view.MapView.inspectionTool.GetCoordinates(click).pos;
+                HashSet<uint> known = new HashSet<uint>(context.UserObjectsManager.Waypoints.Select(w => w.ID));
+
+                // The dialog is modal: it is saved from a timer while it is open.
+                Timer save = new Timer();
+                save.Interval = 300;
+                save.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.OfType<WaypointCreate>().FirstOrDefault();
+                    if (dialog == null)
+                        return;
+                    save.Stop();
+                    ((IButtonControl)dialog.Controls.Find("buttonSave", true)[0]).PerformClick();
+                };
+                save.Start();
+                view.InputListener.OnMouseDown(view, LeftClick(click));
+                save.Stop();
+
+                Waypoint created = context.UserObjectsManager.Waypoints.Single(w => !known.Contains(w.ID));
+                // The dialog shows the coordinates as text, which rounds them a little.
+                Assert.InRange(created.Longitude - point.x, -1e-4, 1e-4);
+                Assert.InRange(created.Latitude + point.y, -1e-4, 1e-4);
+                List<InspectionInfoBase> found = view.MapView.inspectionTool.ExecuteObjectsInspection(
+                    click, Selectable.ALL, InspectionTool.ObjectsType.UserObjectsOnly);
+                Assert.Contains(found, info => info.userObjectDesc.type == UserDataType.Waypoint && info.userObjectDesc.id == created.ID);
+                context.UserObjectsManager.DeleteUserObject(created);
+            });
+        }
+    }
+}
