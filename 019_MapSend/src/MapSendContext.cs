@@ -84,6 +84,16 @@ namespace MapSend
         {
             this.owner = owner;
 
+            // The unit names the engine writes distances, speeds and areas with, in the order of
+            // MeasureEnum: metric, US, nautical with metres, nautical with feet.
+            MeasureSystem.ArrMeasureUnit = new MeasureUnit[]
+            {
+                new MeasureUnit(Resources.MeasureUnitMeter, Resources.MeasureUnitKm, Resources.MeasureUnitKmh, Resources.MeasureUnitMeterSqr, Resources.MeasureUnitKmSqr),
+                new MeasureUnit(Resources.MeasureUnitFoot, Resources.MeasureUnitMile, Resources.MeasureUnitMph, Resources.MeasureUnitFootSqr, Resources.MeasureUnitMileSqr),
+                new MeasureUnit(Resources.MeasureUnitMeter, Resources.MeasureUnitNauticalMile, Resources.MeasureUnitKn, Resources.MeasureUnitMeterSqr, Resources.MeasureUnitNauticalMileSqr),
+                new MeasureUnit(Resources.MeasureUnitFoot, Resources.MeasureUnitNauticalMile, Resources.MeasureUnitKn, Resources.MeasureUnitFootSqr, Resources.MeasureUnitNauticalMileSqr)
+            };
+
             myProfile = new MyProfile();
 
             // Maps: the list of the user's maps, the two imagery services that are always there,
