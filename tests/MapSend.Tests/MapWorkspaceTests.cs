@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
@@ -71,8 +72,8 @@ namespace MapSend.Tests
                 view.InputListener.OnMouseDown(view, LeftClick(click));
                 MPoint after = view.MapView.inspectionTool.GetCoordinates(click).pos;
                 Assert.Equal(750.0, camera.Center.elevation, 3);
-                Assert.Equal(before.x, after.x, 6);
-                Assert.Equal(before.y, after.y, 6);
+                Assert.InRange(after.x - before.x, -1e-6, 1e-6);
+                Assert.InRange(after.y - before.y, -1e-6, 1e-6);
 
                 view.InputListener.OnMouseDown(view, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
                 Assert.IsType<NavigationListener>(view.InputListener);
@@ -118,6 +119,55 @@ namespace MapSend.Tests
                     click, Selectable.ALL, InspectionTool.ObjectsType.UserObjectsOnly);
                 Assert.Contains(found, info => info.userObjectDesc.type == UserDataType.Waypoint && info.userObjectDesc.id == created.ID);
                 context.UserObjectsManager.DeleteUserObject(created);
+            });
+        }
+        /// <summary>
+        /// A left press of plain navigation drags the map: the point grabbed follows the pointer,
+        /// and the release brings navigation back.
+        /// </summary>
+        [Fact]
+        public void DraggingTheMapKeepsTheGrabbedPointUnderThePointer()
+        {
+            InMainWindow((frame, view) =>
+            {
+                view.GoTo(8.25, -47.5, 1500.0);
+                NavigationListener navigation = new NavigationListener(view, frame.MapsendContext);
+                view.InputListener = navigation;
+                Point start = new Point(view.ClientSize.Width / 2, view.ClientSize.Height / 2);
+                Point end = new Point(start.X + 60, start.Y + 40);
+                MPoint grabbed = view.MapView.inspectionTool.GetCoordinates(start).pos;
+
+                view.InputListener.OnMouseDown(view, LeftClick(start));
+                Assert.IsType<PawListener>(view.InputListener);
+                view.InputListener.OnMouseMove(view, LeftClick(end));
+                MPoint under = view.MapView.inspectionTool.GetCoordinates(end).pos;
+                Assert.InRange(under.x - grabbed.x, -1e-6, 1e-6);
+                Assert.InRange(under.y - grabbed.y, -1e-6, 1e-6);
+                view.InputListener.OnMouseUp(view, LeftClick(end));
+                Assert.Same(navigation, view.InputListener);
+            });
+        }
+
+        /// <summary>
+        /// Printing the map window draws the map inside the page's margins and nothing outside.
+        /// </summary>
+        [Fact]
+        public void PrintPageDrawsTheMapInsideTheMargins()
+        {
+            InMainWindow((frame, view) =>
+            {
+                MainWindowControl2 window = frame.MainWindowControl;
+                window.printControl = new PrintControl(view.MapView);
+                using (Bitmap page = new Bitmap(850, 1100))
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    Rectangle margins = new Rectangle(50, 50, 750, 1000);
+                    PrintPageEventArgs e = new PrintPageEventArgs(g, margins, new Rectangle(0, 0, 850, 1100), new PageSettings());
+                    Assert.True(window.PrintPage(e, "(c)"));
+                    Assert.NotEqual(Color.White.ToArgb(), page.GetPixel(margins.X + 20, margins.Y + 20).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), page.GetPixel(10, 10).ToArgb());
+                }
             });
         }
     }
