@@ -1453,8 +1453,8 @@ namespace MapSend.Contacts
 
                 uint h = home.ID;
                 uint w = work.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact);
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(homeDesc);
                 userObjects.Add(workDesc);
@@ -1469,7 +1469,7 @@ namespace MapSend.Contacts
                 //we have only home
                 mainView.GoTo(homeMPoint.x, homeMPoint.y, 1500);
                 uint h = home.ID;
-                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact);
+                UserObjectDesc homeDesc = new UserObjectDesc(h, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(homeDesc);
 
@@ -1484,7 +1484,7 @@ namespace MapSend.Contacts
                 mainView.GoTo(workMPoint.x, workMPoint.y, 1500);
                 uint w = work.ID;
 
-                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact);
+                UserObjectDesc workDesc = new UserObjectDesc(w, MapEngine.UserDataType.AddressBookContact, MapEngine.UserDataOrigin.LocalUDSData);
 
                 userObjects.Add(workDesc);
 
