@@ -86,6 +86,8 @@ namespace MapSend
             overviewMap.Size = new Size(200, 150);
             overviewMap.Anchor = AnchorStyles.Left | AnchorStyles.Bottom;
             overviewMap.Location = new Point(5, Height - overviewMap.Height - 5);
+            // The keys stay with the map: the controls over it take no focus.
+            overviewMap.TabStop = false;
             Controls.Add(overviewMap);
 
             InputListener = new NavigationListener(this, context);
@@ -180,6 +182,7 @@ namespace MapSend
                 if (measureResults != null)
                 {
                     measureResults.Location = new Point(5, 5);
+                    measureResults.TabStop = false;
                     Controls.Add(measureResults);
                     measureResults.BringToFront();
                 }
