@@ -130,17 +130,17 @@ namespace MapSend
 
             // Local and utility objects are looked up by id in the context's own stores; cached
             // objects come from the cache; any other origin shows nothing and returns false.
-            if (userObjectDescr.orig == UserDataOrigin.UDS_LOCAL ||
-                    userObjectDescr.orig == UserDataOrigin.UDS_UTILITY)
+            if (userObjectDescr.orig == UserDataOrigin.LocalUDSData ||
+                    userObjectDescr.orig == UserDataOrigin.WebData)
             {
-                if ((UserObjectType)userObjectDescr.type == UserObjectType.Media)
+                if (userObjectDescr.type == UserDataType.Media)
                 {
                     // The descriptor id is used as an index into MediaItems, so it must lie within
                     // the list.
                     MediaContainer.MediaItem mediaItem = mapsendContext.MediaContainer.MediaItems[(int)userObjectDescr.id];
                     return toolTipWrapper.ShowMedia(mediaItem, position);
                 }
-                else if ((UserObjectType)userObjectDescr.type == UserObjectType.Address)
+                else if (userObjectDescr.type == UserDataType.AddressBookContact)
                 {
                     UserObjectsBase.Contact contact = mapsendContext.UserObjectsManager.GetContactByAddressID(userObjectDescr.id);
                     UserObjectsBase.Address address = mapsendContext.UserObjectsManager.GetAddress(userObjectDescr.id);
@@ -153,7 +153,7 @@ namespace MapSend
                 }
             }
             else
-                if (userObjectDescr.orig == UserDataOrigin.UDS_CACHE)
+                if (userObjectDescr.orig == UserDataOrigin.RemoteUDSData)
                 {
 
                     UDSCachedData cachedData = mapsendContext.GetUDSCachedData(userObjectDescr);

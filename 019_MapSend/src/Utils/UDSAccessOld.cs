@@ -731,7 +731,7 @@ namespace MapSend.Utils
         /// find user data by name and/or some text
         /// </summary>
         /// <param name="searchText">source string</param>
-        /// <param name="objectType">object type(WPT/POI/...) or MapEngine.UserDataType.None</param>
+        /// <param name="objectType">object type(WPT/POI/...) or MapEngine.UserDataType.Unknown</param>
         /// <returns>filtered and sorted objects list</returns>
         public static List<UserObjectHolder> Find(mgnUdsContext udsContext, MapEngine.UserDataType type,
             string searchText)
