@@ -34,7 +34,7 @@ namespace MapSend.RMP
             labelTimeText = labelTime.Text;
             labelLeftText = labelLeft.Text;
             // Size is read before the copy starts. Progress and time left are measured against it.
-            FileInfo fi = new FileInfo(mapInfo.RmpFileName);
+            System.IO.FileInfo fi = new System.IO.FileInfo(mapInfo.RmpFileName);
             rmpFileSize = (ulong) fi.Length;
             copyStartTime = DateTime.Now;
             timer.Start();
