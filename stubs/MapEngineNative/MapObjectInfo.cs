@@ -200,6 +200,13 @@ namespace MapEngine
 		}
 
 		/// <summary>The copy holds copies of the pictures, so disposing one leaves the other whole.</summary>
+		/// <summary>The text of the object under the pointer: its name, then its description lines.</summary>
+		public string MakeInspectionString()
+		{
+			string text = ToolTipText(false);
+			return text.Length == 0 ? m_name : m_name + "\n" + text;
+		}
+
 		/// <summary>
 		/// The description as title and value lists (lists given as null are created). The maps
 		/// here carry one language, so the French titles are the same.
