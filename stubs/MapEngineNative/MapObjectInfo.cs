@@ -199,7 +199,6 @@ namespace MapEngine
 			return text.ToString();
 		}
 
-		/// <summary>The copy holds copies of the pictures, so disposing one leaves the other whole.</summary>
 		/// <summary>The text of the object under the pointer: its name, then its description lines.</summary>
 		public string MakeInspectionString()
 		{
@@ -226,6 +225,7 @@ namespace MapEngine
 			}
 		}
 
+		/// <summary>The copy holds copies of the pictures, so disposing one leaves the other whole.</summary>
 		public override MapObjectInfoBase Clone()
 		{
 			List<MultimediaStream> media = null;

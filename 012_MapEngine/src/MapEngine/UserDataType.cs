@@ -8,6 +8,7 @@ namespace MapEngine
     [Flags]
     public enum UserDataType
     {
+        Unknown = 0,
         Waypoint = 1,
         Geocache = 2,
         UserPOI = 4,
