@@ -12,6 +12,11 @@ namespace DevComponents.DotNetBar
 	/// <summary>A dialog or tool window.</summary>
 	public class Office2007Form : Form
 	{
+		/// <summary>The suite draws its own frame; here the window is simply repainted.</summary>
+		public void InvalidateNonClient(bool invalidateChildren)
+		{
+			Invalidate(invalidateChildren);
+		}
 	}
 
 	/// <summary>Text with light markup: tags are dropped, an &lt;a href&gt; link can be clicked.</summary>

@@ -120,13 +120,12 @@ namespace MapEngine
 		}
 
 		/// <summary>
-		/// RMP packages are made from the raster source alone: the views switch to raster mode.
+		/// True when RMP packages are made from the raster source alone (an active raster
+		/// provider), so the area is picked in raster mode.
 		/// </summary>
-		public void RasterDataProviderUseOnlyRasterModeForRMP()
+		public bool RasterDataProviderUseOnlyRasterModeForRMP()
 		{
-			if (RasterDataProviderIsActive())
-				m_activeMapMode = MapMode.Raster;
-			ReinitAllViews();
+			return RasterDataProviderIsActive();
 		}
 
 		/// <summary>

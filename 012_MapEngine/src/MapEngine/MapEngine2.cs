@@ -176,6 +176,11 @@ namespace MapEngine
 		public MapMode ActiveMapMode
 		{
 			get	{ return m_activeMapMode; }
+			set
+			{
+				m_activeMapMode = value;
+				ReinitAllViews();
+			}
 		}
 
 		public unsafe bool RasterDataProviderIsActive()

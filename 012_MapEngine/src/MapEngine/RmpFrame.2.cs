@@ -63,17 +63,37 @@ namespace MapEngine
         /// </summary>
         public double FileSize(string providerName)
         {
+            return CreateDownloader(providerName).CalculateImagesSizeForCurrentDetailsType(this.worldRect);
+        }
+
+        /// <summary>
+        /// Lowest level of the package from the named provider at its current details.
+        /// </summary>
+        public int GetMinLevel(string providerName)
+        {
+            RmpDownloaderBase downloader = CreateDownloader(providerName);
+            return downloader.GetMinLevel(downloader.DetailsType_);
+        }
+
+        /// <summary>
+        /// Highest level of the package from the named provider at its current details.
+        /// </summary>
+        public int GetMaxLevel(string providerName)
+        {
+            RmpDownloaderBase downloader = CreateDownloader(providerName);
+            return downloader.GetMaxLevel(downloader.DetailsType_);
+        }
+
+        private static RmpDownloaderBase CreateDownloader(string providerName)
+        {
             string name = providerName.ToUpper();
-            RmpDownloaderBase downloader;
-            if (name.StartsWith("NG"))
-                downloader = new RmpDownloaderNG("", "", "", "");
-            else if (name.StartsWith("OSM"))
-                downloader = new RmpDownloaderOSM("", "", "", "");
-            else if (name.StartsWith("OCM"))
-                downloader = new RmpDownloaderOCM("", "", "", "");
-            else
-                downloader = new RmpDownloaderDG("", "", "", "");
-            return downloader.CalculateImagesSizeForCurrentDetailsType(this.worldRect);
+            if (name.StartsWith("NG") || name.StartsWith("NATIONALGEOGRAPHIC"))
+                return new RmpDownloaderNG("", "", "", "");
+            if (name.StartsWith("OSM"))
+                return new RmpDownloaderOSM("", "", "", "");
+            if (name.StartsWith("OCM"))
+                return new RmpDownloaderOCM("", "", "", "");
+            return new RmpDownloaderDG("", "", "", "");
         }
 
         private static RmpDownloaderBase CreateDownloader(DetailsType type)
