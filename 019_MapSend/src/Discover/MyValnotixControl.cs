@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using MapSend.Utils;
 using MSPLibrary;
-using MapSend.SCP;
 using MapSend.Discover;
 using MapSend.Properties;
 using MapSend.Communication;
@@ -135,7 +134,7 @@ namespace MapSend.Discover
         public MyValnotixControl(MapSendContext context, MyValnotixControlMode mode)
         {
 			baseURL = URLSettings.ECommerce + "/my/ssl_login.asp";
-			if (mode == MyValnotixControlMode.Register)
+			if (mode == MyValnotixControlMode.GoToCreateAcc)
 			{
 				baseURL = URLSettings.ECommerce + "/my/profileCountry.asp";
             }

@@ -1,8 +1,5 @@
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using MapSend.Discover.Web;
-using MapSend.Discover.Web.ForumsService;
-using MapSend.Server.UserManager;
 
 namespace MapSend.Discover
 {

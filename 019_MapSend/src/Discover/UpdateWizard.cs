@@ -11,12 +11,11 @@ using System.Net.Sockets;
 using System.IO;
 using System.Collections.Generic;
 
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Communication;
 using MapSend.Properties;
 
 using DevComponents.DotNetBar;
-using MapSend.UpDownLoad;
 
 namespace MapSend.Discover
 {

@@ -3,11 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapEngine;
-using MapSend.DigitalGlobe;
-using MapSend.Communication.GarminService;
-using MapSend.Reports;
 using MapSend.Properties;
-using MapSend.Communication.CurrentDevice;
 
 namespace MapSend.RMP
 {
@@ -152,11 +148,11 @@ namespace MapSend.RMP
             // used; otherwise combined mode.
             if (mapsendContext.MapEngine.RasterDataProviderUseOnlyRasterModeForRMP())
             {
-                mapsendContext.MapEngine.ActiveMapMode	= MapMode.mapHybrid;   
+                mapsendContext.MapEngine.ActiveMapMode	= MapMode.Raster;   
             }
             else
             {
-                mapsendContext.MapEngine.ActiveMapMode	= MapMode.mapCombined;   
+                mapsendContext.MapEngine.ActiveMapMode	= MapMode.Normal;   
             }
             
             // set mapbrowser in mainview to disable
@@ -200,7 +196,7 @@ namespace MapSend.RMP
         {
             if (rmpFrame == null) return;
 
-            if (userObject.type == UserDataType.UDT_ROUTE)
+            if (userObject.type == UserDataType.Route)
             {
                 UDSCachedData udsData = mapsendContext.GetUDSCachedData(userObject);
                 RouteCachedData rd = udsData as RouteCachedData;
@@ -211,7 +207,7 @@ namespace MapSend.RMP
                     mainMapView.GoTo(worldRect);
                 }
             }
-            else if( userObject.type == UserDataType.UDT_TRACK )
+            else if( userObject.type == UserDataType.Track )
             {
                 UDSCachedData udsData = mapsendContext.GetUDSCachedData(userObject);
                 TrackCachedData rd = udsData as TrackCachedData;

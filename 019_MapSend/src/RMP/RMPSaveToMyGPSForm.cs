@@ -2,9 +2,10 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using DevComponents.DotNetBar;
 using System.IO;
+using FileInfo = System.IO.FileInfo;
 using MapSend.Utils;
 using MapSend.Properties;
 

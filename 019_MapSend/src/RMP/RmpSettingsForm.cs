@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
 using MapSend.Properties;
-using MapInfo.Geometry;
 
 using MapEngine;
 
@@ -179,7 +178,7 @@ namespace MapSend.RMP
             // rebuilt here.
             labelArea.Text = labelAreaText + " " + MeasureSystem.GetAreaString(Calculations.CalculateArea(rmpFrame.WorldRect));
 
-            if (MeasureSystem.CurrentMeasureSystem == MeasureEnum.Metric || MeasureSystem.CurrentMeasureSystem == MeasureEnum.MetricForGPS)
+            if (MeasureSystem.CurrentMeasureSystem == MeasureEnum.METRIC || MeasureSystem.CurrentMeasureSystem == MeasureEnum.NAUTICAL_MT)
             {
                 // GetMinLevel is used as an index into mpp, so it must lie in 0..21 to match the
                 // 22 entries.
