@@ -84,6 +84,8 @@ namespace MapSend
         {
             this.owner = owner;
 
+            // Service addresses from Data\UrlSettings.xml (the built-in ones where it has none).
+            URLSettings.Load();
             myProfile = new MyProfile();
 
             // Maps: the list of the user's maps, the two imagery services that are always there,
