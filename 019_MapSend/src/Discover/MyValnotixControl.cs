@@ -10,6 +10,7 @@ using MapSend.Discover;
 using MapSend.Properties;
 using MapSend.Communication;
 using DevComponents.DotNetBar;
+using VPColorScheme = DevComponents.DotNetBar.Rendering.eOffice2007ColorScheme;
 
 namespace MapSend.Discover
 {
