@@ -84,8 +84,6 @@ namespace MapSend
         {
             this.owner = owner;
 
-            // Service addresses from Data\UrlSettings.xml (the built-in ones where it has none).
-            URLSettings.Load();
             // The unit names the engine writes distances, speeds and areas with, in the order of
             // MeasureEnum: metric, US, nautical with metres, nautical with feet.
             MeasureSystem.ArrMeasureUnit = new MeasureUnit[]

@@ -35,7 +35,7 @@ namespace ImageryService
 
     public class ImageryServer : IDisposable
     {
-        public const string DefaultServicePrefix = "http://localhost:8091/";
+        public const string DefaultServicePrefix = "http://localhost:8092/";
         public const string DefaultTilePrefix = "http://127.0.0.1:8765/";
         public const int DefaultTimePort = 8123;
 
