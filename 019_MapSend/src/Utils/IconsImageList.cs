@@ -169,7 +169,7 @@ namespace MapSend.Utils
 		{
 			if(IconsTypes.IsWaypointTypeSupported(name))
 			{
-				return UserObjectsBase.Utils.GetWaypointType(name);
+				return UserObjectsBase.Utils.GetWaypointType(name, false);
 			}
 
 			if(IconsTypes.IsGeocacheTypeSupported(name))
