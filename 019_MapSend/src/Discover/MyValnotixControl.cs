@@ -6,11 +6,11 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using MapSend.Utils;
 using MSPLibrary;
-using MapSend.SCP;
 using MapSend.Discover;
 using MapSend.Properties;
 using MapSend.Communication;
 using DevComponents.DotNetBar;
+using VPColorScheme = DevComponents.DotNetBar.Rendering.eOffice2007ColorScheme;
 
 namespace MapSend.Discover
 {
@@ -135,7 +135,7 @@ namespace MapSend.Discover
         public MyValnotixControl(MapSendContext context, MyValnotixControlMode mode)
         {
 			baseURL = URLSettings.ECommerce + "/my/ssl_login.asp";
-			if (mode == MyValnotixControlMode.Register)
+			if (mode == MyValnotixControlMode.GoToCreateAcc)
 			{
 				baseURL = URLSettings.ECommerce + "/my/profileCountry.asp";
             }

@@ -16,7 +16,6 @@ using MapSend.Communication;
 using MapSend.Properties;
 
 using DevComponents.DotNetBar;
-using MapSend.UpDownLoad;
 
 namespace MapSend.Discover
 {

@@ -3,9 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapEngine;
-using MapSend.DigitalGlobe;
-using MapSend.Communication.GarminService;
-using MapSend.Reports;
 using MapSend.Properties;
 
 namespace MapSend.RMP

@@ -5,6 +5,7 @@ using MapSend.Communication;
 using static MapSend.Communication.DeviceProtocol;
 using DevComponents.DotNetBar;
 using System.IO;
+using FileInfo = System.IO.FileInfo;
 using MapSend.Utils;
 using MapSend.Properties;
 
