@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MapSend.Contacts;
 using MapSend.Properties;
@@ -15,16 +14,6 @@ namespace MapSend.Tests
     /// </summary>
     public class AddressBookTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static void Call(object owner, string handler)
-        {
-            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
-        }
-
         /// <summary>
         /// Presses the dialog's Create button. Returns the caption of the message box that it
         /// raised (closed at once), or null when it raised none.
@@ -47,7 +36,7 @@ namespace MapSend.Tests
             timer.Start();
             try
             {
-                Call(form, "buttonCreate_Click");
+                DeviceTests.Call(form, "buttonCreate_Click");
             }
             finally
             {
@@ -64,8 +53,8 @@ namespace MapSend.Tests
             {
                 int contacts = context.UserObjectsManager.Contacts.Count;
                 ContactCreate form = new ContactCreate(context);
-                Field<TextBox>(form, "textBoxName").Text = "   ";
-                Field<TextBox>(form, "textBoxCompany").Text = "";
+                DeviceTests.Field<TextBox>(form, "textBoxName").Text = "   ";
+                DeviceTests.Field<TextBox>(form, "textBoxCompany").Text = "";
 
                 Assert.Equal(Resources.StringError, PressCreate(form));
                 Assert.False(form.IsSavedSuccessfully);
@@ -86,8 +75,8 @@ namespace MapSend.Tests
             try
             {
                 ContactCreate create = new ContactCreate(context);
-                Field<TextBox>(create, "textBoxName").Text = name;
-                Field<TextBox>(create, "textBoxHomePhone").Text = "555 0100";
+                DeviceTests.Field<TextBox>(create, "textBoxName").Text = name;
+                DeviceTests.Field<TextBox>(create, "textBoxHomePhone").Text = "555 0100";
                 Assert.Null(PressCreate(create));
                 Assert.True(create.IsSavedSuccessfully);
                 Contact contact = context.UserObjectsManager.Contacts.Single(c => c.Name == name);
@@ -95,13 +84,13 @@ namespace MapSend.Tests
 
                 // A second contact of that name is refused.
                 ContactCreate again = new ContactCreate(context);
-                Field<TextBox>(again, "textBoxName").Text = name;
+                DeviceTests.Field<TextBox>(again, "textBoxName").Text = name;
                 Assert.Equal(Resources.StringError, PressCreate(again));
                 again.Dispose();
 
                 // Editing changes the one contact.
                 ContactCreate edit = new ContactCreate(context, contact, ContactCreate.CreateMode.Edit);
-                Field<TextBox>(edit, "textBoxCompany").Text = "Acme";
+                DeviceTests.Field<TextBox>(edit, "textBoxCompany").Text = "Acme";
                 Assert.Null(PressCreate(edit));
                 Assert.Equal("Acme", context.UserObjectsManager.Contacts.Single(c => c.Name == name).Company);
 

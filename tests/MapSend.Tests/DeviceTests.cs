@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Windows.Forms;
+using DevComponents.DotNetBar;
 using MapSend.Communication;
-using RAPIWrapper;
 using UserObjectsBase;
 using Xunit;
 
@@ -45,6 +48,122 @@ namespace MapSend.Tests
             return drive;
         }
 
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Runs an event handler of the owner, as a click on its control does.
+        /// </summary>
+        internal static void Call(object owner, string handler)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Opens the main window, runs job once it is up, then closes it. Dialogs that open
+        /// meanwhile are closed (a question is so answered No), so that none waits for a user.
+        /// </summary>
+        internal static void RunInMainWindow(Action<MainFrame2007> job)
+        {
+            MainFrame2007 frame = new MainFrame2007();
+            frame.MapsendContext.MyProfile.WelcomeWindow = false;
+            frame.MapsendContext.MyProfile.RegionalCachesMode = false;
+            Exception failure = null;
+            System.Windows.Forms.Timer dialogs = new System.Windows.Forms.Timer() { Interval = 200 };
+            dialogs.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form != frame && form.Visible)
+                        form.Close();
+            };
+            System.Windows.Forms.Timer start = new System.Windows.Forms.Timer() { Interval = 500 };
+            start.Tick += delegate
+            {
+                start.Stop();
+                try
+                {
+                    job(frame);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    frame.Close();
+                }
+            };
+            frame.Load += delegate { dialogs.Start(); start.Start(); };
+            Application.Run(frame);
+            dialogs.Stop();
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        private const string TouchUnitId = "Model name=Touch\r\nID=148\r\nSerial Number=15012345\r\nFirmware version=3.2\r\n";
+
+        [Fact]
+        public void TouchFolderIsFoundAtStartDroppedAndFoundAgain()
+        {
+            Drive("SYS/USBTRANS/UNIT_ID.DAT", TouchUnitId);
+
+            RunInMainWindow(frame =>
+            {
+                ButtonItem sync = Field<ButtonItem>(frame, "buttonItemGPSSync");
+                Assert.Equal(DeviceProtocol.DeviceModel.Touch, CurrentDevice.DeviceModel);
+                Assert.True(sync.Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsDisconnect_Click");
+                Assert.Null(CurrentDevice.Device);
+                Assert.False(sync.Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsReconnect_Click");
+                Assert.Equal(DeviceProtocol.DeviceModel.Touch, CurrentDevice.DeviceModel);
+                Assert.True(sync.Enabled);
+                CurrentDevice.DisconnectDevice();
+            });
+        }
+
+        [Fact]
+        public void TritonIsFoundThroughTheDeviceLinkDroppedAndFoundAgain()
+        {
+            string unit = Path.Combine(root, "unit");
+            Directory.CreateDirectory(Path.Combine(unit, "Windows"));
+            File.WriteAllText(Path.Combine(unit, "Windows", "UNIT.xml"), "<ValnotixGPS><ModelName>Triton 500</ModelName><ID>138</ID></ValnotixGPS>");
+            Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
+            // The device-link poll is one thread per process, which a closing main window ends.
+            typeof(CurrentDevice).GetField("checkJCPThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CurrentDevice).GetField("cancelCheckJCPThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+
+            RunInMainWindow(frame =>
+            {
+                WaitFor(() => CurrentDevice.Device != null);
+                Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
+                Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsDisconnect").Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsDisconnect_Click");
+                Assert.Null(CurrentDevice.Device);
+                Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsReconnect").Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsReconnect_Click");
+                WaitFor(() => CurrentDevice.Device != null);
+                Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
+                CurrentDevice.DisconnectDevice();
+            });
+        }
+
         [Fact]
         public void ExploristIsFoundByItsUnitIdFile()
         {
@@ -70,7 +189,7 @@ namespace MapSend.Tests
         [Fact]
         public void TouchIsFoundAndNamesItsFolders()
         {
-            string drive = Drive("SYS/USBTRANS/UNIT_ID.DAT", "Model name=Touch\r\nID=148\r\nSerial Number=15012345\r\nFirmware version=3.2\r\n");
+            string drive = Drive("SYS/USBTRANS/UNIT_ID.DAT", TouchUnitId);
 
             TouchDevice device = TouchDevice.Create();
 
@@ -91,23 +210,6 @@ namespace MapSend.Tests
             Assert.Equal(DeviceProtocol.DeviceModel.MiniULC, device.Model);
             Assert.Equal("Mini 12", device.GUID.SelectSingleNode("/ValnotixGPS/ModelName").InnerText);
             Assert.Equal("3", device.GUID.SelectSingleNode("/ValnotixGPS/FirmwarePackage/Version/Major").InnerText);
-        }
-
-        [Fact]
-        public void TritonIsFoundThroughTheDeviceLink()
-        {
-            string unit = Path.Combine(root, "unit");
-            Directory.CreateDirectory(Path.Combine(unit, "Windows"));
-            File.WriteAllText(Path.Combine(unit, "Windows", "UNIT.xml"), "<ValnotixGPS><ModelName>Triton 500</ModelName><ID>138</ID></ValnotixGPS>");
-            Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
-
-            tnCRemoteAPIWrapper link = new tnCRemoteAPIWrapper();
-            Assert.Equal(0, link.RapiInitEx());
-            TritonDevice device = new TritonDevice(link);
-
-            Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, device.Model);
-            Assert.Equal(DeviceProtocol.DeviceType.RAPI, device.Type);
-            device.Dispose();
         }
 
         [Fact]
