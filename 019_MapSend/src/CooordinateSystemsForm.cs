@@ -50,7 +50,7 @@ namespace MapSend
             MapEngine.CoordinateTransformCollection userCTCollection = MapEngine.CoordinateTransformFactory.UserCTCollection;
             for (int i = 0; i < userCTCollection.Count; i++)
             {
-                startWKTStrings.Add(userCTCollection[i].WKT);
+                startWKTStrings.Add(userCTCollection.op_Subscript(i).WKT);
             }
 
             // Combo position equals the GeographicCoordinatesFormat value, so the item order DMS,
@@ -84,11 +84,11 @@ namespace MapSend
             for (int j = 0; j < userCTCount; j++)
             {
                 ComboItem comboItem = new ComboItem();
-                comboItem.Text = userCTCollection[j].Name;
+                comboItem.Text = userCTCollection.op_Subscript(j).Name;
                 this.comboBoxUserCSNames.Items.Add(comboItem);
 
                 // With duplicate names the last match wins, including over UTM.
-                if (userCTCollection[j].Name == csName)
+                if (userCTCollection.op_Subscript(j).Name == csName)
                     i = j + 2;
             }
 
@@ -117,9 +117,9 @@ namespace MapSend
                 int userCTCount = userCTCollection.Count;
                 for (int i = 0; i < userCTCount; i++)
                 {
-                    if (userCTCollection[i].Name == newCSName)
+                    if (userCTCollection.op_Subscript(i).Name == newCSName)
                     {
-                        MapEngine.CoordinateTransformFactory.currentCT = userCTCollection[i].CoordinateTransform;
+                        MapEngine.CoordinateTransformFactory.currentCT = userCTCollection.op_Subscript(i).CoordinateTransform;
                         break;
                     }
                 }
@@ -159,7 +159,7 @@ namespace MapSend
 
             MapEngine.CoordinateTransformCollection userCTCollection = MapEngine.CoordinateTransformFactory.UserCTCollection;
             // Rebuild and select the last user system.
-            InitializeCSNamesComboBox(userCTCollection[userCTCollection.Count - 1].Name);
+            InitializeCSNamesComboBox(userCTCollection.op_Subscript(userCTCollection.Count - 1).Name);
         }
 
         private void buttonDelete_Click(object sender, System.EventArgs e)
@@ -201,7 +201,7 @@ namespace MapSend
                     // The rebuilt items are new objects, so currentCT is repointed at the matching
                     // rebuilt transform.
                     userCTCollection.Add(new MapEngine.ItemCT(wktString));
-                    itemCT = userCTCollection[userCTCollection.Count - 1];
+                    itemCT = userCTCollection.op_Subscript(userCTCollection.Count - 1);
                     if (itemCT.Name == startCurrentCSName)
                         MapEngine.CoordinateTransformFactory.currentCT = itemCT.CoordinateTransform;
                 }
@@ -211,7 +211,7 @@ namespace MapSend
                 StreamWriter stream = new StreamWriter(MapEngine.CoordinateTransformFactory.UserCTCollection.FileName, false, System.Text.Encoding.UTF8);
 
                 for (int i = 0; i < userCTCollection.Count; i++)
-                    stream.WriteLine(userCTCollection[i].WKT + ";");
+                    stream.WriteLine(userCTCollection.op_Subscript(i).WKT + ";");
 
                 stream.Flush();
                 stream.Close();

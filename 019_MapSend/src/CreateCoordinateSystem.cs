@@ -174,7 +174,7 @@ namespace MapSend
             }
             // An item that was added but whose transform is not valid is taken out again, so the
             // user collection only keeps usable systems.
-            if (!ctCollection[ctCollection.Count - 1].CoordinateTransform.IsValid())
+            if (!ctCollection.op_Subscript(ctCollection.Count - 1).CoordinateTransform.IsValid())
             {
                 string message = Resources.stringProjectionCSIsNotValid;
                 MessageBoxEx.Show(this, message, Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);

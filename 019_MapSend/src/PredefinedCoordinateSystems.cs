@@ -102,7 +102,7 @@ namespace MapSend
             List<string> list = new List<string>();
             for (int i = 0, count = ct_collection.Count; i < count; i++)
             {
-                list.Add(ct_collection[i].Name);
+                list.Add(ct_collection.op_Subscript(i).Name);
             }
             // Sorting groups identical system and datum prefixes together, which the index
             // bookkeeping below relies on.
@@ -224,9 +224,9 @@ namespace MapSend
 
             for (int i = 0, count = ct_collection.Count; i < count; i++)
             {
-                if (ct_collection[i].Name == additionalCSName)
+                if (ct_collection.op_Subscript(i).Name == additionalCSName)
                 {
-                    dst_collection.Add(new ItemCT(ct_collection[i].WKT));
+                    dst_collection.Add(new ItemCT(ct_collection.op_Subscript(i).WKT));
                 }
             }
 
