@@ -273,7 +273,7 @@ namespace MapSend
         {
             ManagedCoordSystem cs = MapSend.MainFrame2007.Instance.MainWindowControl.MainView.MapView.coordinateSystem;
             double startAngle = cs.cameraParams.angle;
-            double endAngle = cameraParams.angle;
+            double endAngle = this.cameraParams.angle;
 
             // These are local copies of the stored fields, so adjusting them leaves the saved
             // place unchanged. This holds as long as MCameraParams and MPoint3D are structs, which
