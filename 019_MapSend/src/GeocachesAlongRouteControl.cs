@@ -348,7 +348,7 @@ namespace MapSend
 
             if (userObject.type != UserDataType.Waypoint &&
                 userObject.type != UserDataType.Geocache &&
-                userObject.type != UserDataType.UserPOI)
+                userObject.type != UserDataType.AddressBookContact)
                 return;
 
             MapSend.Planner.RouteVpt newVpt = new MapSend.Planner.RouteVpt(routeVpts);

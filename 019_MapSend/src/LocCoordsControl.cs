@@ -213,7 +213,7 @@ namespace MapSend
 					else
 					{
 						// Outside geographic mode, longitude errors are reported as easting and
-						// latitude errors as northing. LonAndLatError reports only the first of the
+						// latitude errors as northing. CE_BOTH_WRONG reports only the first of the
 						// two.
 						if (err == CoordinatesError.LongitudeError || err == CoordinatesError.LonAndLatError)
 						{
