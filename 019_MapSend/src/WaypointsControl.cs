@@ -32,7 +32,7 @@ namespace MapSend
 	{
 		#region Data types
 
-		class ListItem : IListItem
+		class ListItem : Common.IListItem
 		{
 			public ListItem(Waypoint wayPoint, double distance)
 			{
