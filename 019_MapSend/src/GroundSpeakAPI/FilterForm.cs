@@ -48,12 +48,13 @@ namespace MapSend.GroundSpeakAPI
         private MPoint center;
         private GSFilter gsFilter;
 
-        /// <param name="center">The map centre (x longitude, y latitude with the sign inverted).</param>
-        public FilterForm(MapSendContext mapsendContext, MPoint center)
+        /// <param name="center">The map centre (x longitude, y latitude with the sign inverted), as
+        /// the map's camera gives it.</param>
+        public FilterForm(MapSendContext mapsendContext, MPoint3D center)
         {
             InitializeComponent();
             this.mapsendContext = mapsendContext;
-            this.center = center;
+            this.center = center.pos;
 
             this.Text = Properties.Resources.stringCreateFilter;
             textBoxName.Text = mapsendContext.GsFiltersManager.GetDefaultFilterName();
