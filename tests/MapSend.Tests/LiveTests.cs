@@ -52,7 +52,7 @@ namespace MapSend.Tests
         /// are handed to answer (every 200 ms), which closes what it doesn't expect, so that no modal
         /// dialog waits for a user.
         /// </summary>
-        private static void RunInMainWindow(Action<MainFrame2007> job, Action<Form> answer)
+        internal static void RunInMainWindow(Action<MainFrame2007> job, Action<Form> answer)
         {
             MainFrame2007 frame = new MainFrame2007();
             frame.MapsendContext.MyProfile.WelcomeWindow = false;
