@@ -357,6 +357,36 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// A double-click on the map where waypoint A, the route and the track start shows what
+        /// lies there in the object info; selecting the waypoint shows its name and details.
+        /// </summary>
+        [Fact]
+        public void ObjectInfoShowsTheObjectsUnderTheMouse()
+        {
+            string tag = NewTag();
+            DialogScript script = new DialogScript();
+            Run(tag, script, frame =>
+            {
+                MainMapView map = frame.MainWindowControl.MainView;
+                map.GoTo(8.25, -47.5, 1500);
+                map.MapView.DrawMap(true);
+                List<string> folders = null;
+                script.Expect<ObjectInfoForm2>(dialog =>
+                {
+                    TreeView tree = Get<TreeView>(dialog, "treeViewObjects");
+                    folders = tree.Nodes.Cast<TreeNode>().Select(n => (string)n.Tag).ToList();
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => (string)n.Tag == "Waypoint")
+                        .Nodes.Cast<TreeNode>().Single(n => n.Text == tag + " A");
+                    Assert.Contains(tag + " A", Get<LabelX>(dialog, "labelName").Text);
+                    Assert.NotEmpty(Get<ListView>(dialog, "listViewInfo").Items);
+                    Click(dialog, "buttonClose_Click");
+                });
+                map.InputListener.OnMouseDoubleClick(map, new MouseEventArgs(MouseButtons.Left, 2, map.ClientSize.Width / 2, map.ClientSize.Height / 2, 0));
+                Assert.Contains("Track", folders);
+            });
+        }
+
+        /// <summary>
         /// The icon picker behind "More" of a geocache's symbol buttons: the icon checked there
         /// becomes the type the geocache is saved with.
         /// </summary>
