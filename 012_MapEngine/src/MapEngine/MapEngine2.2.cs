@@ -69,6 +69,8 @@ namespace MapEngine
 			SetLayersVisibility(maps);
 			ActivateMapSkinForCurrentMaps(maps);
 			ClearTilesCache(false);
+			if (m_maps_info_man != null)
+				m_maps_info_man.RaiseUpdated();
 			if (MapDataChanged != null)
 				MapDataChanged(this, EventArgs.Empty);
 		}
@@ -120,13 +122,12 @@ namespace MapEngine
 		}
 
 		/// <summary>
-		/// RMP packages are made from the raster source alone: the views switch to raster mode.
+		/// True when RMP packages are made from the raster source alone (an active raster
+		/// provider), so the area is picked in raster mode.
 		/// </summary>
-		public void RasterDataProviderUseOnlyRasterModeForRMP()
+		public bool RasterDataProviderUseOnlyRasterModeForRMP()
 		{
-			if (RasterDataProviderIsActive())
-				m_activeMapMode = MapMode.Raster;
-			ReinitAllViews();
+			return RasterDataProviderIsActive();
 		}
 
 		/// <summary>
