@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using MapSend.Contacts;
 using MapSend.Properties;
@@ -100,6 +101,69 @@ namespace MapSend.Tests
             {
                 context.Dispose();
             }
+        }
+        /// <summary>
+        /// In the address book pane: a folder is made and named, a contact is added into it through
+        /// the contact dialog, renamed, shown on the map, and deleted with the folder.
+        /// </summary>
+        [Fact]
+        public void AddressBookGroupsRenamesShowsAndDeletesAContact()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folderName = "Friends " + id;
+            string name = "AddressBookTests" + id;
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                MapSendContext context = frame.MapsendContext;
+                AddressBook book = DeviceTests.Field<AddressBook>(frame.MainWindowControl, "addressBook");
+                TreeView tree = DeviceTests.Field<TreeView>(book, "treeViewItems");
+                MethodInfo labelEdited = typeof(AddressBook).GetMethod("treeViewItems_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                DeviceTests.Call(book, "buttonMakeFolder_Click");
+                TreeNode folder = tree.SelectedNode;
+                labelEdited.Invoke(book, new object[] { tree, new NodeLabelEditEventArgs(folder, folderName) });
+                Assert.True(context.ContactCategoriesManager.IsCategoryUsed(folderName));
+
+                // Add, with the folder selected: the dialog (answered below) files the contact there.
+                DeviceTests.Call(book, "buttonAdd_Click");
+                Contact contact = context.UserObjectsManager.Contacts.Single(c => c.Name == name);
+                Assert.Equal(folderName, contact.Category);
+                TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == folderName).Nodes[0];
+                Assert.Equal(name, node.Text);
+
+                labelEdited.Invoke(book, new object[] { tree, new NodeLabelEditEventArgs(node, name + " 2") });
+                Assert.Equal(name + " 2", contact.Name);
+
+                contact.HomeAddress.Latitude = 47.5;
+                contact.HomeAddress.Longitude = 8.25;
+                tree.SelectedNode = node;
+                DeviceTests.Call(book, "buttonView_Click");
+                MapEngine.MPoint3D centre = frame.MainWindowControl.MainView.GetCenterPoint();
+                Assert.Equal(8.25, centre.pos.x, 2);
+                Assert.Equal(-47.5, centre.pos.y, 2);
+
+                // Deleting the folder (confirmed) deletes the contact in it.
+                tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == folderName);
+                DeviceTests.Call(book, "buttonDelete_Click");
+                Assert.DoesNotContain(contact, context.UserObjectsManager.Contacts);
+                Assert.False(context.ContactCategoriesManager.IsCategoryUsed(folderName));
+            },
+            form =>
+            {
+                ContactCreate create = form as ContactCreate;
+                if (create != null)
+                {
+                    DeviceTests.Field<TextBox>(create, "textBoxName").Text = name;
+                    PressCreate(create);
+                    return;
+                }
+                // The delete question is answered Yes.
+                Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                if (yes != null)
+                    yes.PerformClick();
+                else
+                    form.Close();
+            });
         }
     }
 }

@@ -63,9 +63,10 @@ namespace MapSend.Tests
 
         /// <summary>
         /// Opens the main window, runs job once it is up, then closes it. Dialogs that open
-        /// meanwhile are closed (a question is so answered No), so that none waits for a user.
+        /// meanwhile go to answer, or else are closed (a question is so answered No), so that none
+        /// waits for a user.
         /// </summary>
-        internal static void RunInMainWindow(Action<MainFrame2007> job)
+        internal static void RunInMainWindow(Action<MainFrame2007> job, Action<Form> answer = null)
         {
             MainFrame2007 frame = new MainFrame2007();
             frame.MapsendContext.MyProfile.WelcomeWindow = false;
@@ -75,8 +76,15 @@ namespace MapSend.Tests
             dialogs.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
                     if (form != frame && form.Visible)
-                        form.Close();
+                    {
+                        if (answer != null)
+                            answer(form);
+                        else
+                            form.Close();
+                    }
+                }
             };
             System.Windows.Forms.Timer start = new System.Windows.Forms.Timer() { Interval = 500 };
             start.Tick += delegate
@@ -102,7 +110,7 @@ namespace MapSend.Tests
                 ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
-        private static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!condition() && DateTime.Now < end)
@@ -149,16 +157,18 @@ namespace MapSend.Tests
 
             RunInMainWindow(frame =>
             {
-                WaitFor(() => CurrentDevice.Device != null);
+                // The poll finds the unit on its own thread; the window hears of it a moment later.
+                ButtonItem disconnect = Field<ButtonItem>(frame, "buttonItemMyGPSToolsDisconnect");
+                WaitFor(() => disconnect.Enabled);
                 Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
-                Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsDisconnect").Enabled);
 
                 Call(frame, "buttonItemMyGPSToolsDisconnect_Click");
                 Assert.Null(CurrentDevice.Device);
+                Assert.False(disconnect.Enabled);
                 Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsReconnect").Enabled);
 
                 Call(frame, "buttonItemMyGPSToolsReconnect_Click");
-                WaitFor(() => CurrentDevice.Device != null);
+                WaitFor(() => disconnect.Enabled);
                 Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
                 CurrentDevice.DisconnectDevice();
             });
