@@ -158,11 +158,7 @@ namespace MapSend.Tests
                     return;
                 }
                 // The delete question is answered Yes.
-                Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-                if (yes != null)
-                    yes.PerformClick();
-                else
-                    form.Close();
+                DeviceTests.Press(form, "Yes");
             });
         }
     }

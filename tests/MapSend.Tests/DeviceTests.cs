@@ -110,6 +110,18 @@ namespace MapSend.Tests
                 ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
+        /// <summary>
+        /// Presses the dialog's button of that text (a message box's Yes or No), or closes it.
+        /// </summary>
+        internal static void Press(Form dialog, string button)
+        {
+            Button found = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+            if (found != null)
+                found.PerformClick();
+            else
+                dialog.Close();
+        }
+
         internal static void WaitFor(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
@@ -378,6 +390,28 @@ namespace MapSend.Tests
             Assert.Equal(-48.2, fixes[1].latitude, 6);
             // After the last point it starts again.
             Assert.Equal(-48.1, fixes[2].latitude, 6);
+        }
+
+        [Fact]
+        public void LiveGpsFromTheSerialStandInMovesTheMap()
+        {
+            string sentences = "";
+            for (int second = 10; second < 20; second++)
+                sentences += "$GPGGA,1000" + second + ",4807.000,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47\r\n";
+            SerialGps(sentences);
+
+            RunInMainWindow(frame =>
+            {
+                MainMapView map = frame.MainWindowControl.MainView;
+                Call(frame, "buttonItemGPSLoggingStart_Click");
+                WaitFor(() => Math.Abs(map.GetCenterPoint().pos.y + 48 + 7.0 / 60) < 1e-3);
+                // The map follows the position (its y is the negated latitude).
+                Assert.Equal(-(48 + 7.0 / 60), map.GetCenterPoint().pos.y, 3);
+                Call(frame, "buttonItemGPSLoggingStop_Click");
+            },
+            // Closing, the window offers to save the logged track: No.
+            dialog => Press(dialog, "No"));
+            ((Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Join(5000);
         }
     }
 }
