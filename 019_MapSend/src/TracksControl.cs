@@ -540,7 +540,7 @@ namespace MapSend
                     if(MainFrame2007.Instance.MainWindowControl.TrackManager != null)
                         MainFrame2007.Instance.MainWindowControl.TrackManager.CloseTrackPlayer();
 
-                    Tracks.TracksEditor dlg = new Tracks.TracksEditor(mapsendContext, mainView, track);
+                    Tracks.TrackDetails dlg = new Tracks.TrackDetails(track, mapsendContext);
                     dlg.ShowDialog();
                     dlg.Dispose();
 
@@ -707,7 +707,7 @@ namespace MapSend
             if (MainFrame2007.Instance.MainWindowControl.TrackManager != null)
                 MainFrame2007.Instance.MainWindowControl.TrackManager.CloseTrackPlayer();
 
-            Tracks.TracksEditor dlg = new Tracks.TracksEditor(mapsendContext, mainView, track);
+            Tracks.TrackDetails dlg = new Tracks.TrackDetails(track, mapsendContext);
             dlg.ShowDialog();
             dlg.Dispose();
         }
