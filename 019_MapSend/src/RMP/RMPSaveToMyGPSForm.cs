@@ -2,9 +2,10 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using DevComponents.DotNetBar;
 using System.IO;
+using FileInfo = System.IO.FileInfo;
 using MapSend.Utils;
 using MapSend.Properties;
 
@@ -34,7 +35,7 @@ namespace MapSend.RMP
             labelTimeText = labelTime.Text;
             labelLeftText = labelLeft.Text;
             // Size is read before the copy starts. Progress and time left are measured against it.
-            FileInfo fi = new FileInfo(mapInfo.RmpFileName);
+            System.IO.FileInfo fi = new System.IO.FileInfo(mapInfo.RmpFileName);
             rmpFileSize = (ulong) fi.Length;
             copyStartTime = DateTime.Now;
             timer.Start();
