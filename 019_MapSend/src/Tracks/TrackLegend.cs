@@ -388,7 +388,7 @@ namespace MapSend.Tracks
         {
             // Without a device, the device panel is hidden and the form and buttons move up by its
             // 54-pixel height.
-            if(UserProfile.CurrentProfile.GPSType == GPSType.None)
+            if(UserProfile.CurrentProfile.GPSType == UserProfile.GPSType.None)
             {
                 groupPanel2.Visible = false;
                 this.Height -= 54;
