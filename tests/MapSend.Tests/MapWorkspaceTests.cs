@@ -17,7 +17,7 @@ namespace MapSend.Tests
         /// Opens the main window, runs the test on its map once the window is shown, then closes
         /// it; a failure of the test is thrown again here.
         /// </summary>
-        private static void InMainWindow(Action<MainFrame2007, MainMapView> test)
+        internal static void InMainWindow(Action<MainFrame2007, MainMapView> test)
         {
             MainFrame2007 frame = new MainFrame2007();
             Assert.False(frame.IsDisposed);

@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MapEngine;
+using MapSend.Communication;
+using MapSend.MeasureDist;
+using MapSend.Tracks;
+using UserObjectsBase;
+using Xunit;
+
+namespace MapSend.Tests
+{
+    /// <summary>
+    /// The measuring tool, the GPS log and the track dialogs of the main window.
+    /// </summary>
+    public class LeftPaneTracksTests
+    {
+        private static object Field(object obj, string name)
+        {
+            return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+        }
+
+        private static void Click(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>Great-circle length in metres between world points (y is the negated latitude).</summary>
+        private static double Haversine(MPoint a, MPoint b)
+        {
+            double rad = Math.PI / 180;
+            double dLat = (b.y - a.y) * rad, dLon = (b.x - a.x) * rad;
+            double h = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(a.y * rad) * Math.Cos(b.y * rad) * Math.Pow(Math.Sin(dLon / 2), 2);
+            return 2 * MapEngine.Calculations.earthAverRadius * Math.Asin(Math.Sqrt(h));
+        }
+
+        private static TrackPoint TrackPt(double lat, double lon, DateTime time)
+        {
+            TrackPoint point = new TrackPoint();
+            point.latitude = lat;
+            point.longitude = lon;
+            point.timeStamp = time;
+            return point;
+        }
+
+        /// <summary>
+        /// Three clicks of the ribbon's measure tool give two legs whose length, in the chosen
+        /// units, is that of the clicked points; a change of the units shows it again in them.
+        /// </summary>
+        [Fact]
+        public void MeasureToolAddsTheLegsOfTheClickedPoints()
+        {
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                MeasureEnum units = MeasureSystem.CurrentMeasureSystem;
+                try
+                {
+                    MeasureSystem.CurrentMeasureSystem = MeasureEnum.METRIC;
+                    Assert.True(view.GoTo(8.25, -47.5, 5000.0));
+                    MeasureDistTool tool = frame.MainWindowControl.MeasureTool;
+                    view.InputListener = new MeasureDistListener(view, frame.MapsendContext, tool);
+
+                    Size size = view.ClientSize;
+                    Point[] clicks = { new Point(size.Width / 4, size.Height / 4), new Point(size.Width * 3 / 4, size.Height / 4), new Point(size.Width * 3 / 4, size.Height * 3 / 4) };
+                    double expected = 0;
+                    MPoint last = new MPoint();
+                    for (int i = 0; i < clicks.Length; i++)
+                    {
+                        MPoint p = view.MapView.inspectionTool.GetCoordinates(clicks[i]).pos;
+                        view.InputListener.OnMouseClick(view, new MouseEventArgs(MouseButtons.Left, 1, clicks[i].X, clicks[i].Y, 0));
+                        if (i > 0)
+                            expected += Haversine(last, p);
+                        last = p;
+                    }
+                    Assert.True(expected > 1000);
+
+                    Control results = tool.MeasureResultsControl;
+                    Assert.Equal(MeasureSystem.GetDistanceString(expected), results.Controls.Find("labelTotalDist", true)[0].Text);
+                    Assert.Equal("2", results.Controls.Find("labelLegs", true)[0].Text);
+
+                    MeasureSystem.CurrentMeasureSystem = MeasureEnum.US;
+                    Assert.Equal(MeasureSystem.GetDistanceString(expected), results.Controls.Find("labelTotalDist", true)[0].Text);
+                    Assert.EndsWith(MeasureSystem.CurrentMeasureUnit.maxLengthUnitName, results.Controls.Find("labelTotalDist", true)[0].Text);
+
+                    // The first right click ends the line, the second goes back to navigation.
+                    view.InputListener.OnMouseDown(view, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+                    Assert.True(tool.Stopped);
+                    view.InputListener.OnMouseDown(view, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+                    Assert.IsType<NavigationListener>(view.InputListener);
+                }
+                finally
+                {
+                    MeasureSystem.CurrentMeasureSystem = units;
+                }
+            });
+        }
+
+        /// <summary>
+        /// The GPS log records the emulated positions (the emulator replays the first track) and
+        /// saves them as a new track, in the hemisphere they came from.
+        /// </summary>
+        [Fact]
+        public void GPSLogSavesTheEmulatedPositionsAsATrack()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "LeftPaneTracks" + Guid.NewGuid().ToString("N"));
+            bool checking = CurrentDevice.CheckForJCPDevice;
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                UserObjectsManager manager = frame.MapsendContext.UserObjectsManager;
+                if (manager.Tracks.Count == 0)
+                {
+                    Track replayed = new Track();
+                    replayed.Name = "Replayed";
+                    TrackSegment segment = new TrackSegment();
+                    segment.trackPoints.Add(TrackPt(48.1, 11.5, DateTime.Now));
+                    segment.trackPoints.Add(TrackPt(48.2, 11.6, DateTime.Now.AddMinutes(1)));
+                    replayed.TrackSegments.Add(segment);
+                    manager.AddUserObject(replayed, OperationsForEqualObjects.Duplicate);
+                }
+                List<TrackPoint> source = new List<TrackPoint>();
+                foreach (TrackSegment segment in manager.Tracks[0].TrackSegments)
+                    source.AddRange(segment.trackPoints);
+                int tracks = manager.Tracks.Count;
+
+                // The unit on the device link names its NMEA port; the emulator needs the port open.
+                CurrentDevice.CheckForJCPDevice = false;
+                string unit = Path.Combine(root, "unit");
+                Directory.CreateDirectory(unit);
+                File.WriteAllText(Path.Combine(unit, "MudPort.txt"), "COM7");
+                File.WriteAllText(Path.Combine(root, "gps.nmea"), "");
+                Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
+                Environment.SetEnvironmentVariable("GPS_NMEA_FILE", Path.Combine(root, "gps.nmea"));
+                try
+                {
+                    GPSLog.Start(frame.MapsendContext, view, true);
+                    Assert.True(GPSLog.IsActive());
+                    DateTime end = DateTime.Now.AddSeconds(3);
+                    while (DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    GPSLog.Stop();
+                    Application.DoEvents();
+                    Assert.False(GPSLog.IsActive());
+                    Assert.True(GPSLog.NeedToSave);
+
+                    // The save dialog takes the default name.
+                    System.Windows.Forms.Timer save = new System.Windows.Forms.Timer();
+                    save.Interval = 200;
+                    save.Tick += delegate
+                    {
+                        foreach (Form form in Application.OpenForms)
+                        {
+                            if (form is GPSLogSaveForm)
+                            {
+                                save.Stop();
+                                Click(form, "buttonSave_Click");
+                                return;
+                            }
+                        }
+                    };
+                    save.Start();
+                    Assert.True(GPSLog.Save());
+                    save.Stop();
+                    Assert.False(GPSLog.NeedToSave);
+
+                    Assert.Equal(tracks + 1, manager.Tracks.Count);
+                    Track logged = manager.Tracks[manager.Tracks.Count - 1];
+                    List<TrackPoint> points = logged.TrackSegments[0].trackPoints;
+                    Assert.True(points.Count >= 3, points.Count + " points");
+                    foreach (TrackPoint p in points)
+                        Assert.Contains(source, s => Math.Abs(s.latitude - p.latitude) < 1e-4 && Math.Abs(s.longitude - p.longitude) < 1e-4);
+                }
+                finally
+                {
+                    NMEA.Stop();
+                    GPSLog.Clear();
+                    Thread reader = (Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    if (reader != null)
+                        reader.Join(5000);
+                    Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", null);
+                    Environment.SetEnvironmentVariable("GPS_NMEA_FILE", null);
+                    CurrentDevice.CheckForJCPDevice = checking;
+                    Directory.Delete(root, true);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A track turned into a route keeps its ends and, thinned to three points, its corner.
+        /// </summary>
+        [Fact]
+        public void ConvertToRouteKeepsTheEndsAndTheCorner()
+        {
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                UserObjectsManager manager = frame.MapsendContext.UserObjectsManager;
+                Track track = new Track();
+                track.Name = "Corner " + Guid.NewGuid().ToString("N");
+                TrackSegment segment = new TrackSegment();
+                DateTime t = new DateTime(2010, 5, 1, 10, 0, 0);
+                // East along 47.5 N, then north along 8.5 E: the corner is the sixth point.
+                for (int i = 0; i <= 5; i++)
+                    segment.trackPoints.Add(TrackPt(47.5, 8.0 + 0.1 * i, t.AddMinutes(i)));
+                for (int i = 1; i <= 5; i++)
+                    segment.trackPoints.Add(TrackPt(47.5 + 0.1 * i, 8.5, t.AddMinutes(5 + i)));
+                track.TrackSegments.Add(segment);
+                manager.AddUserObject(track, OperationsForEqualObjects.Duplicate);
+
+                using (ConvertToRoute dlg = new ConvertToRoute(frame.MapsendContext, track))
+                {
+                    string name = ((Control)Field(dlg, "textBoxName")).Text;
+                    ((NumericUpDown)Field(dlg, "numericMaxOfNumber")).Value = 3;
+                    Click(dlg, "buttonConvert_Click");
+                    Assert.Equal(DialogResult.OK, dlg.DialogResult);
+
+                    Route route = null;
+                    foreach (Route r in manager.Routes)
+                        if (r.Name == name)
+                            route = r;
+                    Assert.NotNull(route);
+                    Assert.Equal(3, route.RoutePoints.Count);
+                    Assert.Equal(47.5, route.RoutePoints[0].Latitude, 6);
+                    Assert.Equal(8.0, route.RoutePoints[0].Longitude, 6);
+                    Assert.Equal(47.5, route.RoutePoints[1].Latitude, 6);
+                    Assert.Equal(8.5, route.RoutePoints[1].Longitude, 6);
+                    Assert.Equal(48.0, route.RoutePoints[2].Latitude, 6);
+                    Assert.Equal(8.5, route.RoutePoints[2].Longitude, 6);
+                }
+            });
+        }
+    }
+}
