@@ -120,7 +120,8 @@ namespace MapSend.Utils
 
 			foreach(string fileName in fileNames)
 			{
-				name = fileName.Substring(fileName.LastIndexOf('\\') + 1);
+				// Under Mono the folder keeps its backslashes and the file joins it with a slash.
+				name = fileName.Substring(fileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 				// Cuts at the first dot, so "a.b.png" yields "a"; a file name without a dot would
 				// throw here.
 				name = name.Substring(0, name.IndexOf('.'));
