@@ -54,7 +54,7 @@ namespace MapSend.Utils
 			int index = imageList.Images.Count;
 			try
 			{
-				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName);
+				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
 				Common.CorrectBitmapTransparency(bitmap);
 				imageList.Images.Add(bitmap);
 			}
@@ -76,7 +76,7 @@ namespace MapSend.Utils
 			int index = imageList.Images.Count;
 			try
 			{
-				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName);
+				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
 				Common.CorrectBitmapTransparency(bitmap);
 				imageList.Images.Add(bitmap);
 			}
@@ -146,7 +146,7 @@ namespace MapSend.Utils
 
 				try
 				{
-					bitmap = new System.Drawing.Bitmap(fileName);
+					bitmap = new System.Drawing.Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
 					Common.CorrectBitmapTransparency(bitmap);
 					imageList.Images.Add(bitmap);
 				}
