@@ -93,7 +93,7 @@ namespace DevComponents.DotNetBar
 	}
 
 	/// <summary>Tabs in a strip and the page of the selected tab.</summary>
-	public class TabControl : Control
+	public class TabControl : Control, ISupportInitialize
 	{
 		private readonly TabsCollection m_Tabs;
 		private readonly ToolStrip m_Strip;
@@ -110,6 +110,10 @@ namespace DevComponents.DotNetBar
 			m_Strip.Dock = DockStyle.None;
 			Controls.Add(m_Strip);
 		}
+
+		/// <summary>The designer code brackets its settings with these; nothing waits for them.</summary>
+		void ISupportInitialize.BeginInit() { }
+		void ISupportInitialize.EndInit() { }
 
 		public TabsCollection Tabs { get { return m_Tabs; } }
 		public eTabStripStyle Style { get; set; }
