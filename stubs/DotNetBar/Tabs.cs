@@ -104,6 +104,8 @@ namespace DevComponents.DotNetBar
 
 		public TabControl()
 		{
+			// The designer code gives it a transparent background.
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 			m_Tabs = new TabsCollection(this);
 			m_Strip = new ToolStrip();
 			m_Strip.GripStyle = ToolStripGripStyle.Hidden;
