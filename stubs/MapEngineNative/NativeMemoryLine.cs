@@ -195,10 +195,16 @@ internal partial class Module1
 		all.Reverse();
 		// Points at least as significant as the count-th one stay; ties beyond the count go.
 		double threshold = count > 0 ? all[count - 1] : double.PositiveInfinity;
+		// The ties share what the more significant points (and the ends) leave of the count.
 		int budget = count;
+		foreach (double r in all)
+			if (r > threshold || double.IsPositiveInfinity(r))
+				budget--;
 		return KeepRanked(segs, ranks, r =>
 		{
-			if (r > threshold || (r == threshold && budget > 0) || double.IsPositiveInfinity(r))
+			if (r > threshold || double.IsPositiveInfinity(r))
+				return true;
+			if (r == threshold && budget > 0)
 			{
 				budget--;
 				return true;
