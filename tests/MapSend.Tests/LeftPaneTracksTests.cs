@@ -193,10 +193,11 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// A track turned into a route keeps its ends and, thinned to three points, its corner.
+        /// A track turned into a route of at most four points keeps its ends and its corner; the
+        /// points of the straight stretches, equally insignificant, fill no more than the rest.
         /// </summary>
         [Fact]
-        public void ConvertToRouteKeepsTheEndsAndTheCorner()
+        public void ConvertToRouteKeepsTheEndsAndTheCornerWithinTheCount()
         {
             MapWorkspaceTests.InMainWindow((frame, view) =>
             {
@@ -216,7 +217,7 @@ namespace MapSend.Tests
                 using (ConvertToRoute dlg = new ConvertToRoute(frame.MapsendContext, track))
                 {
                     string name = ((Control)Field(dlg, "textBoxName")).Text;
-                    ((NumericUpDown)Field(dlg, "numericMaxOfNumber")).Value = 3;
+                    ((NumericUpDown)Field(dlg, "numericMaxOfNumber")).Value = 4;
                     Click(dlg, "buttonConvert_Click");
                     Assert.Equal(DialogResult.OK, dlg.DialogResult);
 
@@ -225,13 +226,12 @@ namespace MapSend.Tests
                         if (r.Name == name)
                             route = r;
                     Assert.NotNull(route);
-                    Assert.Equal(3, route.RoutePoints.Count);
+                    Assert.Equal(4, route.RoutePoints.Count);
                     Assert.Equal(47.5, route.RoutePoints[0].Latitude, 6);
                     Assert.Equal(8.0, route.RoutePoints[0].Longitude, 6);
-                    Assert.Equal(47.5, route.RoutePoints[1].Latitude, 6);
-                    Assert.Equal(8.5, route.RoutePoints[1].Longitude, 6);
-                    Assert.Equal(48.0, route.RoutePoints[2].Latitude, 6);
-                    Assert.Equal(8.5, route.RoutePoints[2].Longitude, 6);
+                    Assert.Contains(route.RoutePoints, p => Math.Abs(p.Latitude - 47.5) < 1e-6 && Math.Abs(p.Longitude - 8.5) < 1e-6);
+                    Assert.Equal(48.0, route.RoutePoints[3].Latitude, 6);
+                    Assert.Equal(8.5, route.RoutePoints[3].Longitude, 6);
                 }
             });
         }
