@@ -27,8 +27,8 @@ namespace MapSend.Tracks
             InitializeComponent();
             this.mapsendContext = mapsendContext;
             this.Text = Properties.Resources.stringGPSLog;
-            this.labelX1.Text = Properties.Resources.stringCommonName;
-            this.labelX2.Text = Properties.Resources.stringCommonComment;
+            this.labelX1.Text = Properties.Resources.stringObjInfoName;
+            this.labelX2.Text = Properties.Resources.stringObjInfoComment;
             this.textBoxName.Text = UDSAccess.GetDefaultTrackName(mapsendContext.UserObjectsManager, null);
         }
 
