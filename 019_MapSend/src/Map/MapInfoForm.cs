@@ -80,7 +80,7 @@ namespace MapSend.Map
             }
             if (LogoPath != null)
             {
-                SetLogo(new Bitmap(LogoPath));
+                SetLogo(new Bitmap(LogoPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
             }
         }
 
