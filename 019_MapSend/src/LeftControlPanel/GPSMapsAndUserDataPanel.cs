@@ -40,6 +40,9 @@ namespace MapSend.LeftControlPanel
             labelUpdating.Visible = false;
 
             UnitDataManager.RemoteUDSDataUpdated += new UnitDataManager.RemoteUDSDataUpdatedHandler(OnRemoteUDSDataUpdated);
+            // The maps are listed as soon as a unit is there, before (or without) its user data.
+            CurrentDevice.GPSConnectionChanged += new EventHandler(OnDeviceChanged);
+            CurrentDevice.DeviceContentIsChanged += new EventHandler(OnDeviceChanged);
         }
 
         /// <summary>
@@ -67,6 +70,11 @@ namespace MapSend.LeftControlPanel
         private void OnRemoteUDSDataUpdated(object sender, UnitDataManager.RemoteUDSDataUpdatedEventArgs e)
         {
             SetData(e.remoteData);
+        }
+
+        private void OnDeviceChanged(object sender, EventArgs e)
+        {
+            SetData(mapsendContext.UnitDataManager.CachedRemoteUDSObjects);
         }
 
         private void SetData(Dictionary<UInt32, UnitDataManager.UDSObjectInfo> remoteData)
