@@ -23,7 +23,10 @@ namespace ImportExportConverter
         IF_ASCII_CSV_W = 10,
         IF_GEOCACHE_GS = 11,
 		IF_GPX_XML_SPEED_TRAPS = 12,
-		IF_OZI_EXPLORER_W_R_T = 13
+		IF_OZI_EXPLORER_W_R_T = 13,
+		// The units' own file types, named by extension. The user profile lists which ones each
+		// unit accepts; GuessFileFormat recognises none of them.
+		SFP, XML, TRL, RSD, MM_MOD, PGK, ALS, SFZ, PTI, RTE, USR, TXT, TOP
 		
     }
     
@@ -203,7 +206,11 @@ namespace ImportExportConverter
 
             // First run with the code page of the current culture; then, if the code page wasn't
             // right and the child process failed, run again with code page 1252.
-            p.StartInfo.FileName = Application.StartupPath + "\\GPSBabel.exe";
+            // Without GPSBabel.exe beside the program (as on Linux), the system's gpsbabel on the
+            // PATH runs; that program has no -c (code page) option.
+            string babel = Application.StartupPath + "\\GPSBabel.exe";
+            bool bundled = File.Exists(babel);
+            p.StartInfo.FileName = bundled ? babel : "gpsbabel";
             // сначала запускаем с указанием кодовой страницы текущей культуры
             // потом если кодовая страница не та и дочерний процесс завершился с ошибкой, запускаем
             // заново с указанием кодовой страницы 1252
@@ -218,7 +225,7 @@ namespace ImportExportConverter
                 {
                     codePage = 1252;
                 }
-                p.StartInfo.Arguments = "-c cp" + codePage + " " + argumentsLine;
+                p.StartInfo.Arguments = (bundled ? "-c cp" + codePage + " " : "") + argumentsLine;
                 
                 bRes = p.Start();
 
@@ -228,7 +235,7 @@ namespace ImportExportConverter
                 }
                 // With 1252 as the culture code page, a failure isn't retried, so there are at
                 // most two runs.
-                if (codePage == 1252 || p.ExitCode == 0)
+                if (codePage == 1252 || p.ExitCode == 0 || !bundled)
                     break;
             }
 

@@ -566,43 +566,87 @@ namespace MapSend
 
         /// <summary>
         /// Reads the objects of the given kinds (all kinds when null) from a file into the user's
-        /// data. GPX is read directly; other formats are converted to GPX first.
+        /// data, under the progress dialog whose counts (UDSUploadFile.ImportedObjectsCount) tell
+        /// what came in. False when the file could not be read (the user is told) or the text
+        /// import wizard was cancelled.
         /// </summary>
-        public void ImportData(string fileName, EInputFormat format, List<ImportExportUI.ExportWizard.ObjectsTypes> objectsTypes)
+        public bool ImportData(string fileName, EInputFormat format, List<ImportExportUI.ExportWizard.ObjectsTypes> objectsTypes)
         {
-            bool all = objectsTypes == null;
-            bool waypoints = all || objectsTypes.Contains(ImportExportUI.ExportWizard.ObjectsTypes.WaypointType);
-            bool geocaches = all || objectsTypes.Contains(ImportExportUI.ExportWizard.ObjectsTypes.GeocacheType);
-            bool routes = all || objectsTypes.Contains(ImportExportUI.ExportWizard.ObjectsTypes.RouteType);
-            bool tracks = all || objectsTypes.Contains(ImportExportUI.ExportWizard.ObjectsTypes.TrackType);
+            return ImportData(new string[] { fileName }, new EInputFormat[] { format }, objectsTypes);
+        }
 
-            string gpxFile = fileName;
-            string tempFile = null;
+        /// <summary>
+        /// The files' formats are guessed from their contents; they are read under one progress
+        /// dialog.
+        /// </summary>
+        public void ImportData(List<string> files, List<ImportExportUI.ExportWizard.ObjectsTypes> objectsTypes)
+        {
+            ImportData(files.ToArray(), files.ConvertAll<EInputFormat>(ImportExport.GuessFileFormat).ToArray(), objectsTypes);
+        }
+
+        /// <summary>
+        /// GPX, the unit's geocache file (.gs), KML and LOC are read as they are; a text file goes
+        /// through the text import wizard to GPX, the other formats through GPSBabel. A file that
+        /// can't be converted is reported and left out.
+        /// </summary>
+        private bool ImportData(string[] files, EInputFormat[] formats, List<ImportExportUI.ExportWizard.ObjectsTypes> objectsTypes)
+        {
+            List<UDSUploadFile.UserDataInfo> userDataInfos = new List<UDSUploadFile.UserDataInfo>();
+            List<string> tempFiles = new List<string>();
             try
             {
-                if (format != EInputFormat.IF_GPX_XML_W_R_T)
+                for (int i = 0; i < files.Length; i++)
                 {
-                    tempFile = Path.GetTempFileName();
-                    gpxFile = ImportExport.ImportFile(fileName, tempFile, format) ? tempFile : null;
+                    string gpxFile = files[i];
+                    UDSUploadFile.FormatType fileType = UDSUploadFile.FormatType.GpxFormat;
+                    switch (formats[i])
+                    {
+                        case EInputFormat.IF_GPX_XML_W_R_T:
+                        case EInputFormat.IF_GPX_XML_SPEED_TRAPS:
+                            break;
+                        case EInputFormat.IF_GEOCACHE_GS:
+                            fileType = UDSUploadFile.FormatType.GsFormat;
+                            break;
+                        case EInputFormat.IF_GOOGLE_KML_W_R_T:
+                            fileType = UDSUploadFile.FormatType.KMLFormat;
+                            break;
+                        case EInputFormat.IF_GEOCACHING_LOC_W:
+                            fileType = UDSUploadFile.FormatType.LOCFormat;
+                            break;
+                        case EInputFormat.IF_ASCII_CSV_W:
+                            // The field page offers the POI fields when user POIs are imported.
+                            ImportExportUI.TextImportForm textImport = new ImportExportUI.TextImportForm(files[i],
+                                objectsTypes != null && objectsTypes.Contains(ImportExportUI.ExportWizard.ObjectsTypes.POIType));
+                            if (textImport.ShowDialog(owner) != DialogResult.OK)
+                                return false;
+                            gpxFile = Path.GetTempFileName();
+                            tempFiles.Add(gpxFile);
+                            // FirstLine is the number of lines skipped; ConvertCSVToGPX counts lines from 1.
+                            if (!ImportExportCSV.ConvertCSVToGPX(files[i], gpxFile, textImport.Separator, textImport.FieldsLine, (int)textImport.FirstLine + 1))
+                                gpxFile = null;
+                            break;
+                        default:
+                            gpxFile = Path.GetTempFileName();
+                            tempFiles.Add(gpxFile);
+                            // GPSBabel's exit code is not reported: an empty output means it failed.
+                            if (!ImportExport.ImportFile(files[i], gpxFile, formats[i]) || new System.IO.FileInfo(gpxFile).Length == 0)
+                                gpxFile = null;
+                            break;
+                    }
+                    if (gpxFile == null)
+                        MessageBoxEx.Show(owner, Resources.stringContextImportErr + " \"" + files[i] + "\"", Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    else
+                        userDataInfos.Add(new UDSUploadFile.UserDataInfo(gpxFile, fileType));
                 }
-                if (gpxFile == null ||
-                    !userObjectsManager.Import(gpxFile, ImportDirection.FromGPXFile, all, geocaches, waypoints, tracks, routes))
-                {
-                    MessageBoxEx.Show(owner, Resources.stringContextImportErr + " \"" + fileName + "\"", Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
+                if (userDataInfos.Count == 0)
+                    return false;
+                new UDSUploadFile(this, userDataInfos, owner, objectsTypes);
+                return true;
             }
             finally
             {
-                if (tempFile != null)
+                foreach (string tempFile in tempFiles)
                     File.Delete(tempFile);
-            }
-        }
-
-        public void ImportData(List<string> files, List<ImportExportUI.ExportWizard.ObjectsTypes> objectsTypes)
-        {
-            foreach (string file in files)
-            {
-                ImportData(file, ImportExport.GuessFileFormat(file), objectsTypes);
             }
         }
 

@@ -16,6 +16,8 @@ namespace MapSend.MyGPS
 
 	using UserObjectsBase;
 
+	using ImportExportUI;
+
 	/// <summary>
 	/// Progress dialog that imports user files onto a device (when built with a RemoteUDS) or into
 	/// the local store, counting objects as they arrive. Each constructor blocks in ShowDialog
@@ -373,8 +375,8 @@ namespace MapSend.MyGPS
 				try
 				{
 					context.UserObjectsManager.OnNotify += new UserObjectsManager.NotificationHandler(NotifyLocal);
-					// The GS import ignores the type flags; the KML import honours only the
-					// waypoint and route flags.
+					// The GS and LOC imports ignore the type flags; the KML import honours only
+					// the waypoint and route flags.
 					switch (userDataInf.format)
 					{
 					case FormatType.GpxFormat:
@@ -385,6 +387,9 @@ namespace MapSend.MyGPS
 						break;
 					case FormatType.KMLFormat:
 						ImportExportKML.ImportKML.Import(userDataInf.FileName, context.UserObjectsManager, loadWaypoints, loadRoutes);
+						break;
+					case FormatType.LOCFormat:
+						ImportExportLOC.ImportExportLOC.Import(userDataInf.FileName, context.UserObjectsManager);
 						break;
 					default:
 						return;
