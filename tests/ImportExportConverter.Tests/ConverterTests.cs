@@ -100,5 +100,28 @@ left</cmt><sym>Flag, Blue</sym></wpt>
             File.WriteAllText(gpx, "<gpx><wpt lat=\"1\" lon=\"2\"/></gpx>");
             Assert.False(ImportExport.ExportFile(gpx, csv, EOutputFormat.OF_ASCII_CSV_W));
         }
+
+        /// <summary>
+        /// Without GPSBabel.exe beside the program, the system's gpsbabel converts: an OziExplorer
+        /// waypoint file comes out as GPX. A format it can't read leaves no output.
+        /// </summary>
+        [Fact]
+        public void ImportFile_ConvertsThroughGpsbabelOnThePath()
+        {
+            string wpt = Path.Combine(dir, "points.wpt");
+            string gpx = Path.Combine(dir, "points.gpx");
+            File.WriteAllText(wpt, "OziExplorer Waypoint File Version 1.1\r\nWGS 84\r\nReserved 2\r\nReserved 3\r\n" +
+                                   "1,HOME,47.5,8.25,,0,1,3,0,65535,front door,0,0,0,-777,6,0,17\r\n");
+
+            Assert.True(ImportExport.ImportFile(wpt, gpx, ImportExport.GuessFileFormat(wpt)));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(gpx);
+            XmlNode home = Assert.Single(doc.DocumentElement.ChildNodes.Cast<XmlNode>().Where(n => n.LocalName == "wpt"));
+            Assert.Equal(("47.500000000", "8.250000000", "HOME"), (home.Attributes["lat"].Value, home.Attributes["lon"].Value, home["name"].InnerText));
+
+            File.Delete(gpx);
+            ImportExport.ImportFile(wpt, gpx, EInputFormat.IF_VALNOTIX_MERIDIAN_W_R_T);
+            Assert.False(File.Exists(gpx) && new FileInfo(gpx).Length > 0);
+        }
     }
 }
