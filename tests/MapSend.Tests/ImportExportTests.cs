@@ -51,7 +51,7 @@ namespace MapSend.Tests
 
         /// <summary>
         /// Opens the main window and runs the job once it is up, then closes it. Meanwhile the text
-        /// import wizard is filled in (semicolons, one header line, columns name, lat, lon) and
+        /// import wizard is filled in (semicolons, one line skipped, columns name, lat, lon) and
         /// message boxes are closed (their texts kept); the progress dialogs close themselves.
         /// </summary>
         private void InMainWindow(Action<MainFrame2007> job)
@@ -216,16 +216,18 @@ namespace MapSend.Tests
                 new { Name = "GCS" + tag, File = Write(tag + ".gs", "$PMGNGEO,4730.000,N,00815.000,E,0410,M,GCS" + tag +
                                                                     ",Stone,Someone,under it,Traditional Cache,1506108,,2,1.5*00\r\n"),
                       Format = EInputFormat.IF_GEOCACHE_GS, Out = ExportWizard.formatType.ftGpx },
-                new { Name = "C" + tag, File = Write(tag + ".csv", "Name;Lat;Lon\r\nC" + tag + ";47.5;8.25\r\n"),
+                new { Name = "C" + tag, File = Write(tag + ".csv", "X" + tag + ";47.4;8.2\r\nC" + tag + ";47.5;8.25\r\n"),
                       Format = EInputFormat.IF_ASCII_CSV_W, Out = ExportWizard.formatType.ftCsv },
                 new { Name = "O" + tag, File = Write(tag + ".wpt", "OziExplorer Waypoint File Version 1.1\r\nWGS 84\r\nReserved 2\r\nReserved 3\r\n" +
                                                                    "1,O" + tag + ",47.5,8.25,,0,1,3,0,65535,,0,0,0,-777,6,0,17\r\n"),
                       Format = EInputFormat.IF_OZI_EXPLORER_W_R_T, Out = ExportWizard.formatType.ftGpx },
             };
             List<string> written = new List<string>();
+            UserObjectsManager userData = null;
             InMainWindow(frame =>
             {
                 MapSendContext context = frame.MapsendContext;
+                userData = context.UserObjectsManager;
                 foreach (var file in files)
                 {
                     Assert.True(context.ImportData(file.File, file.Format, null), file.Name);
@@ -244,6 +246,8 @@ namespace MapSend.Tests
 
             for (int i = 0; i < files.Length; i++)
                 Assert.Contains(files[i].Name, written[i]);
+            // The line the text import wizard skipped stays out.
+            Assert.DoesNotContain(userData.Waypoints, w => w.Name == "X" + tag);
             Assert.Empty(messages);
         }
 

@@ -75,9 +75,23 @@ namespace ImportExportUI
                                                          Resources.stringFileFormatGeocaching, Resources.stringFileFormatCSV });
             comboBoxFormat.SelectedIndex = 0;
 
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The pages are added when the form loads (as the text import wizard does), so that the
+        /// banner shows the first page's title.
+        /// </summary>
+        protected override void OnLoad(object sender, EventArgs e)
+        {
             AddPage(pageObjects);
             AddPage(pageFormat);
             AddPage(pageInfo);
+
+            base.OnLoad(sender, e);
         }
 
         #endregion

@@ -66,9 +66,23 @@ namespace ImportExportUI
             checkBoxRoutes.Text = Resources.stringUDSRoutes;
             checkBoxTracks.Text = Resources.stringUDSTracks;
 
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The pages are added when the form loads (as the text import wizard does), so that the
+        /// banner shows the first page's title.
+        /// </summary>
+        protected override void OnLoad(object sender, EventArgs e)
+        {
             AddPage(pageFormat);
             AddPage(pageType);
             AddPage(pageInfo);
+
+            base.OnLoad(sender, e);
         }
 
         #endregion
