@@ -16,8 +16,8 @@ using Xunit;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 22: files read into the user's data (open, drop, the import wizard) and written from
-    /// it (the export wizard, Save).
+    /// Issue 22: files read into the user's data (drop, the import wizard) and written from it
+    /// (the export wizard, Save).
     /// </summary>
     public class ImportExportTests : IDisposable
     {
@@ -286,23 +286,28 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// Saving objects a format can't hold (a waypoint as LOC) tells the user so.
+        /// Save writes the chosen routes and tracks as GPX (the main window's ExportUserObjects,
+        /// after its object and file dialogs); the file reads back with them.
         /// </summary>
         [Fact]
-        public void SaveTellsOfObjectsTheFormatCannotHold()
+        public void SaveWritesTheChosenObjectsAsGpx()
         {
-            string loc = Path.Combine(dir, "out.loc");
+            string gpx = Gpx("W" + tag, "T" + tag);
+            string saved = Path.Combine(dir, "saved.gpx");
             InMainWindow(frame =>
             {
-                using (UserDataSaveForm save = new UserDataSaveForm(new List<UserObject>() { NewWaypoint("S" + tag, 47.5, 8.25) },
-                                                                     frame.MapsendContext.UserObjectsManager, loc, ExportWizard.formatType.ftLoc, false))
-                {
-                    save.ShowDialog(frame);
-                    Assert.Equal((0, 1), (save.ExportedCount, save.NotExportedCount));
-                }
+                UserObjectsManager userData = frame.MapsendContext.UserObjectsManager;
+                Assert.True(frame.MapsendContext.ImportData(gpx, EInputFormat.IF_GPX_XML_W_R_T, null));
+                List<UserObject> chosen = new List<UserObject>() { userData.Tracks.Single(t => t.Name == "T" + tag) };
+                MethodInfo save = typeof(MainFrame2007).GetMethod("ExportUserObjects", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.True((bool)save.Invoke(frame, new object[] { saved, ExportWizard.formatType.ftGpx, chosen }));
             });
 
-            Assert.Contains(messages, m => m.Contains(Properties.Resources.stringExportIncorrectSet));
+            UserObjectsManager back = new UserObjectsManager();
+            Assert.True(back.Import(saved, ImportDirection.FromGPXFile, false, true, true, true, true));
+            Assert.Equal(new[] { "T" + tag }, back.Tracks.Select(t => t.Name));
+            Assert.Empty(back.Waypoints);
+            Assert.Empty(messages);
         }
     }
 }

@@ -29,8 +29,8 @@ namespace ImportExportUI
 		private int notExportedCount = 0;
 
 		/// <summary>
-		/// silent: the caller reports the result itself (the export wizard's summary); otherwise
-		/// objects the format can't hold and errors are told in a message box.
+		/// silent: the caller reports the result itself (the export wizard's summary); otherwise an
+		/// error is told in a message box.
 		/// </summary>
 		public UserDataSaveForm(List<UserObject> objects, UserObjectsManager userObjectsManager, string fileName,
 		                        ExportWizard.formatType format, bool silent)
@@ -158,8 +158,6 @@ namespace ImportExportUI
 			try
 			{
 				Export();
-				if (!silent && notExportedCount > 0)
-					MessageBoxEx.Show(this, Resources.stringExportIncorrectSet, Resources.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			catch (Exception ex)
 			{
