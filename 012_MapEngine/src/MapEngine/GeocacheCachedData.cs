@@ -23,6 +23,31 @@ namespace MapEngine
 		private string name;
 		private string comment;
 
+		/// <summary>
+		/// From a geocache of a store (the unit's), named by its waypoint and placed at it. As in
+		/// Assign, the part decides what is read; origin and ID always are.
+		/// </summary>
+		public GeocacheCachedData(mgnCUdsGeoCache gc, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.GCID = gc.GCID;
+			mgnCUdsWayPoint wp = gc.WayPoint;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.cacheID = gc.CacheID;
+				this.name = wp.Name;
+				this.cacheType = gc.CacheType;
+				this.comment = wp.Comment;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				mgnCUdsGeoPoint point = wp.GeoPoint;
+				this.lat = point.Latitude;
+				this.lon = point.Longitude;
+				this.is_geometry_initialized = true;
+			}
+		}
+
 
 #region Overrides
 		/// <summary>

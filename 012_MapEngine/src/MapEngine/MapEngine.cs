@@ -943,6 +943,30 @@ namespace MapEngine
 		private string urlName;
 
 		/// <summary>
+		/// From a waypoint of a store (the unit's). As in Assign, the part decides whether the
+		/// descriptive fields, the coordinates, or both are read; origin and ID always are.
+		/// </summary>
+		public WaypointCachedData(mgnUds.mgnCUdsWayPoint wp, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.WPID = wp.WPID;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.name = wp.Name;
+				this.symbolName = wp.SymbolName;
+				this.comment = wp.Comment;
+				this.urlName = wp.UrlName;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				mgnUds.mgnCUdsGeoPoint point = wp.GeoPoint;
+				this.lat = point.Latitude;
+				this.lon = point.Longitude;
+				this.is_geometry_initialized = true;
+			}
+		}
+
+		/// <summary>
 		/// Copies only from another waypoint. For any other type the call does nothing. The part
 		/// argument decides whether the descriptive fields, the coordinates, or both are copied.
 		/// Copying the coordinates also marks the geometry as loaded. urlName and waypoint are

@@ -16,6 +16,29 @@ namespace MapEngine
 		private string name;
 		private string comment;
 
+		/// <summary>
+		/// From a route of a store (the unit's): its via points in segment order make the
+		/// geometry. As in Assign, the part decides what is read; origin and ID always are.
+		/// </summary>
+		public RouteCachedData(mgnCUdsRoute route, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.RID = route.RID;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.name = route.Name;
+				this.comment = route.Comment;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				this.points = new List<RoutePointCachedData>();
+				foreach (mgnCUdsRouteSegment seg in route.RouteSegments())
+					foreach (mgnCUdsViaPoint vpt in seg.ViaPointList)
+						if (!vpt.GeoPoint.IsNull())
+							this.points.Add(new RoutePointCachedData(vpt));
+			}
+		}
+
 #region Overrides
 		/// <summary>
 		/// Geometry is shared by reference, not copied: both entries then hold the same point list.

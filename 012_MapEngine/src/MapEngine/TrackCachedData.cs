@@ -18,6 +18,31 @@ namespace MapEngine
 		private string name;
 		private string comment;
 
+		/// <summary>
+		/// From a track of a store (the unit's): the points of its segments that have coordinates
+		/// make the geometry. As in Assign, the part decides what is read; origin and ID always
+		/// are.
+		/// </summary>
+		public TrackCachedData(mgnCUdsTrack track, UserDataOrigin origin, UDSObjectPart part)
+		{
+			this.origin = origin;
+			this.udsTID = track.TID;
+			if (part == UDSObjectPart.WithoutGeometry || part == UDSObjectPart.Full)
+			{
+				this.name = track.Name;
+				this.color = track.Color;
+				this.comment = track.Comment;
+			}
+			if (part == UDSObjectPart.OnlyGeometry || part == UDSObjectPart.Full)
+			{
+				this.points = new List<TrackPointCachedData>();
+				foreach (mgnCUdsTrackSegment seg in track.TrackSegments())
+					foreach (mgnCUdsTrackPoint pt in seg.TrackPoints())
+						if (!pt.Latitude.IsNull() && !pt.Longitude.IsNull())
+							this.points.Add(new TrackPointCachedData(pt));
+			}
+		}
+
 		#region Overrides
 		/// <summary>
 		/// As with routes, the point list is shared by reference between both entries. The bounding
