@@ -12,6 +12,8 @@ namespace UserObjectsBase
     /// <summary>
     /// Operations to consider when two objects for the operation are equal
     /// These operations are also used when the domain object for an object with a unique Id does not exist
+    /// KeepPC: the PC's version stays (a transfer to the unit replaces, one to the PC skips); the
+    /// sync of 019 turns it into Replace or Skip before it gets here.
     /// </summary>
-    public enum OperationsForEqualObjects { Duplicate,Replace,Skip, Synchronize};
+    public enum OperationsForEqualObjects { Duplicate,Replace,Skip, Synchronize, KeepPC};
 }
