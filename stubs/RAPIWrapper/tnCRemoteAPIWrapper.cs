@@ -8,6 +8,8 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("mgnUds")]
+
 namespace RAPIWrapper
 {
     /// <summary>
@@ -569,8 +571,9 @@ namespace RAPIWrapper
 
         /// <summary>
         /// The local path of a unit path: "\SDMMC\x.mgi" is "SDMMC/x.mgi" under the unit folder.
+        /// The user-data store stand-in opens the unit's store through it.
         /// </summary>
-        private string LocalPath(string unitPath)
+        internal string LocalPath(string unitPath)
         {
             if (unitFolder == null)
             {

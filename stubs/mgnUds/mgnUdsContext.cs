@@ -2,6 +2,7 @@
 // file (see UdsVolume), stores and deletes records, finds them by id, name or relation, tells
 // its OnNotify handlers about each new record, and copies records from another context.
 // The schema file given to Open (uds_base.bin) is not read: the stand-in knows its record kinds.
+// A store on a unit is opened over the device link (the link given to Open, see RAPIWrapper).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,15 +19,17 @@ namespace mgnUds
         internal UdsVolume m_volume;
 
         /// <summary>
-        /// Opens (or creates) the volume file. Cluster size and count, and the last four
-        /// arguments, are the native engine's tuning and are not used here.
+        /// Opens (or creates) the volume file: on the PC, or on the unit when arg5 is the device
+        /// link (a tnCRemoteAPIWrapper) and volumeName a path on the unit. Cluster size and count,
+        /// and the other arguments, are the native engine's tuning and are not used here.
         /// </summary>
         public void Open(string volumeName, string schemaName, int clusterSize, int clusters,
             object arg5 = null, bool arg6 = false, object arg7 = null, object arg8 = null)
         {
             if (m_volume != null)
                 m_volume.Close();
-            m_volume = UdsVolume.Open(volumeName);
+            RAPIWrapper.tnCRemoteAPIWrapper link = arg5 as RAPIWrapper.tnCRemoteAPIWrapper;
+            m_volume = UdsVolume.Open(link != null ? link.LocalPath(volumeName) : volumeName);
         }
 
         internal UdsVolume Volume
