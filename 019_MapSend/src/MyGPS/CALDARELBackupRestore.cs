@@ -227,7 +227,7 @@ namespace MapSend.MyGPS
 			// If not found, then user selects the file manually
 			if(!File.Exists(fileBackupLocation))
 			{
-				OpenFileDialog dlg = new OpenFileDialog();
+				System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
 				dlg.InitialDirectory = mapsendContext.BackupsPath;
 				dlg.RestoreDirectory = true;
 				dlg.FileName = strGUID;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Forms;
 using mgnUds;
 using MapEngine;
-using RAPI;
 using MapSend.Communication;
 using MapSend.Utils;
 
@@ -144,10 +143,10 @@ namespace MapSend.MyGPS
                     // once, as geocaches, in the loop below.
                     if (!wptPairedGC.MoveNext())
                     {
-                        UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.UserDataTypeWaypoint,
+                        UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.Waypoint,
                             mapsendContext.CommonIconsListSmall.GetIconIndex(wp));
 
-                        WaypointCachedData waypoint = new WaypointCachedData(wp, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataAll);
+                        WaypointCachedData waypoint = new WaypointCachedData(wp, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
                         objInfo.cachedData = waypoint;
 
                         udsObjects.Add(objInfo);
@@ -170,10 +169,10 @@ namespace MapSend.MyGPS
                 mgnCUdsGeoCacheList gcs = remUDS.GeoCache();
                 foreach (mgnCUdsGeoCache gc in gcs)
                 {
-                    UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.UserDataTypeGeocache, 
+                    UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.Geocache, 
                         mapsendContext.CommonIconsListSmall.GetIconIndex(gc));
 
-                    GeocacheCachedData geocache = new GeocacheCachedData(gc, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataAll);
+                    GeocacheCachedData geocache = new GeocacheCachedData(gc, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
                     objInfo.cachedData = geocache;
 
                     udsObjects.Add(objInfo);
@@ -191,10 +190,10 @@ namespace MapSend.MyGPS
                 mgnCUdsRouteList routes = remUDS.Route();
                 foreach (mgnCUdsRoute route in routes)
                 {
-                    UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.UserDataTypeRoute,
+                    UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.Route,
                         mapsendContext.CommonIconsListSmall.GetIconIndex(route));
 
-                    RouteCachedData r = new RouteCachedData(route, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataAll);
+                    RouteCachedData r = new RouteCachedData(route, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
                     objInfo.cachedData = r;
 
                     udsObjects.Add(objInfo);
@@ -212,10 +211,10 @@ namespace MapSend.MyGPS
                 mgnCUdsTrackList tracks = remUDS.Track();
                 foreach (mgnCUdsTrack track in tracks)
                 {
-                    UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.UserDataTypeTrack,
+                    UnitDataManager.UDSObjectInfo objInfo = new UnitDataManager.UDSObjectInfo(UserDataType.Track,
                         mapsendContext.CommonIconsListSmall.GetIconIndex(track));
 
-                    TrackCachedData t = new TrackCachedData(track, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataAll);
+                    TrackCachedData t = new TrackCachedData(track, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
                     objInfo.cachedData = t;
 
                     udsObjects.Add(objInfo);

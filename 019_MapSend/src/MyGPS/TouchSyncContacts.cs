@@ -3,7 +3,6 @@ using System.Collections;
 using UserObjectsBase;
 using MapSend.Communication;
 using MapSend.Utils;
-using MapSend.UDS;
 using MapSend.Contacts;
 
 namespace MapSend.MyGPS
@@ -27,7 +26,7 @@ namespace MapSend.MyGPS
 			string path = Communication.CurrentDevice.Device.GetSpecialFolderPath(DeviceProtocol.SpecialFolder.AddressBook);
 			path += "\\AddrBook.abx";
 			remoteManager = new UserObjectsManager();
-			remoteManager.Import(path, ImportDirection.FromUdsData, true, false, false, false, false);
+			remoteManager.Import(path, ImportDirection.FromTouch, true, false, false, false, false);
 		}
 		
 		public void Abort()
@@ -86,7 +85,7 @@ namespace MapSend.MyGPS
 			string name;
 			foreach (UserObjectsList.UserObjectInfo info in remoteObjectsToSync.Items)
 			{
-				if (info.Type == UserObjectType.Contact)
+				if (info.Type == MapEngine.UserDataType.AddressBookContact)
 				{
 					name = (info.userObject as Contact).Name;
 					if (!names.ContainsKey(name))
@@ -107,7 +106,7 @@ namespace MapSend.MyGPS
 			// copy from VP to GPS
 			foreach (UserObjectsList.UserObjectInfo info in localObjectsToSync.Items)
 			{
-				if (info.Type == UserObjectType.Contact)
+				if (info.Type == MapEngine.UserDataType.AddressBookContact)
 				{
 					listToCopyToGPS.Add(info.userObject as Contact);
 				}
@@ -151,7 +150,7 @@ namespace MapSend.MyGPS
 
 			// The whole device address book is rewritten, including contacts that were not
 			// selected.
-			remoteManager.StartExport(ExportDirection.ForUdsData);
+			remoteManager.StartExport(ExportDirection.ToTouch);
 			foreach (Contact contact3 in remoteManager.Contacts)
 			{
 				remoteManager.Export(contact3);

@@ -352,8 +352,8 @@ namespace MapSend.MyGPS
 
             switch (state)
             {
-                case MapEngine.ECopyingImagesState.Unknown :
-                case MapEngine.ECopyingImagesState.NeedStop :
+                case MapEngine.ECopyingImagesState.Idle :
+                case MapEngine.ECopyingImagesState.Searching_Links :
 
                     if (waitDialog != null)
                     {
@@ -367,7 +367,7 @@ namespace MapSend.MyGPS
                     }
                     break;
                 
-                case MapEngine.ECopyingImagesState.Before :
+                case MapEngine.ECopyingImagesState.Downloading_Images :
                     
                     if (waitDialog != null)
                     {
@@ -386,8 +386,8 @@ namespace MapSend.MyGPS
                     }
                     break;
                 
-                case MapEngine.ECopyingImagesState.After :
-                case MapEngine.ECopyingImagesState.Finished :
+                case MapEngine.ECopyingImagesState.Updating_GPX_File :
+                case MapEngine.ECopyingImagesState.Finish :
                     if (waitDialog != null)
                     {
                         waitDialog.ProgressValue = 100;
@@ -468,16 +468,16 @@ namespace MapSend.MyGPS
                     string errorDetails = "";
                     switch (syncMan.GPXPostProcessingResult)
                     {
-                        case MapEngine.ECopyingImagesResult.Unknown :
-                        case MapEngine.ECopyingImagesResult.InvalidFile :
+                        case MapEngine.ECopyingImagesResult.Internal_Error :
+                        case MapEngine.ECopyingImagesResult.Fail_To_Read_File :
                             errorDetails = MapSend.Properties.Resources.stringUDSErrUnhandledEx;
                             break;
                         
-                        case MapEngine.ECopyingImagesResult.NotLoggedIn :
+                        case MapEngine.ECopyingImagesResult.No_Internet :
                             errorDetails = MapSend.Properties.Resources.stringLoginNotConnected;
                             break;
 
-                        case MapEngine.ECopyingImagesResult.NotConnected :
+                        case MapEngine.ECopyingImagesResult.Fail_To_Write_File :
                             errorDetails = MapSend.Properties.Resources.stringGPSErrNotConnected;
                             break;
                     }

@@ -5,7 +5,7 @@ using System.Xml;
 using System.Windows.Forms;
 using MapEngine;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Multimedia;
 using MapSend.Utils;
 using FileInfo = MapSend.Communication.DeviceProtocol.FileInfo;
@@ -158,7 +158,7 @@ namespace MapSend.MyGPS
 					if (abort)
 						return TouchSynchronization.SynchResult.Aborted;
 
-					if (info.Type == UserDataType.MultiMedia)
+					if (info.Type == UserDataType.Media)
 						{
 						// Copy remote file to PC
 						string remoteFilePath = "";
@@ -202,7 +202,7 @@ namespace MapSend.MyGPS
 					if (abort)
 						return TouchSynchronization.SynchResult.Aborted;
 
-					if (info.Type == UserDataType.MultiMedia)
+					if (info.Type == UserDataType.Media)
 						{
 						// Copy file to device
 						string remoteFilePath = "";
@@ -323,13 +323,13 @@ namespace MapSend.MyGPS
 							if (Path.GetExtension(info.filePath).ToLower() != ".gpx")
 								continue;
 
-							List<GPXObjectInfo> objs = GPXParser.GetBriefContent(info.filePath);
+							List<GPXObjectInfo> objs = MapSend.Utils.GPXParser.GetBriefContent(info.filePath);
 							foreach (GPXObjectInfo oInfo in objs)
 								{
 								if (abort)
 									return TouchSynchronization.SynchResult.Aborted;
 
-								if (oInfo.Type != UserDataType.MultiMedia)
+								if (oInfo.Type != UserDataType.Media)
 									{
 									UserObject usrObj = new UserObject(oInfo.Type, oInfo.udsObject.uniqID);
 									if (oInfo.udsObject.attachedMedia != null)
@@ -644,7 +644,7 @@ namespace MapSend.MyGPS
 			
 			foreach (UserObjectsList.UserObjectInfo info in objectsToSync.Items)
 				{
-				if (info.Type == UserDataType.MultiMedia)
+				if (info.Type == UserDataType.Media)
 					continue;
 
 				string uniqID;				

@@ -277,7 +277,7 @@ namespace MapSend.MyGPS
                                 xmlDoc.Load(fileName);
                                 // Import reads the file into remoteBase in memory only. Nothing is
                                 // written to the local database.
-                                remoteBase.Import(fileName, UserObjectsBase.ImportDirection.eImportToMemoryOnly, false, true, true, true, true);
+                                remoteBase.Import(fileName, UserObjectsBase.ImportDirection.FromGPXFile, false, true, true, true, true);
                             }
                             catch
                             {
@@ -410,16 +410,16 @@ namespace MapSend.MyGPS
             string prefix = "_";
             switch (type)
             {
-                case MapEngine.UserDataType.Waypoints:
+                case MapEngine.UserDataType.Waypoint:
                     prefix = "_WPT_";
                     break;
-                case MapEngine.UserDataType.Geocaches:
+                case MapEngine.UserDataType.Geocache:
                     prefix = "_GC_";
                     break;
-                case MapEngine.UserDataType.Routes:
+                case MapEngine.UserDataType.Route:
                     prefix = "_RTE_";
                     break;
-                case MapEngine.UserDataType.Tracks:
+                case MapEngine.UserDataType.Track:
                     prefix = "_TRK_";
                     break;
             }
@@ -461,12 +461,12 @@ namespace MapSend.MyGPS
                 //шаг - перекодировка и перепись контактов.
                 try
                 {
-                    UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.DoNothing;
+                    UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.Skip;
                     // Only a two-way sync overwrites equal objects; a one-way sync leaves existing
                     // duplicates untouched. The same rule is used for objects in
                     // CopyObjectsToTouch and CopyObjectsToVP.
                     if (direction == Direction.Both)
-                        oper = UserObjectsBase.OperationsForEqualObjects.Overwrite;
+                        oper = UserObjectsBase.OperationsForEqualObjects.Replace;
                     syncContactsMan.Synchronize(localObjectsToSync, remoteObjectsToSync, ref objectsQtyCopiedToVP, ref objectsWeightCopiedToVP, ref objectsQtyCopiedToTouch, ref objectsWeightCopiedToTouch, oper);
                 }
                 catch
@@ -493,22 +493,22 @@ namespace MapSend.MyGPS
         {
             switch (objType)
             {
-                case MapEngine.UserDataType.Geocaches:
+                case MapEngine.UserDataType.Geocache:
                     UserObjectsBase.Geocache gch = userObjectsManager.GetGeocache(obj.ID);
                     if (gch == null)
                         return false;
                     break;
-                case MapEngine.UserDataType.Waypoints:
+                case MapEngine.UserDataType.Waypoint:
                     UserObjectsBase.Waypoint wpt = userObjectsManager.GetWaypoint(obj.ID);
                     if (wpt == null)
                         return false;
                     break;
-                case MapEngine.UserDataType.Routes:
+                case MapEngine.UserDataType.Route:
                     UserObjectsBase.Route route = userObjectsManager.GetRoute(obj.ID);
                     if (route == null)
                         return false;
                     break;
-                case MapEngine.UserDataType.Tracks:
+                case MapEngine.UserDataType.Track:
                     UserObjectsBase.Track track = userObjectsManager.GetTrack(obj.ID);
                     if (track == null)
                         return false;
@@ -532,14 +532,14 @@ namespace MapSend.MyGPS
             string[] dirFiles = Directory.GetFiles(inDir);
             string search;
 
-            search = DefineFileName(inDir, MapEngine.UserDataType.Waypoints);
+            search = DefineFileName(inDir, MapEngine.UserDataType.Waypoint);
 
             try
             {
                 // Every waypoint in remoteBase goes into one file. That includes those loaded from
                 // the unit and those just added from the PC, so the unit keeps its whole set after
                 // the old files are deleted.
-                remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                 foreach (UserObjectsBase.Waypoint wpt in remoteBase.Waypoints)
                 {
                     //очистка имени waypoint от координат
@@ -583,10 +583,10 @@ namespace MapSend.MyGPS
                 return false;
             string[] dirFiles = Directory.GetFiles(inDir);
             {
-                cachesFileName = DefineFileName(inDir, MapEngine.UserDataType.Geocaches);
+                cachesFileName = DefineFileName(inDir, MapEngine.UserDataType.Geocache);
                 try
                 {
-                    remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                    remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                     foreach (UserObjectsBase.Geocache gc in remoteBase.Geocaches)
                     {
                         remoteBase.Export(gc);
@@ -633,7 +633,7 @@ namespace MapSend.MyGPS
             if (inDir == null)
                 return false;
             string[] dirFiles = Directory.GetFiles(inDir);
-            string searchPat = DefineFileName(inDir, MapEngine.UserDataType.Routes);
+            string searchPat = DefineFileName(inDir, MapEngine.UserDataType.Route);
             // The ".gpx" ending is removed so each route or track can get its own index before the
             // extension, for example "...0.gpx", "...1.gpx".
             if (searchPat.Length > 4)
@@ -646,7 +646,7 @@ namespace MapSend.MyGPS
                     string search = searchPat + i.ToString() + ".gpx";
                     // Each route or track is exported to its own file, one StartExport/EndExport
                     // pair per object.
-                    remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                    remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                     remoteBase.Export(route);
                     remoteBase.EndExport(search);
                     i++;
@@ -684,7 +684,7 @@ namespace MapSend.MyGPS
             string searchPat;
 
 
-            searchPat = DefineFileName(inDir, MapEngine.UserDataType.Tracks);
+            searchPat = DefineFileName(inDir, MapEngine.UserDataType.Track);
 
             if (searchPat.Length > 4)
                 searchPat = searchPat.Remove(searchPat.Length - 4, 4);
@@ -698,7 +698,7 @@ namespace MapSend.MyGPS
                     string search = searchPat + i.ToString() + ".gpx";
 
 
-                    remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                    remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                     remoteBase.Export(oneTrack);
                     remoteBase.EndExport(search);
                     i++;
@@ -835,9 +835,9 @@ namespace MapSend.MyGPS
                 //шаг 4 - Сохраняем все по gpx на планшет.
 
                 // Копируем все
-                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.DoNothing;
+                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.Skip;
                 if (direction == Direction.Both)
-                    oper = UserObjectsBase.OperationsForEqualObjects.Overwrite;
+                    oper = UserObjectsBase.OperationsForEqualObjects.Replace;
                 foreach (UserObjectsList.UserObjectInfo uoInfo in localObjectsToSync.Items)
                 {
                     // If the device goes away in the middle of a copy, the exception leads to
@@ -848,7 +848,7 @@ namespace MapSend.MyGPS
                         break;
                     //Категории не копируем!
                     //Skip Расчетные точки
-                    if ((uoInfo.Type == MapEngine.UserDataType.CalculatedPoints) || (uoInfo.Type == MapEngine.UserDataType.Category))
+                    if ((uoInfo.Type == MapEngine.UserDataType.ViaPoint) || (uoInfo.Type == MapEngine.UserDataType.Folder))
                         continue;
                     //пропуск недействительных объектов - например, объектов, удаленных к одной из точек маршрута.
                     if (!CheckIsObjectValid(localBase, uoInfo.userObject, uoInfo.Type))
@@ -859,7 +859,7 @@ namespace MapSend.MyGPS
                     }
                     switch (uoInfo.Type)
                     {
-                        case MapEngine.UserDataType.Waypoints:
+                        case MapEngine.UserDataType.Waypoint:
                             UserObjectsBase.Waypoint wptInternal = uoInfo.userObject as UserObjectsBase.Waypoint;
                             // Only objects owned by localBase are copied. Objects from another
                             // manager are skipped here, but are still counted below.
@@ -874,7 +874,7 @@ namespace MapSend.MyGPS
                                 ptPresent = true;
                             }
                             break;
-                        case MapEngine.UserDataType.Geocaches:
+                        case MapEngine.UserDataType.Geocache:
                             UserObjectsBase.Geocache gcInternal = uoInfo.userObject as UserObjectsBase.Geocache;
                             if (ReferenceEquals(gcInternal.UserObjectsManager, localBase))
                             {
@@ -889,7 +889,7 @@ namespace MapSend.MyGPS
                                 imagesInDescriptionQty += UDSAccess.GetImagesCount(gcInternal);
                             }
                             break;
-                        case MapEngine.UserDataType.Routes:
+                        case MapEngine.UserDataType.Route:
                             UserObjectsBase.Route rteInternal = uoInfo.userObject as UserObjectsBase.Route;
                             if (ReferenceEquals(rteInternal.UserObjectsManager, localBase))
                             {
@@ -899,7 +899,7 @@ namespace MapSend.MyGPS
                                 remoteBase.AddUserObject(rte, oper); // запись в базу нового объекта
                             }
                             break;
-                        case MapEngine.UserDataType.Tracks:
+                        case MapEngine.UserDataType.Track:
                             UserObjectsBase.Track trkInternal = uoInfo.userObject as UserObjectsBase.Track;
                             if (ReferenceEquals(trkInternal.UserObjectsManager, localBase))
                             {
@@ -994,9 +994,9 @@ namespace MapSend.MyGPS
                 //шаг 2 - все объекты из списка копируем на ВП с обновлением полей связанных с мультимедиа манагером.
                 //шаг 3 - переприсваиваем медиа связи ForAll с новых id объектов.
 
-                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.DoNothing;
+                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.Skip;
                 if (direction == Direction.Both)
-                    oper = UserObjectsBase.OperationsForEqualObjects.Overwrite;
+                    oper = UserObjectsBase.OperationsForEqualObjects.Replace;
 
                 foreach (UserObjectsList.UserObjectInfo uoInfo in remoteObjectsToSync.Items)
                 {
@@ -1006,11 +1006,11 @@ namespace MapSend.MyGPS
                         break;
                     //Категории не копируем!
                     //Skip Расчетные точки
-                    if ((uoInfo.Type == MapEngine.UserDataType.CalculatedPoints) || (uoInfo.Type == MapEngine.UserDataType.Category))
+                    if ((uoInfo.Type == MapEngine.UserDataType.ViaPoint) || (uoInfo.Type == MapEngine.UserDataType.Folder))
                         continue;
                     switch (uoInfo.Type)
                     {
-                        case MapEngine.UserDataType.Waypoints:
+                        case MapEngine.UserDataType.Waypoint:
                             UserObjectsBase.Waypoint wptInternal = uoInfo.userObject as UserObjectsBase.Waypoint;
                             if (ReferenceEquals(wptInternal.UserObjectsManager, remoteBase))
                             {
@@ -1026,7 +1026,7 @@ namespace MapSend.MyGPS
                                     wpt.ClearModified();
                             }
                             break;
-                        case MapEngine.UserDataType.Geocaches:
+                        case MapEngine.UserDataType.Geocache:
                             UserObjectsBase.Geocache gcInternal = uoInfo.userObject as UserObjectsBase.Geocache;
                             if (ReferenceEquals(gcInternal.UserObjectsManager, remoteBase))
                             {
@@ -1044,7 +1044,7 @@ namespace MapSend.MyGPS
                                     gc.ClearModified();
                             }
                             break;
-                        case MapEngine.UserDataType.Routes:
+                        case MapEngine.UserDataType.Route:
                             UserObjectsBase.Route rteInternal = uoInfo.userObject as UserObjectsBase.Route;
                             if (ReferenceEquals(rteInternal.UserObjectsManager, remoteBase))
                             {
@@ -1055,7 +1055,7 @@ namespace MapSend.MyGPS
                                     rte.ClearModified();
                             }
                             break;
-                        case MapEngine.UserDataType.Tracks:
+                        case MapEngine.UserDataType.Track:
                             UserObjectsBase.Track trkInternal = uoInfo.userObject as UserObjectsBase.Track;
                             if (ReferenceEquals(trkInternal.UserObjectsManager, remoteBase))
                             {

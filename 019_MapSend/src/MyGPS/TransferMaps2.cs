@@ -10,6 +10,7 @@ using MapSend.Communication;
 using MapSend.Properties;
 using MapSend.Utils;
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
 
 using FileInfo = MapSend.Communication.DeviceProtocol.FileInfo;
 
@@ -228,11 +229,11 @@ namespace MapSend.MyGPS
 			{
 				// Poi and Side files are folded into Map before grouping. This means the POI group
 				// case in the list builders is never reached from AddMap.
-				if (type == MapType.Poi || type == MapType.Side)
-					type = MapType.Map;
+				if (type == MapType.POI || type == MapType.LightLayer)
+					type = MapType.Detailed;
 				// Background maps lose their product name, so each one stays a separate row named
 				// by its file, even when two share a product.
-				if (type == MapType.Background)
+				if (type == MapType.Base)
 					product = "";
 
 				// Files with the same product name are merged into one row. The first file sets
@@ -349,7 +350,7 @@ namespace MapSend.MyGPS
 				string[] files = Directory.GetFiles(UserProfile.CurrentProfile.MapsFolder + "Backup");
 				foreach (string file in files)
 					if (Path.GetExtension(file).ToLower() == ".mgi")
-						pcMaps.AddMap(ImageManager.GetProductName(file), file, MapType.Background, GetFileSize(file), true);
+						pcMaps.AddMap(ImageManager.GetProductName(file), file, MapType.Base, GetFileSize(file), true);
 			}
 
 			pcMaps.Sort();
@@ -401,18 +402,18 @@ namespace MapSend.MyGPS
 								if (isMemoryMap && fileInfo.filePath.ToLower().EndsWith(@"hdd\map_data\empty.mgi"))
 									break;
 
-								gpsMaps.AddMap(productName, fileInfo.filePath, MapType.Background, fileInfo.fileSize, false);
+								gpsMaps.AddMap(productName, fileInfo.filePath, MapType.Base, fileInfo.fileSize, false);
 
 								break;
 							case ".tpo":
 							case ".imi":
 							case ".poi":
 							case ".lgt":
-								gpsMaps.AddMap(productName, fileInfo.filePath, MapType.Map, fileInfo.fileSize, false);
+								gpsMaps.AddMap(productName, fileInfo.filePath, MapType.Detailed, fileInfo.fileSize, false);
 
 								break;
 							case ".rmp":
-								gpsMaps.AddMap(productName, fileInfo.filePath, MapType.Image, fileInfo.fileSize, false);
+								gpsMaps.AddMap(productName, fileInfo.filePath, MapType.Raster, fileInfo.fileSize, false);
 
 								break;
 						}
@@ -458,16 +459,16 @@ namespace MapSend.MyGPS
 
 				switch (info.type)
 				{
-					case MapType.Background:
+					case MapType.Base:
 						item.Group = info.isBackup ? VPBackupBaseGroup : VPBaseGroup;
 						break;
-					case MapType.Map:
+					case MapType.Detailed:
 						item.Group = VPDetailedGroup;
 						break;
-					case MapType.Poi:
+					case MapType.POI:
 						item.Group = VPPOIGroup;
 						break;
-					case MapType.Image:
+					case MapType.Raster:
 						item.Group = VPRasterGroup;
 						break;
 				}
@@ -499,16 +500,16 @@ namespace MapSend.MyGPS
 
 				switch (info.type)
 				{
-					case MapType.Background:
+					case MapType.Base:
 						item.Group = GPSBaseGroup;
 						break;
-					case MapType.Map:
+					case MapType.Detailed:
 						item.Group = GPSDetailedGroup;
 						break;
-					case MapType.Poi:
+					case MapType.POI:
 						item.Group = GPSPOIGroup;
 						break;
-					case MapType.Image:
+					case MapType.Raster:
 						item.Group = GPSRasterGroup;
 						break;
 				}

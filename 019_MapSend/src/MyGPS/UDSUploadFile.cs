@@ -378,7 +378,7 @@ namespace MapSend.MyGPS
 					switch (userDataInf.format)
 					{
 					case FormatType.GpxFormat:
-						context.UserObjectsManager.Import(userDataInf.FileName, ImportDirection.Device, false, loadGeocaches, loadWaypoints, loadTracks, loadRoutes);
+						context.UserObjectsManager.Import(userDataInf.FileName, ImportDirection.FromGPXFile, false, loadGeocaches, loadWaypoints, loadTracks, loadRoutes);
 						break;
 					case FormatType.GsFormat:
 						ImportExportGS.ImportGS.Import(userDataInf.FileName, context.UserObjectsManager);

@@ -156,7 +156,7 @@ namespace MapSend.MyGPS
                 names = waypoints;
                 id = wp.WPID;
                 newname = wp.Name;
-                newData = new WaypointCachedData(wp, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataWaypoint);
+                newData = new WaypointCachedData(wp, UserDataOrigin.RemoteUDSData, UDSObjectPart.WithoutGeometry);
             }
 
             mgnCUdsGeoCache gc = obj as mgnCUdsGeoCache;
@@ -165,7 +165,7 @@ namespace MapSend.MyGPS
                 names = geocaches;
                 id = gc.GCID;
                 newname = gc.WayPoint.Name.ToLower();
-                newData = new GeocacheCachedData(gc, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataWaypoint);
+                newData = new GeocacheCachedData(gc, UserDataOrigin.RemoteUDSData, UDSObjectPart.WithoutGeometry);
             }
 
             mgnCUdsRoute route = obj as mgnCUdsRoute;
@@ -174,7 +174,7 @@ namespace MapSend.MyGPS
                 names = routes;
                 id = route.RID;
                 newname = route.Name;
-                newData = new RouteCachedData(route, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataFull);
+                newData = new RouteCachedData(route, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
             }
 
             mgnCUdsTrack track = obj as mgnCUdsTrack;
@@ -183,7 +183,7 @@ namespace MapSend.MyGPS
                 names = tracks;
                 id = track.TID;
                 newname = track.Name;
-                newData = new TrackCachedData(track, UserDataOrigin.UserDataGPS, UDSObjectPart.UserDataFull);
+                newData = new TrackCachedData(track, UserDataOrigin.RemoteUDSData, UDSObjectPart.Full);
             }
 
             if (wp == null && gc == null && route == null && track == null)  //boring
@@ -217,13 +217,13 @@ namespace MapSend.MyGPS
             // loaded is kept; routes and tracks copy everything.
             switch (udsData[id].cachedData.UDSType)
             {
-                case UserDataType.UserDataTypeWaypoint:
-                case UserDataType.UserDataTypeGeocache:
-                    udsData[id].cachedData.Assign(newData, UDSObjectPart.UserDataWaypoint);
+                case UserDataType.Waypoint:
+                case UserDataType.Geocache:
+                    udsData[id].cachedData.Assign(newData, UDSObjectPart.WithoutGeometry);
                     break;
-                case UserDataType.UserDataTypeRoute:
-                case UserDataType.UserDataTypeTrack:
-                    udsData[id].cachedData.Assign(newData, UDSObjectPart.UserDataFull);
+                case UserDataType.Route:
+                case UserDataType.Track:
+                    udsData[id].cachedData.Assign(newData, UDSObjectPart.Full);
                     break;
             }
 
@@ -246,7 +246,7 @@ namespace MapSend.MyGPS
                 mgnCUdsGpxExchange remUDS = remoteUDSWrap.RemoteUds;
                 switch (type)
                 {
-                    case UserDataType.UserDataTypeWaypoint:
+                    case UserDataType.Waypoint:
                         {
                             mgnCUdsWayPoint wpt = UDSAccess.GetWaypointByID(remUDS, id);
                             waypoints.Remove(wpt.Name);
@@ -254,7 +254,7 @@ namespace MapSend.MyGPS
 
                             break;
                         }
-                    case UserDataType.UserDataTypeGeocache:
+                    case UserDataType.Geocache:
                         {
                             mgnCUdsGeoCache gcache = UDSAccess.GetGeocacheByID(remUDS, id);
                             geocaches.Remove(gcache.WayPoint.Name.ToLower());
@@ -264,7 +264,7 @@ namespace MapSend.MyGPS
 
                             break;
                         }
-                    case UserDataType.UserDataTypeRoute:
+                    case UserDataType.Route:
                         {
                             mgnCUdsRoute route = UDSAccess.GetRouteByID(remUDS, id);
                             routes.Remove(route.Name);
@@ -272,7 +272,7 @@ namespace MapSend.MyGPS
 
                             break;
                         }
-                    case UserDataType.UserDataTypeTrack:
+                    case UserDataType.Track:
                         {
                             mgnCUdsTrack track = UDSAccess.GetTrackByID(remUDS, id);
                             tracks.Remove(track.Name);
@@ -305,7 +305,7 @@ namespace MapSend.MyGPS
         {
             List<uint> res = new List<uint>();
 
-            UserDataType visibleType = UserDataType.UserDataTypeWaypoint;
+            UserDataType visibleType = UserDataType.Waypoint;
             bool hasVisible = false;
 
             List<UnitDataGeometryLoad.ObjectToLoad> notLoadedObjects = new List<UnitDataGeometryLoad.ObjectToLoad>();
@@ -357,13 +357,13 @@ namespace MapSend.MyGPS
 
             if (hasVisible)
             {
-                if (visibleType == UserDataType.UserDataTypeWaypoint ||
-                    visibleType == UserDataType.UserDataTypeGeocache)
+                if (visibleType == UserDataType.Waypoint ||
+                    visibleType == UserDataType.Geocache)
                 {
                     mapsendContext.MapEngine.RedrawAllMaps();
                 }
-                else if (visibleType == UserDataType.UserDataTypeRoute ||
-                    visibleType == UserDataType.UserDataTypeTrack)
+                else if (visibleType == UserDataType.Route ||
+                    visibleType == UserDataType.Track)
                 {
                     mapsendContext.MapEngine.ClearTilesCache(true);
                 }
@@ -380,7 +380,7 @@ namespace MapSend.MyGPS
         {
             UserDataDisplayContainer dc = mapsendContext.MapEngine.GetUserDataDisplayContainer();
 
-            UserDataType visibleType = UserDataType.UserDataTypeWaypoint;
+            UserDataType visibleType = UserDataType.Waypoint;
             bool hasVisible = false;
 
             foreach (uint id in ids)
@@ -393,7 +393,7 @@ namespace MapSend.MyGPS
                     // redraw or clear the tile cache.
                     visibleType = objInfo.udsType;
 
-                    UserObjectDesc desc = new UserObjectDesc(id, objInfo.udsType, UserDataOrigin.UserDataGPS);
+                    UserObjectDesc desc = new UserObjectDesc(id, objInfo.udsType, UserDataOrigin.RemoteUDSData);
                     dc.DeleteObject(desc.id, (uint)desc.type, (uint)desc.orig);
 
                     objInfo.isVisible = false;
@@ -404,13 +404,13 @@ namespace MapSend.MyGPS
 
             if (hasVisible)
             {
-                if (visibleType == UserDataType.UserDataTypeWaypoint ||
-                    visibleType == UserDataType.UserDataTypeGeocache)
+                if (visibleType == UserDataType.Waypoint ||
+                    visibleType == UserDataType.Geocache)
                 {
                     mapsendContext.MapEngine.RedrawAllMaps();
                 }
-                else if (visibleType == UserDataType.UserDataTypeRoute ||
-                    visibleType == UserDataType.UserDataTypeTrack)
+                else if (visibleType == UserDataType.Route ||
+                    visibleType == UserDataType.Track)
                 {
                     mapsendContext.MapEngine.ClearTilesCache(true);
                 }
@@ -435,23 +435,23 @@ namespace MapSend.MyGPS
 
                 switch (obj.udsType)
                 {
-                    case UserDataType.UserDataTypeWaypoint:
+                    case UserDataType.Waypoint:
                         {
                             waypoints.Add(obj.cachedData.Name, obj.cachedData.ID);
                                 
                             break;
                         }
-                    case UserDataType.UserDataTypeGeocache:
+                    case UserDataType.Geocache:
                         {
                             geocaches.Add((obj.cachedData as GeocacheCachedData).CacheID.ToLower(), obj.cachedData.ID);
                             break;
                         }
-                    case UserDataType.UserDataTypeRoute:
+                    case UserDataType.Route:
                         {
                             routes.Add(obj.cachedData.Name, obj.cachedData.ID);
                             break;
                         }
-                    case UserDataType.UserDataTypeTrack:
+                    case UserDataType.Track:
                         {
                             tracks.Add(obj.cachedData.Name, obj.cachedData.ID);
                             break;
@@ -473,7 +473,7 @@ namespace MapSend.MyGPS
 
             foreach (UDSCachedData obj in udgLoader.LoadedGeometry)
             {
-                udsData[obj.ID].cachedData.Assign(obj, UDSObjectPart.UserDataAll);
+                udsData[obj.ID].cachedData.Assign(obj, UDSObjectPart.Full);
             }
         }
 

@@ -4,7 +4,7 @@ using MapSend.MyGPS.NewDBScheme;
 using System.IO;
 using UserObjectsBase;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Utils;
 
 namespace MapSend.MyGPS.NewDBScheme
@@ -24,7 +24,7 @@ namespace MapSend.MyGPS.NewDBScheme
         {
             // Media paths loaded from the device are bare file names. This prefixes the device's
             // multimedia Waypoints folder so they become full paths.
-            foreach (Media media in remoteBase.MediaList)
+            foreach (UserObjectsBase.Media media in remoteBase.MediaList)
             {
                 media.path = CurrentDevice.Device.GetSpecialFolderPath(SpecialFolder.Multimedia) + "\\Waypoints\\" + media.path;
             }
@@ -34,7 +34,7 @@ namespace MapSend.MyGPS.NewDBScheme
         {
             get
             {
-                return UserObjectsBase.ExportDirection.VantagePointToCompass;
+                return UserObjectsBase.ExportDirection.ToCompass;
             }
         }
 
@@ -102,7 +102,7 @@ namespace MapSend.MyGPS.NewDBScheme
             // after the base save. When two media share a file name, the first path is kept.
             Dictionary<string, string> dict = new Dictionary<string, string>();
             string fileName;
-            foreach (Media media in obj.MediaList)
+            foreach (UserObjectsBase.Media media in obj.MediaList)
             {
                 fileName = Path.GetFileName(media.path);
                 if (!dict.ContainsKey(fileName))
@@ -114,7 +114,7 @@ namespace MapSend.MyGPS.NewDBScheme
                 media.path = fileName;
             }
             base.SaveObjectOntoDevice(obj);
-            foreach (Media media in obj.MediaList)
+            foreach (UserObjectsBase.Media media in obj.MediaList)
             {
                 if (dict.ContainsKey(media.path))
                 {

@@ -238,7 +238,7 @@ namespace MapSend.MyGPS.NewDBScheme
 			}
 
 			// Start synchronization
-			sync.SynchronizeAsync(null, sync.EnumeratedDeviceObjects, UserObjectsBase.OperationsForEqualObjects.Copy);
+			sync.SynchronizeAsync(null, sync.EnumeratedDeviceObjects, UserObjectsBase.OperationsForEqualObjects.Duplicate);
 
 			// Start synchronization process checking timer
 			timer.Start();

@@ -6,7 +6,9 @@ using System.Runtime.CompilerServices;
 
 using MapSend.MyGPS.NewDBScheme;
 using MapSend.MyGPS;
-using MapSend.Communication.DeviceProtocol;
+using MapSend.Communication;
+using MapSend.Utils;
+using static MapSend.Communication.DeviceProtocol;
 using UserObjectsBase;
 using MapEngine;
 
@@ -51,7 +53,7 @@ namespace MapSend.MyGPS.NewDBScheme
             // Counts are reported only while images are being copied. Otherwise both are zero.
             status = gpxProcessor.GetCopyingImagesState();
 
-            if (status == ECopyingImagesState.ECI_COPYING_IMAGES)
+            if (status == ECopyingImagesState.Downloading_Images)
             {
                 imagesProcessed = (uint)gpxProcessor.GetCurLoadedImagesQty();
                 imagesTotalQty = (uint)gpxProcessor.GetQtyOfImagesToLoad();
@@ -205,12 +207,12 @@ namespace MapSend.MyGPS.NewDBScheme
                 // check if we need to load only specified files:
                 if (useFiles == null || useFiles.BinarySearch(f.ToLower()) >= 0)
                     remoteBase.Import(f,
-                                      ImportDirection.Idt_Import_Pc_To_Device,
+                                      ExportDirection == ExportDirection.ToTouch ? ImportDirection.FromTouch : ImportDirection.FromCompass,
                                       createContacts,
-                                      createGpx:           createExtensions,
-                                      isGpxHeader:         gpxHeader,
-                                      createTrackPoints:   createTrackPoints,
-                                      createRoutePoints:   createRoutePoints);
+                                      loadGeocaches:       gpxHeader,
+                                      loadWaypoints:       gpxHeader,
+                                      loadTracks:          createTrackPoints,
+                                      loadRoutes:          createRoutePoints);
             }
         }
 
@@ -536,10 +538,10 @@ namespace MapSend.MyGPS.NewDBScheme
                 gpxProcessor.CopyImages(f, geocacheImageFolder, false, "");
             }
 
-            // NONE (nothing copied) and SUCCESS pass silently.
+            // Success (also when nothing was to be copied) passes silently.
             ECopyingImagesResult result = gpxProcessor.GetCopyingImagesResult();
 
-            if (result == ECopyingImagesResult.ECIRES_NONE || result == ECopyingImagesResult.ECIRES_SUCCESS)
+            if (result == ECopyingImagesResult.Success)
                 return;
 
             String errMessage = MapSend.Properties.Resources.stringGPSImagesLoadErr;
@@ -547,14 +549,14 @@ namespace MapSend.MyGPS.NewDBScheme
             // Results not listed here get only the general message.
             switch (result)
             {
-                case ECopyingImagesResult.ECIRES_FILE_IO_ERR:
-                case ECopyingImagesResult.ECIRES_ERROR:
+                case ECopyingImagesResult.Fail_To_Read_File:
+                case ECopyingImagesResult.Internal_Error:
                     errMessage += "\n" + MapSend.Properties.Resources.stringUDSErrUnhandledEx;
                     break;
-                case ECopyingImagesResult.ECIRES_LOGIN_NOT_CONNECTED:
+                case ECopyingImagesResult.No_Internet:
                     errMessage += "\n" + MapSend.Properties.Resources.stringLoginNotConnected;
                     break;
-                case ECopyingImagesResult.ECIRES_GPS_NOT_CONNECTED:
+                case ECopyingImagesResult.Fail_To_Write_File:
                     errMessage += "\n" + MapSend.Properties.Resources.stringGPSErrNotConnected;
                     break;
             }

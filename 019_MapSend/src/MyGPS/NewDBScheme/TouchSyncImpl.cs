@@ -2,12 +2,12 @@ using System;
 
 using MapSend.Communication;
 using UserObjectsBase;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 
 namespace MapSend.MyGPS.NewDBScheme
 {
     /// <summary>
-    /// Touch units sync as mass storage and always receive exported data (ExportDirection.ToGPS).
+    /// Touch units sync as mass storage and always receive exported data (ExportDirection.ToTouch).
     /// </summary>
     public class TouchSyncImpl : MassStorageSyncImpl
     {
@@ -26,7 +26,7 @@ namespace MapSend.MyGPS.NewDBScheme
             // Replaces the first three characters of each media path with the part of the
             // multimedia folder before its first backslash. Every path must be at least three
             // characters long.
-            foreach (Media media in remoteBase.MediaList)
+            foreach (UserObjectsBase.Media media in remoteBase.MediaList)
             {
                 media.path = media.path.Substring(3);
                 media.path = shortPath + media.path;
@@ -38,7 +38,7 @@ namespace MapSend.MyGPS.NewDBScheme
         {
             get
             {
-                return ExportDirection.ToGPS;
+                return ExportDirection.ToTouch;
             }
         }
 

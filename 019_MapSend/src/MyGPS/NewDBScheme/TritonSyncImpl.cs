@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using mgnUds;
 using MapSend;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Utils;
 using UserObjectsBase;
 
@@ -318,7 +318,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 			    udsCache.CacheID = cache.CacheID;
 			    udsCache.Archived = cache.Archived;
 			    udsCache.Available = cache.Available;
-			    udsCache.Container = cache.Container;
+			    udsCache.Container = cache.ContainerText;
 			    
 			    udsAddr = new mgnCUdsAddress(udsContext);
 			    udsAddr.Country = cache.Country;
@@ -349,7 +349,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 				    	udsLog.FoundDate = log.foundDate;
 				    	udsLog.LogID = log.logID;
 				    	udsLog.Text = log.text;
-				    	udsLog.Type = log.type;
+				    	udsLog.Type = log.Type;
 				    	udsLog.GeoCache = udsCache;
 				    	udsLog.Write();
 			    	}
@@ -908,7 +908,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 			}
 			if (!udsCache.Container.IsNull())
 			{
-				geoCache.Container = udsCache.Container;
+				geoCache.ContainerText = udsCache.Container;
 			}
 			
 			mgnCUdsAddress udsAddress = udsCache.Addresses;
@@ -1002,7 +1002,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 					}
 					if (!log.Type.IsNull())
 					{
-						lg.type = log.Type;
+						lg.Type = log.Type;
 					}
 					geoCache.AddLog(lg);
 					log.Dispose();

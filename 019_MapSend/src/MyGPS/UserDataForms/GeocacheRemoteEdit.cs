@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapEngine;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using mgnUds;
 using MapSend.Utils;
 

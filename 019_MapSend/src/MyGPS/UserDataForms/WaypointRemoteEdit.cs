@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using mgnUds;
 using MapSend.Utils;
-using MapSend.UnitData;
 
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
