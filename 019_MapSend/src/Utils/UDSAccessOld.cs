@@ -6,8 +6,6 @@ using DevComponents.DotNetBar;
 using mgnUds;
 using MapSend.Properties;
 using System.IO;
-using VPGeocaching;
-using MapEngine.UserDataRes;
 
 namespace MapSend.Utils
 {
@@ -1241,7 +1239,7 @@ namespace MapSend.Utils
             }
 
             newLog.SeqNo = seqNo + 1;
-            newLog.FinderID = -1;
+            newLog.FinderID = "-1";
             newLog.LogID = GetDefaultLogID(context, cache);
             newLog.Type = "Found it";
             // Defaults are overwritten by callers that know the real type and date.
