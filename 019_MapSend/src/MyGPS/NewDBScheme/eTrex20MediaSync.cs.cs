@@ -1,6 +1,6 @@
 using System;
 using MapSend.Multimedia;
-using MapSend.Utils.UserObjectsList;
+using static MapSend.Utils.UserObjectsList;
 using mgnUds;
 
 namespace MapSend.MyGPS.NewDBScheme

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevComponents.DotNetBar;
+using MapSend.CommonControls;
+using MapSend.MyGPS;
+using MapSend.MyGPS.NewDBScheme;
+using mgnUds;
+using UserObjectsBase;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace MapSend.Tests
+{
+    /// <summary>
+    /// The "My GPS" jobs of the main window with a folder posing as a Neptune on the device link
+    /// (GPS_UNIT_FOLDER).
+    /// </summary>
+    public class MyGPSTests
+    {
+        /// <summary>
+        /// A unit folder: the unit's identity (a Neptune that may delete base maps), its registry
+        /// (the store's schema and volume), its store folder, memory and card.
+        /// </summary>
+        private static string MakeUnitFolder()
+        {
+            string unit = Path.Combine(Path.GetTempPath(), "MyGPSTests" + Guid.NewGuid().ToString("N"));
+            foreach (string folder in new[] { "Windows", "My Documents", "SDMMC", "HDD/MAP_DATA" })
+                Directory.CreateDirectory(Path.Combine(unit, folder));
+            File.WriteAllText(Path.Combine(unit, "Windows", "UNIT.xml"),
+                "<ValnotixGPS><ID>137</ID><ModelName>Test Neptune</ModelName><SerialNumber>" + Guid.NewGuid().ToString("N") +
+                "</SerialNumber><Capabilities><AllowDeleteBM>true</AllowDeleteBM></Capabilities></ValnotixGPS>");
+            File.WriteAllText(Path.Combine(unit, "Windows", "Registry.txt"), "SchemaName=uds_base.bin\nVolumeName=uds_base.edb\n");
+            return unit;
+        }
+
+        /// <summary>
+        /// Opens the main window as the program starts (the device search of an earlier window in
+        /// this process is forgotten) with the unit connected, runs job once the unit's store is
+        /// open, then closes the window. Dialogs that open meanwhile go to answer every 200 ms.
+        /// </summary>
+        private static void RunWithUnit(string unit, Action<MainFrame2007> job, Action<Form> answer)
+        {
+            Type currentDevice = typeof(MainFrame2007).Assembly.GetType("MapSend.Communication.CurrentDevice");
+            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            IDisposable device = currentDevice.GetField("currentProtocol", statics).GetValue(null) as IDisposable;
+            if (device != null)
+                device.Dispose();
+            currentDevice.GetField("currentProtocol", statics).SetValue(null, null);
+            currentDevice.GetField("checkJCPThread", statics).SetValue(null, null);
+            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, false);
+
+            Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
+            MainFrame2007 frame = new MainFrame2007();
+            frame.MapsendContext.MyProfile.WelcomeWindow = false;
+            frame.MapsendContext.MyProfile.RegionalCachesMode = false;
+
+            Timer dialogs = new Timer() { Interval = 200 };
+            dialogs.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form != frame && form.Visible && !(form is WaitDialog))
+                        answer(form);
+            };
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            Timer start = new Timer() { Interval = 200 };
+            start.Tick += delegate
+            {
+                if (frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds == null && DateTime.Now < deadline)
+                    return;
+                start.Stop();
+                try
+                {
+                    Assert.NotNull(frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds);
+                    job(frame);
+                }
+                finally
+                {
+                    frame.Close();
+                }
+            };
+            frame.Load += delegate { dialogs.Start(); start.Start(); };
+            try
+            {
+                Application.Run(frame);
+            }
+            finally
+            {
+                dialogs.Stop();
+                Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", null);
+            }
+        }
+
+        /// <summary>
+        /// Clicks a button of the main window's ribbon.
+        /// </summary>
+        private static void Click(MainFrame2007 frame, string button)
+        {
+            BaseItem item = (BaseItem)typeof(MainFrame2007).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frame);
+            item.RaiseClick();
+        }
+
+        /// <summary>
+        /// Presses the button of a dialog (a message box too) that gives the result.
+        /// </summary>
+        private static void Press(Form form, DialogResult result)
+        {
+            foreach (Button button in AllControls(form).OfType<Button>())
+                if (button.DialogResult == result || button.Text.Replace("&", "") == result.ToString())
+                {
+                    button.PerformClick();
+                    return;
+                }
+            form.Close();
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Answers the sync dialog with OK (once it offers it) and closes every other dialog.
+        /// </summary>
+        private static Action<Form> AcceptSync()
+        {
+            HashSet<Form> accepted = new HashSet<Form>();
+            return form =>
+            {
+                if (form is SyncForm)
+                {
+                    Button ok = Find<Button>(form, "buttonOK");
+                    if (ok.Enabled && accepted.Add(form))
+                        ok.PerformClick();
+                }
+                else
+                {
+                    form.Close();
+                }
+            };
+        }
+
+        private static bool UnitHasWaypoint(MainFrame2007 frame, string name)
+        {
+            using (mgnCUdsWayPointList waypoints = frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds.WayPoint())
+                return waypoints.Any(w => (string)w.Name == name);
+        }
+
+        /// <summary>
+        /// To GPS puts a waypoint of the PC onto the unit's store; once the PC has lost it, To PC
+        /// brings it back from the unit.
+        /// </summary>
+        [Fact]
+        public void ToGpsThenToPcBringsAWaypointBack()
+        {
+            string unit = MakeUnitFolder();
+            string name = "MyGPS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            bool onUnit = false;
+            Waypoint back = null;
+            RunWithUnit(unit, frame =>
+            {
+                UserObjectsManager pc = frame.MapsendContext.UserObjectsManager;
+                Waypoint waypoint = new Waypoint() { Name = name, Latitude = 47.5, Longitude = 8.25 };
+                pc.AddUserObject(waypoint, OperationsForEqualObjects.Duplicate);
+
+                Click(frame, "buttonItemTransfertoGPS");
+                onUnit = UnitHasWaypoint(frame, name);
+
+                pc.DeleteUserObject(waypoint);
+                Click(frame, "buttonItemTransfertoPC");
+                back = pc.Waypoints.FirstOrDefault(w => w.Name == name);
+                if (back != null)
+                    pc.DeleteUserObject(back);
+            }, AcceptSync());
+
+            Assert.True(onUnit);
+            Assert.NotNull(back);
+            Assert.Equal(47.5, back.Latitude, 6);
+            Assert.Equal(8.25, back.Longitude, 6);
+            Directory.Delete(unit, true);
+        }
+
+        /// <summary>
+        /// The map screen lists a map on the unit's card, copies it to the PC (a backup, as base
+        /// maps of these units are), copies that back into the unit's memory and deletes it there.
+        /// </summary>
+        [Fact]
+        public void MapIsCopiedToThePcBackAndDeletedOnTheUnit()
+        {
+            string unit = MakeUnitFolder();
+            string map = "MyGPS" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".mgi";
+            File.WriteAllBytes(Path.Combine(unit, "SDMMC", map), new byte[100000]);
+            string backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "VantagePoint", "Maps", "Backup", map);
+            bool copiedToPC = false, inMemory = false, deleted = false, started = false;
+            RunWithUnit(unit, frame =>
+            {
+                started = true;
+                TransferMaps2 screen = TransferMaps2.ActivateTransferMaps(frame.MapsendContext, true);
+                ListView device = Find<ListView>(screen, "listViewDevice");
+                ListView pc = Find<ListView>(screen, "listViewPC");
+
+                device.Items.Cast<ListViewItem>().Single(i => i.Text == map).Selected = true;
+                Find<Button>(screen, "buttonCopyToVantagePoint").PerformClick();
+                copiedToPC = File.Exists(backup);
+
+                pc.Items.Cast<ListViewItem>().Single(i => i.Text == map).Selected = true;
+                Find<Button>(screen, "buttonCopyToMyGPS").PerformClick();
+                inMemory = File.Exists(Path.Combine(unit, "HDD", "MAP_DATA", map));
+
+                foreach (ListViewItem item in device.Items.Cast<ListViewItem>().Where(i => i.Text == map))
+                    item.Selected = true;
+                Find<Button>(screen, "buttonDeleteOnDevice").PerformClick();
+                deleted = !File.Exists(Path.Combine(unit, "HDD", "MAP_DATA", map)) && !File.Exists(Path.Combine(unit, "SDMMC", map));
+                TransferMaps2.ActivateTransferMaps(frame.MapsendContext, true);
+            }, form =>
+            {
+                // Before the job only the offer to transfer maps to the new unit comes: No.
+                if (!started)
+                    Press(form, DialogResult.No);
+                else if (form is MapCopyDirection)
+                    Find<Button>(form, "buttonMemory").PerformClick();
+                else if (!(form is FileCopyProgress2))
+                    Press(form, DialogResult.Yes);
+            });
+
+            File.Delete(backup);
+            Assert.True(copiedToPC);
+            Assert.True(inMemory);
+            Assert.True(deleted);
+            Directory.Delete(unit, true);
+        }
+    }
+}
