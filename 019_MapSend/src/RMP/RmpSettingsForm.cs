@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
 using MapSend.Properties;
-using MapInfo.Geometry;
 
 using MapEngine;
 
