@@ -900,7 +900,7 @@ namespace MapSend
       }
     }
 
-    private string DumpCurrentPointLogs(Geocache geoCache)
+    internal static string DumpCurrentPointLogs(Geocache geoCache)
     {
       List<GeocacheLog> logs = new List<GeocacheLog>(geoCache.Logs);
       // Logs are sorted on a copy, so the order of the cache's own log list is left unchanged.

@@ -20,7 +20,7 @@ namespace MapSend.Geocaches
             foreach (GeocacheAttribute atr in geoCacheAttributeList)
             {
                 // Attributes without an image are skipped and do not count toward the layout.
-                Image photo = GeocacheImagesManager.Instance.GetAttributeImage(atr.id, atr.inc > 0);
+                Image photo = GeocacheImagesManager.Instance.GetAttributeImage(atr.attributeID, atr.inc > 0);
                 if (photo != null)
                 {
                     visCnt++;
@@ -38,7 +38,7 @@ namespace MapSend.Geocaches
                     // "Unknown" is cleared so no placeholder shows.
                     if (tooltip == "")
                     {
-                        tooltip = AttributesTypesConverter.GetAttributeTextById(atr.id);
+                        tooltip = AttributesTypesConverter.GetAttributeTextById(atr.attributeID);
                         if (tooltip == "Unknown")
                         {
                             tooltip = "";

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using MapEngine;
 using UserObjectsBase;
-using MapSend.Language;
 using System.Drawing;
 using MapSend.Utils;
 
@@ -248,12 +247,12 @@ namespace MapSend.Geocaches
         public Image GetContainerImage(Geocache geoCache)
         {
             // An empty container string is treated like an unrecognised one.
-            if (geoCache.Container == "")
+            if (geoCache.ContainerText == "")
                 return otherContainerImage;
 
             // Matching ignores case and compares against the English size names at indices 0 to 4;
             // any other text falls back to the "other" image.
-            string s = geoCache.Container.ToLower();
+            string s = geoCache.ContainerText.ToLower();
             if (s == GeocacheLangHelper.Instance.GetContSizeEnglName(0).ToLower())
                 return microContainerImage;
             if (s == GeocacheLangHelper.Instance.GetContSizeEnglName(1).ToLower())

@@ -21,15 +21,15 @@ namespace MapSend.Geocaches
 
         public GeocacheLangHelper()
         {
-            contSizesDict.Add(Utils.EnglishContSizes[0], Geocaches.GeocacheRes.stringContSzMicro);
-            contSizesDict.Add(Utils.EnglishContSizes[1], Geocaches.GeocacheRes.stringContSzSmall);
-            contSizesDict.Add(Utils.EnglishContSizes[2], Geocaches.GeocacheRes.stringContSzRegular);
-            contSizesDict.Add(Utils.EnglishContSizes[3], Geocaches.GeocacheRes.stringContSzLarge);
-            contSizesDict.Add(Utils.EnglishContSizes[4], Geocaches.GeocacheRes.stringContSzVirtual);
-            contSizesDict.Add(Utils.EnglishContSizes[5], Geocaches.GeocacheRes.stringContSzOther);
+            contSizesDict.Add(UserObjectsBase.Utils.EnglishContSizes[0], Geocaches.GeocacheRes.stringContSzMicro);
+            contSizesDict.Add(UserObjectsBase.Utils.EnglishContSizes[1], Geocaches.GeocacheRes.stringContSzSmall);
+            contSizesDict.Add(UserObjectsBase.Utils.EnglishContSizes[2], Geocaches.GeocacheRes.stringContSzRegular);
+            contSizesDict.Add(UserObjectsBase.Utils.EnglishContSizes[3], Geocaches.GeocacheRes.stringContSzLarge);
+            contSizesDict.Add(UserObjectsBase.Utils.EnglishContSizes[4], Geocaches.GeocacheRes.stringContSzVirtual);
+            contSizesDict.Add(UserObjectsBase.Utils.EnglishContSizes[5], Geocaches.GeocacheRes.stringContSzOther);
 
-            for (int i = 0; i < Utils.EnglishContSizes.Length; i++)
-                contSizesIndicesDict.Add(Utils.EnglishContSizes[i], i);
+            for (int i = 0; i < UserObjectsBase.Utils.EnglishContSizes.Length; i++)
+                contSizesIndicesDict.Add(UserObjectsBase.Utils.EnglishContSizes[i], i);
 
             ImageLogTypesList = new ImageList();
             ImageLogTypesList.ColorDepth = ColorDepth.Depth32Bit;
@@ -92,12 +92,12 @@ namespace MapSend.Geocaches
         public string CorrectContainerName(mgnUds.mgnCUdsGeoCache geoCache)
         {
             if (geoCache.Container.IsNull())
-                return Utils.EnglishContSizes[5];
+                return UserObjectsBase.Utils.EnglishContSizes[5];
 
-            for (int i = 0; i < Utils.EnglishContSizes.Length; i++)
-                if (((string)geoCache.Container).ToLower() == Utils.EnglishContSizes[i].ToLower())
-                    return Utils.EnglishContSizes[i];
-            return Utils.EnglishContSizes[5];
+            for (int i = 0; i < UserObjectsBase.Utils.EnglishContSizes.Length; i++)
+                if (((string)geoCache.Container).ToLower() == UserObjectsBase.Utils.EnglishContSizes[i].ToLower())
+                    return UserObjectsBase.Utils.EnglishContSizes[i];
+            return UserObjectsBase.Utils.EnglishContSizes[5];
         }
 
         public int GetImageLogIndex(string type)
@@ -136,7 +136,7 @@ namespace MapSend.Geocaches
 
         public string LogHtmlInfo(GeocacheLog log)
         {
-            string type = log.type;
+            string type = log.Type;
             string reporter = "?";
             reporter = log.finderText;
             DateTime foundDate = log.foundDate;
@@ -146,14 +146,14 @@ namespace MapSend.Geocaches
 
         public int ContSizesQty
         {
-            get { return Utils.EnglishContSizes.Length; }
+            get { return UserObjectsBase.Utils.EnglishContSizes.Length; }
         }
 
         public string GetContSizeEnglName(int index)
         {
-            if (index < 0 || index >= Utils.EnglishContSizes.Length)
+            if (index < 0 || index >= UserObjectsBase.Utils.EnglishContSizes.Length)
                 return null;
-            return Utils.EnglishContSizes[index];
+            return UserObjectsBase.Utils.EnglishContSizes[index];
         }
 
         public string GetContSizeLocalName(string engName)
@@ -180,12 +180,12 @@ namespace MapSend.Geocaches
 
         public string GetContSizeLocalName(int index)
         {
-            if (index < 0 || index >= Utils.EnglishContSizes.Length)
+            if (index < 0 || index >= UserObjectsBase.Utils.EnglishContSizes.Length)
                 return null;
 
             try
             {
-                string locName = contSizesDict[Utils.EnglishContSizes[index]];
+                string locName = contSizesDict[UserObjectsBase.Utils.EnglishContSizes[index]];
                 return locName;
             }
             catch (KeyNotFoundException) { return null; }

@@ -38,7 +38,7 @@ namespace MapSend.Geocaches
             /// </summary>
             public LogInfo(UserObjectsBase.GeocacheLog lg, Geocache cache)
             {
-                type = lg.type;
+                type = lg.Type;
                 reporter = lg.finderText;
                 date = lg.foundDate;
                 comment = lg.text;

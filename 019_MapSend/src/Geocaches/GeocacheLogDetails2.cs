@@ -94,7 +94,7 @@ namespace MapSend.Geocaches
                 // untranslated key.
                 if (GeocacheLangHelper.Instance.TypesDict[type].ToUpper() == selectedItem.Text.ToUpper())
                 {
-                    log.type = type;
+                    log.Type = type;
                     break;
                 }
             }

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using UserObjectsBase;
 
-using MapSend.GeocacheLangDictionary;
-using MapSend.Resources;
 using MapSend.Utils;
 
 
@@ -207,7 +205,7 @@ namespace MapSend.Geocaches
                     {
                         GeocacheLog newLog = new GeocacheLog(log);
                         geoCache.AddLog(newLog);
-                        newLog.type = info.type;
+                        newLog.Type = info.type;
                         newLog.finderText = info.reporter;
                         newLog.foundDate = info.date;
                         newLog.text = info.comment;
@@ -228,7 +226,7 @@ namespace MapSend.Geocaches
                 if (info.GCLID == -1)
                 {
                     GeocacheLog newLog = UDSAccess.CreateLog(geoCache);
-                    newLog.type = info.type;
+                    newLog.Type = info.type;
                     newLog.finderText = info.reporter;
                     newLog.foundDate = info.date;
                     newLog.text = info.comment;

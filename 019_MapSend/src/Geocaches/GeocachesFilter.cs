@@ -5,7 +5,6 @@ using MapEngine;
 using MapSend.Utils;
 using DevComponents.DotNetBar;
 using UserObjectsBase;
-using VantagePoint;
 
 
 namespace MapSend.Geocaches

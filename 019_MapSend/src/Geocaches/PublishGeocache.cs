@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using UserObjectsBase;
-using UserObjectsBase.Formats;
 
 namespace MapSend.Geocaches
 {
@@ -146,7 +145,7 @@ namespace MapSend.Geocaches
                     {
                         // The page list is one longer than the helper's index and is capped at 5.
                         // For example, 2 becomes 3, 7 becomes 5, and -1 becomes 0.
-                        index = GeocacheLangHelper.Instance.GetContSizeIndex(Utils.CorrectContainerName(geoCache)) + 1;
+                        index = GeocacheLangHelper.Instance.GetContSizeIndex(UserObjectsBase.Utils.CorrectContainerName(geoCache)) + 1;
                         if (index > 5)
                         {
                             index = 5;

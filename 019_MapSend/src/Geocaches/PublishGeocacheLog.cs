@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using UserObjectsBase.Formats;
 
 namespace MapSend.Geocaches
 {
@@ -69,17 +68,17 @@ namespace MapSend.Geocaches
                         int index = 0;
 
                         // Any type not listed selects index 0.
-                        if (log.type == "Found it")
+                        if (log.Type == "Found it")
                         {
                             index = 1;
                         }
 
-                        if (log.type == "Didn't find it")
+                        if (log.Type == "Didn't find it")
                         {
                             index = 2;
                         }
 
-                        if (log.type == "Write note")
+                        if (log.Type == "Write note")
                         {
                             index = 3;
                         }

@@ -3,8 +3,6 @@ using System.Collections.Generic;               // For List
 using System.ComponentModel;                    // For IContainer
 using System.Windows.Forms;
 using ImportExportConverter;
-using ImportExportClasses.Storage;
-using ImportExportClasses.Geocaching;
 using MapSend.Properties;
 using ListViewExtensions = MapSend.Utils.ListViewExtensions;
 using MapInfoAccess;
