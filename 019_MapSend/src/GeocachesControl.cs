@@ -1716,6 +1716,21 @@ namespace MapSend
       }
     }
 
+    /// <summary>
+    /// Opens the local filter; on Apply the list shows only the matching caches, and with a folder
+    /// chosen the matching caches are moved into it.
+    /// </summary>
+    private void buttonLocalFilter_Click(object sender, EventArgs e)
+    {
+      if (filter.ShowDialog(this) != DialogResult.OK)
+        return;
+
+      ApplyFilter();
+      mapsendContext.RaiseUserDataChanged(this, UserDataChangedEventArgs.FullUpdate);
+      mapsendContext.MapEngine.RedrawAllMaps();
+      SetData();
+    }
+
     private void buttonFilter_Click(object sender, EventArgs e)
     {
       MapSend.GroundSpeakAPI.FilterForm filterForm = new MapSend.GroundSpeakAPI.FilterForm(mapsendContext,
@@ -2004,6 +2019,11 @@ namespace MapSend
     private DevComponents.DotNetBar.ButtonX buttonDetails;
     private DevComponents.DotNetBar.ButtonX buttonDeleteAll;
     private DevComponents.DotNetBar.ButtonX buttonFilter;
+    private DevComponents.DotNetBar.ButtonX buttonLocalFilter;
+    private System.Windows.Forms.LinkLabel linkLabelSetDateFound;
+    private System.Windows.Forms.LinkLabel linkLabelSetNotFound;
+    private System.Windows.Forms.LinkLabel linkLabelTravelBugs;
+    private System.Windows.Forms.LinkLabel linkLabelEditLogs;
     private System.Windows.Forms.ColumnHeader columnName;
     private System.Windows.Forms.ColumnHeader columnID;
     private System.Windows.Forms.ColumnHeader columnType;
@@ -2047,6 +2067,11 @@ namespace MapSend
       this.WebPage = new System.Windows.Forms.LinkLabel();
       this.Logs = new System.Windows.Forms.LinkLabel();
       this.Hint = new System.Windows.Forms.LinkLabel();
+      this.buttonLocalFilter = new DevComponents.DotNetBar.ButtonX();
+      this.linkLabelSetDateFound = new System.Windows.Forms.LinkLabel();
+      this.linkLabelSetNotFound = new System.Windows.Forms.LinkLabel();
+      this.linkLabelTravelBugs = new System.Windows.Forms.LinkLabel();
+      this.linkLabelEditLogs = new System.Windows.Forms.LinkLabel();
       this.tabItemMore = new DevComponents.DotNetBar.TabItem(this.components);
       this.tabControlPanelDescription = new DevComponents.DotNetBar.TabControlPanel();
       this.webBrowserDescription = new System.Windows.Forms.WebBrowser();
@@ -2100,6 +2125,7 @@ namespace MapSend
       this.panelExHeader.ColorSchemeStyle = DevComponents.DotNetBar.eDotNetBarStyle.Office2007;
       this.panelExHeader.Controls.Add(this.buttonFilter);
       this.panelExHeader.Controls.Add(this.buttonFindOnline);
+      this.panelExHeader.Controls.Add(this.buttonLocalFilter);
       this.panelExHeader.Controls.Add(this.buttonClose);
       resources.ApplyResources(this.panelExHeader, "panelExHeader");
       this.panelExHeader.Name = "panelExHeader";
@@ -2115,6 +2141,16 @@ namespace MapSend
       resources.ApplyResources(this.buttonFilter, "buttonFilter");
       this.buttonFilter.Name = "buttonFilter";
       this.buttonFilter.Click += new System.EventHandler(this.buttonFilter_Click);
+      // 
+      // buttonLocalFilter
+      // 
+      this.buttonLocalFilter.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
+      this.buttonLocalFilter.Location = new System.Drawing.Point(190, 3);
+      this.buttonLocalFilter.Name = "buttonLocalFilter";
+      this.buttonLocalFilter.Size = new System.Drawing.Size(85, 25);
+      this.buttonLocalFilter.TabIndex = 23;
+      this.buttonLocalFilter.Text = "Local filter";
+      this.buttonLocalFilter.Click += new System.EventHandler(this.buttonLocalFilter_Click);
       // 
       // buttonFindOnline
       // 
@@ -2210,6 +2246,10 @@ namespace MapSend
       this.panelEx1.Controls.Add(this.WebPage);
       this.panelEx1.Controls.Add(this.Logs);
       this.panelEx1.Controls.Add(this.Hint);
+      this.panelEx1.Controls.Add(this.linkLabelSetDateFound);
+      this.panelEx1.Controls.Add(this.linkLabelSetNotFound);
+      this.panelEx1.Controls.Add(this.linkLabelTravelBugs);
+      this.panelEx1.Controls.Add(this.linkLabelEditLogs);
       resources.ApplyResources(this.panelEx1, "panelEx1");
       this.panelEx1.Name = "panelEx1";
       this.panelEx1.Style.BackColor1.ColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
@@ -2252,6 +2292,46 @@ namespace MapSend
       this.Hint.Name = "Hint";
       this.Hint.TabStop = true;
       this.Hint.MouseClick += new System.Windows.Forms.MouseEventHandler(this.HINT_MouseClick);
+      // 
+      // linkLabelSetDateFound
+      // 
+      this.linkLabelSetDateFound.Location = new System.Drawing.Point(150, 8);
+      this.linkLabelSetDateFound.Name = "linkLabelSetDateFound";
+      this.linkLabelSetDateFound.Size = new System.Drawing.Size(120, 18);
+      this.linkLabelSetDateFound.TabIndex = 24;
+      this.linkLabelSetDateFound.TabStop = true;
+      this.linkLabelSetDateFound.Text = "Set date found";
+      this.linkLabelSetDateFound.MouseClick += new System.Windows.Forms.MouseEventHandler(this.SetDateFound_MouseClick);
+      // 
+      // linkLabelSetNotFound
+      // 
+      this.linkLabelSetNotFound.Location = new System.Drawing.Point(150, 32);
+      this.linkLabelSetNotFound.Name = "linkLabelSetNotFound";
+      this.linkLabelSetNotFound.Size = new System.Drawing.Size(120, 18);
+      this.linkLabelSetNotFound.TabIndex = 25;
+      this.linkLabelSetNotFound.TabStop = true;
+      this.linkLabelSetNotFound.Text = "Not found";
+      this.linkLabelSetNotFound.MouseClick += new System.Windows.Forms.MouseEventHandler(this.SetNotFound_MouseClick);
+      // 
+      // linkLabelTravelBugs
+      // 
+      this.linkLabelTravelBugs.Location = new System.Drawing.Point(150, 56);
+      this.linkLabelTravelBugs.Name = "linkLabelTravelBugs";
+      this.linkLabelTravelBugs.Size = new System.Drawing.Size(120, 18);
+      this.linkLabelTravelBugs.TabIndex = 26;
+      this.linkLabelTravelBugs.TabStop = true;
+      this.linkLabelTravelBugs.Text = "Travel bugs";
+      this.linkLabelTravelBugs.MouseClick += new System.Windows.Forms.MouseEventHandler(this.TravelBugs_MouseClick);
+      // 
+      // linkLabelEditLogs
+      // 
+      this.linkLabelEditLogs.Location = new System.Drawing.Point(150, 80);
+      this.linkLabelEditLogs.Name = "linkLabelEditLogs";
+      this.linkLabelEditLogs.Size = new System.Drawing.Size(120, 18);
+      this.linkLabelEditLogs.TabIndex = 27;
+      this.linkLabelEditLogs.TabStop = true;
+      this.linkLabelEditLogs.Text = "Edit logs";
+      this.linkLabelEditLogs.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.EditLogs_LinkClicked);
       // 
       // tabItemMore
       // 

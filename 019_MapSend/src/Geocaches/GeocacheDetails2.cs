@@ -73,14 +73,12 @@ namespace MapSend.Geocaches
                 attributesControl.Dispose();
                 attributesControl = null;
             }
-            panelAttributes.Visible = geoCache.Attributes.Count > 0;
-            if (panelAttributes.Visible)
-            {
-                attributesControl = new AttributesControl(geoCache);
-                attributesControl.Dock = DockStyle.Fill;
-                panelAttributes.Height = attributesControl.MaxHeight + panelAttributes.Padding.Vertical;
-                panelAttributes.Controls.Add(attributesControl);
-            }
+            attributesControl = new AttributesControl(geoCache);
+            attributesControl.Dock = DockStyle.Fill;
+            // Attributes without a picture are not drawn, so the strip shows only with a row.
+            panelAttributes.Visible = attributesControl.MaxHeight > 0;
+            panelAttributes.Height = attributesControl.MaxHeight + panelAttributes.Padding.Vertical;
+            panelAttributes.Controls.Add(attributesControl);
 
             // A hint that is only a line break counts as empty, as in the geocaches list.
             linkLabelHint.Enabled = geoCache.Hint != "" && geoCache.Hint != "\r\n";

@@ -194,9 +194,10 @@ namespace MapSend.Geocaches
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            // A stored log whose id matches a remaining entry's GCLID gets a copy added that
-            // carries the edited fields. A stored log with no match is deleted.
-            foreach (GeocacheLog log in geoCache.Logs)
+            // A stored log whose id matches a remaining entry's GCLID is replaced by a copy that
+            // carries the edited fields. A stored log with no match is deleted. The loop runs over
+            // a snapshot, since adding and deleting change the cache's own list.
+            foreach (GeocacheLog log in new List<GeocacheLog>(geoCache.Logs))
             {
                 bool toDel = true;
                 foreach (GeocacheLogDetails.LogInfo info in logsInfo)
@@ -209,7 +210,6 @@ namespace MapSend.Geocaches
                         newLog.finderText = info.reporter;
                         newLog.foundDate = info.date;
                         newLog.text = info.comment;
-                        toDel = false;
                         break;
                     }
                 }

@@ -113,10 +113,9 @@ namespace MapSend.Geocaches
         {
             listTravelBugs.BeginUpdate();
             listTravelBugs.Items.Clear();
-            // Returning before the sort leaves the list empty whenever the current geocache holds
-            // no travel bugs, even if allTravelBugsInfo has entries; EndUpdate must still be
-            // called to balance BeginUpdate.
-            if (geoCache == null || geoCache.TravelBugs.Count == 0)
+            // With no geocache or no travel bugs at all the list stays empty; EndUpdate must still
+            // be called to balance BeginUpdate.
+            if (geoCache == null || allTravelBugsInfo.Count == 0)
             {
                 listTravelBugs.EndUpdate();
                 return;

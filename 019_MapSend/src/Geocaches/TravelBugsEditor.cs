@@ -78,8 +78,9 @@ namespace MapSend.Geocaches
             listTravelBugs.BeginUpdate();
 
             listTravelBugs.Items.Clear();
-            //if there is no cache or cache do not cointains travelbugs - exit
-            if (geoCache == null || geoCache.TravelBugs.Count == 0)
+            //if there is no cache or the list holds no travel bugs - exit (bugs added here are
+            //attached to the cache only on OK)
+            if (geoCache == null || travelBugsInfo.Count == 0)
             {
                 listTravelBugs.EndUpdate();
                 return;
@@ -194,7 +195,8 @@ namespace MapSend.Geocaches
             //update existing or delete travel bugs
             foreach (Geocache cache in userObjectsManager.Geocaches)
             {
-                foreach (GeocacheTravelBug tb in cache.TravelBugs)
+                // A snapshot, since moving a bug to its cache or deleting it changes the list.
+                foreach (GeocacheTravelBug tb in new List<GeocacheTravelBug>(cache.TravelBugs))
                 {
                     bool deleteTB = true;
 
