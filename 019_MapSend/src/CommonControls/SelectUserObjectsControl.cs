@@ -252,7 +252,7 @@ namespace MapSend.CommonControls
                 // Setting Checked raises AfterCheck. During SetData this counts a visible object
                 // as +1 and a hidden one as 0. isSkipData keeps the group check below from
                 // cascading to its children.
-                node.Checked = obj.visible;
+                node.Checked = obj.Visible;
                 if (node.Checked)
                 {
                     group.Checked = true;
