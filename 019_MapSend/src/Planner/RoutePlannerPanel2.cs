@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 
 using UserObjectsBase;
 using MapInfoAccess;
-using MapSend.VPInterface;
+using VPInterface;
 using MapSend.Utils;
 using MapEngine;
 
