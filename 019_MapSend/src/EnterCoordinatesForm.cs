@@ -37,7 +37,7 @@ namespace MapSend
         /// <summary>
         /// The coordinate editor of the current coordinate system, filling the panel.
         /// </summary>
-        private static ICoordinatesInput CreateInput(Panel panel)
+        internal static ICoordinatesInput CreateInput(Panel panel)
         {
             UserControl input;
             switch (CoordinateTransformFactory.currentCT.Type)

@@ -5,7 +5,6 @@ using MapEngine;
 using MapSend.CommonControls;
 using MapSend.Utils;
 using MapSend.Properties;
-using StationSearchConfig;
 
 namespace MapSend.Search
 {

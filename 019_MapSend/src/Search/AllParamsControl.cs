@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 using MapEngine;
-using MapSend.Common;
 
 namespace MapSend.Search
 {

@@ -145,7 +145,7 @@ namespace MapSend.Search
                     throw new CoordInputException(CoordinatesError.UTMZoneError);
 
                 // Parse coordinates
-                error = CoordinateTransformFactory.currentCT.ParseCoordinates(textBoxLon.Text, textBoxLat.Text, out point.x, out point.y);
+                error = CoordinateTransformFactory.currentCT.ParseCoordinates(textBoxLon.Text, textBoxLat.Text, ref point.x, ref point.y);
                     
                 // Any parse error other than ok is rethrown as is.
                 if (error != CoordinatesError.OK)
