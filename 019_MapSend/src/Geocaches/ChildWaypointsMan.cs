@@ -111,8 +111,9 @@ namespace MapSend.Geocaches
 				string reversedCode = GetReversedString(codeWithoutPrefix);
 
 				SpecStringComparer spsc = new SpecStringComparer();
-				// The comparer looks only at the shared leading length, so every name starting
-				// with reversedCode compares equal. BinarySearch lands on one of them, and both
+				// The comparer cuts each name to the length of reversedCode, so every name
+				// starting with reversedCode compares equal (a shorter name, such as a waypoint
+				// "1" or "B1", does not). BinarySearch lands on one of them, and both
 				// neighbouring runs are then scanned. For example, GC12AB becomes "BA21" and
 				// matches "BA21YX".
 				int index = specWptsList.BinarySearch(reversedCode, spsc);
@@ -180,12 +181,12 @@ namespace MapSend.Geocaches
 		{
 			#region IComparer<string> Members
 
+			// BinarySearch passes the list's name as x and the searched code as y.
 			public int Compare(string x, string y)
 			{
 				int min = Math.Min(x.Length, y.Length);
 				string xStr = x.Substring(0, min);
-				string yStr = y.Substring(0, min);
-				return xStr.CompareTo(yStr);
+				return xStr.CompareTo(y);
 			}
 
 			#endregion
