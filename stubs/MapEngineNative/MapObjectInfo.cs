@@ -89,6 +89,13 @@ namespace MapEngine
 			return m_name;
 		}
 
+		/// <summary>A point when the object covers no area; otherwise an area (the objects here keep
+		/// no line geometry of their own).</summary>
+		public EObjectShapeType ShapeType
+		{
+			get { return m_bounds.x0 == m_bounds.x1 && m_bounds.y0 == m_bounds.y1 ? EObjectShapeType.Point : EObjectShapeType.Area; }
+		}
+
 		/// <summary>The category (search group) the object was found in.</summary>
 		public string GetCategoryName()
 		{
