@@ -168,6 +168,13 @@ namespace DevComponents.DotNetBar.Controls
 		public int LabelWidth { get; set; } = 38;
 		public eSliderLabelPosition LabelPosition { get; set; }
 		public bool TrackMarker { get; set; } = true;
+
+		/// <summary>A value outside the range is taken as the nearest end of the range.</summary>
+		public new int Value
+		{
+			get { return base.Value; }
+			set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
+		}
 	}
 
 	/// <summary>A data grid view.</summary>
