@@ -12,6 +12,16 @@ namespace DevComponents.DotNetBar
 	/// <summary>A dialog or tool window.</summary>
 	public class Office2007Form : Form
 	{
+		/// <summary>
+		/// A dialog that its caller never disposed is finalized without releasing it from its
+		/// owner: Mono's Form does that even from the finalizer thread, where laying the owner out
+		/// fails and ends the program.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				base.Dispose(disposing);
+		}
 	}
 
 	/// <summary>Text with light markup: tags are dropped, an &lt;a href&gt; link can be clicked.</summary>
