@@ -12,6 +12,12 @@ namespace DevComponents.DotNetBar
 	/// <summary>A dialog or tool window.</summary>
 	public class Office2007Form : Form
 	{
+		/// <summary>The suite draws its own frame; here the window is simply repainted.</summary>
+		public void InvalidateNonClient(bool invalidateChildren)
+		{
+			Invalidate(invalidateChildren);
+		}
+
 		/// <summary>
 		/// A dialog that its caller never disposed is finalized without releasing it from its
 		/// owner: Mono's Form does that even from the finalizer thread, where laying the owner out

@@ -89,8 +89,8 @@ namespace MapEngine
 			return m_name;
 		}
 
-		/// <summary>A point when the object covers no area; otherwise an area (the objects here keep
-		/// no line geometry of their own).</summary>
+		/// <summary>A point when the object covers no area (see the constructor); otherwise the
+		/// stand-in does not tell lines from areas and answers Area.</summary>
 		public EObjectShapeType ShapeType
 		{
 			get { return m_bounds.x0 == m_bounds.x1 && m_bounds.y0 == m_bounds.y1 ? EObjectShapeType.Point : EObjectShapeType.Area; }

@@ -3,11 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapEngine;
-using MapSend.DigitalGlobe;
-using MapSend.Communication.GarminService;
-using MapSend.Reports;
 using MapSend.Properties;
-using MapSend.Communication.CurrentDevice;
 
 namespace MapSend.RMP
 {
