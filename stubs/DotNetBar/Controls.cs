@@ -17,6 +17,17 @@ namespace DevComponents.DotNetBar
 		{
 			Invalidate(invalidateChildren);
 		}
+
+		/// <summary>
+		/// A dialog that its caller never disposed is finalized without releasing it from its
+		/// owner: Mono's Form does that even from the finalizer thread, where laying the owner out
+		/// fails and ends the program.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				base.Dispose(disposing);
+		}
 	}
 
 	/// <summary>Text with light markup: tags are dropped, an &lt;a href&gt; link can be clicked.</summary>
