@@ -282,7 +282,9 @@ namespace mgnUds
             else
             {
                 type = value.GetType().Name;
+                // Doubles are written so they read back exactly (double.MinValue too).
                 text = value is DateTime ? ((DateTime)value).ToString("o", CultureInfo.InvariantCulture)
+                    : value is double ? ((double)value).ToString("R", CultureInfo.InvariantCulture)
                     : Convert.ToString(value, CultureInfo.InvariantCulture);
             }
             return new XElement("f", new XAttribute("n", name), new XAttribute("t", type), new XAttribute("v", text));
