@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Forms;
 using mgnUds;
 using MapEngine;
-using RAPI;
 using MapSend.Communication;
 using MapSend.Utils;
 

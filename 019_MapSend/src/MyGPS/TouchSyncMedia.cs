@@ -5,7 +5,7 @@ using System.Xml;
 using System.Windows.Forms;
 using MapEngine;
 using MapSend.Communication;
-using MapSend.Communication.DeviceProtocol;
+using static MapSend.Communication.DeviceProtocol;
 using MapSend.Multimedia;
 using MapSend.Utils;
 using FileInfo = MapSend.Communication.DeviceProtocol.FileInfo;
@@ -323,7 +323,7 @@ namespace MapSend.MyGPS
 							if (Path.GetExtension(info.filePath).ToLower() != ".gpx")
 								continue;
 
-							List<GPXObjectInfo> objs = GPXParser.GetBriefContent(info.filePath);
+							List<GPXObjectInfo> objs = MapSend.Utils.GPXParser.GetBriefContent(info.filePath);
 							foreach (GPXObjectInfo oInfo in objs)
 								{
 								if (abort)

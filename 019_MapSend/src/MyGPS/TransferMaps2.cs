@@ -10,6 +10,7 @@ using MapSend.Communication;
 using MapSend.Properties;
 using MapSend.Utils;
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
 
 using FileInfo = MapSend.Communication.DeviceProtocol.FileInfo;
 
