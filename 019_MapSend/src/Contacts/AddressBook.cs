@@ -13,7 +13,6 @@ namespace MapSend.Contacts
     using System.Runtime.InteropServices;
     using MapSend.RMP;
     using UserObjectsBase;
-    using MapSend.ActiveConnectionsBase;
 
     /// <summary>
     /// Summary description for AddressBook.
@@ -168,7 +167,7 @@ namespace MapSend.Contacts
                 item = new ListItem();
                 item.contact = contact;
                 item.icon = mapsendContext.CommonIconsListSmall.GetIconIndex(
-                    MapEngine.UserDataType.AddressBookContact, (uint)item.contact.Icon);
+                    MapEngine.UserDataType.AddressBookContact, item.contact.Icon);
                 items.Add(item);
             }
 
