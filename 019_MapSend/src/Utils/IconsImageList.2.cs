@@ -91,7 +91,8 @@ namespace MapSend.Utils
             string name = null;
             try
             {
-                name = file.Substring(file.LastIndexOf('\\') + 1);
+                // Under Mono the folder keeps its backslashes and the file joins it with a slash.
+                name = file.Substring(file.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
                 // The name ends at the first dot, so "a.b.png" gives "a".
                 name = name.Substring(0, name.IndexOf('.'));
             }
@@ -116,7 +117,7 @@ namespace MapSend.Utils
 
             try
             {
-                Bitmap bitmap = new Bitmap(file);
+                Bitmap bitmap = new Bitmap(file.Replace('\\', Path.DirectorySeparatorChar));
                 Common.CorrectBitmapTransparency(bitmap);
                 imageList.Images.Add(bitmap);
             }
