@@ -54,7 +54,7 @@ namespace MapSend.Utils
 			int index = imageList.Images.Count;
 			try
 			{
-				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName);
+				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
 				Common.CorrectBitmapTransparency(bitmap);
 				imageList.Images.Add(bitmap);
 			}
@@ -76,7 +76,7 @@ namespace MapSend.Utils
 			int index = imageList.Images.Count;
 			try
 			{
-				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName);
+				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
 				Common.CorrectBitmapTransparency(bitmap);
 				imageList.Images.Add(bitmap);
 			}
@@ -120,7 +120,8 @@ namespace MapSend.Utils
 
 			foreach(string fileName in fileNames)
 			{
-				name = fileName.Substring(fileName.LastIndexOf('\\') + 1);
+				// Under Mono the folder keeps its backslashes and the file joins it with a slash.
+				name = fileName.Substring(fileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 				// Cuts at the first dot, so "a.b.png" yields "a"; a file name without a dot would
 				// throw here.
 				name = name.Substring(0, name.IndexOf('.'));
@@ -145,7 +146,7 @@ namespace MapSend.Utils
 
 				try
 				{
-					bitmap = new System.Drawing.Bitmap(fileName);
+					bitmap = new System.Drawing.Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
 					Common.CorrectBitmapTransparency(bitmap);
 					imageList.Images.Add(bitmap);
 				}
