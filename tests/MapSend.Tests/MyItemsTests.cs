@@ -54,7 +54,7 @@ namespace MapSend.Tests
                 "<groundspeak:terrain>1.5</groundspeak:terrain></groundspeak:cache></wpt>";
         }
 
-        private static string NewTag()
+        internal static string NewTag()
         {
             return "MyItems" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
@@ -63,7 +63,7 @@ namespace MapSend.Tests
         /// Runs job in the main window with the data of tag imported, answering its dialogs by
         /// script; rethrows what failed on the way.
         /// </summary>
-        private static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
+        internal static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
         {
             string gpx = WriteData(tag);
             Exception failure = null;
@@ -102,7 +102,7 @@ namespace MapSend.Tests
 
         #region Reflection on the controls' own members
 
-        private static T Get<T>(object o, string name)
+        internal static T Get<T>(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
@@ -113,7 +113,7 @@ namespace MapSend.Tests
             throw new MissingFieldException(o.GetType().Name, name);
         }
 
-        private static object Call(object o, string name, params object[] args)
+        internal static object Call(object o, string name, params object[] args)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
@@ -132,7 +132,7 @@ namespace MapSend.Tests
             throw new MissingMethodException(o.GetType().Name, name);
         }
 
-        private static void Click(object o, string handler)
+        internal static void Click(object o, string handler)
         {
             Call(o, handler, null, EventArgs.Empty);
         }
@@ -140,7 +140,7 @@ namespace MapSend.Tests
         /// <summary>
         /// Opens a list from the My Items tab of the ribbon.
         /// </summary>
-        private static T Open<T>(MainFrame2007 frame, string handler) where T : PrintableControl
+        internal static T Open<T>(MainFrame2007 frame, string handler) where T : PrintableControl
         {
             Click(frame, handler);
             T list = frame.ActiveMainControl as T;
@@ -153,7 +153,7 @@ namespace MapSend.Tests
             return list.Items.Cast<ListViewItem>().Where(i => i.Text.Contains(tag)).ToList();
         }
 
-        private static ListViewItem Row(ListView list, string text)
+        internal static ListViewItem Row(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().Single(i => i.Text == text);
         }
