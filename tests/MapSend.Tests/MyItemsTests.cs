@@ -54,7 +54,7 @@ namespace MapSend.Tests
                 "<groundspeak:terrain>1.5</groundspeak:terrain></groundspeak:cache></wpt>";
         }
 
-        private static string NewTag()
+        internal static string NewTag()
         {
             return "MyItems" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
@@ -63,7 +63,7 @@ namespace MapSend.Tests
         /// Runs job in the main window with the data of tag imported, answering its dialogs by
         /// script; rethrows what failed on the way.
         /// </summary>
-        private static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
+        internal static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
         {
             string gpx = WriteData(tag);
             Exception failure = null;
@@ -153,7 +153,7 @@ namespace MapSend.Tests
             return list.Items.Cast<ListViewItem>().Where(i => i.Text.Contains(tag)).ToList();
         }
 
-        private static ListViewItem Row(ListView list, string text)
+        internal static ListViewItem Row(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().Single(i => i.Text == text);
         }
