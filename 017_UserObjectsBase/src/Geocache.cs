@@ -151,7 +151,7 @@ namespace UserObjectsBase
             // copy travel bugs
             foreach (GPXTravelBug gpxTravelBug in gpxGeocache.TravelBugs)
             {
-                travelBugs.Add(new GeocacheTravelBug(gpxTravelBug));
+                travelBugs.Add(new GeocacheTravelBug(gpxTravelBug) { geocache = this });
             }
             // copy attributes
             foreach (GPXAttribute gpxAttribute in gpxGeocache.Attributes)
@@ -302,7 +302,7 @@ namespace UserObjectsBase
             travelBugs.Clear();
             foreach (GeocacheTravelBug travelBug in other.travelBugs)
             {
-                travelBugs.Add(new GeocacheTravelBug(travelBug));
+                travelBugs.Add(new GeocacheTravelBug(travelBug) { geocache = this });
             }
             attributes.Clear();
             foreach (GeocacheAttribute attribute in other.attributes)
