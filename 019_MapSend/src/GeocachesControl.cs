@@ -385,6 +385,8 @@ namespace MapSend
         ListViewItem.ListViewSubItem subItem;
 
         newItem.Tag = listItem;
+        // The key by which Common.ListItemsStates finds the row again after a rebuild.
+        newItem.Name = geoCache.ID.ToString();
         newItem.Group = GetGroup(listItem);
 
         newItem.SubItems[0].Tag = typeImage;

@@ -69,6 +69,9 @@ namespace MapSend.Geocaches
             }
 
             canClose = true;
+            // Mono asks FormClosing as soon as the button sets the dialog's result, before this
+            // handler runs; set again, the result closes the dialog now that the name is checked.
+            DialogResult = DialogResult.OK;
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)

@@ -30,7 +30,10 @@ namespace MapSend.Geocaches
 
             ImageList imList = new ImageList();
             imList.ImageSize = new Size(32, 32);
-            imList.Images.Add(new Bitmap(Application.StartupPath + "\\Media\\Library\\Travel_bugs.png"));
+            // Beside the program (this assembly, also when a test runner hosts it), with the system's
+            // separator: GDI+ under Mono opens no backslash path.
+            imList.Images.Add(new Bitmap((System.IO.Path.GetDirectoryName(typeof(TrackableDetails).Assembly.Location) +
+                "\\Media\\Library\\Travel_bugs.png").Replace('\\', System.IO.Path.DirectorySeparatorChar)));
             listTravelBugs.SmallImageList = imList;
 
             this.geoCache = geoCache;
