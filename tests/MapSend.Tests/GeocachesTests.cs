@@ -252,7 +252,8 @@ namespace MapSend.Tests
                 {
                     ListView logs = Get<ListView>(editor, "logsList");
                     Click(editor, "buttonItemAdd_Click");
-                    logs.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "Alice").Selected = true;
+                    foreach (ListViewItem item in logs.Items)
+                        item.Selected = item.SubItems[1].Text == "Alice";
                     Click(editor, "buttonItemEdit_Click");
                     foreach (ListViewItem item in logs.Items)
                         item.Selected = item.SubItems[1].Text == "Bob";
@@ -275,6 +276,7 @@ namespace MapSend.Tests
                     Get<TextBox>(dialog, "textBoxLogText").Text = "In the old oak";
                     Click(dialog, "buttonSave_Click");
                 });
+                SelectCache(list, id + "1");
                 Call(list, "EditLogs_LinkClicked", null, null);
 
                 Assert.Equal(2, script.Messages.Count);
@@ -409,8 +411,8 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// A waypoint whose whole name is only the end of a cache's code ("1", "71", ...) is not
-        /// one of its child waypoints, however many there are beside the real ones.
+        /// A waypoint whose whole name is only the end of a cache's code ("2", "A2", ...) is not one
+        /// of its child waypoints: cache 2 has none, while cache 1 keeps its own two.
         /// </summary>
         [Fact]
         public void ShortWaypointNamesAreNoChildWaypoints()
@@ -419,7 +421,7 @@ namespace MapSend.Tests
             Run(script, (frame, list, id) =>
             {
                 UserObjectsManager data = frame.MapsendContext.UserObjectsManager;
-                string code = id + "1";
+                string code = id + "2";
                 List<Waypoint> shortOnes = new List<Waypoint>();
                 for (int i = 1; i < code.Length; i++)
                 {
@@ -434,8 +436,9 @@ namespace MapSend.Tests
                 {
                     ChildWaypointsMan man = frame.MapsendContext.ChildWaypointsManager;
                     man.FindChildWaypoints();
-                    List<string> children = man.GetChildWaypoints("GC" + code).Select(w => data.GetWaypoint(w).Name).OrderBy(n => n).ToList();
-                    Assert.Equal(new[] { "PK" + code, "S1" + code }, children);
+                    Assert.Empty(man.GetChildWaypoints("GC" + code));
+                    Assert.Equal(new[] { "PK" + id + "1", "S1" + id + "1" },
+                        man.GetChildWaypoints("GC" + id + "1").Select(w => data.GetWaypoint(w).Name).OrderBy(n => n));
                 }
                 finally
                 {

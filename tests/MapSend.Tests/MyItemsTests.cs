@@ -605,27 +605,34 @@ namespace MapSend.Tests
 
         public void Answer(Form form)
         {
-            if (!form.Modal || busy.Contains(form) || allowed.Contains(form.GetType()))
+            // A form of another thread (the splash screen, which closes itself) is left alone.
+            if (!form.Modal || busy.Contains(form) || allowed.Contains(form.GetType()) || form.InvokeRequired)
                 return;
             if (steps.Count > 0 && steps.Peek().Key(form))
             {
                 Action<Form> act = steps.Dequeue().Value;
                 busy.Add(form);
-                try
+                // The step runs from the dialog's own message loop, not inside this timer's tick:
+                // Mono fires no tick of a timer while one is running, so the dialogs that the step
+                // opens would never be answered.
+                form.BeginInvoke((Action)delegate
                 {
-                    act(form);
-                }
-                catch (Exception e)
-                {
-                    if (failure == null)
-                        failure = e;
-                    if (!form.IsDisposed)
-                        form.Close();
-                }
-                finally
-                {
-                    busy.Remove(form);
-                }
+                    try
+                    {
+                        act(form);
+                    }
+                    catch (Exception e)
+                    {
+                        if (failure == null)
+                            failure = e;
+                        if (!form.IsDisposed)
+                            form.Close();
+                    }
+                    finally
+                    {
+                        busy.Remove(form);
+                    }
+                });
                 return;
             }
             // Another dialog is waited for: this one gets five seconds before it is closed.
