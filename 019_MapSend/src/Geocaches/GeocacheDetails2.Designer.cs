@@ -204,7 +204,6 @@ namespace MapSend.Geocaches
             this.linkLabelHint.Name = "linkLabelHint";
             this.linkLabelHint.TabIndex = 9;
             this.linkLabelHint.TabStop = true;
-            this.linkLabelHint.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.linkLabelHint.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelHint_LinkClicked);
             // 
             // panelAttributes
