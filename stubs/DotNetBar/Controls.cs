@@ -28,6 +28,21 @@ namespace DevComponents.DotNetBar
 			if (disposing)
 				base.Dispose(disposing);
 		}
+
+		/// <summary>
+		/// The message boxes the dialog owned are let go of while it still stands: Mono keeps a
+		/// closed message box among its owner's forms, and releasing it later, from the finalizer
+		/// thread, lays out the closed dialog there and ends the program.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			foreach (Form owned in OwnedForms)
+			{
+				if (!owned.Visible)
+					owned.Owner = null;
+			}
+			base.OnFormClosed(e);
+		}
 	}
 
 	/// <summary>Text with light markup: tags are dropped, an &lt;a href&gt; link can be clicked.</summary>
