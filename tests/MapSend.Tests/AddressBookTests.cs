@@ -15,16 +15,6 @@ namespace MapSend.Tests
     /// </summary>
     public class AddressBookTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static void Call(object owner, string handler)
-        {
-            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
-        }
-
         /// <summary>
         /// Presses the dialog's Create button. Returns the caption of the message box that it
         /// raised (closed at once), or null when it raised none.
@@ -47,7 +37,7 @@ namespace MapSend.Tests
             timer.Start();
             try
             {
-                Call(form, "buttonCreate_Click");
+                DeviceTests.Call(form, "buttonCreate_Click");
             }
             finally
             {
@@ -64,8 +54,8 @@ namespace MapSend.Tests
             {
                 int contacts = context.UserObjectsManager.Contacts.Count;
                 ContactCreate form = new ContactCreate(context);
-                Field<TextBox>(form, "textBoxName").Text = "   ";
-                Field<TextBox>(form, "textBoxCompany").Text = "";
+                DeviceTests.Field<TextBox>(form, "textBoxName").Text = "   ";
+                DeviceTests.Field<TextBox>(form, "textBoxCompany").Text = "";
 
                 Assert.Equal(Resources.StringError, PressCreate(form));
                 Assert.False(form.IsSavedSuccessfully);
@@ -86,8 +76,8 @@ namespace MapSend.Tests
             try
             {
                 ContactCreate create = new ContactCreate(context);
-                Field<TextBox>(create, "textBoxName").Text = name;
-                Field<TextBox>(create, "textBoxHomePhone").Text = "555 0100";
+                DeviceTests.Field<TextBox>(create, "textBoxName").Text = name;
+                DeviceTests.Field<TextBox>(create, "textBoxHomePhone").Text = "555 0100";
                 Assert.Null(PressCreate(create));
                 Assert.True(create.IsSavedSuccessfully);
                 Contact contact = context.UserObjectsManager.Contacts.Single(c => c.Name == name);
@@ -95,13 +85,13 @@ namespace MapSend.Tests
 
                 // A second contact of that name is refused.
                 ContactCreate again = new ContactCreate(context);
-                Field<TextBox>(again, "textBoxName").Text = name;
+                DeviceTests.Field<TextBox>(again, "textBoxName").Text = name;
                 Assert.Equal(Resources.StringError, PressCreate(again));
                 again.Dispose();
 
                 // Editing changes the one contact.
                 ContactCreate edit = new ContactCreate(context, contact, ContactCreate.CreateMode.Edit);
-                Field<TextBox>(edit, "textBoxCompany").Text = "Acme";
+                DeviceTests.Field<TextBox>(edit, "textBoxCompany").Text = "Acme";
                 Assert.Null(PressCreate(edit));
                 Assert.Equal("Acme", context.UserObjectsManager.Contacts.Single(c => c.Name == name).Company);
 
@@ -111,6 +101,65 @@ namespace MapSend.Tests
             {
                 context.Dispose();
             }
+        }
+        /// <summary>
+        /// In the address book pane: a folder is made and named, a contact is added into it through
+        /// the contact dialog, renamed, shown on the map, and deleted with the folder.
+        /// </summary>
+        [Fact]
+        public void AddressBookGroupsRenamesShowsAndDeletesAContact()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folderName = "Friends " + id;
+            string name = "AddressBookTests" + id;
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                MapSendContext context = frame.MapsendContext;
+                AddressBook book = DeviceTests.Field<AddressBook>(frame.MainWindowControl, "addressBook");
+                TreeView tree = DeviceTests.Field<TreeView>(book, "treeViewItems");
+                MethodInfo labelEdited = typeof(AddressBook).GetMethod("treeViewItems_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                DeviceTests.Call(book, "buttonMakeFolder_Click");
+                TreeNode folder = tree.SelectedNode;
+                labelEdited.Invoke(book, new object[] { tree, new NodeLabelEditEventArgs(folder, folderName) });
+                Assert.True(context.ContactCategoriesManager.IsCategoryUsed(folderName));
+
+                // Add, with the folder selected: the dialog (answered below) files the contact there.
+                DeviceTests.Call(book, "buttonAdd_Click");
+                Contact contact = context.UserObjectsManager.Contacts.Single(c => c.Name == name);
+                Assert.Equal(folderName, contact.Category);
+                TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == folderName).Nodes[0];
+                Assert.Equal(name, node.Text);
+
+                labelEdited.Invoke(book, new object[] { tree, new NodeLabelEditEventArgs(node, name + " 2") });
+                Assert.Equal(name + " 2", contact.Name);
+
+                contact.HomeAddress.Latitude = 47.5;
+                contact.HomeAddress.Longitude = 8.25;
+                tree.SelectedNode = node;
+                DeviceTests.Call(book, "buttonView_Click");
+                MapEngine.MPoint3D centre = frame.MainWindowControl.MainView.GetCenterPoint();
+                Assert.Equal(8.25, centre.pos.x, 2);
+                Assert.Equal(-47.5, centre.pos.y, 2);
+
+                // Deleting the folder (confirmed) deletes the contact in it.
+                tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == folderName);
+                DeviceTests.Call(book, "buttonDelete_Click");
+                Assert.DoesNotContain(contact, context.UserObjectsManager.Contacts);
+                Assert.False(context.ContactCategoriesManager.IsCategoryUsed(folderName));
+            },
+            form =>
+            {
+                ContactCreate create = form as ContactCreate;
+                if (create != null)
+                {
+                    DeviceTests.Field<TextBox>(create, "textBoxName").Text = name;
+                    PressCreate(create);
+                    return;
+                }
+                // The delete question is answered Yes.
+                DeviceTests.Press(form, "Yes");
+            });
         }
     }
 }

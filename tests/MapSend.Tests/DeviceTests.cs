@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Windows.Forms;
+using DevComponents.DotNetBar;
 using MapSend.Communication;
-using RAPIWrapper;
 using UserObjectsBase;
 using Xunit;
 
@@ -45,6 +48,144 @@ namespace MapSend.Tests
             return drive;
         }
 
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Runs an event handler of the owner, as a click on its control does.
+        /// </summary>
+        internal static void Call(object owner, string handler)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Opens the main window, runs job once it is up, then closes it. Dialogs that open
+        /// meanwhile go to answer, or else are closed (a question is so answered No), so that none
+        /// waits for a user.
+        /// </summary>
+        internal static void RunInMainWindow(Action<MainFrame2007> job, Action<Form> answer = null)
+        {
+            MainFrame2007 frame = new MainFrame2007();
+            frame.MapsendContext.MyProfile.WelcomeWindow = false;
+            frame.MapsendContext.MyProfile.RegionalCachesMode = false;
+            Exception failure = null;
+            System.Windows.Forms.Timer dialogs = new System.Windows.Forms.Timer() { Interval = 200 };
+            dialogs.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form != frame && form.Visible)
+                    {
+                        if (answer != null)
+                            answer(form);
+                        else
+                            form.Close();
+                    }
+                }
+            };
+            System.Windows.Forms.Timer start = new System.Windows.Forms.Timer() { Interval = 500 };
+            start.Tick += delegate
+            {
+                start.Stop();
+                try
+                {
+                    job(frame);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    frame.Close();
+                }
+            };
+            frame.Load += delegate { dialogs.Start(); start.Start(); };
+            Application.Run(frame);
+            dialogs.Stop();
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        /// <summary>
+        /// Presses the dialog's button of that text (a message box's Yes or No), or closes it.
+        /// </summary>
+        internal static void Press(Form dialog, string button)
+        {
+            Button found = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+            if (found != null)
+                found.PerformClick();
+            else
+                dialog.Close();
+        }
+
+        internal static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        private const string TouchUnitId = "Model name=Touch\r\nID=148\r\nSerial Number=15012345\r\nFirmware version=3.2\r\n";
+
+        [Fact]
+        public void TouchFolderIsFoundAtStartDroppedAndFoundAgain()
+        {
+            Drive("SYS/USBTRANS/UNIT_ID.DAT", TouchUnitId);
+
+            RunInMainWindow(frame =>
+            {
+                ButtonItem sync = Field<ButtonItem>(frame, "buttonItemGPSSync");
+                Assert.Equal(DeviceProtocol.DeviceModel.Touch, CurrentDevice.DeviceModel);
+                Assert.True(sync.Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsDisconnect_Click");
+                Assert.Null(CurrentDevice.Device);
+                Assert.False(sync.Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsReconnect_Click");
+                Assert.Equal(DeviceProtocol.DeviceModel.Touch, CurrentDevice.DeviceModel);
+                Assert.True(sync.Enabled);
+                CurrentDevice.DisconnectDevice();
+            });
+        }
+
+        [Fact]
+        public void TritonIsFoundThroughTheDeviceLinkDroppedAndFoundAgain()
+        {
+            string unit = Path.Combine(root, "unit");
+            Directory.CreateDirectory(Path.Combine(unit, "Windows"));
+            File.WriteAllText(Path.Combine(unit, "Windows", "UNIT.xml"), "<ValnotixGPS><ModelName>Triton 500</ModelName><ID>138</ID></ValnotixGPS>");
+            Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
+            // The device-link poll is one thread per process, which a closing main window ends.
+            typeof(CurrentDevice).GetField("checkJCPThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CurrentDevice).GetField("cancelCheckJCPThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+
+            RunInMainWindow(frame =>
+            {
+                // The poll finds the unit on its own thread; the window hears of it a moment later.
+                ButtonItem disconnect = Field<ButtonItem>(frame, "buttonItemMyGPSToolsDisconnect");
+                WaitFor(() => disconnect.Enabled);
+                Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
+
+                Call(frame, "buttonItemMyGPSToolsDisconnect_Click");
+                Assert.Null(CurrentDevice.Device);
+                Assert.False(disconnect.Enabled);
+                Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsReconnect").Enabled);
+
+                Call(frame, "buttonItemMyGPSToolsReconnect_Click");
+                WaitFor(() => disconnect.Enabled);
+                Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
+                CurrentDevice.DisconnectDevice();
+            });
+        }
+
         [Fact]
         public void ExploristIsFoundByItsUnitIdFile()
         {
@@ -70,7 +211,7 @@ namespace MapSend.Tests
         [Fact]
         public void TouchIsFoundAndNamesItsFolders()
         {
-            string drive = Drive("SYS/USBTRANS/UNIT_ID.DAT", "Model name=Touch\r\nID=148\r\nSerial Number=15012345\r\nFirmware version=3.2\r\n");
+            string drive = Drive("SYS/USBTRANS/UNIT_ID.DAT", TouchUnitId);
 
             TouchDevice device = TouchDevice.Create();
 
@@ -91,23 +232,6 @@ namespace MapSend.Tests
             Assert.Equal(DeviceProtocol.DeviceModel.MiniULC, device.Model);
             Assert.Equal("Mini 12", device.GUID.SelectSingleNode("/ValnotixGPS/ModelName").InnerText);
             Assert.Equal("3", device.GUID.SelectSingleNode("/ValnotixGPS/FirmwarePackage/Version/Major").InnerText);
-        }
-
-        [Fact]
-        public void TritonIsFoundThroughTheDeviceLink()
-        {
-            string unit = Path.Combine(root, "unit");
-            Directory.CreateDirectory(Path.Combine(unit, "Windows"));
-            File.WriteAllText(Path.Combine(unit, "Windows", "UNIT.xml"), "<ValnotixGPS><ModelName>Triton 500</ModelName><ID>138</ID></ValnotixGPS>");
-            Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
-
-            tnCRemoteAPIWrapper link = new tnCRemoteAPIWrapper();
-            Assert.Equal(0, link.RapiInitEx());
-            TritonDevice device = new TritonDevice(link);
-
-            Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, device.Model);
-            Assert.Equal(DeviceProtocol.DeviceType.RAPI, device.Type);
-            device.Dispose();
         }
 
         [Fact]
@@ -266,6 +390,28 @@ namespace MapSend.Tests
             Assert.Equal(-48.2, fixes[1].latitude, 6);
             // After the last point it starts again.
             Assert.Equal(-48.1, fixes[2].latitude, 6);
+        }
+
+        [Fact]
+        public void LiveGpsFromTheSerialStandInMovesTheMap()
+        {
+            string sentences = "";
+            for (int second = 10; second < 20; second++)
+                sentences += "$GPGGA,1000" + second + ",4807.000,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47\r\n";
+            SerialGps(sentences);
+
+            RunInMainWindow(frame =>
+            {
+                MainMapView map = frame.MainWindowControl.MainView;
+                Call(frame, "buttonItemGPSLoggingStart_Click");
+                WaitFor(() => Math.Abs(map.GetCenterPoint().pos.y + 48 + 7.0 / 60) < 1e-3);
+                // The map follows the position (its y is the negated latitude).
+                Assert.Equal(-(48 + 7.0 / 60), map.GetCenterPoint().pos.y, 3);
+                Call(frame, "buttonItemGPSLoggingStop_Click");
+            },
+            // Closing, the window offers to save the logged track: No.
+            dialog => Press(dialog, "No"));
+            ((Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Join(5000);
         }
     }
 }

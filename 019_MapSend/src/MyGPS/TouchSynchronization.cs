@@ -277,7 +277,7 @@ namespace MapSend.MyGPS
                                 xmlDoc.Load(fileName);
                                 // Import reads the file into remoteBase in memory only. Nothing is
                                 // written to the local database.
-                                remoteBase.Import(fileName, UserObjectsBase.ImportDirection.eImportToMemoryOnly, false, true, true, true, true);
+                                remoteBase.Import(fileName, UserObjectsBase.ImportDirection.FromGPXFile, false, true, true, true, true);
                             }
                             catch
                             {
@@ -461,12 +461,12 @@ namespace MapSend.MyGPS
                 //шаг - перекодировка и перепись контактов.
                 try
                 {
-                    UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.DoNothing;
+                    UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.Skip;
                     // Only a two-way sync overwrites equal objects; a one-way sync leaves existing
                     // duplicates untouched. The same rule is used for objects in
                     // CopyObjectsToTouch and CopyObjectsToVP.
                     if (direction == Direction.Both)
-                        oper = UserObjectsBase.OperationsForEqualObjects.Overwrite;
+                        oper = UserObjectsBase.OperationsForEqualObjects.Replace;
                     syncContactsMan.Synchronize(localObjectsToSync, remoteObjectsToSync, ref objectsQtyCopiedToVP, ref objectsWeightCopiedToVP, ref objectsQtyCopiedToTouch, ref objectsWeightCopiedToTouch, oper);
                 }
                 catch
@@ -539,7 +539,7 @@ namespace MapSend.MyGPS
                 // Every waypoint in remoteBase goes into one file. That includes those loaded from
                 // the unit and those just added from the PC, so the unit keeps its whole set after
                 // the old files are deleted.
-                remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                 foreach (UserObjectsBase.Waypoint wpt in remoteBase.Waypoints)
                 {
                     //очистка имени waypoint от координат
@@ -586,7 +586,7 @@ namespace MapSend.MyGPS
                 cachesFileName = DefineFileName(inDir, MapEngine.UserDataType.Geocache);
                 try
                 {
-                    remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                    remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                     foreach (UserObjectsBase.Geocache gc in remoteBase.Geocaches)
                     {
                         remoteBase.Export(gc);
@@ -646,7 +646,7 @@ namespace MapSend.MyGPS
                     string search = searchPat + i.ToString() + ".gpx";
                     // Each route or track is exported to its own file, one StartExport/EndExport
                     // pair per object.
-                    remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                    remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                     remoteBase.Export(route);
                     remoteBase.EndExport(search);
                     i++;
@@ -698,7 +698,7 @@ namespace MapSend.MyGPS
                     string search = searchPat + i.ToString() + ".gpx";
 
 
-                    remoteBase.StartExport(UserObjectsBase.ExportDirection.eExportToFile);
+                    remoteBase.StartExport(UserObjectsBase.ExportDirection.ToGPXFile);
                     remoteBase.Export(oneTrack);
                     remoteBase.EndExport(search);
                     i++;
@@ -835,9 +835,9 @@ namespace MapSend.MyGPS
                 //шаг 4 - Сохраняем все по gpx на планшет.
 
                 // Копируем все
-                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.DoNothing;
+                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.Skip;
                 if (direction == Direction.Both)
-                    oper = UserObjectsBase.OperationsForEqualObjects.Overwrite;
+                    oper = UserObjectsBase.OperationsForEqualObjects.Replace;
                 foreach (UserObjectsList.UserObjectInfo uoInfo in localObjectsToSync.Items)
                 {
                     // If the device goes away in the middle of a copy, the exception leads to
@@ -994,9 +994,9 @@ namespace MapSend.MyGPS
                 //шаг 2 - все объекты из списка копируем на ВП с обновлением полей связанных с мультимедиа манагером.
                 //шаг 3 - переприсваиваем медиа связи ForAll с новых id объектов.
 
-                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.DoNothing;
+                UserObjectsBase.OperationsForEqualObjects oper = UserObjectsBase.OperationsForEqualObjects.Skip;
                 if (direction == Direction.Both)
-                    oper = UserObjectsBase.OperationsForEqualObjects.Overwrite;
+                    oper = UserObjectsBase.OperationsForEqualObjects.Replace;
 
                 foreach (UserObjectsList.UserObjectInfo uoInfo in remoteObjectsToSync.Items)
                 {

@@ -6,7 +6,9 @@ using System.Runtime.CompilerServices;
 
 using MapSend.MyGPS.NewDBScheme;
 using MapSend.MyGPS;
-using MapSend.Communication.DeviceProtocol;
+using MapSend.Communication;
+using MapSend.Utils;
+using static MapSend.Communication.DeviceProtocol;
 using UserObjectsBase;
 using MapEngine;
 
@@ -205,12 +207,12 @@ namespace MapSend.MyGPS.NewDBScheme
                 // check if we need to load only specified files:
                 if (useFiles == null || useFiles.BinarySearch(f.ToLower()) >= 0)
                     remoteBase.Import(f,
-                                      ImportDirection.Idt_Import_Pc_To_Device,
+                                      ExportDirection == ExportDirection.ToTouch ? ImportDirection.FromTouch : ImportDirection.FromCompass,
                                       createContacts,
-                                      createGpx:           createExtensions,
-                                      isGpxHeader:         gpxHeader,
-                                      createTrackPoints:   createTrackPoints,
-                                      createRoutePoints:   createRoutePoints);
+                                      loadGeocaches:       gpxHeader,
+                                      loadWaypoints:       gpxHeader,
+                                      loadTracks:          createTrackPoints,
+                                      loadRoutes:          createRoutePoints);
             }
         }
 
