@@ -111,6 +111,7 @@ namespace MapSend.Tests
                 {
                     // A route left unsaved by a failure would hold the closing window with its question.
                     panel.Clear();
+                    frame.MainWindowControl.PlannerManager.ClosePlanner();
                 }
             });
         }

@@ -81,6 +81,8 @@ namespace MapSend.Planner {
 
         public override void TurnedOff()
         {
+            // The poll ends with the tool (it went on after the map window was gone).
+            checkMouseInWindowTimer.Stop();
             plannerPanel.StopBuildingRoute();
         }
         #endregion
