@@ -9,7 +9,7 @@ if ! dotnet build Solution.sln -nologo -v q -clp:ErrorsOnly; then
 fi
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-assemblies=$(ls tests/*/bin/Debug/net48/*.Tests.dll 2>/dev/null)
+assemblies=$(dotnet sln Solution.sln list | tr '\\' '/' | grep '^tests/.*\.csproj$' | sed -E 's#^(tests/[^/]+)/([^/]+)\.csproj$#\1/bin/Debug/net48/\2.dll#')
 if [ -z "$assemblies" ]; then
     echo "0 passed, 0 failed"
     exit 0
