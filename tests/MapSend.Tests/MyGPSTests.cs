@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.CommonControls;
@@ -44,15 +45,7 @@ namespace MapSend.Tests
         /// </summary>
         private static void RunWithUnit(string unit, Action<MainFrame2007> job, Action<Form> answer)
         {
-            Type currentDevice = typeof(MainFrame2007).Assembly.GetType("MapSend.Communication.CurrentDevice");
-            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-            IDisposable device = currentDevice.GetField("currentProtocol", statics).GetValue(null) as IDisposable;
-            if (device != null)
-                device.Dispose();
-            currentDevice.GetField("currentProtocol", statics).SetValue(null, null);
-            currentDevice.GetField("checkJCPThread", statics).SetValue(null, null);
-            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, false);
-
+            ForgetDevice();
             Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
             MainFrame2007 frame = new MainFrame2007();
             frame.MapsendContext.MyProfile.WelcomeWindow = false;
@@ -65,32 +58,55 @@ namespace MapSend.Tests
                     if (form != frame && form.Visible && !(form is WaitDialog))
                         answer(form);
             };
-            DateTime deadline = DateTime.Now.AddSeconds(30);
-            Timer start = new Timer() { Interval = 200 };
-            start.Tick += delegate
-            {
-                if (frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds == null && DateTime.Now < deadline)
-                    return;
-                start.Stop();
-                try
-                {
-                    Assert.NotNull(frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds);
-                    job(frame);
-                }
-                finally
-                {
-                    frame.Close();
-                }
-            };
-            frame.Load += delegate { dialogs.Start(); start.Start(); };
+            // The window runs on DoEvents here: under Mono, Application.Run goes on after a
+            // window that has shown modal dialogs closes.
+            frame.Show();
+            dialogs.Start();
             try
             {
-                Application.Run(frame);
+                DateTime deadline = DateTime.Now.AddSeconds(30);
+                while (frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds == null && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.NotNull(frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds);
+                job(frame);
             }
             finally
             {
                 dialogs.Stop();
+                frame.Close();
+                ForgetDevice();
                 Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", null);
+            }
+        }
+
+        /// <summary>
+        /// Drops the connected unit, the device search and the windows told about the unit, as a
+        /// new start of the program finds them.
+        /// </summary>
+        private static void ForgetDevice()
+        {
+            Type currentDevice = typeof(MainFrame2007).Assembly.GetType("MapSend.Communication.CurrentDevice");
+            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            Thread search = currentDevice.GetField("checkJCPThread", statics).GetValue(null) as Thread;
+            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, true);
+            if (search != null)
+                search.Join(5000);
+            currentDevice.GetField("GPSConnectionChanged", statics).SetValue(null, null);
+            IDisposable device = currentDevice.GetField("currentProtocol", statics).GetValue(null) as IDisposable;
+            currentDevice.GetField("currentProtocol", statics).SetValue(null, null);
+            currentDevice.GetField("checkJCPThread", statics).SetValue(null, null);
+            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, false);
+            try
+            {
+                if (device != null)
+                    device.Dispose();
+            }
+            catch (IOException)
+            {
+                // a unit of an earlier test whose folder is gone
             }
         }
 
@@ -143,8 +159,9 @@ namespace MapSend.Tests
                 if (form is SyncForm)
                 {
                     Button ok = Find<Button>(form, "buttonOK");
+                    // Clicked once this tick has returned: the click opens the modal wait dialog.
                     if (ok.Enabled && accepted.Add(form))
-                        ok.PerformClick();
+                        form.BeginInvoke((Action)ok.PerformClick);
                 }
                 else
                 {
