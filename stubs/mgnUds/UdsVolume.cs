@@ -191,7 +191,7 @@ namespace mgnUds
             if (m_trans > 0)
                 m_buffer.Add(line);
             else
-                File.AppendAllText(m_path, line);
+                Write(() => File.AppendAllText(m_path, line));
         }
 
         /// <summary>Stores a row under oid (0: a new record) and returns its oid.</summary>
@@ -225,8 +225,23 @@ namespace mgnUds
         {
             if (m_trans > 0 && --m_trans > 0)
                 return;
-            File.AppendAllText(m_path, string.Concat(m_buffer));
+            Write(() => File.AppendAllText(m_path, string.Concat(m_buffer)));
             m_buffer.Clear();
+        }
+
+        /// <summary>
+        /// Writes to the volume's file; a full disk is the engine's status -65594 (no free space).
+        /// </summary>
+        private static void Write(Action write)
+        {
+            try
+            {
+                write();
+            }
+            catch (IOException e) when ((e.HResult & 0xFFFF) == 39 || (e.HResult & 0xFFFF) == 112) // ERROR_HANDLE_DISK_FULL, ERROR_DISK_FULL
+            {
+                throw new mgnUdsException(-65594);
+            }
         }
 
         /// <summary>Rewrites the file with the current records only.</summary>
@@ -235,17 +250,20 @@ namespace mgnUds
             m_buffer.Clear();
             m_trans = 0;
             string temp = m_path + ".tmp";
-            using (StreamWriter w = new StreamWriter(temp))
+            Write(() =>
             {
-                foreach (KeyValuePair<uint, UdsRow> r in Rows)
-                    w.Write(RowElement(r.Key, r.Value.Kind, r.Value.Fields).ToString(SaveOptions.DisableFormatting) + "\n");
-                foreach (string d in Deleted)
+                using (StreamWriter w = new StreamWriter(temp))
                 {
-                    string[] p = d.Split('\t');
-                    w.Write(new XElement("x", new XAttribute("k", p[0]), new XAttribute("v", p[1])).ToString(SaveOptions.DisableFormatting) + "\n");
+                    foreach (KeyValuePair<uint, UdsRow> r in Rows)
+                        w.Write(RowElement(r.Key, r.Value.Kind, r.Value.Fields).ToString(SaveOptions.DisableFormatting) + "\n");
+                    foreach (string d in Deleted)
+                    {
+                        string[] p = d.Split('\t');
+                        w.Write(new XElement("x", new XAttribute("k", p[0]), new XAttribute("v", p[1])).ToString(SaveOptions.DisableFormatting) + "\n");
+                    }
                 }
-            }
-            File.Copy(temp, m_path, true);
+                File.Copy(temp, m_path, true);
+            });
             File.Delete(temp);
         }
 
