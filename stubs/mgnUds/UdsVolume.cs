@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 
@@ -184,14 +185,15 @@ namespace mgnUds
                 Deleted.Add((string)e.Attribute("k") + "\t" + (string)e.Attribute("v"));
         }
 
+        /// <summary>A change outside a transaction that can't be written is not made.</summary>
         private void Change(XElement e)
         {
-            Apply(e);
             string line = e.ToString(SaveOptions.DisableFormatting) + "\n";
             if (m_trans > 0)
                 m_buffer.Add(line);
             else
-                Write(() => File.AppendAllText(m_path, line));
+                Append(line);
+            Apply(e);
         }
 
         /// <summary>Stores a row under oid (0: a new record) and returns its oid.</summary>
@@ -225,18 +227,40 @@ namespace mgnUds
         {
             if (m_trans > 0 && --m_trans > 0)
                 return;
-            Write(() => File.AppendAllText(m_path, string.Concat(m_buffer)));
+            Append(string.Concat(m_buffer));
             m_buffer.Clear();
         }
 
         /// <summary>
-        /// Writes to the volume's file; a full disk is the engine's status -65594 (no free space).
+        /// Adds to the volume's file. On a full disk the part written is taken back and the engine's
+        /// status -65594 (no free space) is thrown.
         /// </summary>
-        private static void Write(Action write)
+        private void Append(string text)
         {
+            long length = File.Exists(m_path) ? new FileInfo(m_path).Length : 0;
             try
             {
-                write();
+                Write(m_path, FileMode.Append, text);
+            }
+            catch (mgnUdsException)
+            {
+                using (FileStream file = new FileStream(m_path, FileMode.Open))
+                    file.SetLength(length);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Writes unbuffered, so that a write that fails leaves nothing to write when the file
+        /// closes; a full disk is the engine's status -65594 (no free space).
+        /// </summary>
+        private static void Write(string path, FileMode mode, string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            try
+            {
+                using (FileStream file = new FileStream(path, mode, FileAccess.Write, FileShare.Read, 1))
+                    file.Write(bytes, 0, bytes.Length);
             }
             catch (IOException e) when ((e.HResult & 0xFFFF) == 39 || (e.HResult & 0xFFFF) == 112) // ERROR_HANDLE_DISK_FULL, ERROR_DISK_FULL
             {
@@ -249,22 +273,27 @@ namespace mgnUds
         {
             m_buffer.Clear();
             m_trans = 0;
-            string temp = m_path + ".tmp";
-            Write(() =>
+            StringBuilder text = new StringBuilder();
+            foreach (KeyValuePair<uint, UdsRow> r in Rows)
+                text.Append(RowElement(r.Key, r.Value.Kind, r.Value.Fields).ToString(SaveOptions.DisableFormatting) + "\n");
+            foreach (string d in Deleted)
             {
-                using (StreamWriter w = new StreamWriter(temp))
-                {
-                    foreach (KeyValuePair<uint, UdsRow> r in Rows)
-                        w.Write(RowElement(r.Key, r.Value.Kind, r.Value.Fields).ToString(SaveOptions.DisableFormatting) + "\n");
-                    foreach (string d in Deleted)
-                    {
-                        string[] p = d.Split('\t');
-                        w.Write(new XElement("x", new XAttribute("k", p[0]), new XAttribute("v", p[1])).ToString(SaveOptions.DisableFormatting) + "\n");
-                    }
-                }
-                File.Copy(temp, m_path, true);
-            });
-            File.Delete(temp);
+                string[] p = d.Split('\t');
+                text.Append(new XElement("x", new XAttribute("k", p[0]), new XAttribute("v", p[1])).ToString(SaveOptions.DisableFormatting) + "\n");
+            }
+            // The new file is written beside the old one, which it then replaces.
+            string temp = m_path + ".tmp";
+            try
+            {
+                Write(temp, FileMode.Create, text.ToString());
+            }
+            catch (mgnUdsException)
+            {
+                File.Delete(temp);
+                throw;
+            }
+            File.Delete(m_path);
+            File.Move(temp, m_path);
         }
 
         /// <summary>A copy of the records to go back to (Restore) when a synchronisation fails.</summary>
