@@ -132,6 +132,9 @@ namespace MapSend.MyGPS.NewDBScheme
                 string rootFolder = this.RemoteMediaFolder;
                 List<Communication.DeviceProtocol.FileInfo> foundMedia =
                     Communication.CurrentDevice.Device.FindFiles(rootFolder, true);
+                // The devices give no list for a folder that isn't there (the unit has no media yet).
+                if (foundMedia == null)
+                    foundMedia = new List<Communication.DeviceProtocol.FileInfo>();
 
                 foreach (Communication.DeviceProtocol.FileInfo fi in foundMedia)
                 {
