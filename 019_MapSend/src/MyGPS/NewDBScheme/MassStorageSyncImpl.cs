@@ -147,7 +147,7 @@ namespace MapSend.MyGPS.NewDBScheme
                 userFiles = new List<string>(onlyFilesToLoad);
                 // sync should not differentiate between upper and lower case:
                 for (int i = 0; i < userFiles.Count; i++)
-                    userFiles[i] = userFiles[i].ToLower();
+                    userFiles[i] = FileKey(userFiles[i]);
                 // sort it to use later the faster binary search:
                 userFiles.Sort();
             }
@@ -175,6 +175,15 @@ namespace MapSend.MyGPS.NewDBScheme
                 // throw standard error message:
                 throw new SyncException(MapSend.Properties.Resources.stringUDSErrUnhandledEx);
             }
+        }
+
+        /// <summary>
+        /// A file name as the list of files to load is searched by: lower case, with one kind of
+        /// separator (a unit's folder can give its files with both).
+        /// </summary>
+        private static string FileKey(string path)
+        {
+            return path.Replace('/', '\\').ToLower();
         }
 
         private void LoadObjectsToRemoteBase(String folder, DeviceSupportedType dataType, List<String> useFiles)
@@ -205,7 +214,7 @@ namespace MapSend.MyGPS.NewDBScheme
             foreach (String f in filelist)
             {
                 // check if we need to load only specified files:
-                if (useFiles == null || useFiles.BinarySearch(f.ToLower()) >= 0)
+                if (useFiles == null || useFiles.BinarySearch(FileKey(f)) >= 0)
                     remoteBase.Import(f,
                                       ExportDirection == ExportDirection.ToTouch ? ImportDirection.FromTouch : ImportDirection.FromCompass,
                                       createContacts,
