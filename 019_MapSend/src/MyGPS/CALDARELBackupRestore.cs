@@ -99,9 +99,9 @@ namespace MapSend.MyGPS
 				strFilesCALDAREL = Directory.GetFiles(strNandFlash + ":\\USR\\CPOI", "*.caldarel", SearchOption.AllDirectories);
 				foreach(string strFileCALDAREL in strFilesCALDAREL)
 				{
-					// Substring(3) drops the "X:\" root, so "E:\USR\CPOI\a.caldarel" becomes
+					// Dropping the "X:\" root makes "E:\USR\CPOI\a.caldarel"
 					// "NAND\USR\CPOI\a.caldarel" inside the backup directory.
-					strDestFileName = dirBackupLocation + "\\" + "NAND" + "\\" + strFileCALDAREL.Substring(3);
+					strDestFileName = dirBackupLocation + "\\" + "NAND" + "\\" + strFileCALDAREL.Substring((strNandFlash + ":\\").Length);
 					try
 					{
 						if(!Directory.Exists(Path.GetDirectoryName(strDestFileName)))
@@ -125,7 +125,7 @@ namespace MapSend.MyGPS
 				strFilesCALDAREL_SD = Directory.GetFiles(strSDCardDrive + ":\\CPOI", "*.caldarel", SearchOption.AllDirectories);
 				foreach(string strFileCALDAREL in strFilesCALDAREL_SD)
 				{
-					strDestFileName = dirBackupLocation + "\\" + "SD" + "\\" + strFileCALDAREL.Substring(3);
+					strDestFileName = dirBackupLocation + "\\" + "SD" + "\\" + strFileCALDAREL.Substring((strSDCardDrive + ":\\").Length);
 					try
 					{
 						if(!Directory.Exists(Path.GetDirectoryName(strDestFileName)))
@@ -282,15 +282,18 @@ namespace MapSend.MyGPS
 				{
 					pathFrom = strFileCALDAREL;
 					pathTo = null;
+					// The names are compared with one kind of separator (a folder can list its
+					// files with both).
+					string backupFile = strFileCALDAREL.Replace('/', '\\');
 					// Compared case-insensitively; "...\NAND\USR\CPOI\a.caldarel" maps to
 					// "USR\CPOI\a.caldarel" on the NAND drive. Files under neither prefix are skipped.
-					if(strFileCALDAREL.ToLower().StartsWith(baseNandPath.ToLower()))
+					if(backupFile.ToLower().StartsWith(baseNandPath.Replace('/', '\\').ToLower()))
 					{
-						pathTo = strNandFlash + ":\\" + strFileCALDAREL.Substring(baseNandPath.Length);
+						pathTo = strNandFlash + ":\\" + backupFile.Substring(baseNandPath.Length);
 					}
-					else if(strFileCALDAREL.ToLower().StartsWith(baseSDCardPath.ToLower()))
+					else if(backupFile.ToLower().StartsWith(baseSDCardPath.Replace('/', '\\').ToLower()))
 					{
-						pathTo = strSDCardDrive + ":\\" + strFileCALDAREL.Substring(baseSDCardPath.Length);
+						pathTo = strSDCardDrive + ":\\" + backupFile.Substring(baseSDCardPath.Length);
 					}
 					else
 					{
