@@ -63,9 +63,10 @@ namespace MapSend.Tests
 
         /// <summary>
         /// Opens the main window, runs job once it is up, then closes it. Dialogs that open
-        /// meanwhile are closed (a question is so answered No), so that none waits for a user.
+        /// meanwhile go to answer, or else are closed (a question is so answered No), so that none
+        /// waits for a user.
         /// </summary>
-        internal static void RunInMainWindow(Action<MainFrame2007> job)
+        internal static void RunInMainWindow(Action<MainFrame2007> job, Action<Form> answer = null)
         {
             MainFrame2007 frame = new MainFrame2007();
             frame.MapsendContext.MyProfile.WelcomeWindow = false;
@@ -75,8 +76,15 @@ namespace MapSend.Tests
             dialogs.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
                     if (form != frame && form.Visible)
-                        form.Close();
+                    {
+                        if (answer != null)
+                            answer(form);
+                        else
+                            form.Close();
+                    }
+                }
             };
             System.Windows.Forms.Timer start = new System.Windows.Forms.Timer() { Interval = 500 };
             start.Tick += delegate
@@ -102,7 +110,19 @@ namespace MapSend.Tests
                 ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
-        private static void WaitFor(Func<bool> condition)
+        /// <summary>
+        /// Presses the dialog's button of that text (a message box's Yes or No), or closes it.
+        /// </summary>
+        internal static void Press(Form dialog, string button)
+        {
+            Button found = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+            if (found != null)
+                found.PerformClick();
+            else
+                dialog.Close();
+        }
+
+        internal static void WaitFor(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!condition() && DateTime.Now < end)
@@ -149,16 +169,18 @@ namespace MapSend.Tests
 
             RunInMainWindow(frame =>
             {
-                WaitFor(() => CurrentDevice.Device != null);
+                // The poll finds the unit on its own thread; the window hears of it a moment later.
+                ButtonItem disconnect = Field<ButtonItem>(frame, "buttonItemMyGPSToolsDisconnect");
+                WaitFor(() => disconnect.Enabled);
                 Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
-                Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsDisconnect").Enabled);
 
                 Call(frame, "buttonItemMyGPSToolsDisconnect_Click");
                 Assert.Null(CurrentDevice.Device);
+                Assert.False(disconnect.Enabled);
                 Assert.True(Field<ButtonItem>(frame, "buttonItemMyGPSToolsReconnect").Enabled);
 
                 Call(frame, "buttonItemMyGPSToolsReconnect_Click");
-                WaitFor(() => CurrentDevice.Device != null);
+                WaitFor(() => disconnect.Enabled);
                 Assert.Equal(DeviceProtocol.DeviceModel.Neptune_1, CurrentDevice.DeviceModel);
                 CurrentDevice.DisconnectDevice();
             });
@@ -368,6 +390,28 @@ namespace MapSend.Tests
             Assert.Equal(-48.2, fixes[1].latitude, 6);
             // After the last point it starts again.
             Assert.Equal(-48.1, fixes[2].latitude, 6);
+        }
+
+        [Fact]
+        public void LiveGpsFromTheSerialStandInMovesTheMap()
+        {
+            string sentences = "";
+            for (int second = 10; second < 20; second++)
+                sentences += "$GPGGA,1000" + second + ",4807.000,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47\r\n";
+            SerialGps(sentences);
+
+            RunInMainWindow(frame =>
+            {
+                MainMapView map = frame.MainWindowControl.MainView;
+                Call(frame, "buttonItemGPSLoggingStart_Click");
+                WaitFor(() => Math.Abs(map.GetCenterPoint().pos.y + 48 + 7.0 / 60) < 1e-3);
+                // The map follows the position (its y is the negated latitude).
+                Assert.Equal(-(48 + 7.0 / 60), map.GetCenterPoint().pos.y, 3);
+                Call(frame, "buttonItemGPSLoggingStop_Click");
+            },
+            // Closing, the window offers to save the logged track: No.
+            dialog => Press(dialog, "No"));
+            ((Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Join(5000);
         }
     }
 }

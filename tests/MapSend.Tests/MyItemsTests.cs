@@ -54,7 +54,7 @@ namespace MapSend.Tests
                 "<groundspeak:terrain>1.5</groundspeak:terrain></groundspeak:cache></wpt>";
         }
 
-        private static string NewTag()
+        internal static string NewTag()
         {
             return "MyItems" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
@@ -63,7 +63,7 @@ namespace MapSend.Tests
         /// Runs job in the main window with the data of tag imported, answering its dialogs by
         /// script; rethrows what failed on the way.
         /// </summary>
-        private static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
+        internal static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
         {
             string gpx = WriteData(tag);
             Exception failure = null;
@@ -153,7 +153,7 @@ namespace MapSend.Tests
             return list.Items.Cast<ListViewItem>().Where(i => i.Text.Contains(tag)).ToList();
         }
 
-        private static ListViewItem Row(ListView list, string text)
+        internal static ListViewItem Row(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().Single(i => i.Text == text);
         }
@@ -605,27 +605,34 @@ namespace MapSend.Tests
 
         public void Answer(Form form)
         {
-            if (!form.Modal || busy.Contains(form) || allowed.Contains(form.GetType()))
+            // A form of another thread (the splash screen, which closes itself) is left alone.
+            if (!form.Modal || busy.Contains(form) || allowed.Contains(form.GetType()) || form.InvokeRequired)
                 return;
             if (steps.Count > 0 && steps.Peek().Key(form))
             {
                 Action<Form> act = steps.Dequeue().Value;
                 busy.Add(form);
-                try
+                // The step runs from the dialog's own message loop, not inside this timer's tick:
+                // Mono fires no tick of a timer while one is running, so the dialogs that the step
+                // opens would never be answered.
+                form.BeginInvoke((Action)delegate
                 {
-                    act(form);
-                }
-                catch (Exception e)
-                {
-                    if (failure == null)
-                        failure = e;
-                    if (!form.IsDisposed)
-                        form.Close();
-                }
-                finally
-                {
-                    busy.Remove(form);
-                }
+                    try
+                    {
+                        act(form);
+                    }
+                    catch (Exception e)
+                    {
+                        if (failure == null)
+                            failure = e;
+                        if (!form.IsDisposed)
+                            form.Close();
+                    }
+                    finally
+                    {
+                        busy.Remove(form);
+                    }
+                });
                 return;
             }
             // Another dialog is waited for: this one gets five seconds before it is closed.
