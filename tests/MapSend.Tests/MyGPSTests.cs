@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
+using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.CommonControls;
@@ -44,15 +47,7 @@ namespace MapSend.Tests
         /// </summary>
         private static void RunWithUnit(string unit, Action<MainFrame2007> job, Action<Form> answer)
         {
-            Type currentDevice = typeof(MainFrame2007).Assembly.GetType("MapSend.Communication.CurrentDevice");
-            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-            IDisposable device = currentDevice.GetField("currentProtocol", statics).GetValue(null) as IDisposable;
-            if (device != null)
-                device.Dispose();
-            currentDevice.GetField("currentProtocol", statics).SetValue(null, null);
-            currentDevice.GetField("checkJCPThread", statics).SetValue(null, null);
-            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, false);
-
+            ForgetDevice();
             Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
             MainFrame2007 frame = new MainFrame2007();
             frame.MapsendContext.MyProfile.WelcomeWindow = false;
@@ -65,32 +60,55 @@ namespace MapSend.Tests
                     if (form != frame && form.Visible && !(form is WaitDialog))
                         answer(form);
             };
-            DateTime deadline = DateTime.Now.AddSeconds(30);
-            Timer start = new Timer() { Interval = 200 };
-            start.Tick += delegate
-            {
-                if (frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds == null && DateTime.Now < deadline)
-                    return;
-                start.Stop();
-                try
-                {
-                    Assert.NotNull(frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds);
-                    job(frame);
-                }
-                finally
-                {
-                    frame.Close();
-                }
-            };
-            frame.Load += delegate { dialogs.Start(); start.Start(); };
+            // The window runs on DoEvents here: under Mono, Application.Run goes on after a
+            // window that has shown modal dialogs closes.
+            frame.Show();
+            dialogs.Start();
             try
             {
-                Application.Run(frame);
+                DateTime deadline = DateTime.Now.AddSeconds(30);
+                while (frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds == null && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.NotNull(frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds);
+                job(frame);
             }
             finally
             {
                 dialogs.Stop();
+                frame.Close();
+                ForgetDevice();
                 Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", null);
+            }
+        }
+
+        /// <summary>
+        /// Drops the connected unit, the device search and the windows told about the unit, as a
+        /// new start of the program finds them.
+        /// </summary>
+        private static void ForgetDevice()
+        {
+            Type currentDevice = typeof(MainFrame2007).Assembly.GetType("MapSend.Communication.CurrentDevice");
+            BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+            Thread search = currentDevice.GetField("checkJCPThread", statics).GetValue(null) as Thread;
+            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, true);
+            if (search != null)
+                search.Join(5000);
+            currentDevice.GetField("GPSConnectionChanged", statics).SetValue(null, null);
+            IDisposable device = currentDevice.GetField("currentProtocol", statics).GetValue(null) as IDisposable;
+            currentDevice.GetField("currentProtocol", statics).SetValue(null, null);
+            currentDevice.GetField("checkJCPThread", statics).SetValue(null, null);
+            currentDevice.GetField("cancelCheckJCPThread", statics).SetValue(null, false);
+            try
+            {
+                if (device != null)
+                    device.Dispose();
+            }
+            catch (IOException)
+            {
+                // a unit of an earlier test whose folder is gone
             }
         }
 
@@ -143,14 +161,24 @@ namespace MapSend.Tests
                 if (form is SyncForm)
                 {
                     Button ok = Find<Button>(form, "buttonOK");
+                    // Clicked once this tick has returned: the click opens the modal wait dialog.
                     if (ok.Enabled && accepted.Add(form))
-                        ok.PerformClick();
+                        form.BeginInvoke((Action)ok.PerformClick);
                 }
                 else
                 {
                     form.Close();
                 }
             };
+        }
+
+        private static int RunTool(string tool, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(tool, arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
 
         private static bool UnitHasWaypoint(MainFrame2007 frame, string name)
@@ -190,6 +218,55 @@ namespace MapSend.Tests
             Assert.NotNull(back);
             Assert.Equal(47.5, back.Latitude, 6);
             Assert.Equal(8.25, back.Longitude, 6);
+            Directory.Delete(unit, true);
+        }
+
+        /// <summary>
+        /// To GPS onto a unit whose store has no room left (its folder is a small file system of
+        /// its own) ends with the store's "no free space", which the sync reports as such; the
+        /// waypoint is not on the unit.
+        /// </summary>
+        [Fact]
+        public void SyncToAFullUnitReportsNoFreeSpace()
+        {
+            string unit = MakeUnitFolder();
+            string store = Path.Combine(unit, "My Documents");
+            Assert.Equal(0, RunTool("mount", "-t tmpfs -o size=64k tmpfs \"" + store + "\""));
+            string name = "MyGPS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string error = null;
+            bool onUnit = true;
+            Action<Form> accept = AcceptSync();
+            try
+            {
+                RunWithUnit(unit, frame =>
+                {
+                    UserObjectsManager pc = frame.MapsendContext.UserObjectsManager;
+                    Waypoint waypoint = new Waypoint() { Name = name, Latitude = 47.5, Longitude = 8.25, Description = new string('x', 100000) };
+                    pc.AddUserObject(waypoint, OperationsForEqualObjects.Duplicate);
+                    try
+                    {
+                        Click(frame, "buttonItemTransfertoGPS");
+                        onUnit = UnitHasWaypoint(frame, name);
+                    }
+                    finally
+                    {
+                        pc.DeleteUserObject(waypoint);
+                    }
+                }, form =>
+                {
+                    SyncForm sync = Application.OpenForms.OfType<SyncForm>().FirstOrDefault();
+                    if (sync != null && !(form is SyncForm))
+                        error = ((Synchronization)typeof(SyncForm).GetField("syncMan", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sync)).ErrorMessage;
+                    accept(form);
+                });
+            }
+            finally
+            {
+                RunTool("umount", "\"" + store + "\"");
+            }
+
+            Assert.Equal(new ResourceManager("MapSend.Properties.Resources", typeof(MainFrame2007).Assembly).GetString("stringUDSSyncStatusNoFreeSpace"), error);
+            Assert.False(onUnit);
             Directory.Delete(unit, true);
         }
 
