@@ -97,6 +97,8 @@ namespace MapSend
         {
             if (disposing)
             {
+                // Its timers (a coasting scroll, a tool's poll) end with the view.
+                inputListener.TurnedOff();
                 inspectionTip.Hide();
                 contextMenu.Dispose();
                 mapView.Dispose();

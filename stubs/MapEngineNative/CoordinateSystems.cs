@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using ProjNet.CoordinateSystems;
 using ProjNet.CoordinateSystems.Transformations;
@@ -33,11 +34,23 @@ public struct CS_CoordinateSystem
 
 	/// <summary>Null when the text is no coordinate system. A compound system (COMPD_CS) stands
 	/// for its horizontal part under the compound's name; a closing ';' is ignored.</summary>
+	/// <summary>The definition each system was read from: ProjNet's own WKT of a projected system
+	/// doesn't read back (its UNIT comes before PROJECTION).</summary>
+	private static readonly ConditionalWeakTable<CoordinateSystem, string> definitions = new ConditionalWeakTable<CoordinateSystem, string>();
+
+	/// <summary>The system's definition as given, else ProjNet's WKT of it.</summary>
+	internal static string Definition(CoordinateSystem cs)
+	{
+		string definition;
+		return definitions.TryGetValue(cs, out definition) ? definition : cs.WKT;
+	}
+
 	internal static unsafe CS_CoordinateSystem* CreateFromWkt(string wkt)
 	{
 		try
 		{
 			wkt = wkt.Trim().TrimEnd(';');
+			string definition = wkt;
 			string name = null;
 			if (wkt.StartsWith("COMPD_CS["))
 			{
@@ -51,6 +64,8 @@ public struct CS_CoordinateSystem
 			CoordinateSystem cs = new CoordinateSystemFactory().CreateFromWkt(wkt) as CoordinateSystem;
 			if (cs != null && name != null)
 				cs.Name = name;
+			if (cs != null)
+				definitions.Add(cs, definition);
 			return cs == null ? null : Create(cs);
 		}
 		catch (Exception)
@@ -159,7 +174,7 @@ public struct COGCSCoordinateSystemFactory
 	{
 		List<string> wkts = new List<string>();
 		for (int i = 0; i < csInfo->count; i++)
-			wkts.Add(((CoordinateSystem)GCHandle.FromIntPtr(csInfo->GetCSInfoByIndex(i)->handle).Target).WKT);
+			wkts.Add(CS_CoordinateSystem.Definition((CoordinateSystem)GCHandle.FromIntPtr(csInfo->GetCSInfoByIndex(i)->handle).Target));
 		return wkts;
 	}
 
@@ -204,7 +219,7 @@ public struct COGCSCoordinateSystemFactory
 		if (cs == null)
 			return;
 		List<string> wkts = GetDefinitions();
-		wkts.Add(CS_CoordinateSystem.Get(cs).WKT);
+		wkts.Add(CS_CoordinateSystem.Definition(CS_CoordinateSystem.Get(cs)));
 		CS_CoordinateSystem.Release(cs);
 		FreeItems();
 		SetDefinitions(wkts);

@@ -27,7 +27,7 @@ namespace MapSend.Tests
             {
                 foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (open != form && open.Visible)
+                    if (open != form && open.Visible && !open.InvokeRequired)
                     {
                         shown = open.Text;
                         open.Close();

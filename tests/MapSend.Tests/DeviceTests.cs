@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.Communication;
+using MapSend.Tracks;
 using UserObjectsBase;
 using Xunit;
 
@@ -68,6 +69,8 @@ namespace MapSend.Tests
         /// </summary>
         internal static void RunInMainWindow(Action<MainFrame2007> job, Action<Form> answer = null)
         {
+            // The windows of earlier tests are told of no unit any more.
+            MyGPSTests.ForgetDevice();
             MainFrame2007 frame = new MainFrame2007();
             frame.MapsendContext.MyProfile.WelcomeWindow = false;
             frame.MapsendContext.MyProfile.RegionalCachesMode = false;
@@ -77,7 +80,7 @@ namespace MapSend.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (form != frame && form.Visible)
+                    if (form != frame && form.Visible && !form.InvokeRequired)
                     {
                         if (answer != null)
                             answer(form);
@@ -412,6 +415,9 @@ namespace MapSend.Tests
             // Closing, the window offers to save the logged track: No.
             dialog => Press(dialog, "No"));
             ((Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Join(5000);
+            // The track left unsaved goes with the program, as it ends here: the next window would
+            // offer it again on closing.
+            typeof(GPSLog).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 }

@@ -110,7 +110,7 @@ namespace MapSend.Tests
             guard.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (!(form is UpdateWizard)) { messages.Add(form.Text); form.Close(); }
+                    if (!(form is UpdateWizard) && !form.InvokeRequired) { messages.Add(form.Text); form.Close(); }
             };
             guard.Start();
             try
@@ -308,7 +308,7 @@ namespace MapSend.Tests
             dialogs.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form != frame && form.Visible)
+                    if (form != frame && form.Visible && !form.InvokeRequired)
                         answer(form);
             };
             DateTime found = DateTime.Now.AddSeconds(30);

@@ -64,7 +64,7 @@ namespace MapSend.Tests
             dialogs.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (form != frame && form.Visible)
+                    if (form != frame && form.Visible && !form.InvokeRequired)
                         answer(form);
             };
             Timer start = new Timer() { Interval = 500 };

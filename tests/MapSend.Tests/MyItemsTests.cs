@@ -148,9 +148,12 @@ namespace MapSend.Tests
             return list;
         }
 
+        /// <summary>
+        /// The rows showing tag in a column (the geocaches list has the type's icon first).
+        /// </summary>
         private static List<ListViewItem> Rows(ListView list, string tag)
         {
-            return list.Items.Cast<ListViewItem>().Where(i => i.Text.Contains(tag)).ToList();
+            return list.Items.Cast<ListViewItem>().Where(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text.Contains(tag))).ToList();
         }
 
         internal static ListViewItem Row(ListView list, string text)
@@ -160,9 +163,13 @@ namespace MapSend.Tests
 
         private static void Select(ListView list, string text)
         {
+            Select(list, Row(list, text));
+        }
+
+        private static void Select(ListView list, ListViewItem row)
+        {
             foreach (ListViewItem item in list.SelectedItems.Cast<ListViewItem>().ToList())
                 item.Selected = false;
-            ListViewItem row = Row(list, text);
             row.Selected = true;
             row.Focused = true;
         }
@@ -246,13 +253,15 @@ namespace MapSend.Tests
                 Assert.DoesNotContain(data.Waypoints, w => w.Name == tag + " New");
                 Assert.DoesNotContain(Rows(rows, tag), i => i.Text == tag + " New");
 
-                // The list prints onto a page.
+                // The list prints onto a page (with the main window's printer, as the print command gives it).
+                list.printControl = Get<PrintControl>(frame, "prntControl");
                 using (Bitmap page = new Bitmap(850, 1100))
                 using (Graphics g = Graphics.FromImage(page))
                 {
                     g.Clear(Color.White);
                     list.PrintPage(new PrintPageEventArgs(g, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new PageSettings()), "(c)");
-                    Assert.NotEqual(Color.White.ToArgb(), page.GetPixel(60, 60).ToArgb() & page.GetPixel(100, 80).ToArgb() & page.GetPixel(200, 100).ToArgb());
+                    // The table of the rows is drawn inside the margins.
+                    Assert.True(Enumerable.Range(0, 250 / 3).SelectMany(y => Enumerable.Range(0, 750 / 3).Select(x => page.GetPixel(50 + x * 3, 50 + y * 3).ToArgb())).Any(argb => argb != Color.White.ToArgb()));
                 }
 
                 // Return shows the selected waypoint on the map.
@@ -279,7 +288,7 @@ namespace MapSend.Tests
                 GeocachesControl caches = Open<GeocachesControl>(frame, "buttonItemMyItemsGeocaches_Click");
                 ListView cacheRows = Get<ListView>(caches, "geocachesList");
                 Assert.Equal(2, Rows(cacheRows, tag).Count);
-                Select(cacheRows, Rows(cacheRows, tag + "1").Single().Text);
+                Select(cacheRows, Rows(cacheRows, tag + "1").Single());
                 script.ExpectMessage(DialogResult.Yes);
                 Click(caches, "Delete_Click");
                 Assert.DoesNotContain(data.Geocaches, c => c.WaypointName == tag + "1");
@@ -343,7 +352,7 @@ namespace MapSend.Tests
                 Assert.Equal("Cache " + tag + "3", created.Name);
                 Assert.Single(data.Geocaches, c => c.WaypointName == tag + "2");
 
-                Select(rows, Rows(rows, tag + "1").Single().Text);
+                Select(rows, Rows(rows, tag + "1").Single());
                 string newId = null;
                 script.Expect<GeocacheDetails>(dialog =>
                 {
@@ -530,7 +539,9 @@ namespace MapSend.Tests
                     {
                         TreeView tree = Get<TreeView>(dialog, "treeView");
                         tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "UTM").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Zone 10N");
+                        Console.WriteLine("DBG1 enabled=" + Get<Control>(dialog, "Add").Enabled + " path=" + tree.SelectedNode.FullPath + " predef=" + string.Join("|", Enumerable.Range(0, CoordinateTransformFactory.PredefinedCTCollection.Count).Select(k => CoordinateTransformFactory.PredefinedCTCollection.op_Subscript(k).Name)));
                         Click(dialog, "AddClick");
+                        Console.WriteLine("DBG2 result=" + dialog.DialogResult + " user=" + CoordinateTransformFactory.UserCTCollection.Count);
                     });
                     script.Expect<CreateCoordinateSystem>(dialog =>
                     {

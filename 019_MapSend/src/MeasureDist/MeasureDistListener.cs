@@ -98,6 +98,8 @@ namespace MapSend.MeasureDist
 
         public override void TurnedOff()
         {
+            // The poll ends with the tool (it went on, and threw, after the map window was gone).
+            checkMouseInWindowTimer.Stop();
             // Stop before clearing so the measurement is ended before its nodes are discarded.
             measureTool.StopMeasure();
             measureTool.Clear();

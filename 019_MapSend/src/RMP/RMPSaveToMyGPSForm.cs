@@ -42,7 +42,8 @@ namespace MapSend.RMP
             // The copy runs off the UI thread. The 500 ms timer polls BytesCopied to update the
             // display.
             Thread thrd = new Thread(new ThreadStart(CopyingThreadHandler));
-            thrd.Start();
+            // Once the window is there: the end of the copy is reported through it (Invoke).
+            Load += delegate { thrd.Start(); };
         }
 
         private String GetTimeString(double time)
