@@ -1,6 +1,9 @@
 #!/usr/bin/env bash
 # Builds the solution and runs every test assembly under Mono (inside xvfb-run for the windows).
-# Last line: "N passed, N failed"; exit code non-zero on a build error or a failed test.
+# The main program's tests (MapSend.Tests) open its main window again and again, which one process
+# doesn't stand (static state of the program, Mono's message loop): each of their classes runs in
+# a process of its own, with a user folder (HOME) of its own and a time limit.
+# Last line: "N passed, N failed" (all runs summed); exit code non-zero on a build error or a failed test.
 set -u
 cd "$(dirname "$0")"
 if ! dotnet build Solution.sln -nologo -v q -clp:ErrorsOnly; then
@@ -15,22 +18,47 @@ if [ -z "$assemblies" ]; then
     exit 0
 fi
 export MONO_IOMAP=all
-log=$(mktemp)
-if [ -n "${DISPLAY:-}" ]; then
-    mono "$runner" $assemblies -nologo -parallel none -noshadow 2>&1 | tee "$log"
-else
-    xvfb-run -a mono "$runner" $assemblies -nologo -parallel none -noshadow 2>&1 | tee "$log"
-fi
-status=${PIPESTATUS[0]}
-total=$(grep -E "^\s*(GRAND TOTAL|Total):" "$log" | tail -n 1)
-[ -z "$total" ] && total=$(grep -E "Total: [0-9]+" "$log" | tail -n 1)
-read -r tests errors failed skipped <<<"$(echo "$total" | grep -oE "[0-9]+" | head -n 4 | tr '\n' ' ')"
-rm -f "$log"
-if [ -z "${tests:-}" ]; then
-    echo "0 passed, 1 failed (test runner did not finish)"
-    exit 1
-fi
-failed=$(( ${failed:-0} + ${errors:-0} ))
-passed=$(( tests - failed - ${skipped:-0} ))
+work=$(mktemp -d)
+trap 'rm -rf "$work"' EXIT
+passed=0
+failed=0
+status=0
+
+# Runs the runner with the arguments given; adds its totals to passed/failed.
+run() {
+    local log="$work/log" total tests errors fails skipped
+    if [ -n "${DISPLAY:-}" ]; then
+        timeout -k 10 "${TEST_TIMEOUT:-600}" mono "$runner" "$@" -nologo -parallel none -noshadow 2>&1 | tee "$log"
+    else
+        timeout -k 10 "${TEST_TIMEOUT:-600}" xvfb-run -a mono "$runner" "$@" -nologo -parallel none -noshadow 2>&1 | tee "$log"
+    fi
+    total=$(grep -E "^\s*(GRAND TOTAL|Total):" "$log" | tail -n 1)
+    [ -z "$total" ] && total=$(grep -E "Total: [0-9]+" "$log" | tail -n 1)
+    if [ -z "$total" ]; then
+        echo "(test runner did not finish: $*)"
+        failed=$((failed + 1))
+        status=1
+        return
+    fi
+    read -r tests errors fails skipped <<<"$(echo "$total" | grep -oE "[0-9]+" | head -n 4 | tr '\n' ' ')"
+    fails=$(( ${fails:-0} + ${errors:-0} ))
+    passed=$((passed + tests - fails - ${skipped:-0}))
+    failed=$((failed + fails))
+}
+
+others=""
+for assembly in $assemblies; do
+    if [ "$(basename "$assembly")" != MapSend.Tests.dll ]; then
+        others="$others $assembly"
+        continue
+    fi
+    classes=$(sed -n -E 's/^\s*public class ([A-Za-z0-9_]+Tests)\b.*/\1/p' tests/MapSend.Tests/*.cs | sort)
+    for class in $classes; do
+        mkdir -p "$work/$class"
+        HOME="$work/$class" TEST_TIMEOUT=300 run "$assembly" -class "MapSend.Tests.$class"
+    done
+done
+[ -n "$others" ] && run $others
+
 echo "$passed passed, $failed failed"
 [ "$status" -eq 0 ] && [ "$failed" -eq 0 ]

@@ -414,6 +414,11 @@ namespace MapSend.Tests
             },
             // Closing, the window offers to save the logged track: No.
             dialog => Press(dialog, "No"));
+            // The position reader and the window's handlers of its sentences go with the program,
+            // as it ends here.
+            NMEA.Stop();
+            foreach (FieldInfo handlers in typeof(NMEA).GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                handlers.SetValue(null, null);
             ((Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Join(5000);
             // The track left unsaved goes with the program, as it ends here: the next window would
             // offer it again on closing.

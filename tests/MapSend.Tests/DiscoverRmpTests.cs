@@ -99,7 +99,9 @@ namespace MapSend.Tests
                 "<ValnotixUpdate><ID>VantagePoint</ID><SoftwareType>SW</SoftwareType><ProductName>VantagePoint</ProductName>"
                 + "<FileVersionNumber>99.0</FileVersionNumber><FilePath>" + name + ".zip</FilePath></ValnotixUpdate>");
 
-            // Main windows of earlier tests stay subscribed to the static events: only this test listens.
+            // Main windows of earlier tests stay subscribed to the static events: only this test
+            // listens; and none is there to own the messages.
+            typeof(MainFrame2007).GetField("mainFrameInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             foreach (string e in new[] { "NewVersionAvailable", "NewVersionInfoReceived" })
                 typeof(AutoUpdate).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             AutoUpdate.NewVersionInfoEventArgs offered = null;
@@ -317,6 +319,9 @@ namespace MapSend.Tests
             {
                 if (CurrentDevice.Device == null && DateTime.Now < found)
                     return;
+                // The job runs from the window's own loop, once the dialogs the unit brought are answered.
+                if (Application.OpenForms.Cast<Form>().Any(f => f != frame && f.Visible && f.Modal && !f.InvokeRequired))
+                    return;
                 start.Stop();
                 try
                 {
@@ -332,7 +337,14 @@ namespace MapSend.Tests
             frame.Load += delegate { dialogs.Start(); start.Start(); };
             try
             {
-                Application.Run(frame);
+                // The window runs on DoEvents here: under Mono, Application.Run goes on after a
+                // window that has shown modal dialogs closes.
+                frame.Show();
+                while (!frame.IsDisposed)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
             }
             finally
             {

@@ -411,6 +411,8 @@ namespace MapSend.Communication
             
 
             terminateThread = false;
+            // What an earlier session left unread is not of this one.
+            currentString = "";
 
             // Device polling is switched off while the port is in use so it does not compete for
             // the port. The previous setting is restored on failure and in Stop.
