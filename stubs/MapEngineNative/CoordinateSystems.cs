@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using ProjNet.CoordinateSystems;
 using ProjNet.CoordinateSystems.Transformations;
@@ -13,6 +14,18 @@ using ProjNet.CoordinateSystems.Transformations;
 public struct CS_CoordinateSystem
 {
 	public IntPtr handle;
+
+	/// <summary>The definition each system was read from. ProjNet writes a projected system's WKT
+	/// with the unit before the projection, which its own reader refuses, so a definition is
+	/// handed on as it was given.</summary>
+	private static readonly ConditionalWeakTable<CoordinateSystem, string> s_Definitions = new ConditionalWeakTable<CoordinateSystem, string>();
+
+	/// <summary>The definition the system was read from, else ProjNet's WKT of it.</summary>
+	internal static string GetWkt(CoordinateSystem cs)
+	{
+		string wkt;
+		return s_Definitions.TryGetValue(cs, out wkt) ? wkt : cs.WKT;
+	}
 
 	internal static unsafe CS_CoordinateSystem* Create(CoordinateSystem cs)
 	{
@@ -38,6 +51,7 @@ public struct CS_CoordinateSystem
 		try
 		{
 			wkt = wkt.Trim().TrimEnd(';');
+			string definition = wkt;
 			string name = null;
 			if (wkt.StartsWith("COMPD_CS["))
 			{
@@ -51,6 +65,8 @@ public struct CS_CoordinateSystem
 			CoordinateSystem cs = new CoordinateSystemFactory().CreateFromWkt(wkt) as CoordinateSystem;
 			if (cs != null && name != null)
 				cs.Name = name;
+			if (cs != null)
+				s_Definitions.Add(cs, definition);
 			return cs == null ? null : Create(cs);
 		}
 		catch (Exception)
@@ -159,7 +175,7 @@ public struct COGCSCoordinateSystemFactory
 	{
 		List<string> wkts = new List<string>();
 		for (int i = 0; i < csInfo->count; i++)
-			wkts.Add(((CoordinateSystem)GCHandle.FromIntPtr(csInfo->GetCSInfoByIndex(i)->handle).Target).WKT);
+			wkts.Add(CS_CoordinateSystem.GetWkt((CoordinateSystem)GCHandle.FromIntPtr(csInfo->GetCSInfoByIndex(i)->handle).Target));
 		return wkts;
 	}
 
@@ -204,7 +220,7 @@ public struct COGCSCoordinateSystemFactory
 		if (cs == null)
 			return;
 		List<string> wkts = GetDefinitions();
-		wkts.Add(CS_CoordinateSystem.Get(cs).WKT);
+		wkts.Add(CS_CoordinateSystem.GetWkt(CS_CoordinateSystem.Get(cs)));
 		CS_CoordinateSystem.Release(cs);
 		FreeItems();
 		SetDefinitions(wkts);

@@ -196,7 +196,7 @@ namespace MapEngine
       get
       {
         ProjNet.CoordinateSystems.CoordinateSystem cs = CS_CoordinateSystem.Get(coordinateSystem);
-        return cs == null ? null : cs.WKT;
+        return cs == null ? null : CS_CoordinateSystem.GetWkt(cs);
       }
     }
 
