@@ -935,6 +935,7 @@ namespace MapSend
             // buttonItemMapViewOverviewMap
             // 
             this.buttonItemMapViewOverviewMap.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
+            this.buttonItemMapViewOverviewMap.Checked = true;
             this.buttonItemMapViewOverviewMap.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMapViewOverviewMap.Image")));
             this.buttonItemMapViewOverviewMap.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemMapViewOverviewMap.Name = "buttonItemMapViewOverviewMap";
