@@ -123,6 +123,12 @@ namespace RAPIWrapper
         {
             try
             {
+                // A name with a colon is a stream inside a file of the unit (map.mgi:cvg_map.msf, the
+                // map's description, lies beside the map here): it is opened, never made.
+                if (Path.GetFileName(LocalPath(fileName)).IndexOf(':') >= 0 && !File.Exists(LocalPath(fileName)))
+                {
+                    throw new FileNotFoundException(fileName);
+                }
                 FileStream stream = new FileStream(LocalPath(fileName), mode, access, share, 4096, options);
                 uint handle = nextHandle++;
                 files[handle] = stream;
@@ -363,7 +369,8 @@ namespace RAPIWrapper
                 List<FileSystemInfo> found = new List<FileSystemInfo>();
                 foreach (FileSystemInfo info in new DirectoryInfo(folder).GetFileSystemInfos())
                 {
-                    if (match.IsMatch(info.Name))
+                    // Streams inside a file (names with a colon) are no entries of the folder.
+                    if (match.IsMatch(info.Name) && info.Name.IndexOf(':') < 0)
                     {
                         found.Add(info);
                     }
