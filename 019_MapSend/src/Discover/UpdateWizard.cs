@@ -437,7 +437,7 @@ namespace MapSend.Discover
                         args = args + " \"" + updatetDir + "\"";
                         args = args + " \"" + System.Windows.Forms.Application.ExecutablePath + "\"";
 
-                        string executablePath = Application.StartupPath + "\\Update.exe";
+                        string executablePath = Path.Combine(Application.StartupPath, "Update.exe");
 
                         if (File.Exists(updatetDir + "\\VPUpdate.exe"))
                         {
@@ -531,7 +531,7 @@ namespace MapSend.Discover
 
                         try
                         {
-                            string mapUpdateAppPath = Application.StartupPath + "\\MapUpdate.exe";
+                            string mapUpdateAppPath = Path.Combine(Application.StartupPath, "MapUpdate.exe");
                             if (File.Exists(updatetDir+"\\MapUpdate.exe"))
                             {
                                 mapUpdateAppPath = updatetDir + "\\MapUpdate.exe";
