@@ -102,6 +102,9 @@ namespace MapSend.Tests
             // Main windows of earlier tests stay subscribed to the static events: only this test
             // listens; and none is there to own the messages.
             typeof(MainFrame2007).GetField("mainFrameInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            // The program's settings file, which points the update service here, is not read in the
+            // test runner's domain: the setting is given as the file gives it.
+            MapSend.Properties.Settings.Default["VantagePoint_AUService_AUService"] = "http://localhost:8090/Service.asmx";
             foreach (string e in new[] { "NewVersionAvailable", "NewVersionInfoReceived" })
                 typeof(AutoUpdate).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             AutoUpdate.NewVersionInfoEventArgs offered = null;
