@@ -18,6 +18,9 @@ if [ -z "$assemblies" ]; then
     exit 0
 fi
 export MONO_IOMAP=all
+# No X input method: Mono's X11 driver then filters no events through it (libX11's XFilterEvent
+# crashed when the splash screen's thread and the window's thread read events together).
+export MONO_WINFORMS_XIM_STYLE=disabled
 work=$(mktemp -d)
 trap 'rm -rf "$work"' EXIT
 passed=0
@@ -38,7 +41,7 @@ run() {
         echo "(test runner did not finish: $*)"
         failed=$((failed + 1))
         status=1
-        return
+        return 1
     fi
     read -r tests errors fails skipped <<<"$(echo "$total" | grep -oE "[0-9]+" | head -n 4 | tr '\n' ' ')"
     fails=$(( ${fails:-0} + ${errors:-0} ))
@@ -55,7 +58,7 @@ for assembly in $assemblies; do
     classes=$(sed -n -E 's/^\s*public class ([A-Za-z0-9_]+Tests)\b.*/\1/p' tests/MapSend.Tests/*.cs | sort)
     for class in $classes; do
         mkdir -p "$work/$class"
-        HOME="$work/$class" TEST_TIMEOUT=300 run "$assembly" -class "MapSend.Tests.$class"
+        HOME="$work/$class" TEST_TIMEOUT=180 run "$assembly" -class "MapSend.Tests.$class"
     done
 done
 [ -n "$others" ] && run $others

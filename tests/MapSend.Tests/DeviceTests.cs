@@ -103,11 +103,11 @@ namespace MapSend.Tests
                 }
                 finally
                 {
-                    frame.Close();
+                    LiveTests.Close(frame);
                 }
             };
             frame.Load += delegate { dialogs.Start(); start.Start(); };
-            Application.Run(frame);
+            LiveTests.ShowUntilClosed(frame);
             dialogs.Stop();
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();

@@ -64,6 +64,8 @@ namespace MapSend.Tests
         {
             string id = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
             string gpx = WriteData(id);
+            // The import's progress closes by itself once the file is read.
+            script.Allow<MapSend.MyGPS.UDSUploadFile>();
             Exception failure = null;
             try
             {

@@ -77,12 +77,43 @@ namespace MapSend.Tests
                 }
                 finally
                 {
-                    frame.Close();
+                    Close(frame);
                 }
             };
             frame.Load += delegate { dialogs.Start(); start.Start(); };
-            Application.Run(frame);
-            dialogs.Stop();
+            try
+            {
+                ShowUntilClosed(frame);
+            }
+            finally
+            {
+                dialogs.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Shows the window and runs its events until it is closed. Not Application.Run: under
+        /// Mono that goes on after a window that has shown modal dialogs closes.
+        /// </summary>
+        internal static void ShowUntilClosed(MainFrame2007 frame)
+        {
+            frame.Show();
+            while (!frame.IsDisposed)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Closes the window; one that Mono's modal loops left disabled, and so doesn't close,
+        /// goes as the end of the program would take it.
+        /// </summary>
+        internal static void Close(MainFrame2007 frame)
+        {
+            frame.Close();
+            if (!frame.IsDisposed)
+                frame.Dispose();
         }
 
         private static GSFilter RadiusFilter(MainFrame2007 frame, int maxDownloadCount)
@@ -112,6 +143,8 @@ namespace MapSend.Tests
                 GSFilter filter = null;
                 RunInMainWindow(frame =>
                 {
+                    // Signed in, as the filter dialog does before a web search.
+                    Assert.NotNull(frame.MapsendContext.GroundSpeakAPIWebService.AccessToken);
                     filter = RadiusFilter(frame, 25);
                     // The form runs the search when shown and closes itself when it ends.
                     new ProgressFilterForm(filter, frame.MapsendContext, true).ShowDialog(frame);
@@ -195,7 +228,8 @@ namespace MapSend.Tests
                     ((Button)dialog.Controls["buttonOK"]).PerformClick();
                     dialog.Close();
                     imported = frame.MapsendContext.UserObjectsManager.Geocaches.Where(gc => codes.Contains(gc.WaypointName)).ToList();
-                }, form => { if (!(form is PocketQueries)) form.Close(); });
+                    // The import's progress closes by itself once the file is read.
+                }, form => { if (!(form is PocketQueries) && !(form is MapSend.MyGPS.UDSUploadFile)) form.Close(); });
 
                 Assert.Equal(codes.OrderBy(c => c), imported.Select(gc => gc.WaypointName).OrderBy(c => c));
                 Assert.All(imported, gc => Assert.EndsWith("\\Around the lake", gc.Source));

@@ -37,10 +37,10 @@ namespace MapSend.Tests
                 {
                     failure = ExceptionDispatchInfo.Capture(e);
                 }
-                frame.Close();
+                LiveTests.Close(frame);
             };
             frame.Load += delegate { timer.Start(); };
-            Application.Run(frame);
+            LiveTests.ShowUntilClosed(frame);
             if (failure != null)
                 failure.Throw();
         }

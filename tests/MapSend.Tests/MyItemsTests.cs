@@ -66,6 +66,8 @@ namespace MapSend.Tests
         internal static void Run(string tag, DialogScript script, Action<MainFrame2007> job)
         {
             string gpx = WriteData(tag);
+            // The import's progress closes by itself once the file is read.
+            script.Allow<MapSend.MyGPS.UDSUploadFile>();
             Exception failure = null;
             try
             {

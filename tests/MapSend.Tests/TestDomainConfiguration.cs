@@ -27,6 +27,9 @@ namespace MapSend.Tests
         [ModuleInitializer]
         internal static void KeepApplicationConfiguration()
         {
+            // The tests' stand-in servers start and stop on the same ports: no connection is kept
+            // for a later request (it went into a connection whose server was gone, and hung).
+            System.Net.ServicePointManager.MaxServicePointIdleTime = 0;
             BindingFlags privateStatic = BindingFlags.NonPublic | BindingFlags.Static;
             object applicationConfiguration = typeof(ConfigurationManager).GetField("configSystem", privateStatic).GetValue(null);
             MethodInfo handOver = typeof(WebConfigurationManager).GetMethod("Init", privateStatic);

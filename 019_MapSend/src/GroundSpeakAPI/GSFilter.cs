@@ -569,7 +569,7 @@ namespace MapSend.GroundSpeakAPI
 				{
 					break;
 				}
-				UserObjectsBase.Geocache downloadedGeocache = GroundSpeakAPIWebService.CreateGeocacheByWebCache(geocache, false);
+				UserObjectsBase.Geocache downloadedGeocache = GroundSpeakAPIWebService.CreateGeocacheByWebCache(geocache, isLite);
 				if (null != downloadedGeocache)
 				{
 					downloadedGeocache.loadingFromFiltersOnly = true;
