@@ -88,7 +88,7 @@ namespace MapSend.Tests
         /// Drops the connected unit, the device search and the windows told about the unit, as a
         /// new start of the program finds them.
         /// </summary>
-        private static void ForgetDevice()
+        internal static void ForgetDevice()
         {
             Type currentDevice = typeof(MainFrame2007).Assembly.GetType("MapSend.Communication.CurrentDevice");
             BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
