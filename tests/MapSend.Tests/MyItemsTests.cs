@@ -541,9 +541,7 @@ namespace MapSend.Tests
                     {
                         TreeView tree = Get<TreeView>(dialog, "treeView");
                         tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "UTM").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Zone 10N");
-                        Console.WriteLine("DBG1 enabled=" + Get<Control>(dialog, "Add").Enabled + " path=" + tree.SelectedNode.FullPath + " predef=" + string.Join("|", Enumerable.Range(0, CoordinateTransformFactory.PredefinedCTCollection.Count).Select(k => CoordinateTransformFactory.PredefinedCTCollection.op_Subscript(k).Name)));
                         Click(dialog, "AddClick");
-                        Console.WriteLine("DBG2 result=" + dialog.DialogResult + " user=" + CoordinateTransformFactory.UserCTCollection.Count);
                     });
                     script.Expect<CreateCoordinateSystem>(dialog =>
                     {
