@@ -100,7 +100,8 @@ namespace MapSend.Tests
                 + "<FileVersionNumber>99.0</FileVersionNumber><FilePath>" + name + ".zip</FilePath></ValnotixUpdate>");
 
             // Main windows of earlier tests stay subscribed to the static events: only this test
-            // listens; and none is there to own the messages.
+            // listens; and none is there to own the messages, nor a unit for their panels' polls.
+            MyGPSTests.ForgetDevice();
             typeof(MainFrame2007).GetField("mainFrameInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             // The program's settings file, which points the update service here, is not read in the
             // test runner's domain: the setting is given as the file gives it.
