@@ -115,13 +115,16 @@ namespace MapSend
 
         /// <summary>
         /// The current input mode. The old listener is turned off before the new one is turned
-        /// on, and InputListenerChanged is raised after the change.
+        /// on, and InputListenerChanged is raised after the change. A listener that can't be used
+        /// now (CanUse: imagery without a subscribed unit) is refused and the current one stays.
         /// </summary>
         public UserInputListener InputListener
         {
             get { return inputListener; }
             set
             {
+                if (value != null && !value.CanUse())
+                    return;
                 if (inputListener != null)
                     inputListener.TurnedOff();
                 inputListener = value;
