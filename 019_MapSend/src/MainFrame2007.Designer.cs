@@ -75,6 +75,8 @@ namespace MapSend
             this.buttonItemMapToolsGeocache = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapToolsContact = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMapToolsRMP = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemMapToolsDGImagery = new DevComponents.DotNetBar.ButtonItem();
+            this.buttonItemMapToolsNGImagery = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMyItemsWaypoints = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMyItemsGeocaches = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItemMyItemsTracks = new DevComponents.DotNetBar.ButtonItem();
@@ -795,7 +797,22 @@ namespace MapSend
             this.buttonItemMapToolsRMP.Image = ((System.Drawing.Image)(resources.GetObject("buttonItemMapToolsRMP.Image")));
             this.buttonItemMapToolsRMP.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.buttonItemMapToolsRMP.Name = "buttonItemMapToolsRMP";
+            this.buttonItemMapToolsRMP.SubItems.AddRange(new DevComponents.DotNetBar.BaseItem[] {
+            this.buttonItemMapToolsDGImagery,
+            this.buttonItemMapToolsNGImagery});
             this.buttonItemMapToolsRMP.Text = "Imagery";
+            // 
+            // buttonItemMapToolsDGImagery
+            // 
+            this.buttonItemMapToolsDGImagery.Name = "buttonItemMapToolsDGImagery";
+            this.buttonItemMapToolsDGImagery.Text = "DigitalGlobe";
+            this.buttonItemMapToolsDGImagery.Click += new System.EventHandler(this.buttonItemDGImagery_Click);
+            // 
+            // buttonItemMapToolsNGImagery
+            // 
+            this.buttonItemMapToolsNGImagery.Name = "buttonItemMapToolsNGImagery";
+            this.buttonItemMapToolsNGImagery.Text = "National Geographic";
+            this.buttonItemMapToolsNGImagery.Click += new System.EventHandler(this.buttonItemNGImagery_Click);
             // 
             // buttonItemMyItemsWaypoints
             // 
@@ -1667,6 +1684,8 @@ namespace MapSend
         private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsGeocache;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsContact;
         private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsRMP;
+        private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsDGImagery;
+        private DevComponents.DotNetBar.ButtonItem buttonItemMapToolsNGImagery;
         private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsWaypoints;
         private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsGeocaches;
         private DevComponents.DotNetBar.ButtonItem buttonItemMyItemsTracks;

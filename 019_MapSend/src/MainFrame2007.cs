@@ -723,6 +723,8 @@ namespace MapSend
             buttonItemDGDownloadImagery.Checked = isRMP && rmpListener.ProviderUserData.ProviderName == "DigitalGlobeDataProvider";
             buttonItemNGImagery.Checked = isRMP && rmpListener.ProviderUserData.ProviderName == "NationalGeographicDataProvider";
             buttonItemNGDownloadImagery.Checked = isRMP && rmpListener.ProviderUserData.ProviderName == "NationalGeographicDataProvider";
+            buttonItemMapToolsDGImagery.Checked = buttonItemDGImagery.Checked;
+            buttonItemMapToolsNGImagery.Checked = buttonItemNGImagery.Checked;
             buttonSearch.Checked = isSearching;
         }
         public void SetCurrentDownloadsState(bool enable)
