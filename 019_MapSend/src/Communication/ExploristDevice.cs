@@ -248,12 +248,10 @@ namespace MapSend.Communication
 
         /// <summary>
         /// Returns null once the identity file is gone, for example after the device is unplugged.
-        /// The name is cased differently from UNIT_ID.DAT, which is the same file on a
-        /// case-insensitive Windows file system.
         /// </summary>
         public override string GetSpecialFolderPath(SpecialFolder folder)
         {
-            if (!System.IO.File.Exists(this.driveLetter + ":" + @"\USBTRANS\Unit_id.dat"))
+            if (!System.IO.File.Exists(this.driveLetter + ":" + @"\USBTRANS\UNIT_ID.DAT"))
                 return null;
             switch (folder)
             {
