@@ -13,6 +13,7 @@ case "$program" in
 esac
 [ -f "$exe" ] || dotnet build "$project" -nologo -v q -clp:ErrorsOnly || exit 1
 export MONO_IOMAP=all
+export LANG=${LANG:-en_US.UTF-8}
 if [ -n "${DISPLAY:-}" ]; then
     exec mono "$exe" "$@"
 else
