@@ -32,8 +32,6 @@ public struct CS_CoordinateSystem
 		return Create(ProjectedCoordinateSystem.WGS84_UTM(zone, north));
 	}
 
-	/// <summary>Null when the text is no coordinate system. A compound system (COMPD_CS) stands
-	/// for its horizontal part under the compound's name; a closing ';' is ignored.</summary>
 	/// <summary>The definition each system was read from: ProjNet's own WKT of a projected system
 	/// doesn't read back (its UNIT comes before PROJECTION).</summary>
 	private static readonly ConditionalWeakTable<CoordinateSystem, string> definitions = new ConditionalWeakTable<CoordinateSystem, string>();
@@ -45,6 +43,8 @@ public struct CS_CoordinateSystem
 		return definitions.TryGetValue(cs, out definition) ? definition : cs.WKT;
 	}
 
+	/// <summary>Null when the text is no coordinate system. A compound system (COMPD_CS) stands
+	/// for its horizontal part under the compound's name; a closing ';' is ignored.</summary>
 	internal static unsafe CS_CoordinateSystem* CreateFromWkt(string wkt)
 	{
 		try
