@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
@@ -170,6 +172,15 @@ namespace MapSend.Tests
             };
         }
 
+        private static int RunTool(string tool, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(tool, arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
+
         private static bool UnitHasWaypoint(MainFrame2007 frame, string name)
         {
             using (mgnCUdsWayPointList waypoints = frame.MapsendContext.UnitDataManager.RemoteUds.RemoteUds.WayPoint())
@@ -207,6 +218,61 @@ namespace MapSend.Tests
             Assert.NotNull(back);
             Assert.Equal(47.5, back.Latitude, 6);
             Assert.Equal(8.25, back.Longitude, 6);
+            Directory.Delete(unit, true);
+        }
+
+        /// <summary>
+        /// To GPS onto a unit whose store has no room left (its folder is a small file system of
+        /// its own) ends with the store's "no free space", which the sync reports as such; the
+        /// waypoint is not on the unit.
+        /// </summary>
+        [Fact]
+        public void SyncToAFullUnitReportsNoFreeSpace()
+        {
+            string unit = MakeUnitFolder();
+            string store = Path.Combine(unit, "My Documents");
+            // A machine that refuses the mount (no privilege for it) can't make the card full.
+            if (RunTool("mount", "-t tmpfs -o size=64k tmpfs \"" + store + "\"") != 0)
+            {
+                Console.WriteLine("SyncToAFullUnitReportsNoFreeSpace: no small file system could be mounted here; not run.");
+                Directory.Delete(unit, true);
+                return;
+            }
+            string name = "MyGPS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string error = null;
+            bool onUnit = true;
+            Action<Form> accept = AcceptSync();
+            try
+            {
+                RunWithUnit(unit, frame =>
+                {
+                    UserObjectsManager pc = frame.MapsendContext.UserObjectsManager;
+                    Waypoint waypoint = new Waypoint() { Name = name, Latitude = 47.5, Longitude = 8.25, Description = new string('x', 100000) };
+                    pc.AddUserObject(waypoint, OperationsForEqualObjects.Duplicate);
+                    try
+                    {
+                        Click(frame, "buttonItemTransfertoGPS");
+                        onUnit = UnitHasWaypoint(frame, name);
+                    }
+                    finally
+                    {
+                        pc.DeleteUserObject(waypoint);
+                    }
+                }, form =>
+                {
+                    SyncForm sync = Application.OpenForms.OfType<SyncForm>().FirstOrDefault();
+                    if (sync != null && !(form is SyncForm))
+                        error = ((Synchronization)typeof(SyncForm).GetField("syncMan", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sync)).ErrorMessage;
+                    accept(form);
+                });
+            }
+            finally
+            {
+                RunTool("umount", "\"" + store + "\"");
+            }
+
+            Assert.Equal(new ResourceManager("MapSend.Properties.Resources", typeof(MainFrame2007).Assembly).GetString("stringUDSSyncStatusNoFreeSpace"), error);
+            Assert.False(onUnit);
             Directory.Delete(unit, true);
         }
 
