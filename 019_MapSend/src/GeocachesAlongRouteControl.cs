@@ -727,9 +727,11 @@ namespace MapSend
             this.columnHeaderDist});
             resources.ApplyResources(this.listViewCaches, "listViewCaches");
             this.listViewCaches.FullRowSelect = true;
+            // The groups are made here, not read from the resources: a group deserialized without
+            // items has no item list under Mono, and adding it to the list view then fails.
             this.listViewCaches.Groups.AddRange(new System.Windows.Forms.ListViewGroup[] {
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("listViewCaches.Groups"))),
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("listViewCaches.Groups1")))});
+            new System.Windows.Forms.ListViewGroup("Found geocaches", System.Windows.Forms.HorizontalAlignment.Left) { Name = "listViewGroupFound" },
+            new System.Windows.Forms.ListViewGroup("Geocaches on the route", System.Windows.Forms.HorizontalAlignment.Left) { Name = "listViewGroupGeocaches" }});
             this.listViewCaches.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
             this.listViewCaches.HideSelection = false;
             this.listViewCaches.MultiSelect = false;
