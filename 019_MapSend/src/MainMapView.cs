@@ -591,6 +591,9 @@ namespace MapSend
         {
             if (inputListener != null)
                 inputListener.OnMapPositionChanged();
+            // In the live caches mode the geocaches follow the area shown.
+            if (mapsendContext.MyProfile.RegionalCachesMode)
+                mapsendContext.RegionalCachesManager.DownloadGeocachesByRegion(mapView.coordinateSystem.GetVisibleRect());
             SetMousePosition();
         }
 
