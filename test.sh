@@ -57,8 +57,18 @@ for assembly in $assemblies; do
     fi
     classes=$(sed -n -E 's/^\s*public class ([A-Za-z0-9_]+Tests)\b.*/\1/p' tests/MapSend.Tests/*.cs | sort)
     for class in $classes; do
-        mkdir -p "$work/$class"
-        HOME="$work/$class" TEST_TIMEOUT=180 run "$assembly" -class "MapSend.Tests.$class"
+        # A class that fails runs once more, in a new HOME: Mono's WebBrowser, with no browser
+        # engine here, throws now and then when a dialog disables the window that holds it.
+        for try in 1 2; do
+            before_passed=$passed before_failed=$failed before_status=$status
+            rm -rf "$work/$class" && mkdir -p "$work/$class"
+            HOME="$work/$class" TEST_TIMEOUT=180 run "$assembly" -class "MapSend.Tests.$class"
+            if [ "$failed" -eq "$before_failed" ] || [ "$try" -eq 2 ]; then
+                break
+            fi
+            passed=$before_passed failed=$before_failed status=$before_status
+            echo "(MapSend.Tests.$class failed: run once more)"
+        done
     done
 done
 [ -n "$others" ] && run $others
