@@ -123,13 +123,14 @@ namespace RAPIWrapper
         {
             try
             {
+                string path = LocalPath(fileName);
                 // A name with a colon is a stream inside a file of the unit (map.mgi:cvg_map.msf, the
                 // map's description, lies beside the map here): it is opened, never made.
-                if (Path.GetFileName(LocalPath(fileName)).IndexOf(':') >= 0 && !File.Exists(LocalPath(fileName)))
+                if (Path.GetFileName(path).IndexOf(':') >= 0 && !File.Exists(path))
                 {
                     throw new FileNotFoundException(fileName);
                 }
-                FileStream stream = new FileStream(LocalPath(fileName), mode, access, share, 4096, options);
+                FileStream stream = new FileStream(path, mode, access, share, 4096, options);
                 uint handle = nextHandle++;
                 files[handle] = stream;
                 lastError = 0;

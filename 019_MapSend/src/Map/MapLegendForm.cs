@@ -45,9 +45,9 @@ namespace MapSend.Map
             listViewObjects.StateImageList.ImageSize = iconsSize;
             // Beside the program (this assembly, also when a test runner hosts it), with the system's
             // separator: GDI+ under Mono opens no backslash path.
-            string media = System.IO.Path.GetDirectoryName(typeof(MapLegendForm).Assembly.Location) + "\\Media\\";
-            listViewObjects.StateImageList.Images.Add(new Bitmap((media + "Unchecked_box.png").Replace('\\', System.IO.Path.DirectorySeparatorChar)));
-            listViewObjects.StateImageList.Images.Add(new Bitmap((media + "Checked_box.png").Replace('\\', System.IO.Path.DirectorySeparatorChar)));
+            string media = (System.IO.Path.GetDirectoryName(typeof(MapLegendForm).Assembly.Location) + "\\Media\\").Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            listViewObjects.StateImageList.Images.Add(new Bitmap(media + "Unchecked_box.png"));
+            listViewObjects.StateImageList.Images.Add(new Bitmap(media + "Checked_box.png"));
 
             // create 5 sections : "Lines", "Areas", "Points", "POIs" and "Shields"
             System.Windows.Forms.ListViewGroup group = new ListViewGroup("Lines", "Lines");
