@@ -96,6 +96,9 @@ namespace MapSend
 
 				CheckMarginBounds();
 
+				// Mono keeps the controller that a preview or this dialog set on the shared
+				// document: printing starts again from a standard one.
+				printDoc.PrintController = new StandardPrintController();
 				PrintDialog dialog = new System.Windows.Forms.PrintDialog();
 				dialog.Document = printDoc;
 				if (dialog.ShowDialog() == DialogResult.OK)
@@ -128,6 +131,9 @@ namespace MapSend
 
 				CheckMarginBounds();
 
+				// Mono's preview renders into its own controller only when the document holds no
+				// status-dialog controller, as the Print dialog leaves there.
+				printDoc.PrintController = new StandardPrintController();
 				previewDialog.WindowState = FormWindowState.Maximized;
 				previewDialog.PrintPreviewControl.AutoZoom = true;
 				previewDialog.ShowDialog();

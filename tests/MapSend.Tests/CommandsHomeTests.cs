@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing.Printing;
 using System.Linq;
+using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.RMP;
 using Xunit;
@@ -50,6 +52,39 @@ namespace MapSend.Tests
                 form.Close();
             });
             Assert.Equal(1, prompts);
+        }
+
+        /// <summary>
+        /// File, Print then Print Preview twice then Print again: each print goes to the printer
+        /// and each preview shows the page, although Print and the previews share one document.
+        /// </summary>
+        [Fact]
+        public void PrintAndPrintPreviewTakeTurnsOnOneDocument()
+        {
+            List<bool> previewed = new List<bool>();
+            List<int> pages = new List<int>();
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                DeviceTests.Field<PrintControl>(frame, "prntControl").PrintDoc.PrintPage += (sender, e) =>
+                    previewed.Add(((PrintDocument)sender).PrintController.IsPreview);
+                DeviceTests.Call(frame, "buttonItemPrint_Click");
+                DeviceTests.Call(frame, "buttonItemPrintPreview_Click");
+                DeviceTests.Call(frame, "buttonItemPrintPreview_Click");
+                DeviceTests.Call(frame, "buttonItemPrint_Click");
+            }, form =>
+            {
+                PrintPreviewDialog preview = form as PrintPreviewDialog;
+                if (preview == null)
+                {
+                    DeviceTests.Press(form, "OK");
+                    return;
+                }
+                preview.PrintPreviewControl.Refresh();
+                pages.Add(DeviceTests.Field<PreviewPageInfo[]>(preview.PrintPreviewControl, "page_infos").Length);
+                preview.Close();
+            });
+            Assert.Equal(new[] { false, true, true, false }, previewed);
+            Assert.Equal(new[] { 1, 1 }, pages);
         }
     }
 }
