@@ -236,5 +236,46 @@ namespace MapSend.Tests
             }
             Directory.Delete(folder, true);
         }
+
+        /// <summary>
+        /// Live, Filters: OK with an empty name says so and leaves the dialog open with the settings
+        /// made in it.
+        /// </summary>
+        [Fact]
+        public void FilterWithoutANameKeepsTheDialogOpen()
+        {
+            List<string> messages = new List<string>();
+            bool clicked = false, answered = false;
+            decimal radius = 0;
+            RunInMainWindow(frame => DeviceTests.Call(frame, "buttonItemFilters_Click"), form =>
+            {
+                if (!(form is FilterForm))
+                {
+                    messages.Add(form.Text);
+                    form.Close();
+                }
+                else if (!clicked)
+                {
+                    clicked = true;
+                    DeviceTests.Field<TextBox>(form, "textBoxName").Text = "";
+                    DeviceTests.Field<NumericUpDown>(form, "numericRadius").Value = 25;
+                    // Clicked once this tick has returned: the click opens a modal message.
+                    form.BeginInvoke((Action)delegate
+                    {
+                        DeviceTests.Field<Button>(form, "buttonOK").PerformClick();
+                        answered = true;
+                    });
+                }
+                else if (answered)
+                {
+                    // A tick after OK and its message: the dialog is still there.
+                    radius = DeviceTests.Field<NumericUpDown>(form, "numericRadius").Value;
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(new[] { Properties.Resources.StringError }, messages);
+            Assert.Equal(25, radius);
+        }
     }
 }

@@ -226,7 +226,6 @@ namespace MapSend.GroundSpeakAPI
             // 
             this.buttonOK.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.buttonOK.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(252, 374);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 24);

@@ -131,6 +131,7 @@ namespace MapSend.GroundSpeakAPI
 
             gsFilter = new GSFilter(mapsendContext, name, filters, (int)numericMaxCount.Value);
             mapsendContext.GsFiltersManager.AddGSFilter(gsFilter);
+            DialogResult = DialogResult.OK;
         }
     }
 }
