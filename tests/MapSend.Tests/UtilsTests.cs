@@ -220,6 +220,33 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// A picture imported into the library (kept under the user's media folder) shows its
+        /// thumbnail and its own size.
+        /// </summary>
+        [Fact]
+        public void ImportedPictureHasItsThumbnailAndSize()
+        {
+            string source = NewPicture(Path.GetTempPath());
+            string local = null;
+            MapSendContext context = new MapSendContext(null);
+            try
+            {
+                context.MediaContainer.AddMultiMediaFile(source, null, out local);
+                MediaContainer.MediaItem item = context.MediaContainer.GetByFileName(local);
+
+                Assert.NotNull(item.GetBigPicture());
+                Assert.Equal(new System.Drawing.Size(4, 4), item.GetPictureSize());
+            }
+            finally
+            {
+                context.Dispose();
+                File.Delete(source);
+                if (local != null)
+                    File.Delete(local);
+            }
+        }
+
+        /// <summary>
         /// A media panel's holder attaches a file once and detaches it again.
         /// </summary>
         [Fact]

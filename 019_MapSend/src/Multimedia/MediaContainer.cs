@@ -62,7 +62,7 @@ namespace MapSend.Multimedia
                 {
                     try
                     {
-                        Bitmap bmp = new Bitmap(name);
+                        Bitmap bmp = new Bitmap(name.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
                         // The original size is recorded only once. Whichever thumbnail is built
                         // first fills it in, and GetPictureSize reads it.
@@ -96,7 +96,7 @@ namespace MapSend.Multimedia
                 {
                     try
                     {
-                        Bitmap bmp = new Bitmap(name);
+                        Bitmap bmp = new Bitmap(name.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
                         if ((imageSize.Width == 0) && (imageSize.Height == 0))
                         {
@@ -127,7 +127,7 @@ namespace MapSend.Multimedia
                                 // Image content
                                 textureSet = new DisplayObjectTextureSet();
 
-                                Bitmap originalImage = new Bitmap(name);
+                                Bitmap originalImage = new Bitmap(name.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                                 Size originalSize = originalImage.Size;
 
                                 // put correct original icon height
@@ -316,7 +316,7 @@ namespace MapSend.Multimedia
                                 }
                                 catch
                                 {
-                                    Bitmap bmp = new Bitmap(name);
+                                    Bitmap bmp = new Bitmap(name.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
                                     // read latitude hemisphere identifier and the latitude itself
                                     coordinates.y = ParseCoordinateFromExif(bmp.GetPropertyItem(2));
