@@ -36,7 +36,7 @@ namespace MapEngine.Tests
             Assert.Equal(MapType.Detailed, europe.map_type);
             Assert.Equal("EU", europe.Product);
             Assert.Equal("(c) Test", europe.copyright);
-            Assert.Equal(55.0, europe.map_bbox.y1);
+            Assert.Equal(-45.0, europe.map_bbox.y1);
 
             // A detailed map of another product switches the first one off.
             Assert.True(maps.ChangeMapState(alps, true));
@@ -50,7 +50,7 @@ namespace MapEngine.Tests
             Assert.True(loaded.FindByPath(alps.map_path).active);
             Assert.False(loaded.FindByPath(europe.map_path).active);
             Assert.Equal("AL", loaded.FindByPath(alps.map_path).Product);
-            Assert.Equal(45.0, loaded.FindByPath(alps.map_path).map_bbox.y0);
+            Assert.Equal(-55.0, loaded.FindByPath(alps.map_path).map_bbox.y0);
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
@@ -169,6 +170,39 @@ namespace MapSend.Tests
                     Assert.Equal(Color.White.ToArgb(), page.GetPixel(10, 10).ToArgb());
                 }
             });
+        }
+
+        /// <summary>
+        /// Browse maps: View of a map added from a file whose description gives its area (BBOX:
+        /// west, south, east, north) puts the camera over that area.
+        /// </summary>
+        [Fact]
+        public void BrowseMapsViewGoesToTheMapsArea()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "MapWorkspaceTests" + Guid.NewGuid().ToString("N") + ".imi");
+            File.WriteAllText(path, "product=Paris\r\nBBOX=2.25,48.82,2.40,48.90\r\n");
+            try
+            {
+                InMainWindow((frame, view) =>
+                {
+                    string err = null;
+                    MapInfo map = frame.MapsendContext.AddMap(path, true, true, ref err);
+                    frame.MapsendContext.RaiseMapsContainerChanged(null);
+                    LeftControlPanel.MapBrowserNew browser = frame.MainWindowControl.mapBrowser;
+                    TreeView tree = DeviceTests.Field<TreeView>(browser, "treeViewMaps");
+                    tree.SelectedNode = tree.Nodes.Find("Detailed," + path, true).Single();
+                    DeviceTests.Call(browser, "buttonView_Click");
+
+                    MPoint center = view.MapView.coordinateSystem.Center.pos;
+                    Assert.Equal(2.325, center.x, 6);
+                    Assert.Equal(-48.86, center.y, 6);
+                    frame.MapsendContext.DeleteMap(map, false);
+                });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
     }
 }

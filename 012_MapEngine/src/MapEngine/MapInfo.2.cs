@@ -43,7 +43,8 @@ namespace MapEngine
 
 		/// <summary>
 		/// The area a map covers, from the BBOX entry of its description ("west,south,east,north"
-		/// in degrees). Web services cover the world; a map without the entry gets an invalid box.
+		/// in degrees), in world units (x longitude, y negated latitude). Web services cover the
+		/// world; a map without the entry gets an invalid box.
 		/// </summary>
 		public static MWorldRect GetBBox(string map_path, MapType map_type)
 		{
@@ -61,7 +62,7 @@ namespace MapEngine
 					while (i < 4 && double.TryParse(parts[i].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]))
 						i++;
 					if (i == 4)
-						bbox = new MWorldRect(values[0], values[1], values[2], values[3]);
+						bbox = new MWorldRect(values[0], -values[3], values[2], -values[1]);
 				}
 			}
 			return bbox;
