@@ -171,7 +171,11 @@ namespace MapSend.Tests
         {
             string file = Path.Combine(folder, "UtilsTests" + Guid.NewGuid().ToString("N") + ".png");
             using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
+            {
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+                    graphics.Clear(System.Drawing.Color.Red);
                 bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
             return file;
         }
 
@@ -221,10 +225,11 @@ namespace MapSend.Tests
 
         /// <summary>
         /// A picture imported into the library (kept under the user's media folder) shows its
-        /// thumbnail and its own size.
+        /// thumbnail and its own size, and is listed once, also after a change of the user's data
+        /// has made the library look through its folders again.
         /// </summary>
         [Fact]
-        public void ImportedPictureHasItsThumbnailAndSize()
+        public void ImportedPictureIsListedOnceWithItsThumbnailAndSize()
         {
             string source = NewPicture(Path.GetTempPath());
             string local = null;
@@ -232,8 +237,10 @@ namespace MapSend.Tests
             try
             {
                 context.MediaContainer.AddMultiMediaFile(source, null, out local);
+                context.RaiseUserDataChanged(this, UserDataChangedEventArgs.FullUpdate);
                 MediaContainer.MediaItem item = context.MediaContainer.GetByFileName(local);
 
+                Assert.Single(context.MediaContainer.MediaItems, listed => listed.name.EndsWith(Path.GetFileName(source)));
                 Assert.NotNull(item.GetBigPicture());
                 Assert.Equal(new System.Drawing.Size(4, 4), item.GetPictureSize());
             }
@@ -244,6 +251,38 @@ namespace MapSend.Tests
                 if (local != null)
                     File.Delete(local);
             }
+        }
+
+        /// <summary>
+        /// A picture attached to a waypoint shows in the waypoint's media button (with its size)
+        /// and in the waypoint's map tooltip, not the placeholder of a picture that can't be read.
+        /// </summary>
+        [Fact]
+        public void AttachedPictureShowsInItsButtonAndMapTooltip()
+        {
+            string source = NewPicture(Path.GetTempPath());
+            string local = null;
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                MapSendContext context = frame.MapsendContext;
+                context.MediaContainer.AddMultiMediaFile(source, null, out local);
+                Waypoint waypoint = AddWaypoint(context.UserObjectsManager, "UtilsTests", 47, 8);
+                try
+                {
+                    new MultimediaHolder(context.UserObjectsManager, true, waypoint).AddMultimediaIfNotExist(local, "image/png");
+
+                    Assert.Equal(new System.Drawing.Size(4, 4), new PictureButton3(local, true, context.UserObjectsManager).SrcImageSize);
+                    DevComponents.DotNetBar.SuperTooltipInfo tip = ToolTipCreator.CreateUserObjTip(
+                        context.GetObjectHolder(new UserObjectDesc(waypoint)), context.CommonIconsListSmall, context.UserObjectsManager);
+                    Assert.Equal(System.Drawing.Color.Red.ToArgb(), ((System.Drawing.Bitmap)tip.FooterImage).GetPixel(31, 31).ToArgb());
+                }
+                finally
+                {
+                    context.MediaContainer.DeleteMediaFile(local);
+                    context.UserObjectsManager.DeleteUserObject(waypoint);
+                }
+            });
+            File.Delete(source);
         }
 
         /// <summary>

@@ -141,7 +141,7 @@ namespace MapSend.Multimedia
                 case MediaType.Image:
                     try
                     {
-                        Bitmap srcImage = new Bitmap(fileName);
+                        Bitmap srcImage = new Bitmap(fileName.Replace('\\', Path.DirectorySeparatorChar));
                         // The photo is drawn centred on a canvas of FixedSize with empty margins.
                         // Example: a 640x480 source on 100x100 gives a 100x75 rectangle at (0,12).
                         // A 50x40 source stays 50x40 because Min caps it at the source size.

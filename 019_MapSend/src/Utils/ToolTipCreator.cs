@@ -43,7 +43,7 @@ namespace MapSend.Utils {
                             try {
                                 // An image file that cannot be loaded still gets a generic image
                                 // icon, so it keeps its place among the thumbnails.
-                                images.Add(new Bitmap(m.path));
+                                images.Add(new Bitmap(m.path.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
                             }
                             catch {
                                 images.Add(new Bitmap(Resources.imageImage));
