@@ -339,10 +339,11 @@ namespace MapSend
         #endregion
         public void CloseForAutoUpdate()
         {
-            // The flag is set before Close so that the closing handlers can tell an update
-            // shutdown from a normal one.
+            // The flag lets the closing handlers tell an update shutdown from a normal one. The
+            // update wizard calls this while it is modal over the window, so the window closes once
+            // the wizard has (OnNewVersionInfoReceived): under Mono, Close inside the wizard's modal
+            // loop is ignored or leaves Application.Run waiting.
             isAutoUpdate = true;
-            Close();
         }
         private bool CloseRouteTools()
         {
@@ -772,6 +773,10 @@ namespace MapSend
             // exception is caught above.
             wizDownload.Dispose();
             isUpdatePerformed = false;
+            if (isAutoUpdate)
+            {
+                Close();
+            }
         }
         #endregion
 

@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -17,6 +18,7 @@ using MapEngine;
 using MapSend.Communication;
 using MapSend.Discover;
 using MapSend.RMP;
+using Microsoft.CSharp;
 using UpdateService;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
@@ -83,73 +85,100 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// The program's "update the program" check finds the newer version on the service and hands
-        /// it on; the update wizard offers it, downloads the package and unpacks it before it starts
-        /// the updater.
+        /// Discover > Updates > Program finds the newer version on the service and hands it on; the
+        /// update wizard, modal over the main window, offers it, downloads the package and unpacks
+        /// it, starts the updater and closes the main window, so that the updater starts the new
+        /// program alone.
         /// </summary>
         [Fact]
-        public void ProgramUpdateIsOfferedDownloadedAndUnpacked()
+        public void ProgramUpdateIsOfferedDownloadedAndUnpackedAndClosesTheProgram()
         {
             string name = "VP" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string packages = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), name)).FullName;
             using (ZipArchive zip = ZipFile.Open(Path.Combine(packages, name + ".zip"), ZipArchiveMode.Create))
-            using (StreamWriter writer = new StreamWriter(zip.CreateEntry("Update_Files/readme.txt").Open()))
-                writer.Write("new version");
+            {
+                using (StreamWriter writer = new StreamWriter(zip.CreateEntry("Update_Files/readme.txt").Open()))
+                    writer.Write("new version");
+                // The package's own updater, which the wizard starts in place of Update.exe: here a
+                // program that ends at once.
+                string updater = Path.Combine(packages, "VPUpdate.exe");
+                new CSharpCodeProvider().CompileAssemblyFromSource(
+                    new CompilerParameters() { GenerateExecutable = true, OutputAssembly = updater },
+                    "static class Updater { static void Main() { } }");
+                zip.CreateEntryFromFile(updater, "VPUpdate.exe");
+            }
             File.WriteAllText(Path.Combine(packages, name + ".xml"),
                 "<ValnotixUpdate><ID>VantagePoint</ID><SoftwareType>SW</SoftwareType><ProductName>VantagePoint</ProductName>"
                 + "<FileVersionNumber>99.0</FileVersionNumber><FilePath>" + name + ".zip</FilePath></ValnotixUpdate>");
 
-            // Main windows of earlier tests stay subscribed to the static events: only this test
-            // listens; and none is there to own the messages, nor a unit for their panels' polls.
-            MyGPSTests.ForgetDevice();
-            typeof(MainFrame2007).GetField("mainFrameInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             // The program's settings file, which points the update service here, is not read in the
             // test runner's domain: the setting is given as the file gives it.
             MapSend.Properties.Settings.Default["VantagePoint_AUService_AUService"] = "http://localhost:8090/Service.asmx";
+            // Main windows of earlier tests stay subscribed to the static events: only this test and
+            // its window listen.
             foreach (string e in new[] { "NewVersionAvailable", "NewVersionInfoReceived" })
                 typeof(AutoUpdate).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             AutoUpdate.NewVersionInfoEventArgs offered = null;
             AutoUpdate.NewVersionInfoReceived += (sender, e) => offered = e;
-            // A message box (no update, no service) would wait for a user: it is closed.
+            // The windows of earlier tests are told of no unit any more.
+            MyGPSTests.ForgetDevice();
+            MainFrame2007 frame = new MainFrame2007();
+            frame.MapsendContext.MyProfile.WelcomeWindow = false;
+            frame.MapsendContext.MyProfile.RegionalCachesMode = false;
+            // The wizard is answered Yes; a message box (no update, no service) would wait for a
+            // user: it is closed. Should the window outlive the update, its loop is ended after a
+            // minute.
             List<string> messages = new List<string>();
-            Timer guard = new Timer() { Interval = 300 };
-            guard.Tick += delegate
+            string offer = null;
+            bool stopped = false;
+            DateTime deadline = DateTime.Now.AddSeconds(60);
+            Timer dialogs = new Timer() { Interval = 200 };
+            dialogs.Tick += delegate
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    if (!(form is UpdateWizard) && !form.InvokeRequired) { messages.Add(form.Text); form.Close(); }
-            };
-            guard.Start();
-            try
-            {
-                using (UpdateServer server = new UpdateServer(packages, "http://localhost:8090/"))
                 {
-                    server.Start();
-                    AutoUpdate.CheckUpdate(null, AutoUpdate.UpdateState.UPDATE_MSP);
-
-                    Assert.Empty(messages);
-                    Assert.NotNull(offered);
-                    Assert.Equal("VantagePoint", offered.IntermediateXML.SelectSingleNode("/ValnotixGPS/ID").InnerText);
-                    Assert.EndsWith("/files/" + name + ".zip", offered.UpdateScript.SelectSingleNode("/ValnotixUpdate/FilePath").InnerText);
-
-                    UpdateWizard wizard = new UpdateWizard(null);
-                    wizard.SetUpdateScript(offered.UpdateScript, offered.IntermediateXML);
-                    Assert.Contains("VantagePoint v99.0", Field<Control>(wizard, "labelNotificationDescription").Text);
-                    wizard.Show();
-                    Call(wizard, "buttonYes_Click");
-                    DateTime deadline = DateTime.Now.AddSeconds(30);
-                    while (!wizard.IsDisposed && wizard.Visible && DateTime.Now < deadline)
+                    if (form == frame || !form.Visible || form.InvokeRequired)
+                        continue;
+                    if (!(form is UpdateWizard))
                     {
-                        Application.DoEvents();
-                        Thread.Sleep(50);
+                        messages.Add(form.Text);
+                        form.Close();
                     }
-                    Assert.False(!wizard.IsDisposed && wizard.Visible, "the wizard did not finish");
+                    else if (offer == null)
+                    {
+                        offer = Field<Control>(form, "labelNotificationDescription").Text;
+                        Call(form, "buttonYes_Click");
+                    }
                 }
-            }
-            finally
+                if (DateTime.Now > deadline)
+                {
+                    stopped = true;
+                    Application.ExitThread();
+                }
+            };
+            Timer start = new Timer() { Interval = 500 };
+            start.Tick += delegate
             {
-                guard.Stop();
+                start.Stop();
+                Call(frame, "buttonItemDiscoverUpdateMapSend_Click");
+            };
+            frame.Load += delegate { dialogs.Start(); start.Start(); };
+            using (UpdateServer server = new UpdateServer(packages, "http://localhost:8090/"))
+            {
+                server.Start();
+                Application.Run(frame);
             }
+            dialogs.Stop();
+            LiveTests.Close(frame);
+            // The closed window is told of no unit any more.
+            MyGPSTests.ForgetDevice();
+            Assert.Empty(messages);
+            Assert.NotNull(offered);
+            Assert.Equal("VantagePoint", offered.IntermediateXML.SelectSingleNode("/ValnotixGPS/ID").InnerText);
+            Assert.EndsWith("/files/" + name + ".zip", offered.UpdateScript.SelectSingleNode("/ValnotixUpdate/FilePath").InnerText);
+            Assert.Contains("VantagePoint v99.0", offer);
             Assert.Equal("new version", File.ReadAllText(Path.Combine(Path.GetTempPath(), "MVP_Downloads", name, "Update_Files", "readme.txt")));
+            Assert.False(stopped, "the main window's message loop went on after the updater started");
             Directory.Delete(packages, true);
         }
 
