@@ -26,6 +26,7 @@ namespace VantagePointLite
         public event UpdatesProcessedEventHandler UpdatesProcessed;
 
         int currentProductNo = -1;
+        bool exitAfterDownload;
 
         public Installer(UpdateManager manager)
         {
@@ -56,6 +57,8 @@ namespace VantagePointLite
             downloadForm = new DownloadForm(toInstall[currentProductNo]);
             downloadForm.DownloadFinished += OnDownloadFinished;
             downloadForm.ShowDialog();
+            if (exitAfterDownload)
+                Application.Exit();
             return true;
         }
 
@@ -261,7 +264,10 @@ namespace VantagePointLite
                 {
                     manager.SaveSettings(true);
                     Process.Start(startInfo);
-                    Application.Exit();
+                    // This runs inside the download dialog's modal loop, where Mono's Application.Exit
+                    // ends only that loop, not Application.Run: UpdateNext exits once the dialog has
+                    // closed.
+                    exitAfterDownload = true;
                 }
                 else
                 {
