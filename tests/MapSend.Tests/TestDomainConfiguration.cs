@@ -29,7 +29,9 @@ namespace MapSend.Tests
         {
             // The tests' stand-in servers start and stop on the same ports: no connection is kept
             // for a later request (it went into a connection whose server was gone, and hung).
-            System.Net.ServicePointManager.MaxServicePointIdleTime = 0;
+            // Not 0: Mono's connection scheduler then loops without yielding while a request is
+            // open, and the test domain never unloads.
+            System.Net.ServicePointManager.MaxServicePointIdleTime = 1;
             BindingFlags privateStatic = BindingFlags.NonPublic | BindingFlags.Static;
             object applicationConfiguration = typeof(ConfigurationManager).GetField("configSystem", privateStatic).GetValue(null);
             MethodInfo handOver = typeof(WebConfigurationManager).GetMethod("Init", privateStatic);
