@@ -92,11 +92,20 @@ internal static partial class MapEngineWrapper
 		return NativeObjects.New<TilesManager>(new TilesManagerObject());
 	}
 
+	/// <summary>Drops the cached tiles; a tile being fetched keeps its empty mark, so it is not fetched again.</summary>
 	internal static unsafe void TilesMgrClearCache(TilesManager* tiles_manager)
 	{
 		TilesManagerObject tm = NativeObjects.Get<TilesManagerObject>(tiles_manager);
-		if (tm != null)
-			tm.tiles.Clear();
+		if (tm == null)
+			return;
+		lock (tm.tiles)
+		{
+			foreach (string key in new List<string>(tm.tiles.Keys))
+			{
+				if (tm.tiles[key] != null)
+					tm.tiles.Remove(key);
+			}
+		}
 	}
 
 	/// <summary>Makes the named web provider the tiles manager's raster source (null: none).</summary>

@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
 using MapEngine;
 using Xunit;
 
@@ -129,6 +134,90 @@ namespace MapEngine.Tests
         {
             double length = Calculations.GetIntervalLength(2.3522, 48.8566, -0.1276, 51.5072);
             Assert.InRange(length, 343000.0, 344000.0);
+        }
+    }
+
+    public class MapView2Tests
+    {
+        [Fact]
+        public void RedrawFromAnotherThreadWhilePaintingFetchesEachTileOnce()
+        {
+            // A tile server that counts the requests and holds its answers until released.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            List<string> requests = new List<string>();
+            List<HttpListenerContext> held = new List<HttpListenerContext>();
+            bool released = false;
+            new Thread(delegate()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        lock (requests)
+                        {
+                            requests.Add(context.Request.Url.AbsolutePath);
+                            if (!released)
+                                held.Add(context);
+                            else
+                                context.Response.Close();
+                        }
+                    }
+                }
+                catch (HttpListenerException)
+                {
+                    // The listener was stopped.
+                }
+            }) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("MAPENGINE_TILE_URL", "http://127.0.0.1:" + port + "/{provider}/{z}/{x}/{y}");
+            Exception failure = null;
+            ThreadExceptionEventHandler onException = delegate(object sender, ThreadExceptionEventArgs e) { failure = e.Exception; };
+            Application.ThreadException += onException;
+            MapEngine2 engine = new MapEngine2(Path.GetTempPath());
+            MapsContainer maps = new MapsContainer();
+            maps.AddMap(new MapInfo("DigitalGlobe", "DigitalGlobeDataProvider", true));
+            engine.ApplyMaps(maps);
+            using (Form form = new Form())
+            {
+                form.ClientSize = new Size(400, 300);
+                MapView2 view = new MapView2(form, engine, TProjection.COSLAT_PP, false, false);
+                view.Options.DisplayScaleBar = false;
+                form.Show();
+                form.Refresh();
+                // As a search answer does: the user data shown again, the tiles cache cleared and
+                // the views redrawn, from a thread of its own, while the window paints.
+                Thread search = new Thread(delegate()
+                {
+                    for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; )
+                        engine.ClearTilesCache(true);
+                    lock (requests)
+                    {
+                        released = true;
+                        held.ForEach(context => context.Response.Close());
+                    }
+                });
+                search.Start();
+                for (DateTime end = DateTime.Now.AddSeconds(3); search.IsAlive || DateTime.Now < end; )
+                {
+                    form.Refresh();
+                    Application.DoEvents();
+                }
+                view.Dispose();
+            }
+            Application.ThreadException -= onException;
+            listener.Stop();
+            Assert.Null(failure);
+            lock (requests)
+            {
+                Assert.NotEmpty(requests);
+                Assert.Equal(new HashSet<string>(requests).Count, requests.Count);
+            }
         }
     }
 }
