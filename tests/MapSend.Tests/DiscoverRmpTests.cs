@@ -79,6 +79,9 @@ namespace MapSend.Tests
             ImageryServer server = new ImageryServer(tilesFolder, "http://localhost:" + FreePort() + "/",
                 "http://127.0.0.1:" + FreePort() + "/", timePort);
             server.Start();
+            // The tiles' port is this server's alone: its connections are kept for a second (with
+            // none kept, Mono now and then aborted a tile download).
+            System.Net.ServicePointManager.FindServicePoint(new Uri(server.TilePrefix)).MaxIdleTime = 1000;
             Environment.SetEnvironmentVariable("NTP_SERVER", "127.0.0.1:" + server.TimePort);
             Environment.SetEnvironmentVariable("MAPENGINE_TILE_URL", server.TilePrefix + "{provider}/{z}/{x}/{y}");
             return server;
