@@ -30,15 +30,15 @@ namespace MapSend.Tests
             // The tests' stand-in servers start and stop on the same ports: no connection is kept
             // for a later request (it went into a connection whose server was gone, and hung).
             System.Net.ServicePointManager.MaxServicePointIdleTime = 0;
+            BindingFlags privateStatic = BindingFlags.NonPublic | BindingFlags.Static;
             // With 0, Mono's connection scheduler loops without yielding while a connection is
             // open, and the test domain never unloads: at unload each waits a millisecond.
             System.AppDomain.CurrentDomain.DomainUnload += delegate
             {
-                object servicePoints = typeof(System.Net.ServicePointManager).GetField("servicePoints", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                object servicePoints = typeof(System.Net.ServicePointManager).GetField("servicePoints", privateStatic).GetValue(null);
                 foreach (object entry in (System.Collections.IEnumerable)servicePoints)
                     ((System.Net.ServicePoint)entry.GetType().GetProperty("Value").GetValue(entry)).MaxIdleTime = 1;
             };
-            BindingFlags privateStatic = BindingFlags.NonPublic | BindingFlags.Static;
             object applicationConfiguration = typeof(ConfigurationManager).GetField("configSystem", privateStatic).GetValue(null);
             MethodInfo handOver = typeof(WebConfigurationManager).GetMethod("Init", privateStatic);
             if (handOver == null)
