@@ -173,8 +173,9 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// Browse maps: View of a map added from a file whose description gives its area (BBOX:
-        /// west, south, east, north) puts the camera over that area.
+        /// Browse maps: a map added from a file is listed under the file's name, and its View,
+        /// when the file's description gives its area (BBOX: west, south, east, north), puts the
+        /// camera over that area.
         /// </summary>
         [Fact]
         public void BrowseMapsViewGoesToTheMapsArea()
@@ -191,6 +192,7 @@ namespace MapSend.Tests
                     LeftControlPanel.MapBrowserNew browser = frame.MainWindowControl.mapBrowser;
                     TreeView tree = DeviceTests.Field<TreeView>(browser, "treeViewMaps");
                     tree.SelectedNode = tree.Nodes.Find("Detailed," + path, true).Single();
+                    Assert.Equal(Path.GetFileNameWithoutExtension(path), map.map_name);
                     DeviceTests.Call(browser, "buttonView_Click");
 
                     MPoint center = view.MapView.coordinateSystem.Center.pos;

@@ -40,10 +40,10 @@ namespace MapEngine
 
 		public MapInfo(string map_path, [MarshalAs(UnmanagedType.U1)] bool active)
 		{
-			// The name is the text after the last backslash with its extension cut off; a path
-			// such as "C:\\maps\\Europe.img" gives "Europe". A file name with no dot makes
+			// The name is the text after the last backslash or slash with its extension cut off; a
+			// path such as "C:\\maps\\Europe.img" gives "Europe". A file name with no dot makes
 			// LastIndexOf return -1 and Substring throw.
-			string mapName = map_path.Substring(map_path.LastIndexOf('\\') + 1);
+			string mapName = map_path.Substring(map_path.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 			this.map_name = mapName.Substring(0, mapName.LastIndexOf('.'));
 			this.map_path = map_path;
 			this.map_type = GetMapType(map_path);
