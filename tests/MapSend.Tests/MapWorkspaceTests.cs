@@ -204,5 +204,27 @@ namespace MapSend.Tests
                 File.Delete(path);
             }
         }
+
+        /// <summary>
+        /// Browse maps at the pane's default width: View, Add and Delete lie inside the pane's toolbar.
+        /// </summary>
+        [Fact]
+        public void BrowseMapsButtonsFitTheDefaultPane()
+        {
+            InMainWindow((frame, view) =>
+            {
+                LeftControlPanel.MapBrowserNew browser = frame.MainWindowControl.mapBrowser;
+                Panel toolBar = DeviceTests.Field<Panel>(browser, "panelToolBar");
+                Rectangle pane = Rectangle.Intersect(toolBar.RectangleToScreen(toolBar.ClientRectangle),
+                    browser.Parent.RectangleToScreen(browser.Parent.ClientRectangle));
+                ToolStrip strip = DeviceTests.Field<DevComponents.DotNetBar.RibbonBar>(browser, "ribbonBar1").Controls.OfType<ToolStrip>().Single();
+                foreach (string text in new[] { "View", "Add", "Delete" })
+                {
+                    ToolStripItem button = strip.Items.Cast<ToolStripItem>().Single(i => i.Text == text);
+                    Rectangle bounds = strip.RectangleToScreen(button.Bounds);
+                    Assert.True(button.Visible && pane.Contains(bounds), text + " " + bounds + " outside " + pane);
+                }
+            });
+        }
     }
 }
