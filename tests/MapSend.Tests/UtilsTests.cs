@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using MapEngine;
 using MapSend.Multimedia;
 using MapSend.Utils;
@@ -246,6 +247,51 @@ namespace MapSend.Tests
             }
             finally
             {
+                context.Dispose();
+                File.Delete(source);
+                if (local != null)
+                    File.Delete(local);
+            }
+        }
+
+        /// <summary>
+        /// Issue 32: a picture hidden from the map is still hidden after a restart, when the
+        /// library has read the saved set back and found the picture again in its folder; imported
+        /// again then, it is listed once.
+        /// </summary>
+        [Fact]
+        public void HiddenPictureStaysHiddenAfterARestartAndIsListedOnceWhenImportedAgain()
+        {
+            string source = NewPicture(Path.GetTempPath());
+            string local = null;
+            MapSendContext context = new MapSendContext(null);
+            ListOfMedia list = null;
+            try
+            {
+                context.MediaContainer.AddMultiMediaFile(source, null, out local);
+                context.MediaContainer.ShowOnMap(local, false);
+                context.Dispose();
+
+                context = new MapSendContext(null);
+                MediaContainer.MediaItem rescanned = context.MediaContainer.MediaItems.Find(listed => listed.name.EndsWith(Path.GetFileName(source)));
+                Assert.False(context.MediaContainer.IsVisibleOnMap(rescanned.name));
+
+                // As ListOfMedia.ImportMedia does: copy the file in, then list it under the path
+                // the copy reports.
+                list = new ListOfMedia(context, true);
+                context.MediaContainer.AddMultiMediaFile(source, list, out local);
+                typeof(ListOfMedia).GetMethod("AddListItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list,
+                    new object[] { new MediaContainer.MediaItem(local, MediaUtils.GetMimeType(Path.GetExtension(local)), File.GetLastWriteTime(local)) });
+                System.Windows.Forms.ListView listView = (System.Windows.Forms.ListView)list.Controls[0];
+                Assert.Single(listView.Items.Cast<System.Windows.Forms.ListViewItem>(), item => item.Text == Path.GetFileNameWithoutExtension(source));
+            }
+            finally
+            {
+                if (list != null)
+                {
+                    list.Release();
+                    list.Dispose();
+                }
                 context.Dispose();
                 File.Delete(source);
                 if (local != null)

@@ -782,20 +782,22 @@ namespace MapSend.Multimedia
 
         public bool IsVisibleOnMap(string filename)
         {
+            filename = Common.NormalizePath(filename);
             if (hiddenItems == null)
             {
                 return true;
             }
             else
             {
-                // Keys are lower-cased paths, so visibility ignores case in the same way MediaItem
-                // equality does.
+                // Keys are normalized, lower-cased paths, so visibility ignores case, '/' or '\'
+                // and doubled separators, as Common.CompareFilePaths does.
                 return !hiddenItems.Contains(filename.ToLower());
             }
         }
 
         public void ShowOnMap(string filename, bool visible)
         {
+            filename = Common.NormalizePath(filename);
             if (hiddenItems == null)
             {
                 hiddenItems = new HashSet<string>();

@@ -254,11 +254,11 @@ namespace MapSend.Multimedia
 			if (!File.Exists(media.name)) { return null; }			// Don't add non-existing
 
 			listView1.BeginUpdate();
-			// A case-insensitive name match removes at most one existing entry. The break right
-			// after RemoveAt stops enumerating the changed collection.
+			// A match of the same file (Common.CompareFilePaths) removes at most one existing entry.
+			// The break right after RemoveAt stops enumerating the changed collection.
 			foreach (ListViewItem itemInList in this.listView1.Items)
 			{
-				if ((itemInList.Tag as ListTag).media.name.ToLower() == media.name.ToLower())
+				if (Common.CompareFilePaths((itemInList.Tag as ListTag).media.name, media.name) == 0)
 				{
 					listView1.Items.RemoveAt(itemInList.Index);
 					break;
