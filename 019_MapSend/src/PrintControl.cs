@@ -34,6 +34,7 @@ namespace MapSend
 			printDoc.DefaultPageSettings.Margins.Top = 1;
 			printDoc.DefaultPageSettings.Margins.Bottom = 1;
 			printDoc.PrintPage += new PrintPageEventHandler(prnt_doc_PrintPage);
+			printDoc.QueryPageSettings += new QueryPageSettingsEventHandler(prnt_doc_QueryPageSettings);
 		}
 
 		#endregion Constructors 
@@ -72,6 +73,20 @@ namespace MapSend
 			if (controlToPrint != null)
 			{
 				controlToPrint.PrintPage(ev,MapSend.Utils.Common.CopyrightText);
+			}
+		}
+
+
+
+
+		private void prnt_doc_QueryPageSettings(object sender, QueryPageSettingsEventArgs ev)
+		{
+			// Mono's preview draws each page on the paper's portrait size whatever Landscape says:
+			// a landscape page is previewed on the paper turned round instead.
+			if (ev.PageSettings.Landscape && printDoc.PrintController.IsPreview)
+			{
+				ev.PageSettings.PaperSize = new PaperSize(ev.PageSettings.PaperSize.PaperName, ev.PageSettings.PaperSize.Height, ev.PageSettings.PaperSize.Width);
+				ev.PageSettings.Landscape = false;
 			}
 		}
 

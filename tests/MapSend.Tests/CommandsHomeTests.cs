@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MapSend.RMP;
@@ -85,6 +87,49 @@ namespace MapSend.Tests
             });
             Assert.Equal(new[] { false, true, true, false }, previewed);
             Assert.Equal(new[] { 1, 1 }, pages);
+        }
+
+        /// <summary>
+        /// File, Print Preview, then the preview's own toolbar: Page Setup, Landscape, OK shows
+        /// the page in landscape, and Print prints the document once.
+        /// </summary>
+        [Fact]
+        public void PrintPreviewToolbarSetsUpALandscapePageAndPrintsIt()
+        {
+            List<bool> previewed = new List<bool>();
+            Size page = Size.Empty;
+            bool clicked = false;
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                DeviceTests.Field<PrintControl>(frame, "prntControl").PrintDoc.PrintPage += (sender, e) =>
+                    previewed.Add(((PrintDocument)sender).PrintController.IsPreview);
+                DeviceTests.Call(frame, "buttonItemPrintPreview_Click");
+            }, form =>
+            {
+                PrintPreviewDialog preview = form as PrintPreviewDialog;
+                if (preview == null)
+                {
+                    ((RadioButton)form.Controls.Find("radio_landscape", true).Single()).Checked = true;
+                    DeviceTests.Press(form, "OK");
+                }
+                else if (!clicked)
+                {
+                    clicked = true;
+                    // Clicked after this answer returns, so that the page setup gets its own.
+                    preview.BeginInvoke((Action)delegate
+                    {
+                        ToolBar toolbar = preview.Controls.OfType<ToolBar>().Single();
+                        MethodInfo click = typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                        click.Invoke(toolbar, new object[] { new ToolBarButtonClickEventArgs(toolbar.Buttons[1]) });
+                        preview.PrintPreviewControl.Refresh();
+                        page = DeviceTests.Field<PreviewPageInfo[]>(preview.PrintPreviewControl, "page_infos")[0].PhysicalSize;
+                        click.Invoke(toolbar, new object[] { new ToolBarButtonClickEventArgs(toolbar.Buttons[0]) });
+                        preview.Close();
+                    });
+                }
+            });
+            Assert.True(page.Width > page.Height);
+            Assert.Equal(new[] { true, true, false }, previewed);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Drawing.Printing;
 using MapSend.Properties;
 
 namespace MapSend.CommonControls
@@ -126,12 +127,39 @@ namespace MapSend.CommonControls
                     printToolbar.Items.Insert(startInsertIndex + 2, sep2); 
                     break;
                 }
+                else if (control is ToolBar)
+                {
+                    // Mono's dialog holds a ToolBar instead, whose Print button (Tag 0) prints nothing.
+                    ToolBar printToolBar = (ToolBar)control;
+                    ToolBarButton setupToolBarButton = new ToolBarButton();
+                    setupToolBarButton.ImageIndex = printToolBar.ImageList.Images.Add(Resources.page_settings, Color.FromArgb(255, 0, 255));
+                    setupToolBarButton.ToolTipText = Resources.stringPrinterPageSetup;
+                    // Mono's Insert leaves the button out of the toolbar's layout; setting it in place adds it.
+                    printToolBar.Buttons.Insert(1, setupToolBarButton);
+                    printToolBar.Buttons[1] = setupToolBarButton;
+                    printToolBar.ButtonClick += new ToolBarButtonClickEventHandler(OnToolBarButtonClick);
+                    break;
+                }
             }
         }
 
         private void OnprintButtonClick(object sender, EventArgs ev)
         {
+            // The preview leaves its own controller on the document, which would print into the preview.
+            prntControl.PrintDoc.PrintController = new StandardPrintController();
             prntControl.PrintDoc.Print(); 
+        }
+
+        private void OnToolBarButtonClick(object sender, ToolBarButtonClickEventArgs ev)
+        {
+            if (ev.Button.ToolTipText == Resources.stringPrinterPageSetup)
+            {
+                OnSettingsClicked(ev.Button, ev);
+            }
+            else if (0.Equals(ev.Button.Tag))
+            {
+                OnprintButtonClick(sender, ev);
+            }
         }
 
         /// <summary>
@@ -141,8 +169,7 @@ namespace MapSend.CommonControls
         /// </summary>
         private void OnSettingsClicked(object sender, EventArgs ev)
         {       
-            ToolStripButton settingButton = sender as ToolStripButton;
-            if (settingButton != null)
+            if (sender is ToolStripButton || sender is ToolBarButton)
             {
                 PageSetupDialog pageSetupDialog = new PageSetupDialog();
                 pageSetupDialog.Document = prntControl.PrintDoc;
