@@ -22,6 +22,8 @@ namespace Update
 
         private bool needReboot;
 
+        private bool copyFailed;
+
         private string lang;
         private string srcDir;
         private string exeFile;
@@ -58,7 +60,7 @@ namespace Update
             }
 
             DoUpdate(lang, srcDir, exeFile);
-            Finish(true);
+            Finish(!copyFailed);
         }
 
         private void AutoUpdateForm_Load(object sender, EventArgs e)
@@ -173,6 +175,7 @@ namespace Update
                 }
                 catch
                 {
+                    copyFailed = true;
                 }
             }
         }
@@ -201,8 +204,8 @@ namespace Update
                 string rootDir = winDir.Substring(0, 3);
                 string systemDir = Environment.SystemDirectory;
                 string dstDir = rootDir + @"ValnotixDrivers\";
-                // Started without waiting, so it runs alongside the copies below.
-                Process.Start(driverDir + "RemoveDriver.exe");
+                // Waited for, so it finishes before the copies below.
+                Process.Start(driverDir + "RemoveDriver.exe").WaitForExit();
                 if (!Directory.Exists(dstDir))
                 {
                     Directory.CreateDirectory(dstDir);
@@ -256,7 +259,7 @@ namespace Update
             proInfo.Arguments = "/q";
             Process p = Process.Start(proInfo);
             p.WaitForExit();
-            return p.ExitCode == 0;
+            return p.ExitCode == 0 || p.ExitCode == 3010;
         }
 
         private void DoUpdate(string lang, string srcDir, string exeFile)
