@@ -21,7 +21,7 @@ namespace ImportExportUI
         private System.Windows.Forms.DataGridView m_dgvField;
 
         // Data
-        protected static Dictionary<string, string> m_fieldItemMap = new Dictionary<string, string>();
+        protected Dictionary<string, string> m_fieldItemMap = new Dictionary<string, string>();
 
         #endregion
 
@@ -100,7 +100,7 @@ namespace ImportExportUI
             get { return string.Join(",", Fields); }
         }
 
-        protected static Dictionary<string, string> FieldItemMap
+        protected Dictionary<string, string> FieldItemMap
         {
             get { return m_fieldItemMap; }
         }
