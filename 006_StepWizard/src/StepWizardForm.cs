@@ -225,6 +225,8 @@ namespace StepWizard
             // simply forbid the wizard page sheet change
             if (!Pages.Remove(p_page))
                 return false;
+            if (idxPage < m_idxCurrentPage)
+                m_idxCurrentPage--;
 
             // otherwise we have to remove the event handlers from all the
             // instances of the StepWizardPageActionDelegate delegate, that
