@@ -14,12 +14,13 @@ namespace GPXParser
     XmlDocument xmlDocument;
 
     /// <summary>
-    /// Wraps an existing node without a document reference, so the setters on an instance built
-    /// this way have no document to create attributes from.
+    /// Wraps an existing node, taking the document reference from the node's owner document so
+    /// the setters can create attributes.
     /// </summary>
     internal GPXAttribute(XmlNode attributeNode)
     {
       this.attributeNode = attributeNode;
+      this.xmlDocument = attributeNode.OwnerDocument;
     }
 
     public GPXAttribute(XmlDocument xmlDocument)
