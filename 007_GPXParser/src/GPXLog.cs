@@ -17,6 +17,7 @@ namespace GPXParser
 		internal GPXLog(XmlNode logNode)
 		{
 			this.logNode = logNode;
+			this.xmlDocument = logNode.OwnerDocument;
 		}
 		
 		public GPXLog(XmlDocument xmlDocument)
