@@ -21,6 +21,7 @@ namespace GPXParser
       // Checks run in order and the first match wins: address, then geocache, then waypoint. A
       // point with a "contactName" is always an address, even if it has cache data.
       this.routePointNode = routePointNode;
+      this.xmlDocument = routePointNode.OwnerDocument;
 
       // Is it an Address node?
       if (GPXDocument.FindNode(routePointNode, "contactName", false) != null)
