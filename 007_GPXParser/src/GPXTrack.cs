@@ -45,6 +45,9 @@ namespace GPXParser
 					return;
 				
 				XmlNode mgnExtensionsNode = GPXDocument.GetMGNExtensionsNode(xmlNode, xmlDocument);
+				XmlNode oldLegendNode = GPXDocument.FindNode(mgnExtensionsNode, "TrackLegend", false);
+				if (oldLegendNode != null)
+					mgnExtensionsNode.RemoveChild(oldLegendNode);
 				
 				mgnExtensionsNode.AppendChild(value.trackLegendNode);
 				
@@ -117,9 +120,9 @@ namespace GPXParser
                 if (colorNode == null)
                 {
                     colorNode = xmlDocument.CreateElement("caldarel", "color", GPXDocument.caldarelURI);
-                    colorNode.InnerText = value.ToString();
                     extensionsNode.AppendChild(colorNode);
                 }
+                colorNode.InnerText = value.ToString();
             }
 		}
 
@@ -152,9 +155,9 @@ namespace GPXParser
                 if (flagsNode == null)
                 {
                     flagsNode = xmlDocument.CreateElement("caldarel", "flags", GPXDocument.caldarelURI);
-                    flagsNode.InnerText = value.ToString();
                     extensionsNode.AppendChild(flagsNode);
                 }
+                flagsNode.InnerText = value.ToString();
 			}
 		}
 
