@@ -16,6 +16,7 @@ namespace GPXParser
 		internal GPXTrackPoint(XmlNode trackPointNode)
 		{
 			this.trackPointNode = trackPointNode;
+			this.xmlDocument = trackPointNode.OwnerDocument;
 		}
 		
 		public GPXTrackPoint(XmlDocument xmlDocument)
