@@ -16,6 +16,7 @@ namespace GPXParser
 		internal GPXTravelBug(XmlNode travelBugNode)
 		{
 			this.travelBugNode = travelBugNode;
+			this.xmlDocument = travelBugNode.OwnerDocument;
 		}
 		
 		/// <summary>
