@@ -87,7 +87,7 @@ namespace ImportExportKML
                 DateTime time = wayPoint.time;
                 XmlNode when = doc.CreateNode ("element","when", "");
                 // UTC text without a 'Z' suffix, e.g. 2010-05-01T14:30:00.
-                when.InnerText = time.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss");
+                when.InnerText = time.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                     timeStamp.AppendChild(when);
             }
 
@@ -132,7 +132,7 @@ namespace ImportExportKML
             placemark.AppendChild(timeStamp);
 
             XmlNode when = doc.CreateNode("element", "when", "");
-            when.InnerText = time.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss");
+            when.InnerText = time.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             timeStamp.AppendChild(when);
 
             XmlNode descriptionNode = doc.CreateNode("element", "description", "");
@@ -251,7 +251,7 @@ namespace ImportExportKML
                 placemark.AppendChild(timeStamp);
 
                 XmlNode when = doc.CreateNode("element", "when", "");
-                when.InnerText = lastTime.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss");
+                when.InnerText = lastTime.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 timeStamp.AppendChild(when);
             }
 
@@ -359,7 +359,7 @@ namespace ImportExportKML
                 placemark.AppendChild(timeStamp);
 
                 XmlNode when = doc.CreateNode("element", "when", "");
-                when.InnerText = lastTime.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss");
+                when.InnerText = lastTime.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 timeStamp.AppendChild(when);
             }
 
