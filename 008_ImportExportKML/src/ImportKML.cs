@@ -166,7 +166,7 @@ namespace ImportExportKML
             }
 
             //Coordinates of points from LineString.
-            string[] coordsString = ( coordsNode.InnerText.Split(' '));
+            string[] coordsString = ( coordsNode.InnerText.Split(new char[] { ' ', '\t', '\r', '\n' }));
 
             //Name of object.
             string name = ""; 
