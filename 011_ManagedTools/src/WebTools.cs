@@ -90,12 +90,18 @@ namespace ManagedTools
                     newPhoto_graphics.DrawImage(i1, destRect, srcRect, GraphicsUnit.Pixel);
                 }
 
+                newPhoto_graphics.Dispose();
+                i1.Dispose();
+                s1.Dispose();
+
                 // Remapped output is always a 256x256 PNG.
                 s1 = new MemoryStream();
 
                 newPhoto.Save(s1, System.Drawing.Imaging.ImageFormat.Png);
 
                 newSize = (int)s1.Length;
+
+                newPhoto.Dispose();
 
                 return s1.ToArray();
 
