@@ -74,6 +74,7 @@ namespace MapEngine
                 {
                     Module1.ecm(native);
                     Module1.delete(native);
+                    this.segmentNative = null;
                 }
             }
         }
@@ -242,6 +243,7 @@ namespace MapEngine
             {
                 Module1.ecu(native);
                 Module1.delete(native);
+                this.lineNative = null;
             }
         }
         private void DisposeManaged()
