@@ -647,7 +647,7 @@ namespace MapEngine
 			}
 			System.IO.FileInfo fileInfo = new System.IO.FileInfo(mapInfo.map_path);
 			System.IO.FileInfo fileInfo2 = new System.IO.FileInfo(map_info.map_path);
-			if (fileInfo.Length != fileInfo2.Length)
+			if (!fileInfo.Exists || !fileInfo2.Exists || fileInfo.Length != fileInfo2.Length)
 			{
 				return false;
 			}
