@@ -56,13 +56,14 @@ namespace MapEngine
 
         /// <summary>
         /// Destroys the native searcher before freeing its memory; a null pointer is skipped. The
-        /// pointer is not cleared, so a second call would destroy it again.
+        /// pointer is cleared afterwards, so a second call does nothing.
         /// </summary>
         private unsafe void ReleaseNative()
         {
             UnmanagedAddrSearchImpl* _ptr = this.m_addr_searcher_impl;
             if ((IntPtr)_ptr != IntPtr.Zero)
             {
+                this.m_addr_searcher_impl = null;
                 Module1.DestroyAddrSearchImpl(_ptr);
                 Module1.delete((void*)_ptr);
             }
