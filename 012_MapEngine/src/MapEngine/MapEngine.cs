@@ -529,16 +529,16 @@ namespace MapEngine
 
 			if (line->style == (int)LineType.USER_DEFINED)
 			{
-				// Color.FromArgb takes alpha as its first argument, so here the struct's red field
-				// is used as alpha and alpha becomes blue. The non-user-defined branch below
+				// Color.FromArgb takes alpha as its first argument, so the struct's alpha field
+				// is passed first. The non-user-defined branch below
 				// passes the fields in the same order.
-				Color col = Color.FromArgb(line->lineColor.red, line->lineColor.green, line->lineColor.blue, line->lineColor.alpha);
+				Color col = Color.FromArgb(line->lineColor.alpha, line->lineColor.red, line->lineColor.green, line->lineColor.blue);
 				DrawRailroad(graphics, xFrom, yFrom, xTo, yTo, line->widthInPixels, col);
 			}
 			else
 			{
-				pen = new Pen(Color.FromArgb(line->lineColor.red,
-                    line->lineColor.green, line->lineColor.blue, line->lineColor.alpha));
+				pen = new Pen(Color.FromArgb(line->lineColor.alpha, line->lineColor.red,
+                    line->lineColor.green, line->lineColor.blue));
 
 				switch (line->style)
 				{
@@ -694,7 +694,7 @@ namespace MapEngine
 				}
 				else
 				{
-					x = (float)(xFrom - (deltaX * line_len / len));
+					x = (float)(xFrom + (deltaX * line_len / len));
 					y = (float)((deltaY * line_len / len) + yFrom);
 
 					if (x < xTo)
