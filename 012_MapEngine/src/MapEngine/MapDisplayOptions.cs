@@ -50,8 +50,11 @@ namespace MapEngine
         /// </summary>
         private unsafe void DisposeVectorMapOptions()
         {
+            if (m_vector_map_options == null)
+                return;
             Save();
             Module1.delete(m_vector_map_options);
+            m_vector_map_options = null;
         }
 
         private void DestroyOptions()

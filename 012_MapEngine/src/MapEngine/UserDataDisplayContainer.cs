@@ -68,6 +68,7 @@ namespace MapEngine
             {
                 Module1.UserDatDispDestruct(userDisplayData);
                 Module1.delete(userDisplayData);
+                m_data = null;
             }
 
         }
