@@ -373,7 +373,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        return (uint)*(int*)((nint)self + 4) >= (uint)*(int*)((nint)_Right + 4);
+        return (uint)*(int*)((nint)self + 4) < (uint)*(int*)((nint)_Right + 4);
     }
 
     internal static unsafe void ReleaseAllocHolder(std.AllocHolder *self)
