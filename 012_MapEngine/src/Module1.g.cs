@@ -328,7 +328,7 @@ internal partial class Module1
     Boolean seg0;
     List<Single> vSkipDashArray = new List<Single>();
 
-    for (i0 = 32; (bin_pattern & -2147483648) == 0; bin_pattern *= 2)
+    for (i0 = 31; (bin_pattern & -2147483648) == 0; bin_pattern *= 2)
     {
       --i0;
       if (i0 < 0)
