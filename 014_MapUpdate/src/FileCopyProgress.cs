@@ -41,7 +41,7 @@ namespace MapUpdate{
 		private bool                                      isToDevice;
 		
 		private bool isAllMapsCopyingFinished = true; // are all maps copied
-		private bool isCurrentMapCopyingFinished = true; // is the current map copied
+		private volatile bool isCurrentMapCopyingFinished = true; // is the current map copied
 
 		private bool copyingIsStarted = false; //is it the beginning of copying
 		private bool isFisicalCopyingFinished = true;
@@ -178,11 +178,19 @@ namespace MapUpdate{
 			}
 			intCopyResult = DeviceProtocol.CopyResult.OK;
 
-			if (!Directory.Exists(Path.GetDirectoryName(mapToCopy.dstFullPath)))
-				Directory.CreateDirectory(Path.GetDirectoryName(mapToCopy.dstFullPath));
-			// An existing local file is deleted before the device copy writes it.
-			if (File.Exists(mapToCopy.dstFullPath))
-				File.Delete(mapToCopy.dstFullPath);
+			try {
+				if (!Directory.Exists(Path.GetDirectoryName(mapToCopy.dstFullPath)))
+					Directory.CreateDirectory(Path.GetDirectoryName(mapToCopy.dstFullPath));
+				// An existing local file is deleted before the device copy writes it.
+				if (File.Exists(mapToCopy.dstFullPath))
+					File.Delete(mapToCopy.dstFullPath);
+			}catch(Exception e){
+				intCopyResult = DeviceProtocol.CopyResult.ConnectionErr;
+				if(e.Message != null)
+					errorDescription = e.Message;
+				this.isCurrentMapCopyingFinished = true;
+				return;
+			}
 
 			if(device == null) {
 				intCopyResult = DeviceProtocol.CopyResult.ConnectionErr;
@@ -280,6 +288,9 @@ namespace MapUpdate{
 					}
 					return;
 				}
+				// An error set just before the flag is handled on the next tick.
+				if(intCopyResult != DeviceProtocol.CopyResult.OK)
+					return;
 				timer.Stop();
 				
 				isAllMapsCopyingFinished = true;
