@@ -154,10 +154,9 @@ namespace MSPLibrary
                     m_rapi.RapiUninit();
                     m_rapi.Terminate();
                     m_rapi.Dispose();
-                    // m_rapi stays null from here on. Another GetDeviceGUID on this instance then
-                    // throws inside the try and returns null, and SetDeviceGUID throws to its
-                    // caller. Dispose handles the null.
-                    m_rapi = null;
+                    // A fresh wrapper replaces the released one, so later GetDeviceGUID and
+                    // SetDeviceGUID calls on this instance can connect again.
+                    m_rapi = new RAPIWrapper.tnCRemoteAPIWrapper();
                 }
                 else  // MUT
                 {
@@ -272,17 +271,21 @@ namespace MSPLibrary
 
             if (m_rapi.RapiInitEx() >= 0)
             {
-                hFile = m_rapi.CreateFileA("UNIT.xml", FileAccess.ReadWrite, FileShare.None,
-                                                                        FileMode.OpenOrCreate, FileOptions.None);
+                string str = "";
+                m_rapi.GetSpecialFolderPath(28676, ref str);
+                hFile = m_rapi.CreateFileA(str + "\\UNIT.xml", FileAccess.ReadWrite, FileShare.None,
+                                                                        FileMode.Create, FileOptions.None);
                
-                pBuff = new byte[GUID.InnerXml.Length];
-                System.Text.Encoding.Default.GetBytes(GUID.InnerXml, 0, GUID.InnerXml.Length, pBuff, 0);
+                // The byte-order mark first, as in the unit's own UNIT.xml: GetDeviceGUID skips it.
+                pBuff = new byte[3 + GUID.InnerXml.Length];
+                Encoding.UTF8.GetPreamble().CopyTo(pBuff, 0);
+                System.Text.Encoding.Default.GetBytes(GUID.InnerXml, 0, GUID.InnerXml.Length, pBuff, 3);
                 // The array is pinned so its address stays fixed while the native WriteFile reads
                 // it. It stays pinned until hPin.Free, which must follow the write.
                 GCHandle hPin = GCHandle.Alloc(pBuff, GCHandleType.Pinned);
                 writeStr = hPin.AddrOfPinnedObject();
                 
-                m_rapi.WriteFile(hFile, ref writeStr, GUID.InnerXml.Length, ref nBytesWritten);
+                m_rapi.WriteFile(hFile, ref writeStr, pBuff.Length, ref nBytesWritten);
                              
                 m_rapi.CloseHandle(hFile);
                 hPin.Free();
