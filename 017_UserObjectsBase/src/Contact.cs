@@ -68,6 +68,7 @@ namespace UserObjectsBase
 				company = value;
 				homeAddress.contactCompany = value;
 				workAddress.contactCompany = value;
+				Modified();
 			}
 		}
 
@@ -78,7 +79,7 @@ namespace UserObjectsBase
 			get {return Name == "" ? company : Name;}
 			// When the name is empty the value goes to the company instead, matching what the
 			// getter returns.
-			set {if(Name != "") Name = value; else company = value;}
+			set {if(Name != "") Name = value; else Company = value;}
 		}
 
 		public Address HomeAddress
@@ -214,6 +215,10 @@ namespace UserObjectsBase
 				// several, the last one of each kind wins.
 				if (address.IsHomeAddress()) homeAddress = address; else workAddress = address;
 			}
+			homeAddress.contactName = Name;
+			homeAddress.contactCompany = company;
+			workAddress.contactName = Name;
+			workAddress.contactCompany = company;
 		}
 
 		// You need both GetObjectData and SetObjectData definitions to serialize objects with .NET's serializer.

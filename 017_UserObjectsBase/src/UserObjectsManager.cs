@@ -1626,6 +1626,7 @@ namespace UserObjectsBase
                     newContact.WorkAddress = newAddress;
                 }
 
+                newContact.isModified = false;
                 newContact.userObjectsManager = this;
                 contacts.Add(newContact);
             }
