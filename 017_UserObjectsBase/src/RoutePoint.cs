@@ -295,14 +295,16 @@ namespace UserObjectsBase
 
 		internal void AssignWaypoint(Waypoint value)
 		{
+			if (waypoint != null) waypoint.DeleteRoutePoint(this);
 			waypoint = value;
-			value.AddRoutePoint(this);
+			if (value != null) value.AddRoutePoint(this);
 		}
 
 		internal void AssignGeocache(Geocache value)
 		{
+			if (geocache != null) geocache.DeleteRoutePoint(this);
 			geocache = value;
-			value.AddRoutePoint(this);
+			if (value != null) value.AddRoutePoint(this);
 		}
 	}
 }
