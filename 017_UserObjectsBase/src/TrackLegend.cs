@@ -213,14 +213,19 @@ namespace UserObjectsBase
             }
 
             /// <summary>
-            /// defaultColor is not part of the saved data, so after restoring it falls back to the
-            /// field initializer.
+            /// defaultColor is restored when present in the saved data; otherwise it falls back to
+            /// the field initializer.
             /// </summary>
             private DataInfo(SerializationInfo info, StreamingContext context)
             {
 				isSpeedInfo = info.GetBoolean("isSpeedInfo");
 				colors = (List<Color>)info.GetValue("colors", typeof(List<Color>));
 				values = (List<double>)info.GetValue("values", typeof(List<double>));
+                foreach (SerializationEntry entry in info)
+                {
+                    if (entry.Name == "defaultColor")
+                        defaultColor = Color.FromArgb(info.GetInt32("defaultColor"));
+                }
             }
 
             public void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -228,6 +233,7 @@ namespace UserObjectsBase
 				info.AddValue("isSpeedInfo", isSpeedInfo);
                 info.AddValue("colors", colors, typeof(List<Color>));
                 info.AddValue("values", values, typeof(List<double>));
+                info.AddValue("defaultColor", defaultColor.ToArgb());
             }
 
             internal GPXTrackLegend.GPXDataInfo CreateGPXDataInfo(XmlDocument xmlDocument)
