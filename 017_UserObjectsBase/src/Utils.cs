@@ -37,8 +37,8 @@ namespace UserObjectsBase
             Waypoint waypoint = userObject as Waypoint;
             if (waypoint != null)
             {
-                // Any unrecognised symbol becomes "Flag Orange" here, since makeDefault is true.
-                waypoint.SymbolName = GetWaypointType(waypoint.SymbolName, true);
+                // Any unrecognised symbol becomes "Flag Orange" here unless a correction handler was supplied.
+                waypoint.SymbolName = GetWaypointType(waypoint.SymbolName, OnCorrectWaypointIconName == null);
                 if (waypoint.SymbolName == "Crossed Square" && waypoint.IsChildWaypoint())
                 {
                     // For child waypoints Compass puts their (primary)parent name into "type" field.
@@ -57,8 +57,8 @@ namespace UserObjectsBase
                     }
                 }
 
-                // GetWaypointType was called with makeDefault set, so SymbolName cannot be null
-                // here unless the setter alters it; the handler is the only other fallback.
+                // SymbolName is null here only for an unrecognised symbol when a handler was
+                // supplied (or if the setter alters it); the handler is then the fallback.
                 if (waypoint.SymbolName == null)
                 {
                     if (OnCorrectWaypointIconName != null)
