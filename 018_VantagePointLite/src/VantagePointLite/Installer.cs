@@ -26,6 +26,7 @@ namespace VantagePointLite
         public event UpdatesProcessedEventHandler UpdatesProcessed;
 
         int currentProductNo = -1;
+        SynchronizationContext uiContext;
         bool exitAfterDownload;
 
         public Installer(UpdateManager manager)
@@ -36,6 +37,7 @@ namespace VantagePointLite
         public bool ProcessUpdates(List<ProductVersionInfo> toInstall)
         {
             this.toInstall = toInstall;
+            uiContext = SynchronizationContext.Current;
             bool result = UpdateNext();
             if (!result)
             {
@@ -344,11 +346,18 @@ namespace VantagePointLite
 
         void UpdateProcess_Exited(object sender, EventArgs e)
         {
-            bool hasNext = UpdateNext();
-            if (!hasNext&&UpdatesProcessed!=null)
+            SendOrPostCallback next = delegate
             {
-                UpdatesProcessed(this, null);
-            }
+                bool hasNext = UpdateNext();
+                if (!hasNext&&UpdatesProcessed!=null)
+                {
+                    UpdatesProcessed(this, null);
+                }
+            };
+            if (uiContext != null)
+                uiContext.Post(next, null);
+            else
+                next(null);
         }
 
 
