@@ -46,6 +46,9 @@ namespace MapSend.CommonControls
                 deletedObjs.AddRange(f.DeletedObjects);
             }
 
+            if (deletedObjs.Count == 0)
+                return;
+
             // The refresh path is chosen from the first entry only. Child waypoints are added
             // before their geocache, so the first entry can be a waypoint; both types share a
             // branch. The count of 10 includes those children.
@@ -111,7 +114,7 @@ namespace MapSend.CommonControls
             // touches the controls while the worker runs.
             timer.Interval = 200;
             timer.Tick += OnTimerTick;
-            progressBar.Maximum = descrs.Count - 1;
+            progressBar.Maximum = descrs.Count;
         }
 
         public List<UserObjectDesc> DeletedObjects
