@@ -102,8 +102,8 @@ namespace MapSend.CommonControls
 					break;
 			}
 
-			// Needs udsType from the cases above and, for multimedia, a listed mediaType, so
-			// parent is non-null and has the multimedia group above it.
+			// Needs udsType from the cases above so parent is non-null; a multimedia item with an
+			// unlisted mediaType goes into the multimedia group itself.
 			TreeNode parent = null;
 			foreach (string name in names)
 				parent = GetGroup(parent, name);
@@ -114,7 +114,8 @@ namespace MapSend.CommonControls
 			if (udsType == MapEngine.UserDataType.Media)
 			{
 				// The multimedia group gets the generic icon, its subgroups the per-type icon.
-				parent.Parent.ImageIndex = parent.Parent.SelectedImageIndex =
+				TreeNode mediaGroup = parent.Parent ?? parent;
+				mediaGroup.ImageIndex = mediaGroup.SelectedImageIndex =
 					GetImageIndex(MapEngine.UserDataType.Media,
 					MapSend.Multimedia.MediaType.Unknown);
 			}
