@@ -13,6 +13,9 @@ namespace MapSend.CommonControls
 
         const int SB_HORZ = 0;
         const int SB_VERT = 1;
+        const int WM_HSCROLL = 0x0114;
+        const int WM_VSCROLL = 0x0115;
+        const int SB_THUMBPOSITION = 4;
 
         /// <summary>
         /// Создать элемент управления на основе древовидного представления с добавленные свойствами.
@@ -32,6 +35,12 @@ namespace MapSend.CommonControls
         /// </summary>
         [DllImport("user32.dll")]
         static extern int SetScrollPos(IntPtr hWnd, int nBar, int nPos, bool bRedraw);
+
+        /// <summary>
+        /// Метод для отправки сообщения окну
+        /// </summary>
+        [DllImport("user32.dll")]
+        static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
         /// <summary>
         /// Возвращает горизонтальную позицию скроллинга
@@ -55,6 +64,7 @@ namespace MapSend.CommonControls
         public void SetTreeViewHorizontalScrollPos(int scrollPosition)
         {
             SetScrollPos(this.Handle, SB_HORZ, scrollPosition, true);
+            SendMessage(this.Handle, WM_HSCROLL, (IntPtr)((scrollPosition << 16) | SB_THUMBPOSITION), IntPtr.Zero);
         }
 
         /// <summary>
@@ -63,6 +73,7 @@ namespace MapSend.CommonControls
         public void SetTreeViewVerticalScrollPos(int scrollPosition)
         {
             SetScrollPos(this.Handle, SB_VERT, scrollPosition, true);
+            SendMessage(this.Handle, WM_VSCROLL, (IntPtr)((scrollPosition << 16) | SB_THUMBPOSITION), IntPtr.Zero);
         }
 
         #endregion
