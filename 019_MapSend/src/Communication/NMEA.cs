@@ -446,9 +446,9 @@ namespace MapSend.Communication
             bool canTryExplorist;
 
             // The manual port dialog is offered only when no JCP device was enumerated at all.
-            if (!ConnectToTriton(out canTryExplorist) && canTryExplorist)
+            if (!ConnectToTriton(out canTryExplorist))
             {
-                if (!ConnectToExplorist()) return false;
+                if (!canTryExplorist || !ConnectToExplorist()) return false;
             }
 
 
