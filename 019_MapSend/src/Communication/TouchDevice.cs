@@ -122,7 +122,8 @@ namespace MapSend.Communication
                 if (File.Exists(sdIDFile) == true)
                 {
                     string[] idParts = null;
-                    StreamReader inputStream = new StreamReader(sdIDFile, Encoding.GetEncoding(1252));
+                    using (StreamReader inputStream = new StreamReader(sdIDFile, Encoding.GetEncoding(1252)))
+                    {
                     string currentLine = inputStream.ReadLine();
                     while (currentLine != null)
                     {
@@ -133,6 +134,7 @@ namespace MapSend.Communication
                             if (0 == idParts[0].ToLower().CompareTo("sd serial number"))
                                 return idParts[1];
                         currentLine = inputStream.ReadLine();
+                    }
                     }
                 }
                 return null;

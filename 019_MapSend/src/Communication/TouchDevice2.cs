@@ -138,7 +138,8 @@ namespace MapSend.Communication
                         string[] trydata = null;
                         // Code page 1252 is used for every identity file, matching
                         // CreateGUIDFromFile.
-                        StreamReader reader = new StreamReader(SDUnitIDFileName, Encoding.GetEncoding(1252));
+                        using (StreamReader reader = new StreamReader(SDUnitIDFileName, Encoding.GetEncoding(1252)))
+                        {
                         string sTempString = reader.ReadLine();
                         while (sTempString != null)
                         {
@@ -149,6 +150,7 @@ namespace MapSend.Communication
                                     return trydata[1];
                             }
                             sTempString = reader.ReadLine();
+                        }
                         }
                     }
                 }
