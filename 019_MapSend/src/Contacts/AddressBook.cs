@@ -269,8 +269,8 @@ namespace MapSend.Contacts
             Address work = item.contact.WorkAddress;
 
             // The map's y coordinate is the negated latitude.
-            MPoint homeMPoint = new MPoint(home.Longitude, -home.Latitude);
-            MPoint workMPoint = new MPoint(work.Longitude, -work.Latitude);
+            MPoint homeMPoint = home != null ? new MPoint(home.Longitude, -home.Latitude) : default(MPoint);
+            MPoint workMPoint = work != null ? new MPoint(work.Longitude, -work.Latitude) : default(MPoint);
 
             // && binds tighter than ||, so View is enabled when either address gives a valid
             // point.
@@ -482,9 +482,22 @@ namespace MapSend.Contacts
                 // after the text changes.
                 mapsendContext.ContactCategoriesManager.RemoveCategory(
                 GetFolderPath(e.Node));
+                List<ListItem> renamedItems = new List<ListItem>();
+                List<VisitedFolder> renamedFolders = new List<VisitedFolder>();
+                GatherObjectsToDelete(e.Node, ref renamedItems, ref renamedFolders);
+                for (int i = 1; i < renamedFolders.Count; i++)
+                {
+                    mapsendContext.ContactCategoriesManager.RemoveCategory(renamedFolders[i].path);
+                }
                 mapsendContext.ContactCategoriesManager.Save();
                 e.Node.Text = l;
                 mapsendContext.ContactCategoriesManager.AddCategory(GetFolderPath(e.Node));
+                renamedFolders.Clear();
+                GatherObjectsToDelete(e.Node, ref renamedItems, ref renamedFolders);
+                for (int i = 1; i < renamedFolders.Count; i++)
+                {
+                    mapsendContext.ContactCategoriesManager.AddCategory(renamedFolders[i].path);
+                }
                 mapsendContext.ContactCategoriesManager.Save();
                 // Contacts under the renamed folder and its subfolders get their Category
                 // rewritten to paths that include the new name.
@@ -876,8 +889,8 @@ namespace MapSend.Contacts
                 Address home = item.contact.HomeAddress;
                 Address work = item.contact.WorkAddress;
 
-                MPoint homeMPoint = new MPoint(home.Longitude, -home.Latitude);
-                MPoint workMPoint = new MPoint(work.Longitude, -work.Latitude);
+                MPoint homeMPoint = home != null ? new MPoint(home.Longitude, -home.Latitude) : default(MPoint);
+                MPoint workMPoint = work != null ? new MPoint(work.Longitude, -work.Latitude) : default(MPoint);
 
                 menuItemView.Visible = true;
                 if (home != null && homeMPoint.IsValid() || work != null && workMPoint.IsValid())
@@ -1434,8 +1447,8 @@ namespace MapSend.Contacts
             Address home = contact.HomeAddress;
             Address work = contact.WorkAddress;
 
-            MPoint homeMPoint = new MPoint(home.Longitude, -home.Latitude);
-            MPoint workMPoint = new MPoint(work.Longitude, -work.Latitude);
+            MPoint homeMPoint = home != null ? new MPoint(home.Longitude, -home.Latitude) : default(MPoint);
+            MPoint workMPoint = work != null ? new MPoint(work.Longitude, -work.Latitude) : default(MPoint);
 
             if (home != null && homeMPoint.IsValid() && work != null && workMPoint.IsValid())
             {
