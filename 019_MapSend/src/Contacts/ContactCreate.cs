@@ -273,8 +273,11 @@ namespace MapSend.Contacts
                     ComboItem selectedItem = (ComboItem) this.comboBoxCategory.SelectedItem;
                     // The trailing new-category entry has no Tag, but the change handler never
                     // leaves it selected.
-                    Category tag = (Category) selectedItem.Tag;
-                    this.contact.Category = tag.name;
+                    if (selectedItem != null)
+                    {
+                        Category tag = (Category) selectedItem.Tag;
+                        this.contact.Category = tag.name;
+                    }
                     this.contact.Icon = (string) this.buttonIcon.Tag;
                     this.contact.HomeAddress = this.homeAddress;
                     this.contact.WorkAddress = this.workAddress;
