@@ -56,7 +56,6 @@ namespace MapSend.Discover
 
 		~MyProfile()
 		{
-			Save();
 		}
 
 		/// <summary>
