@@ -52,6 +52,11 @@ namespace MapSend.Discover
         /// </summary>
         ~UnitRegions()
         {
+            try { SaveUnits(); } catch { }
+        }
+
+        private void SaveUnits()
+        {
             XmlDocument doc = new XmlDocument();
             string filename = UserProfile.CurrentProfile.DataFolder + "Units.xml";
             // Add the XML Declaration
@@ -101,6 +106,7 @@ namespace MapSend.Discover
             unit.serialNumber = serialNumber;
             unit.regionAbbr = urf.RegionAbbr;
             unitsList.Add(unit);
+            try { SaveUnits(); } catch { }
             return unit.regionAbbr;
         }
 
