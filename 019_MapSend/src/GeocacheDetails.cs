@@ -56,6 +56,7 @@ namespace MapSend
 		private MapSendContext mapsendContext;
 		private Geocache geoCache;
 		private SelectIconControl iconControl;
+		private bool isNewCache;
 		private System.ComponentModel.IContainer components;
 
 		public GeocacheDetails(Geocache oldGeoCache, MapSendContext context, bool duplicate)
@@ -89,6 +90,7 @@ namespace MapSend
 		public GeocacheDetails(MPoint3D worldPoint, MapSendContext context, string folder)
 		{
 			mapsendContext = context;
+			isNewCache = true;
 			geoCache = new Geocache();
 			geoCache.Longitude = worldPoint.pos.x;
 			// Latitude is the negated map Y, matching the conversion used when saving.
@@ -292,9 +294,10 @@ namespace MapSend
 			}
 
 			geoCache.WaypointName = text;
-			// A new default numeric ID is assigned on every save, including edits, so CacheID does
-			// not survive editing.
-			geoCache.CacheID = UDSAccess.GetDefaultGeocacheIDInt(mapsendContext.UserObjectsManager);
+			// A new default numeric ID is assigned only to a cache created in this dialog; edits and
+			// copies keep the CacheID they already hold.
+			if (isNewCache)
+				geoCache.CacheID = UDSAccess.GetDefaultGeocacheIDInt(mapsendContext.UserObjectsManager);
 			geoCache.Name = name;
 			geoCache.Country = textBoxCountry.Text.Trim();
 			geoCache.State = textBoxState.Text.Trim();
