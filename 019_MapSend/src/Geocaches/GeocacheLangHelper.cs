@@ -128,7 +128,7 @@ namespace MapSend.Geocaches
             summary += "<table border=\"0\" cellspacing=\"0\" width=\"100%\"><td align=\"left\"><img src=\"" + WebUtility.HtmlEncode(iconPath) + "\" border=\"0\" alt=\"" + WebUtility.HtmlEncode(type) + "\" /img><B>  " + foundDate.ToShortDateString() + "  " + transmitter + "</B></td></table>";
             summary += "</td></tr><tr><td valign = \"top\" bgcolor = \"FFFFFF\">";
             if (comment != null)
-                summary += comment;
+                summary += WebUtility.HtmlEncode(comment);
             summary += "<p></p></td></tr>";
 
             return summary;
