@@ -21,8 +21,8 @@ namespace MapSend.Geocaches
         /// <value>The log information.</value>
         public LogInfo LogInformation
         {
-            // Null when the dialog was opened with a null LogInfo. Otherwise it is the same
-            // instance that was passed in or created, and Save writes into it.
+            // Null when the dialog was opened with a null LogInfo, until Save creates one. Otherwise
+            // it is the same instance that was passed in or created, and Save writes into it.
             get { return logInfo; }
         }
 
@@ -170,6 +170,8 @@ namespace MapSend.Geocaches
                 return;
             }
 
+            if (logInfo == null)
+                logInfo = new LogInfo((Geocache)null);
             logInfo.reporter = textBoxReporter.Text.Trim();
 
             ComboItem item = comboBoxType.SelectedItem as ComboItem;
