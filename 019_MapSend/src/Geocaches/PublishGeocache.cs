@@ -272,7 +272,7 @@ namespace MapSend.Geocaches
                     try
                     {
                         HtmlElement locationLat2 = webBrowser.Document.GetElementById("ctl00_ContentBody_LatLong__inputLatMins");
-                        locationLat2.InnerText = lat2.ToString();
+                        locationLat2.InnerText = lat2.ToString(System.Globalization.CultureInfo.InvariantCulture);
                         dataIsLoaded = true;
                     }
                     catch
@@ -325,7 +325,7 @@ namespace MapSend.Geocaches
                     try
                     {
                         HtmlElement locationLon2 = webBrowser.Document.GetElementById("ctl00_ContentBody_LatLong__inputLongMins");
-                        locationLon2.InnerText = lon2.ToString();
+                        locationLon2.InnerText = lon2.ToString(System.Globalization.CultureInfo.InvariantCulture);
                         dataIsLoaded = true;
                     }
                     catch
