@@ -487,7 +487,7 @@ namespace MapSend
             labelDistance.Text = GetDistanceValue();
 
             // Redraw so listed distances use the new units.
-            if (foundCaches.Count > 0)
+            if (foundCaches.Count > 0 && !isInProcess)
                 SetData();
         }
 
