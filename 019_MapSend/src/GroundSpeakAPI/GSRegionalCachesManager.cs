@@ -107,6 +107,7 @@ namespace MapSend.GroundSpeakAPI
                 RemoveUnnecessaryGeocaches();
                 // Allows exactly one automatic retry on a communication error for this search.
                 lastResultIsError = false;
+                startIndex = 0;
                 mapsendContext.GroundSpeakAPIWebService.LiveClient.SearchForGeocachesAsync(request, userState);
             }
             catch (WebException)
