@@ -43,6 +43,7 @@ namespace MapSend
     ToolTip tooltip;
     bool tooltipShow = false;
     Timer tooltipTimer;
+    Bitmap offscreen;
 
 
     public LargeTiltRotateControl(MainMapView mapView, MapSendContext context):base(mapView)
@@ -376,7 +377,10 @@ namespace MapSend
     /// </summary>
     protected override void Paint()
     {
-      Bitmap offscreen = new Bitmap(controlRect.Width, controlRect.Height);
+      // The map draws the image after this handler returns, so the last one is released only now.
+      if (offscreen != null)
+        offscreen.Dispose();
+      offscreen = new Bitmap(controlRect.Width, controlRect.Height);
       Graphics g = Graphics.FromImage(offscreen);
       foreach(TiltRotateElement element in elementList)
       {        
@@ -433,6 +437,7 @@ namespace MapSend
       if (elementList[12].Active)
         g.DrawRectangle(Pens.Orange, new Rectangle(new Point(elementList[12].Position.X - 1, elementList[12].Position.Y - 1), elementList[12].Image.Size));
     
+      g.Dispose();
       mainMapView.MapView.DrawImage(offscreen, controlRect);
     }
 
