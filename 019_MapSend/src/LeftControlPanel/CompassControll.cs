@@ -94,6 +94,7 @@ namespace MapSend.LeftControlPanel {
 			if (validHeading) {
 				gr.DrawImage(Bearing, new Rectangle(new Point(this.Width / 2 - Bearing.Width / 2, this.Height / 2 - Bearing.Height / 2), Bearing.Size));
 			}
+			foreach (Bitmap b in new Bitmap[] { Ring, N, E, S, W, To30, To60, To120, To150, To210, To240, To300, To330, Bearing }) b.Dispose();
 		}
 
 		private void DrawElement(Graphics gr, Bitmap element, double angle, bool isLetter, int radius) {
