@@ -31,6 +31,8 @@ namespace MapSend.LeftControlPanel {
                 height += 4;
             }
             e.Graphics.DrawImage(bitmap, new Point(0,0));
+            gr.Dispose();
+            bitmap.Dispose();
         }
 
     }
