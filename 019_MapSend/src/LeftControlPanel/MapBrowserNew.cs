@@ -1707,7 +1707,7 @@ namespace MapSend.LeftControlPanel
                 this.buttonDelete.Enabled = true;
                 MapInfo map = selectedNode.Tag as MapInfo;
                 this.buttonView.Enabled = (map != null) && map.map_bbox.IsValid();
-                this.buttonDelete.Enabled = ! map.IsWebService();
+                this.buttonDelete.Enabled = (map != null) && ! map.IsWebService();
             }
         }
 
