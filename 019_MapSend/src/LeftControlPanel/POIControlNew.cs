@@ -302,7 +302,7 @@ namespace MapSend.LeftControlPanel
 
                     for (int j = 0; j < subcatsCount; ++j)
                     {
-                        MapEngine.POISubcat subcatInfo = catInfo.subcats[j];
+                        MapEngine.POISubcat subcatInfo = rootItem.Nodes[i].Nodes[j].Tag as MapEngine.POISubcat;
 
                         for (int k = 0; k < mapsID.Count; ++k)
                         {
@@ -317,7 +317,7 @@ namespace MapSend.LeftControlPanel
 
                     for (int i = 0; i < catsCount; ++i)
                     {
-                        mapInfo.POIVisData[i].isVisible = rootItem.Checked;
+                        ((MapEngine.POICat)rootItem.Nodes[i].Tag).isVisible = rootItem.Checked;
                         rootItem.Nodes[i].Checked = rootItem.Checked;
 
                         uint subcatsCount = 0;
@@ -328,7 +328,7 @@ namespace MapSend.LeftControlPanel
 
                         for (int j = 0; j < subcatsCount; ++j)
                         {
-                            mapInfo.POIVisData[i].subcats[j].isVisible = rootItem.Checked;
+                            ((MapEngine.POISubcat)rootItem.Nodes[i].Nodes[j].Tag).isVisible = rootItem.Checked;
 
                             rootItem.Nodes[i].Nodes[j].Checked = rootItem.Checked;
                         }
