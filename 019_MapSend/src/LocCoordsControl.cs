@@ -237,7 +237,7 @@ namespace MapSend
 				{
 					List<string> info = CoordinateTransformFactory.currentCT.GetCoordinatesInfo(pt.x, pt.y);
 
-					if (this.textBoxXUTMZone.Text.ToUpper() != info[2].ToUpper())
+					if (info.Count < 3 || this.textBoxXUTMZone.Text.ToUpper() != info[2].ToUpper())
 						throw new LocControlException(Resources.stringCoordsErrWrongCoords);
 				}
 
