@@ -288,14 +288,14 @@ namespace MapSend
                 bool refresh = userDataFiles.Count > 0;
                 if (refresh)
                     mapsendContext.RefreshUserData();
-                // The flag is reset only on success. After an exception it stays true, and drag
-                // and drop is refused from then on.
+                // The flag is reset here on success and in the catch block after an exception.
                 isFileOperationPerformed = false;
             }
             catch (System.Exception e)
             {
                 // Errors go to the form's static Instance, not to this, so this method can run
                 // while this window is not the owner.
+                isFileOperationPerformed = false;
                 MessageBoxEx.Show((IWin32Window)Instance, e.Message, Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -813,20 +813,25 @@ namespace MapSend
             {
                 isFileOperationPerformed = true;
                 bool reloadUserData = false;
-
-                // Activating first makes warnings from OpenFile appear over this window.
-                Activate();
-                Array dropingFiles = (Array)e.Data.GetData(DataFormats.FileDrop);
-
-                foreach (String dragTitle in dropingFiles)
+                try
                 {
-                    if (this.OpenFile(dragTitle) == OpenDataType.UserData)
-                        reloadUserData = true;
+                    // Activating first makes warnings from OpenFile appear over this window.
+                    Activate();
+                    Array dropingFiles = (Array)e.Data.GetData(DataFormats.FileDrop);
+
+                    foreach (String dragTitle in dropingFiles)
+                    {
+                        if (this.OpenFile(dragTitle) == OpenDataType.UserData)
+                            reloadUserData = true;
+                    }
+                    // User data is refreshed once after the whole batch rather than once per file.
+                    if (reloadUserData)
+                        mapsendContext.RefreshUserData();
                 }
-                // User data is refreshed once after the whole batch rather than once per file.
-                if (reloadUserData)
-                    mapsendContext.RefreshUserData();
-                isFileOperationPerformed = false;
+                finally
+                {
+                    isFileOperationPerformed = false;
+                }
             }
         }
         #endregion
