@@ -196,7 +196,7 @@ namespace MapSend
       }
       private void buttonItemGPSBrowseMaps_Click( object sender, EventArgs e )
       {
-         if( CurrentDevice.Device.Model == DeviceModel.MiniULC )
+         if( CurrentDevice.Device == null || CurrentDevice.Device.Model == DeviceModel.MiniULC )
          {
             if( CurrentDevice.Device == null )
             {
