@@ -63,6 +63,10 @@ namespace MapSend.Map
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.context.MapsContainerChanged -= OnMapsContainerChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -211,6 +215,7 @@ namespace MapSend.Map
                 Layer layer = item.Tag as Layer;
                 if (layer != null && layer.layer_id >= 0)
                 {
+                    bool visibilityChanged = layer.isVisible != item.Checked;
                     for (int i = 0; i < this.mapRegionsIDs.Count; i++)
                     {
                         // A visibility change is written only to regions whose layer count matches
@@ -219,9 +224,9 @@ namespace MapSend.Map
                         if (this.mapsInfoManager.GetLayersQtyInMap(this.mapRegionsIDs[i]) == this.activeMapInfo.layer_vis_data.Count)
                         {
                             // The comparison is against the stored isVisible flag, not the live
-                            // engine state. Once the first matching region updates the flag, later
-                            // regions see no difference and are left unchanged.
-                            if (layer.isVisible != item.Checked)
+                            // engine state. It is taken once per layer, so every matching region
+                            // gets the new visibility.
+                            if (visibilityChanged)
                             {
                                 UInt32 layerID = this.mapsInfoManager.GetAbsLayNoInMap(this.mapRegionsIDs[i], (UInt32)layer.layer_id);
                                 visManager.SetLayerVisibility(layerID, item.Checked);
