@@ -232,7 +232,8 @@ namespace MapSend.Map
 
             SkinLibHelper.GetSkinObjectsMnemonics(type, ref mnemonics);
             // Sorting sets the item order within each group to ascending mnemonic ID.
-            mnemonics.Sort();
+            if (mnemonics != null)
+                mnemonics.Sort();
 
             if (mnemonics != null)
             {
