@@ -141,6 +141,7 @@ namespace MapSend.MapControls
             {
                 track = value;
                 geometry = null;
+                intermediateNodes = new ProfileNode[0];
                 InitializeProfileNodes();
                 changeBackgroundImage = true;
             }
@@ -403,7 +404,7 @@ namespace MapSend.MapControls
                 profileRect.Width = (int)graphics.VisibleClipBounds.Width - 6;
                 profileRect.Height = (int)graphics.VisibleClipBounds.Height - 15;   
             }
-            if (profileRect.Width <= 0 || profileRect.Height <= 0)
+            if (profileRect.Width <= 0 || profileRect.Height <= 0 || profileNodes.Count < 2)
                 return;
 
             if(showLabels)
@@ -980,6 +981,7 @@ namespace MapSend.MapControls
             bool isMaxValue = false;
 
             int shift = startPoint;
+            int counted = startPoint;
             // For each column, first fold in the original nodes passed since the previous column,
             // then interpolate the column itself at x.
             for (int point = 0; point < width; point++)
@@ -989,8 +991,9 @@ namespace MapSend.MapControls
 
                     // The startPoint node lies before the window, so it is walked for positioning
                     // but not counted.
-                    if (node != startPoint)
+                    if (node > counted)
                     {
+                        counted = node;
                         isMinValue = false;
                         isMaxValue = false;
 
@@ -1140,8 +1143,11 @@ namespace MapSend.MapControls
                     
                 if (profileCondition == ProfileCondition.TIME_DISTANCE)
                 {
-                    intermediatePoints[x].Y = (int)(rect.Y + (rect.Height -
-                        rect.Height * (intermediateNodes[x].distance - intermediateNodes[0].distance) / (maxDistance - minDistance)));
+                    if (maxDistance == minDistance)
+                        intermediatePoints[x].Y = (rect.Bottom + rect.Top) / 2;
+                    else
+                        intermediatePoints[x].Y = (int)(rect.Y + (rect.Height -
+                            rect.Height * (intermediateNodes[x].distance - intermediateNodes[0].distance) / (maxDistance - minDistance)));
                 }
                 else
                 {
@@ -1303,7 +1309,7 @@ namespace MapSend.MapControls
         /// </summary>
         private void Paint()
         {
-            if (Width == 0 || Height == 0 || profileNodes.Count == 0)
+            if (Width == 0 || Height == 0 || profileNodes.Count < 2)
                 return;
 
             if (changeBackgroundImage)
@@ -1370,6 +1376,9 @@ namespace MapSend.MapControls
             // Drawing goes straight to the window handle, outside the Paint event.
             Graphics destGraphics = Graphics.FromHwnd(Handle);
             destGraphics.DrawImage(bitmap, 0, 0);
+            destGraphics.Dispose();
+            graphicsForBitmap.Dispose();
+            bitmap.Dispose();
         }
 
         private void Distance_Elevation_Click(object sender, EventArgs e)
@@ -1578,6 +1587,8 @@ namespace MapSend.MapControls
 
         public bool ResetEnabled()
         {
+            if (intermediateNodes.Length == 0)
+                return false;
             return LeftEnabled() || RightEnabled();
         }
         public bool LeftEnabled()
@@ -1603,6 +1614,8 @@ namespace MapSend.MapControls
         /// </summary>
         public bool ZoomInEnabled()
         {
+            if (intermediateNodes.Length == 0)
+                return false;
             if (profileCondition == ProfileCondition.DISTANCE_ELEVATION || profileCondition == ProfileCondition.DISTANCE_SPEED)
             {
                 if (intermediateNodes[intermediateNodes.Length - 1].distance - intermediateNodes[0].distance < 10)
