@@ -303,11 +303,14 @@ namespace MapSend
     /// </summary>
     public class MapPlacesList : List<MapPlaceBase>
     {
+        private bool isCopy = false;
+
         /// <summary>
         /// Deep copy: each place and its button are duplicated, and the profile file is not read.
         /// </summary>
         public MapPlacesList(MapPlacesList other)
         {
+            isCopy = true;
             foreach (MapPlaceBase m in other)
             {
                 Add(m.Copy());
@@ -401,11 +404,21 @@ namespace MapSend
 
         /// <summary>
         /// Saving from the finalizer runs on the finalizer thread at an unpredictable time, and
-        /// possibly never. Any exception thrown from Save here escapes the finalizer.
+        /// possibly never. Copies do not save here, and any exception thrown from Save is caught.
         /// </summary>
         ~MapPlacesList()
         {
-            Save();
+            if (isCopy)
+            {
+                return;
+            }
+            try
+            {
+                Save();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         public void Save()
