@@ -273,9 +273,13 @@ namespace MapSend.Multimedia
             // SHGFI_LARGEICON is zero, so the large flag only works by omitting SHGFI_SMALLICON.
             uint flags = large ? Win32.SHGFI_ICON | Win32.SHGFI_LARGEICON : Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON;
             Win32.SHGetFileInfo(file, 0, ref sh, (uint)Marshal.SizeOf(sh), flags);
-            // The icon wraps a handle returned by the shell; Icon.FromHandle does not take
-            // ownership, so the handle is not released with the Icon.
-            return Icon.FromHandle(sh.hIcon);
+            // The shell returns a handle; Icon.FromHandle does not take ownership, so an owned
+            // copy is returned and the shell's handle is destroyed here.
+            Icon icon;
+            using (Icon shellIcon = Icon.FromHandle(sh.hIcon))
+                icon = (Icon)shellIcon.Clone();
+            Win32.DestroyIcon(sh.hIcon);
+            return icon;
         }
 
         class Win32
@@ -283,6 +287,8 @@ namespace MapSend.Multimedia
             public const uint SHGFI_ICON = 0x000000100;     // get icon
             public const uint SHGFI_LARGEICON = 0x000000000;    // get large icon
             public const uint SHGFI_SMALLICON = 0x000000001;    // get small icon
+            [System.Runtime.InteropServices.DllImport("user32.dll")]
+            public static extern bool DestroyIcon(IntPtr hIcon);
             [System.Runtime.InteropServices.DllImport("shell32.dll")]
             public static extern IntPtr SHGetFileInfo(
                     string pszPath,
