@@ -113,6 +113,10 @@ namespace MapSend.Multimedia
                 ImagePosition = eImagePosition.Top;
                 Text = Resources.stringMediaTypeText;
             }
+            if (Image == null)
+            {
+                return;
+            }
             // Shrinks the image to fit inside FixedSize minus borderSize while keeping its aspect
             // ratio, and never enlarges it. Example: a 128x64 image on a small button fits into
             // 88x88; the biggest ratio is 128/88 ≈ 1.45, which gives 88x44.
