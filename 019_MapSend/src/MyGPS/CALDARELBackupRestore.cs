@@ -241,7 +241,7 @@ namespace MapSend.MyGPS
 
 			// Okay, now we have the backup file
 			string dirBackupLocation = Path.ChangeExtension(fileBackupLocation, ".files");
-			StreamReader reader;
+			StreamReader reader = null;
 			try
 			{
 				reader = File.OpenText(fileBackupLocation);
@@ -256,6 +256,11 @@ namespace MapSend.MyGPS
 			{
 				MessageBoxEx.Show(MainFrame2007.Instance, Resources.stringFileFormatErrIncorrect + "\n\n\"" + fileBackupLocation + "\"", Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
+			}
+			finally
+			{
+				if(reader != null)
+					reader.Dispose();
 			}
 
 			Cursor.Current = Cursors.WaitCursor;
