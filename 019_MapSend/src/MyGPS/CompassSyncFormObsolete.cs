@@ -141,7 +141,7 @@ namespace MapSend.MyGPS
 					this.buttonOK.Enabled = (this.syncMan.RemoteObjectsList.Items.Count > 0);
 					return;
 				case CompassSynchronizationObsolete.Direction.Both:
-					this.buttonOK.Enabled = (this.syncMan.LocalObjectsList.Items.Count + this.syncMan.RemoteObjectsList.Items.Count > 0);
+					this.buttonOK.Enabled = ((this.syncMan.LocalObjectsList != null ? this.syncMan.LocalObjectsList.Items.Count : 0) + (this.syncMan.RemoteObjectsList != null ? this.syncMan.RemoteObjectsList.Items.Count : 0) > 0);
 					return;
 				default:
 					return;
