@@ -599,7 +599,10 @@ namespace MapSend.MyGPS
                     exportedFilesList.Add(curGcFile);
                 }
                 //copying of waypoint was finished
-                wptMan.SaveTempUDSToCompassAndRelease(dstWptFilePath, isSynchronization);
+                if (wptMan != null)
+                {
+                    wptMan.SaveTempUDSToCompassAndRelease(dstWptFilePath, isSynchronization);
+                }
                 if (isSynchronization)
                 {
                     // After the waypoint file is rewritten, media bindings from the unit's list
