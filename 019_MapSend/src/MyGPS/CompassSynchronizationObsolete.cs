@@ -247,7 +247,7 @@ namespace MapSend.MyGPS
         public bool Initialize()
         {
             // Initialize accepts only the Compass model, while Synchronize also accepts Touch.
-            if (CurrentDevice.Device.Model != DeviceProtocol.DeviceModel.Compass)
+            if (CurrentDevice.Device == null || CurrentDevice.Device.Model != DeviceProtocol.DeviceModel.Compass)
             {
                 return false;
             }
@@ -707,7 +707,10 @@ namespace MapSend.MyGPS
                     destFileList.Add(curDestFileName);
                 }
 
-                ci.SaveTempUDSToCompassAndRelease(wayDestFileName, isSynchronization);
+                if (ci != null)
+                {
+                    ci.SaveTempUDSToCompassAndRelease(wayDestFileName, isSynchronization);
+                }
                 
                 if (isSynchronization)
                 {
