@@ -298,7 +298,10 @@ namespace MapSend.MyGPS
       // overall percentage and time left ignore it.
       if (curFileToCopyInd != currentFileInd)
       {
-          totalFilesSize -= curFile.fileSize;
+          if (eType != EventType.AfterCopying)
+          {
+              totalFilesSize -= curFile.fileSize;
+          }
           skipCurFile = true;
       }
       // A skipped file needs no device, so the connection check applies only to a file that will
@@ -435,19 +438,19 @@ namespace MapSend.MyGPS
     private void CopyToPC()
     {
       string mapName = curFile.dstFullPath.Substring(0, curFile.dstFullPath.LastIndexOf('\\'));
-      if (!System.IO.Directory.Exists(mapName))
-      {
-        System.IO.Directory.CreateDirectory(mapName);
-      }
-
-      // The existing PC file is deleted before the transfer starts.
-      if (System.IO.File.Exists(curFile.dstFullPath))
-      {
-        System.IO.File.Delete(curFile.dstFullPath);
-      }
-
       try
       {
+        if (!System.IO.Directory.Exists(mapName))
+        {
+          System.IO.Directory.CreateDirectory(mapName);
+        }
+
+        // The existing PC file is deleted before the transfer starts.
+        if (System.IO.File.Exists(curFile.dstFullPath))
+        {
+          System.IO.File.Delete(curFile.dstFullPath);
+        }
+
         Communication.CurrentDevice.Device.CopyFileToPC(curFile.srcFullPath, curFile.dstFullPath);
       }
       catch (Communication.DeviceProtocol.DeviceException dex)
