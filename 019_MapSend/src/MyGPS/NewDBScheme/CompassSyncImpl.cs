@@ -93,7 +93,14 @@ namespace MapSend.MyGPS.NewDBScheme
 
         protected override void CorrectObjectBeforeWriteToRemoteBase(UserObject obj)
         {
-            CorrectObjectBeforeWriteToDeviceInner(obj);
+            if (obj is Waypoint)
+            {
+                CorrectObjectBeforeWriteToDeviceInner(obj as Waypoint);
+            }
+            else
+            {
+                CorrectObjectBeforeWriteToDeviceInner(obj);
+            }
         }
 
         protected override void SaveObjectOntoDevice(UserObject obj)
