@@ -66,7 +66,11 @@ namespace MapSend.MyGPS.NewDBScheme
                 List<string> files = new List<string>();
                 foreach (Communication.DeviceSupportedType type in device.SupportedNewLogs)
                 {
-                    files.AddRange(device.NewLogFiles(type));
+                    string[] logFiles = device.NewLogFiles(type);
+                    if (logFiles != null)
+                    {
+                        files.AddRange(logFiles);
+                    }
                 }
                 if (files.Count == 0)
                 {
