@@ -449,14 +449,14 @@ namespace MapSend.MyGPS.NewDBScheme
         }
 
         /// <summary>
-        /// Deletes every file directly in the folder, not only GPX files, and leaves subfolders
-        /// alone. Directory.GetFiles is outside the try, so a missing folder throws to the caller.
+        /// Deletes the GPX files in the folder and its subfolders, matching what loading reads.
+        /// A missing folder returns false.
         /// A failed delete stops the loop and returns false. SaveRemoteBase ignores the result.
         /// </summary>
         private bool ClearFolder(String path)
         {
-            if (path == null) return false;
-            string[] filenames = Directory.GetFiles(path);
+            if (path == null || !Directory.Exists(path)) return false;
+            string[] filenames = Directory.GetFiles(path, "*.gpx", SearchOption.AllDirectories);
 
             try
             {
