@@ -24,12 +24,12 @@ namespace MapSend.MyGPS.NewDBScheme
             int fileExtentionPosition = multimediaPath.IndexOf("\\");
             string shortPath = multimediaPath.Substring(0, fileExtentionPosition);
             // Replaces the first three characters of each media path with the part of the
-            // multimedia folder before its first backslash. Every path must be at least three
+            // multimedia folder up to and including its first backslash. Every path must be at least three
             // characters long.
             foreach (UserObjectsBase.Media media in remoteBase.MediaList)
             {
                 media.path = media.path.Substring(3);
-                media.path = shortPath + media.path;
+                media.path = shortPath + "\\" + media.path;
             }
         }
 
