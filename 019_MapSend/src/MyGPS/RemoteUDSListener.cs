@@ -27,6 +27,7 @@ namespace MapSend.MyGPS
         /// once it is back to zero.
         /// </summary>
         private int stopsCount;
+        private readonly object busyLock = new object();
 
         public enum RemUDSEventType
         {
@@ -60,8 +61,8 @@ namespace MapSend.MyGPS
 
         /// <summary>
         /// Blocks the caller, polling every 500 ms, until the running read notices stopUpdate and
-        /// exits. Called on the UI thread, this waits while the reader may be blocked in
-        /// owner.Invoke at ReadingStarted.
+        /// exits. Called on the UI thread, this does not wait on the UI because the reader posts
+        /// its events with owner.BeginInvoke.
         /// </summary>
         public void StopUpdate(bool increementCounter)
         {
@@ -104,15 +105,18 @@ namespace MapSend.MyGPS
         {
             // A second thread started while one is reading returns at once, and that request is
             // not queued.
-            if (isBusy)
+            lock (busyLock)
             {
-                return;
-            }
+                if (isBusy)
+                {
+                    return;
+                }
 
-            // Set before the read so a read that fails or is stopped leaves an update pending;
-            // ReadObjects clears it only on success.
-            isUpdateNeed = true;
-            isBusy = true;
+                // Set before the read so a read that fails or is stopped leaves an update pending;
+                // ReadObjects clears it only on success.
+                isUpdateNeed = true;
+                isBusy = true;
+            }
 
             ReadObjects();
             // Reset after the read so one stop request cancels only the read it interrupted.
@@ -133,8 +137,8 @@ namespace MapSend.MyGPS
                     return;
                 }
 
-                // Synchronous, so the manager clears its cache before any results can arrive.
-                owner.Invoke(new MainThreadActionDelegate(MainThreadAction), RemUDSEventType.ReadingStarted, null);
+                // Posted before any results, so the manager clears its cache before any results can arrive.
+                owner.BeginInvoke(new MainThreadActionDelegate(MainThreadAction), RemUDSEventType.ReadingStarted, null);
                 mgnCUdsWayPointList wpts = remUDS.WayPoint();
                 foreach (mgnCUdsWayPoint wp in wpts)
                 {
@@ -232,10 +236,9 @@ namespace MapSend.MyGPS
 
                 if (!stopUpdate)
                 {
-                    // The same list object is handed over asynchronously and cleared at the start
-                    // of the next read, so a fast second read could empty it before the UI
-                    // processes it.
-                    owner.BeginInvoke(new MainThreadActionDelegate(MainThreadAction), RemUDSEventType.ReadingFinished, udsObjects);
+                    // A copy of the list is handed over asynchronously, since the list is cleared
+                    // at the start of the next read.
+                    owner.BeginInvoke(new MainThreadActionDelegate(MainThreadAction), RemUDSEventType.ReadingFinished, new List<UnitDataManager.UDSObjectInfo>(udsObjects));
 
                     isUpdateNeed = false;
                 }
