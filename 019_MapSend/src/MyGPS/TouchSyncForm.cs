@@ -272,9 +272,9 @@ namespace MapSend.MyGPS
             switch (syncDirection)
             {
                 case TouchSynchronization.Direction.Both :                    
-                    // Both lists are dereferenced here without null checks, even though the check
-                    // above allows for null.
-                    buttonOK.Enabled = (syncMan.LocalObjectsList.Items.Count + syncMan.RemoteObjectsList.Items.Count > 0);
+                    // Either list may be null here, so a null list counts as empty.
+                    buttonOK.Enabled = ((syncMan.LocalObjectsList != null ? syncMan.LocalObjectsList.Items.Count : 0) +
+                        (syncMan.RemoteObjectsList != null ? syncMan.RemoteObjectsList.Items.Count : 0) > 0);
                     break;
            
                 case TouchSynchronization.Direction.ToTouch :
@@ -553,10 +553,12 @@ namespace MapSend.MyGPS
                 Close();
 				return;
             }
-            // When Initialize fails, the form stays open without a timer or wait dialog. No
-            // message is shown here.
+            // When Initialize fails, an error message is shown and the form closes.
             if (!syncMan.Initialize())
             {
+                MessageBoxEx.Show(this, MapSend.Properties.Resources.stringCommonErrorOccur, MapSend.Properties.Resources.StringError, 
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Close();
                 return;
             }
 
