@@ -245,15 +245,13 @@ namespace MapSend.MyGPS
 					UserObjectsBase.Route rte = null;
 					UserObjectsBase.Track trk = null;
 
-					// Each pass overwrites all four casts, so only the last user object attached
-					// to a media entry decides its type and ID; earlier ones are dropped.
+					// Each user object attached to a media entry is recorded with its own type and ID.
 					foreach (UserObjectsBase.UserObject usrObj in media.UserObjects)
 						{
 						wpt = usrObj as UserObjectsBase.Waypoint;
 						gc = usrObj as UserObjectsBase.Geocache;
 						rte = usrObj as UserObjectsBase.Route;
 						trk = usrObj as UserObjectsBase.Track;
-						}
 
 					if (wpt != null)
 						{
@@ -291,6 +289,7 @@ namespace MapSend.MyGPS
 						List<UserObject> list = new List<UserObject>();
 						list.Add(mediaUsrObj);
 						localAttachesInfo.Add(fileName, list);
+						}
 						}
 					}
 				}
