@@ -159,7 +159,7 @@ namespace MapSend.MyGPS
         public bool Initialize()
         {
             // устройство поддерживает подобную синхронизацию?
-            if ((CurrentDevice.Device.Model != DeviceProtocol.DeviceModel.Touch))
+            if ((CurrentDevice.Device == null) || (CurrentDevice.Device.Model != DeviceProtocol.DeviceModel.Touch))
                 return false;
             result = SynchResult.OK;
             status = TouchSyncStatus.InitStarted;
