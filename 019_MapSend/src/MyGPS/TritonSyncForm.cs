@@ -300,6 +300,11 @@ namespace MapSend.MyGPS
 			}
 			// Closing the dialog ends the modal ShowDialog in Initialize, which then calls
 			// InitFinished.
+			Invoke(new EmptyDelegate(CloseInitWaitDialog));
+		}
+
+		private void CloseInitWaitDialog()
+		{
 			waitDialog.CloseDialog();
 			waitDialog = null;
 		}
@@ -374,8 +379,8 @@ namespace MapSend.MyGPS
 
 			Thread t = new Thread(InitializeThreadHandler);
 			t.Start();
-			// The worker may already have closed the dialog and set the field to null before this
-			// point, so the dialog is shown only if it still exists.
+			// The worker closes the dialog on the UI thread, which runs only once the modal loop
+			// below is pumping messages.
 			if (waitDialog != null && !waitDialog.IsDisposed)
 				waitDialog.ShowDialog(this);
 			// This runs on the UI thread after the wait dialog is closed, so the results of the
