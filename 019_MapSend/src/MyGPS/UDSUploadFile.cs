@@ -392,7 +392,7 @@ namespace MapSend.MyGPS
 						ImportExportLOC.ImportExportLOC.Import(userDataInf.FileName, context.UserObjectsManager);
 						break;
 					default:
-						return;
+						break;
 					}
 				}
 				catch (Exception)
