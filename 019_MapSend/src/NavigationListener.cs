@@ -26,7 +26,7 @@ namespace MapSend
         protected MainMapView mainMapView;
         protected MapSendContext mapsendContext;
         /// <summary>
-        /// Counts timer ticks since the last SetContinuousScroll. Coasting ends once it passes
+        /// Counts timer ticks since the last SetContinuousScroll. Coasting ends once it reaches
         /// smoothScrollIterations.
         /// </summary>
         private int continuousScrollCounter;
@@ -90,7 +90,7 @@ namespace MapSend
 
                 // This stops the timer once the step count is used up, even if the map was not
                 // blocked.
-                if (continuousScrollCounter > N)
+                if (continuousScrollCounter >= N)
                 {
                     continuousScrollTimer.Stop();
                 }
