@@ -446,7 +446,7 @@ namespace MapSend
                 TreeNode geocachesFolder = GetFolder("Geocache");
                 foreach (TreeNode n in geocachesFolder.Nodes)
                 {
-                    if ((string)n.Tag == folderName)
+                    if ((n.Tag as string) == folderName)
                     {
                         return n;
                     }
