@@ -162,7 +162,7 @@ namespace MapSend.Planner
                     {
                         listViewEx1.Items[i].Selected = true;
                     }
-                    if (focVpt.id == vpt.id)
+                    if (focVpt != null && focVpt.id == vpt.id)
                     {
                         listViewEx1.Items[i].Focused = true;
                         listViewEx1.Items[i].EnsureVisible();
