@@ -263,7 +263,7 @@ namespace MapSend
                     }
                     Font headerFont = new Font(family, 12, FontStyle.Underline | FontStyle.Bold);
                     groupHeader = listToPrint.Items[i].Group.Header;
-                    graph.DrawString(groupHeader, headerFont, myBrush, new PointF(page_width + leftBorder, maxStringHeight + leftBorder));
+                    graph.DrawString(groupHeader, headerFont, myBrush, new PointF(page_width + page.MarginBounds.Left + leftBorder, maxStringHeight + leftBorder));
                     
                     maxStringHeight += 30;
                 }
