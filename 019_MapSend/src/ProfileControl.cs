@@ -267,6 +267,7 @@ namespace MapSend
                 }
                 track = value;
                 geometry = null;
+                userObjectDesc = null;
                 InitializeProfileNodes();
                 changeImage = true;
                 retractedProfile.InitialBackgroundImage();
@@ -567,9 +568,9 @@ namespace MapSend
                     if(prevPoint == null)
                     {
                         prevPoint = point;
-                        if (prevPoint.timeStamp != DateTime.MinValue)
-                            firstTime = prevPoint.timeStamp;
                     }
+                    if (firstTime == DateTime.MinValue && point.timeStamp != DateTime.MinValue)
+                        firstTime = point.timeStamp;
 
                     ProfileNode node = new ProfileNode();
 

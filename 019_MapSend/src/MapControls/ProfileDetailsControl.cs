@@ -336,14 +336,13 @@ namespace MapSend.MapControls
                 foreach (TrackPoint point in segment.trackPoints)
                 {
                     // The first point becomes its own predecessor, so its distance and speed are
-                    // 0. If it has no timestamp, previousTime stays MinValue and every node's time
-                    // is 0.
+                    // 0. Time counts from the first point that has a timestamp.
                     if (previousPoint == null)
                     {
                         previousPoint = point;
-                        if (previousPoint.timeStamp != DateTime.MinValue)
-                            previousTime = previousPoint.timeStamp;
                     }
+                    if (previousTime == DateTime.MinValue && point.timeStamp != DateTime.MinValue)
+                        previousTime = point.timeStamp;
                     ProfileNode node = new ProfileNode();
                     // Latitude is stored negated. The distance call below uses the same negation,
                     // so both stay in one convention.
