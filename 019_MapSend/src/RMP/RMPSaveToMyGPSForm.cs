@@ -13,7 +13,7 @@ namespace MapSend.RMP
 {
     public partial class RMPSaveToMyGPSForm : Office2007Form
     {
-        private bool cancel = false;
+        private volatile bool cancel = false;
         private DateTime copyStartTime = DateTime.MinValue;
         private ulong rmpFileSize = 0;
        
@@ -120,7 +120,16 @@ namespace MapSend.RMP
             if (!IsDisposed)
             {
                 // CopyCompleted touches controls, so it must run on the UI thread.
-                Invoke(new CopyCompletedDelegate(CopyCompleted), copyResult);
+                try
+                {
+                    Invoke(new CopyCompletedDelegate(CopyCompleted), copyResult);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
         }
         
