@@ -291,9 +291,18 @@ namespace MapSend
     {
       if (e.Button != MouseButtons.Left) return;
 
-      // Resize modes never set prevPos, so it is still -1,-1 here and the final rectangle spans
-      // from the view origin to the release point.
-      newPos = e.Location;
+      // Resize modes never set prevPos, so for them the final rectangle is taken from the resized
+      // region instead of the drag corners.
+      if (mode == ListenerMode.Create || mode == ListenerMode.Normal)
+      {
+        newPos = e.Location;
+      }
+      else
+      {
+        Rectangle r = mainMapView.MapView.rmpScreenRect;
+        prevPos = r.Location;
+        newPos = new Point(r.Right, r.Bottom);
+      }
       Point p0, p1;
       GetClippingPoint(prevPos, newPos, out p0, out p1);
 
