@@ -434,7 +434,7 @@ namespace MapSend
                     RouteVpt p = listViewPointsOnRoute.Items[i].Tag as RouteVpt;
                     if (initiallySelectedPoint.id == p.id)
                         listViewPointsOnRoute.Items[i].Selected = true;
-                    if (initiallyFocusedPoint.id == p.id)
+                    if (initiallyFocusedPoint != null && initiallyFocusedPoint.id == p.id)
                     {
                         listViewPointsOnRoute.Items[i].Focused = true;
                         listViewPointsOnRoute.Items[i].EnsureVisible();
