@@ -146,8 +146,8 @@ namespace MapSend.Search
           comboBoxLat.SelectedIndex = 0;
         }
 
-        double longitude = System.Math.Abs(value.x);
-        double latitude = System.Math.Abs(value.y);
+        double longitude = (double)(decimal)System.Math.Abs(value.x);
+        double latitude = (double)(decimal)System.Math.Abs(value.y);
 
         // Keeps the floored degrees at 179/89, the spinner maximum in the non-decimal formats. For
         // example, 180 becomes 179.999999, which shows as 179°59'59".
@@ -164,11 +164,11 @@ namespace MapSend.Search
 
             // The fraction is taken as whole seconds and then split. For example, 12.5125 gives
             // 0.5125·3600 = 1845 s, which is 30 min 45 s.
-            int s = (int)System.Math.Floor((longitude - (double)numericLongDeg.Value) * 3600);
+            int s = (int)System.Math.Floor(((decimal)longitude - numericLongDeg.Value) * 3600);
             numericLongMin.Value = s / 60;
             numericLongSec.Value = s % 60;
 
-            s = (int)System.Math.Floor((latitude - (double)numericLatDeg.Value) * 3600);
+            s = (int)System.Math.Floor(((decimal)latitude - numericLatDeg.Value) * 3600);
             numericLatMin.Value = s / 60;
             numericLatSec.Value = s % 60;
             break;
