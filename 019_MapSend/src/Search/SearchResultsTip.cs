@@ -129,7 +129,6 @@ namespace MapSend.Search
             SuperTooltipInfo info = MapSend.Utils.ToolTipCreator.CreateMapObjTip(mapObjectInfo);
             if (info == null)
             {
-                mapObjectInfo.Dispose();
                 return false;
             }
             info.BodyText = info.BodyText.Replace("&", "&&");
