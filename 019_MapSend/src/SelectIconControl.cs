@@ -215,8 +215,8 @@ namespace MapSend
             // This must run after InitIconsButtons. The buttons only get their icon names there,
             // and before that no name would match.
             CurrentIcon = img_name;
-            // buttonIcon1 is left out of this chain, so readOnly never disables it.
-            buttonIcon2.Enabled = buttonIcon3.Enabled = buttonIcon4.Enabled = buttonIcon5.Enabled = buttonIcon6.Enabled
+            // Every icon button is in this chain, so readOnly disables them all.
+            buttonIcon1.Enabled = buttonIcon2.Enabled = buttonIcon3.Enabled = buttonIcon4.Enabled = buttonIcon5.Enabled = buttonIcon6.Enabled
                 = buttonIcon7.Enabled = buttonIcon8.Enabled = buttonIcon9.Enabled = buttonIcon10.Enabled = ButtonMore.Enabled = !readOnly;
         }
 
@@ -327,8 +327,8 @@ namespace MapSend
             img_name = form.SelectIcon(img_name);
             if (img_name != null)
             {
-                CurrentIcon = img_name;
                 InitIconsButtons();
+                CurrentIcon = img_name;
             }
         }
     }
