@@ -73,6 +73,8 @@ namespace MapSend
                     if (MaxValueChanged != null)
                         MaxValueChanged(null, EventArgs.Empty);
                 }
+                slidersPos[0].X = CalculateSlidersMinPos();
+                slidersPos[1].X = CalculateSlidersMaxPos();
                 Invalidate();
             }
         }
@@ -235,12 +237,13 @@ namespace MapSend
         }
 
         /// <summary>
-        /// Handles go back to the two track ends, the same points the constructor uses.
+        /// Handles are placed for the current values at the new size.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
-            slidersPos[0] = new Point(5, Height / 2);
-            slidersPos[1] = new Point(Width - 5, Height / 2);
+            slidersPos[0] = new Point(CalculateSlidersMinPos(), Height / 2);
+            slidersPos[1] = new Point(CalculateSlidersMaxPos(), Height / 2);
+            base.OnResize(e);
         }
 
         private int CalculateMinValue(int x)
