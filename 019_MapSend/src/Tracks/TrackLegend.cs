@@ -351,9 +351,8 @@ namespace MapSend.Tracks
 
             for(int i=0; i<dataInfo.Values.Count; ++i)
             {
-                // With i == Colors.Count this still indexes Colors[i], so only indices above the
-                // count fall back to defaultColor.
-                if(i > dataInfo.Colors.Count)
+                // Indices at or above the count of colours fall back to defaultColor.
+                if(i >= dataInfo.Colors.Count)
                 {
                     tmpCol = dataInfo.defaultColor;
                 }
