@@ -154,6 +154,7 @@ namespace MapSend.Tracks
 				this.activeTrack = track;
 				if(!this.InitPlaying())
 				{
+					this.activeTrack = null;
 					return false;
 				}
 			}
