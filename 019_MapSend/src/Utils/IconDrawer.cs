@@ -387,7 +387,7 @@ namespace MapSend.Utils
                 }
                 else
                 {
-                    xTmp = xFrom - i * step * dx / len;
+                    xTmp = xFrom + i * step * dx / len;
                     yTmp = yFrom + i * step * dy / len;
                     if (xTmp < xTo)
                     {
