@@ -245,17 +245,16 @@ namespace MapSend.Utils
             {
                 return GetIconIndex(UserDataType.Geocache, "Unknown Cache");
             }
-            // If "Flag Orange" is itself missing, this recursion does not end; the same holds for
-            // the contact and moving-map defaults below.
-            if (objectType == UserDataType.Waypoint)
+            // Each default is only tried once; when the default itself is missing, -1 is returned.
+            if (objectType == UserDataType.Waypoint && name != UserObjectsBase.Utils.GetWaypointType("Flag Orange", true))
             {
                 return GetIconIndex(UserDataType.Waypoint, "Flag Orange");
             }
-            if (objectType == UserDataType.AddressBookContact)
+            if (objectType == UserDataType.AddressBookContact && name != "Default")
             {
                 return GetIconIndex(UserDataType.AddressBookContact, "Default");
             }
-            if (objectType == UserDataType.MovingMap)
+            if (objectType == UserDataType.MovingMap && name != "House 2")
             {
                 return GetIconIndex(UserDataType.MovingMap, "House 2");
             }
