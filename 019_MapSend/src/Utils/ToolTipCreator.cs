@@ -77,6 +77,8 @@ namespace MapSend.Utils {
             info.BodyText = userObjectHolder.ToolTipText;
             info.BodyImage = imageList.GetIcon(userObjectHolder, userObjectsManager);
             info.FooterImage = CreateComplexBitmap(images, MM_IMAGE_MAX_COLS);
+            foreach( Bitmap b in images )
+                b.Dispose();
             if( info.FooterImage != null )
                 info.FooterText = " ";
             info.Color = GetColor();
