@@ -126,6 +126,14 @@ namespace MapSend.Utils
 
         public void Dispose()
         {
+            list.MouseDoubleClick -= new MouseEventHandler(OnMouseDoubleClick);
+            list.MouseMove -= new MouseEventHandler(OnMouseMove);
+            list.ItemMouseHover -= new ListViewItemMouseHoverEventHandler(OnItemMouseHover);
+            list.MouseLeave -= new EventHandler(OnMouseLeave);
+            list.MouseDown -= new MouseEventHandler(OnMouseDown);
+            list.MouseClick -= new MouseEventHandler(OnMouseClick);
+            tooltipDisplayDelay.Stop();
+            tooltipDisplayDelay.Dispose();
             toolTip.Dispose();
             lastText = null;
             lastSubItem = null;
