@@ -1422,12 +1422,16 @@ namespace MapSend.Utils
 			shortDesc = RemoveTag(shortDesc, "\x0Cont");
 
 			longDesc = cache.LongDescription;
-			// Each pass cuts from "<iframe src=" through the first "/iframe>" in the text, plus
+			// Each pass cuts from "<iframe src=" through the first "/iframe>" after it, plus
 			// the 8 characters of that marker.
 			int iframeStartPos = longDesc.IndexOf("<iframe src=");
 			while (iframeStartPos >= 0)
 			{
-				int iframeEndPos = longDesc.IndexOf("/iframe>");
+				int iframeEndPos = longDesc.IndexOf("/iframe>", iframeStartPos);
+				if (iframeEndPos < 0)
+				{
+					break;
+				}
 				string begin = longDesc.Substring(0, iframeStartPos);
 				string end = longDesc.Substring(iframeEndPos + 8);
 				longDesc = begin + end;
