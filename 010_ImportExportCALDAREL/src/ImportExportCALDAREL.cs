@@ -177,8 +177,8 @@ namespace ImportExportCALDAREL
             {
                 cat = catl.Get();
                 // Comparison ignores case through ToLower, which uses the current culture. A
-                // category with a null name throws here.
-                if (((string)cat.Name).ToLower() == categoryName.ToLower())
+                // category with a null name is skipped.
+                if (!cat.Name.IsNull() && ((string)cat.Name).ToLower() == categoryName.ToLower())
                     return cat;
             }
             return null;

@@ -420,7 +420,7 @@ namespace MapSend.Utils
         {
             foreach (mgnCUdsCategory cat in udsContext.Category())
             {
-                if (((string)cat.Name).ToLower() == name.ToLower())
+                if (!cat.Name.IsNull() && ((string)cat.Name).ToLower() == name.ToLower())
                 {
                     return cat;
                 }

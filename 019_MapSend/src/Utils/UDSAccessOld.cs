@@ -313,8 +313,8 @@ namespace MapSend.Utils
         {
             foreach (mgnCUdsCategory cat in udsContext.Category())
             {
-                // A category with a null name is not skipped here, unlike the other lookups.
-                if (((string)cat.Name).ToLower() == name.ToLower())
+                // A category with a null name is skipped, like in the other lookups.
+                if (!cat.Name.IsNull() && ((string)cat.Name).ToLower() == name.ToLower())
                     return cat;
             }
             return null;
@@ -1029,9 +1029,10 @@ namespace MapSend.Utils
                 int start = sLD.IndexOf("<iframe src=");
                 while (start >= 0)
                 {
-                    // Each pass cuts from the first "<iframe src=" to just past the first
-                    // "/iframe>" (8 characters).
-                    int end = sLD.IndexOf("/iframe>");
+                    // Each pass cuts from the first "<iframe src=" to just past the next
+                    // "/iframe>" (8 characters) after it; an unclosed iframe ends the loop.
+                    int end = sLD.IndexOf("/iframe>", start);
+                    if (end < 0) break;
                     string str1 = sLD.Substring(0, start);
                     string str2 = sLD.Substring(end + 8);
                     sLD = str1 + str2;
@@ -1084,13 +1085,12 @@ namespace MapSend.Utils
 
             mgnCUdsGeoCacheLog targetLog = null;
 
-            // Reuses the first VPID log so each cache keeps one user status log instead of growing
-            // a new one on every change.
+            // Reuses the last VPID log, the one the status is read from, so each cache keeps one
+            // user status log instead of growing a new one on every change.
             foreach (mgnCUdsGeoCacheLog log in cache.Log()) //search for existing VP. log
             {
                 if ((string)log.LogID != "VPID") continue;
                 targetLog = log;
-                break;
             }
 
             if (targetLog == null)
