@@ -11,7 +11,7 @@ namespace MapSend.Utils
     {
         private static string eCommerceURL = "http://services.vendor.example";
         private static string AuServiceURL = "http://services.vendor.example/Service.asmx";
-        private static string AutoLoginURL = "http://services.vendor.example/AutoLogin.asmx";
+        private static string AutoLoginURL = "https://services.vendor.example/AutoLogin.asmx";
         private static string CreateAccountURL = "https://www.vendor.example/users/ssl_profileCountry.asp";
         private static string MyAccountURL = "https://www.vendor.example/users/ssl_login.asp";
         private static string SupportURL = "http://support.vendor.example/support/index.php?_m=knowledgebase&_a=view&parentcategoryid=2&pcid=0&nav=0";
