@@ -168,6 +168,33 @@ namespace MapSend.Tests
             Assert.Equal(2, cache.Logs.Count);
         }
 
+        /// <summary>
+        /// A long description with a stray closing iframe marker before a map iframe is shown
+        /// with the iframe cut out.
+        /// </summary>
+        [Fact]
+        public void CacheDescriptionCutsTheIframeAfterAStrayClosingMarker()
+        {
+            Geocache cache = new Geocache();
+            cache.LongDescription = "Park here.</iframe> <iframe src=\"map.html\"></iframe>Walk north.";
+
+            Assert.Equal("Park here.</iframe> Walk north.", UDSAccess.GetCacheDescription(cache));
+        }
+
+        /// <summary>
+        /// With no icons loaded (icon folder missing), a lookup falls back to its type's default
+        /// icon once and then finds none.
+        /// </summary>
+        [Fact]
+        public void IconLookupWithoutIconsFindsNone()
+        {
+            IconsImageListCommon icons = new IconsImageListCommon(new System.Drawing.Size(16, 16));
+
+            Assert.Equal(-1, icons.GetIconIndex(UserDataType.Waypoint, "Summit"));
+            Assert.Equal(-1, icons.GetIconIndex(UserDataType.AddressBookContact, "Friend"));
+            Assert.Equal(-1, icons.GetIconIndex(UserDataType.MovingMap, "Car"));
+        }
+
         private static string NewPicture(string folder)
         {
             string file = Path.Combine(folder, "UtilsTests" + Guid.NewGuid().ToString("N") + ".png");
