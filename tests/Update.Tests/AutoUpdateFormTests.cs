@@ -16,6 +16,37 @@ namespace Update.Tests
         }
 
         /// <summary>
+        /// A file named Data in the program's folder, where the update puts its folder Data, makes
+        /// that copy fail (a locked file can't be had here): the program is then not started.
+        /// </summary>
+        [Fact]
+        public void UpdateWithAFailedCopyDoesNotStartProgram()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "UpdateTest" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                WriteScript(Path.Combine(root, "upd/Redist/vcredist_x86.exe"), "exit 0");
+                WriteScript(Path.Combine(root, "upd/Redist/dotnetfx35setup.exe"), "exit 0");
+                Directory.CreateDirectory(Path.Combine(root, "upd/Update_Files/Common/Data"));
+                File.WriteAllText(Path.Combine(root, "upd/Update_Files/Common/Data/a.txt"), "new");
+                WriteScript(Path.Combine(root, "app/Prog.exe"), "touch \"$(dirname \"$0\")/started.txt\"");
+                File.WriteAllText(Path.Combine(root, "app/Data"), "old");
+                ProcessStartInfo info = new ProcessStartInfo("mono", string.Format("\"{0}\" de \"{1}/upd\" \"{1}/app/Prog.exe\"",
+                    Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_Update/bin/Debug/net48/Update.exe")), root));
+                info.UseShellExecute = false;
+                info.EnvironmentVariables["MONO_IOMAP"] = "all";
+                using (Process p = Process.Start(info))
+                    Assert.True(p.WaitForExit(60000), "Update.exe did not finish");
+                Thread.Sleep(2000);
+                Assert.False(File.Exists(Path.Combine(root, "app/started.txt")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
         /// Runs Update.exe under Mono, as run.sh does, on an update folder whose installers are
         /// scripts that exit 0: the top-level and Common files are copied, the language files
         /// over them, and the program is then started with "update".
