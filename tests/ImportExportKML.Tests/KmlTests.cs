@@ -60,6 +60,22 @@ namespace ImportExportKML.Tests
         }
 
         [Fact]
+        public void Import_LineStringTuplesOnSeparateLines_AllBecomeRoutePoints()
+        {
+            string file = Path.Combine(dir, "lines.kml");
+            File.WriteAllText(file,
+"<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>\n" +
+"<Placemark><name>Ridge</name><LineString><coordinates>\n\t8.25,47.5,400\n\t8.26,47.51,410\r\n\t8.27,47.52,420\n</coordinates></LineString></Placemark>\n" +
+"</Document></kml>\n");
+            UserObjectsManager manager = new UserObjectsManager();
+
+            ImportKML.Import(file, manager, true, true);
+
+            Assert.Equal(new[] { (47.5, 8.25, 400.0), (47.51, 8.26, 410.0), (47.52, 8.27, 420.0) },
+                         Assert.Single(manager.Routes).RoutePoints.Select(p => (p.Latitude, p.Longitude, p.Elevation)).ToArray());
+        }
+
+        [Fact]
         public void Export_WritesOneFolderOfPlacemarksPerKind()
         {
             Waypoint waypoint = new Waypoint { Name = "Home", Latitude = 47.5, Longitude = 8.25, Elevation = 410.7, Comment = "door" };
