@@ -577,6 +577,78 @@ namespace MapSend.Tests
                 File.Delete(predefined);
             }
         }
+
+        /// <summary>
+        /// The object info of a user's geocache and a live one: the live geocache is listed in the
+        /// Geocaching Live folder under the geocaches.
+        /// </summary>
+        [Fact]
+        public void ObjectInfoListsALiveGeocacheAfterALocalOne()
+        {
+            string tag = NewTag();
+            Run(tag, new DialogScript(), frame =>
+            {
+                Geocache cache = frame.MapsendContext.UserObjectsManager.Geocaches.Single(c => c.WaypointName == tag + "1");
+                frame.MapsendContext.UpdateWebGeocaches(new List<Geocache>() { cache });
+                List<InspectionInfoBase> objects = new List<InspectionInfoBase>() {
+                    new InspectionInfoBase(new UserObjectDesc(cache), null),
+                    new InspectionInfoBase(new UserObjectDesc(cache.ID, UserDataType.Geocache, UserDataOrigin.WebData), null) };
+                try
+                {
+                    using (ObjectInfoForm2 form = new ObjectInfoForm2(objects, frame.MapsendContext))
+                    {
+                        TreeNode caches = Get<TreeView>(form, "treeViewObjects").Nodes.Cast<TreeNode>().Single(n => (string)n.Tag == "Geocache");
+                        TreeNode live = caches.Nodes.Cast<TreeNode>().Single(n => n.Tag as string == "Geocaching Live");
+                        Assert.Equal(2, caches.Nodes.Count);
+                        Assert.Single(live.Nodes);
+                    }
+                }
+                finally
+                {
+                    frame.MapsendContext.UpdateWebGeocaches(null);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A point of the route selected with no row focused stays selected when the routes list
+        /// is shown again in other units.
+        /// </summary>
+        [Fact]
+        public void RoutesListRedrawsWithAPointSelectedButNotFocused()
+        {
+            string tag = NewTag();
+            Run(tag, new DialogScript(), frame =>
+            {
+                RoutesControl routes = Open<RoutesControl>(frame, "buttonItemMyItemsRoutes_Click");
+                Select(Get<ListView>(routes, "listViewRoutes"), tag + " Route");
+                ListView points = Get<ListView>(routes, "listViewPointsOnRoute");
+                Assert.Equal(2, points.Items.Count);
+                points.Items[1].Selected = true;
+                Assert.Null(points.FocusedItem);
+                Call(routes, "OnMeasureSystemChanged", null, EventArgs.Empty);
+                Assert.True(points.Items[1].Selected);
+            });
+        }
+
+        /// <summary>
+        /// The profile of a track whose first point has no time still offers the time and speed
+        /// views, counted from the first point with a time.
+        /// </summary>
+        [Fact]
+        public void TrackProfileTimesStartAtTheFirstTimedPoint()
+        {
+            string tag = NewTag();
+            Run(tag, new DialogScript(), frame =>
+            {
+                Track track = frame.MapsendContext.UserObjectsManager.Tracks.Single(t => t.Name == tag + " Track");
+                track.TrackSegments[0].trackPoints[0].timeStamp = DateTime.MinValue;
+                ProfileControl profile = frame.MainWindowControl.MainView.ProfileControl;
+                profile.Track = track;
+                Assert.True(profile.ProfileConditionAcces[1]);
+                profile.Track = null;
+            });
+        }
     }
 
     /// <summary>
