@@ -117,6 +117,37 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// A via point selected with no row focused moves up a place.
+        /// </summary>
+        [Fact]
+        public void PlannerMovesAPointSelectedButNotFocused()
+        {
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                MyItemsTests.Click(frame, "buttonItemPlannerCreatePlanNewRoute_Click");
+                RoutePlannerAddListener tool = Assert.IsType<RoutePlannerAddListener>(view.InputListener);
+                int cx = view.ClientSize.Width / 2, cy = view.ClientSize.Height / 2;
+                tool.OnMouseClick(view, LeftClick(cx - 100, cy));
+                tool.OnMouseClick(view, LeftClick(cx + 100, cy));
+                RoutePlannerPanel2 panel = (RoutePlannerPanel2)frame.MainWindowControl.Controls.Find("RoutePlannerPanel2", true)[0];
+                try
+                {
+                    ListView points = MyItemsTests.Get<ListView>(panel, "listViewEx1");
+                    object second = points.Items[1].Tag;
+                    points.Items[1].Selected = true;
+                    Assert.Null(points.FocusedItem);
+                    MyItemsTests.Click(panel, "buttonUp_Click");
+                    Assert.Same(second, points.Items[0].Tag);
+                }
+                finally
+                {
+                    panel.Clear();
+                    frame.MainWindowControl.PlannerManager.ClosePlanner();
+                }
+            });
+        }
+
+        /// <summary>
         /// A copy of a route is refused under no name and under the name of a route in use, and
         /// saved under a new one with the points of the original.
         /// </summary>
