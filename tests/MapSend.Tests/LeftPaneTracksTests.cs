@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using MapEngine;
 using MapSend.Communication;
+using MapSend.MapControls;
 using MapSend.MeasureDist;
 using MapSend.Tracks;
 using UserObjectsBase;
@@ -189,6 +190,62 @@ namespace MapSend.Tests
                     CurrentDevice.CheckForJCPDevice = checking;
                     Directory.Delete(root, true);
                 }
+            });
+        }
+
+        /// <summary>
+        /// Opens the full-screen profile's chart on the track in a window, runs the test, closes it.
+        /// </summary>
+        private static void InProfile(Track track, Action<ProfileDetailsControl> test)
+        {
+            using (Form form = new Form())
+            {
+                ProfileDetailsControl profile = new ProfileDetailsControl();
+                profile.Dock = DockStyle.Fill;
+                form.Controls.Add(profile);
+                form.Show();
+                profile.Track = track;
+                test(profile);
+            }
+        }
+
+        private static Track NewTrack(params TrackPoint[] points)
+        {
+            Track track = new Track();
+            TrackSegment segment = new TrackSegment();
+            segment.trackPoints.AddRange(points);
+            track.TrackSegments.Add(segment);
+            return track;
+        }
+
+        /// <summary>
+        /// The profile of a track of a single point is drawn on the timer's tick without failing.
+        /// </summary>
+        [Fact]
+        public void ProfileOfAOnePointTrackIsDrawn()
+        {
+            InProfile(NewTrack(TrackPt(47.5, 8.0, new DateTime(2010, 5, 1, 10, 0, 0))),
+                profile => Click(profile, "drawTimer_Tick"));
+        }
+
+        /// <summary>
+        /// The mouse wheel, either way, over the profile right after a double-click has reset it draws
+        /// it again.
+        /// </summary>
+        [Fact]
+        public void ProfileTakesTheMouseWheelRightAfterAReset()
+        {
+            DateTime t = new DateTime(2010, 5, 1, 10, 0, 0);
+            InProfile(NewTrack(TrackPt(47.5, 8.0, t), TrackPt(47.5, 8.1, t.AddMinutes(10))), profile =>
+            {
+                Click(profile, "drawTimer_Tick");
+                foreach (int delta in new int[] { 120, -120 })
+                {
+                    profile.FullExtent();
+                    profile.GetType().GetMethod("ProfileDetailsControl_OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(profile, new object[] { profile, new MouseEventArgs(MouseButtons.None, 0, 10, 10, delta) });
+                }
+                Assert.True(profile.ZoomInEnabled());
             });
         }
 
