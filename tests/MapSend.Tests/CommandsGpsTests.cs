@@ -49,6 +49,21 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// GPS, GPS Maps with no unit connected says that the unit is not connected.
+        /// </summary>
+        [Fact]
+        public void GpsMapsWithoutAUnitSaysItIsNotConnected()
+        {
+            string message = null;
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                Assert.Null(CurrentDevice.Device);
+                DeviceTests.Call(frame, "buttonItemGPSBrowseMaps_Click");
+            }, dialog => { message = DialogScript.MessageText(dialog); dialog.Close(); });
+            Assert.Equal(Properties.Resources.stringGPSErrNotConnected, message);
+        }
+
+        /// <summary>
         /// Discover, Updates, Maps asks the service about the maps on the unit: the unit's map is
         /// listed with its description (map.mgi:cvg_map.msf beside it) and where it lies, and the
         /// unit's map folder is left as it was, check after check.
