@@ -289,6 +289,20 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// A log's plain text with "&" and "<" in it shows as written on the page of the logs.
+        /// </summary>
+        [Fact]
+        public void LogTextIsShownAsWritten()
+        {
+            Run(new DialogScript(), (frame, list, id) =>
+            {
+                Geocache cache = CacheOf(frame, id + "1");
+                cache.Logs.Single(l => l.finderText == "Alice").text = "Tea & cake <3";
+                Assert.Contains("Tea &amp; cake &lt;3", GeocachesControl.DumpCurrentPointLogs(cache));
+            });
+        }
+
+        /// <summary>
         /// The travel bugs editor of cache 2 refuses a bug without an ID and adds one, which shows
         /// at once; in cache 1's editor the bug is renamed.
         /// </summary>
