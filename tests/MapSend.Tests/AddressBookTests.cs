@@ -102,6 +102,32 @@ namespace MapSend.Tests
                 context.Dispose();
             }
         }
+
+        /// <summary>
+        /// A contact whose category is not in the category list (none is selected) is saved.
+        /// </summary>
+        [Fact]
+        public void ContactOfAnUnlistedCategoryIsSaved()
+        {
+            string name = "AddressBookTests" + Guid.NewGuid().ToString("N");
+            MapSendContext context = new MapSendContext(null);
+            try
+            {
+                Contact contact = new Contact() { Name = name, Category = "Gone " + name };
+                context.UserObjectsManager.AddUserObject(contact, OperationsForEqualObjects.Skip);
+                ContactCreate edit = new ContactCreate(context, contact, ContactCreate.CreateMode.Edit);
+                DeviceTests.Field<TextBox>(edit, "textBoxCompany").Text = "Acme";
+                Assert.Null(PressCreate(edit));
+                Assert.Equal("Acme", contact.Company);
+                Assert.Equal("Gone " + name, contact.Category);
+                context.UserObjectsManager.DeleteUserObject(contact);
+            }
+            finally
+            {
+                context.Dispose();
+            }
+        }
+
         /// <summary>
         /// In the address book pane: a folder is made and named, a contact is added into it through
         /// the contact dialog, renamed, shown on the map, and deleted with the folder.
