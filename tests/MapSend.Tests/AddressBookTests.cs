@@ -129,6 +129,33 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// Renaming a folder renames the category of its subfolder too.
+        /// </summary>
+        [Fact]
+        public void RenamedFolderTakesItsSubfolderAlong()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                ContactCategoriesManager categories = frame.MapsendContext.ContactCategoriesManager;
+                AddressBook book = DeviceTests.Field<AddressBook>(frame.MainWindowControl, "addressBook");
+                TreeView tree = DeviceTests.Field<TreeView>(book, "treeViewItems");
+                categories.AddCategory("Old " + id);
+                categories.AddCategory("Old " + id + @"\Sub");
+                typeof(AddressBook).GetMethod("SetData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(book, null);
+                TreeNode folder = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Old " + id);
+                folder.BeginEdit();
+                typeof(AddressBook).GetMethod("treeViewItems_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(book, new object[] { tree, new NodeLabelEditEventArgs(folder, "New " + id) });
+                Assert.True(categories.IsCategoryUsed("New " + id + @"\Sub"));
+                Assert.False(categories.IsCategoryUsed("Old " + id + @"\Sub"));
+                categories.RemoveCategory("New " + id + @"\Sub");
+                categories.RemoveCategory("New " + id);
+                categories.Save();
+            });
+        }
+
+        /// <summary>
         /// In the address book pane: a folder is made and named, a contact is added into it through
         /// the contact dialog, renamed, shown on the map, and deleted with the folder.
         /// </summary>
