@@ -395,6 +395,26 @@ namespace MapSend.Tests
             Assert.Equal(-48.1, fixes[2].latitude, 6);
         }
 
+        /// <summary>
+        /// The unit names its port, but the port does not open: Start says so (the error shown is
+        /// closed).
+        /// </summary>
+        [Fact]
+        public void GpsPortThatDoesNotOpenIsNotStarted()
+        {
+            SerialGps("");
+            Environment.SetEnvironmentVariable("GPS_NMEA_FILE", Path.Combine(root, "missing.nmea"));
+            RunInMainWindow(frame =>
+            {
+                Assert.False(NMEA.Start(false, frame.MapsendContext.UserObjectsManager));
+                Assert.False(NMEA.IsActive());
+            });
+            // The window's device-link poll ends before a next window starts its own.
+            Thread poll = (Thread)typeof(CurrentDevice).GetField("checkJCPThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (poll != null)
+                poll.Join(5000);
+        }
+
         [Fact]
         public void LiveGpsFromTheSerialStandInMovesTheMap()
         {
