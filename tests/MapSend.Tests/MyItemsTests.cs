@@ -316,6 +316,26 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// Deleting a geocache that is no longer in the user's data deletes nothing.
+        /// </summary>
+        [Fact]
+        public void GeocacheAlreadyGoneDeletesNothing()
+        {
+            MapSendContext context = new MapSendContext(null);
+            try
+            {
+                List<UserObjectDesc> deleted = new List<UserObjectDesc>();
+                MapSend.CommonControls.DeleteUDSObjectsForm.DeleteObjects(context,
+                    new List<UserObjectDesc>() { new UserObjectDesc(uint.MaxValue, UserDataType.Geocache, UserDataOrigin.LocalUDSData) }, true, null, deleted);
+                Assert.Empty(deleted);
+            }
+            finally
+            {
+                context.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Add in the geocaches list: the dialog refuses an empty ID, an ID in use and an empty
         /// name, then saves the new geocache; Duplicate saves a copy under a new ID.
         /// </summary>
