@@ -188,6 +188,29 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// The sync's object tree lists a media file of a kind it does not know under Multimedia.
+        /// </summary>
+        [Fact]
+        public void MediaFileOfUnknownKindIsListed()
+        {
+            MapSendContext context = new MapSendContext(null);
+            try
+            {
+                MapSend.Utils.UserObjectsList list = new MapSend.Utils.UserObjectsList();
+                list.Add("notes.txt", 10);
+                using (ObjectsTreeView tree = new ObjectsTreeView(context))
+                {
+                    tree.SetData(list);
+                    Assert.Equal("notes.txt", tree.Nodes[0].Nodes[0].Text);
+                }
+            }
+            finally
+            {
+                context.Dispose();
+            }
+        }
+
+        /// <summary>
         /// To GPS puts a waypoint of the PC onto the unit's store; once the PC has lost it, To PC
         /// brings it back from the unit.
         /// </summary>
