@@ -69,6 +69,26 @@ namespace MSPLibrary.Tests
         }
 
         [Fact]
+        public void SetDeviceGUID_AfterGetDeviceGUID_IsReadBack()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "Windows"));
+            File.WriteAllText(Path.Combine(dir, "Windows", "UNIT.xml"), "<ValnotixGPS><ID>0138</ID><SerialNumber>SN4711</SerialNumber></ValnotixGPS>", Encoding.UTF8);
+            Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", dir);
+            XmlDocument written = new XmlDocument();
+            written.LoadXml("<ValnotixGPS><ID>0139</ID></ValnotixGPS>");
+
+            XmlDocument doc;
+            using (Device device = new Device())
+            {
+                device.GetDeviceGUID();
+                Assert.True(device.SetDeviceGUID(written));
+                doc = device.GetDeviceGUID();
+            }
+
+            Assert.Equal(written.OuterXml, doc.OuterXml);
+        }
+
+        [Fact]
         public void Uncompress_ZipArchive_UnpacksItsFiles()
         {
             string zip = MakeZip();
