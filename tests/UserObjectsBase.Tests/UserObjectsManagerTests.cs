@@ -129,5 +129,20 @@ namespace UserObjectsBase.Tests
             Assert.Same(start, loaded.Routes[0].RoutePoints[0].Waypoint);
             Assert.Same(loaded, start.UserObjectsManager);
         }
+
+        [Fact]
+        public void BinarySaveAndLoad_KeepsTheLegendDefaultColour()
+        {
+            TrackLegend legend = new TrackLegend();
+            legend.SpeedInfo.defaultColor = System.Drawing.Color.Red;
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream stream = new MemoryStream();
+
+            formatter.Serialize(stream, legend);
+            stream.Position = 0;
+            TrackLegend loaded = (TrackLegend)formatter.Deserialize(stream);
+
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), loaded.SpeedInfo.defaultColor.ToArgb());
+        }
     }
 }
