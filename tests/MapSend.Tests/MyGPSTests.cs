@@ -245,6 +245,61 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// To GPS onto a Compass (a drive holding SYS\USBTRANS\UNIT_ID.DAT) writes the PC's
+        /// waypoint into the unit's Waypoints folder and leaves the unit's field notes
+        /// (Geocaches\newlogs.txt) where they are.
+        /// </summary>
+        [Fact]
+        public void ToGpsOntoACompassKeepsItsFieldNotes()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "MyGPSTests" + Guid.NewGuid().ToString("N"));
+            string drive = Path.Combine(root, "E:");
+            Directory.CreateDirectory(Path.Combine(drive, "SYS", "USBTRANS"));
+            Directory.CreateDirectory(Path.Combine(drive, "Geocaches"));
+            File.WriteAllText(Path.Combine(drive, "SYS", "USBTRANS", "UNIT_ID.DAT"),
+                "Model name=Compass\r\nID=147\r\nSerial Number=14700001\r\nFirmware version=2.1\r\n");
+            string notes = Path.Combine(drive, "Geocaches", "newlogs.txt");
+            File.WriteAllText(notes, "GC1234,2024-05-01T10:00Z,Found it,\"TFTC\"\r\n");
+            string name = "MyGPS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Environment.SetEnvironmentVariable("GPS_DRIVE_FOLDER", drive);
+            string[] written = null;
+            Action<Form> accept = AcceptSync();
+            try
+            {
+                DeviceTests.RunInMainWindow(frame =>
+                {
+                    DeviceTests.WaitFor(() => Communication.CurrentDevice.DeviceModel == Communication.DeviceProtocol.DeviceModel.Compass);
+                    UserObjectsManager pc = frame.MapsendContext.UserObjectsManager;
+                    Waypoint waypoint = new Waypoint() { Name = name, Latitude = 47.5, Longitude = 8.25 };
+                    pc.AddUserObject(waypoint, OperationsForEqualObjects.Duplicate);
+                    try
+                    {
+                        Click(frame, "buttonItemTransfertoGPS");
+                        written = Directory.GetFiles(Path.Combine(drive, "Waypoints"), "*.gpx").Select(File.ReadAllText).ToArray();
+                    }
+                    finally
+                    {
+                        pc.DeleteUserObject(waypoint);
+                        ForgetDevice();
+                    }
+                }, form =>
+                {
+                    // The sync's wait dialog closes itself.
+                    if (!(form is WaitDialog))
+                        accept(form);
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GPS_DRIVE_FOLDER", null);
+            }
+
+            Assert.Contains(written, gpx => gpx.Contains(name));
+            Assert.True(File.Exists(notes));
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
         /// To GPS onto a unit whose store has no room left (its folder is a small file system of
         /// its own) ends with the store's "no free space", which the sync reports as such; the
         /// waypoint is not on the unit.
