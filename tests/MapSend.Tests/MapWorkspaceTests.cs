@@ -150,6 +150,45 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// A map let go while it moves glides on (as after a drag); once the glide is over, the
+        /// status bar names the waypoint under the pointer again.
+        /// </summary>
+        [Fact]
+        public void AfterTheGlideTheStatusBarNamesTheWaypointAgain()
+        {
+            InMainWindow((frame, view) =>
+            {
+                NavigationListener navigation = Assert.IsType<NavigationListener>(view.InputListener);
+                navigation.SetContinuousScroll(new PointF(0.001f, 0f));
+                // The glide is over once the map has stood still for half a second.
+                MPoint last = view.MapView.coordinateSystem.Center.pos;
+                DateTime moved = DateTime.Now;
+                DeviceTests.WaitFor(() =>
+                {
+                    MPoint now = view.MapView.coordinateSystem.Center.pos;
+                    if (now.x != last.x || now.y != last.y)
+                        moved = DateTime.Now;
+                    last = now;
+                    return (DateTime.Now - moved).TotalMilliseconds > 500;
+                });
+
+                Point pointer = new Point(view.ClientSize.Width / 3, view.ClientSize.Height / 3);
+                MPoint point = view.MapView.inspectionTool.GetCoordinates(pointer).pos;
+                Waypoint waypoint = new Waypoint() { Name = "Glide", Latitude = -point.y, Longitude = point.x };
+                frame.MapsendContext.UserObjectsManager.AddUserObject(waypoint, OperationsForEqualObjects.Duplicate);
+                frame.MapsendContext.UpdateUserDataDisplayContainer(true);
+                try
+                {
+                    Assert.Equal("Glide", navigation.GetStatusBarInspectionText(pointer));
+                }
+                finally
+                {
+                    frame.MapsendContext.UserObjectsManager.DeleteUserObject(waypoint);
+                }
+            });
+        }
+
+        /// <summary>
         /// Printing the map window draws the map inside the page's margins and nothing outside.
         /// </summary>
         [Fact]
