@@ -82,8 +82,8 @@ internal partial class Module1
     /// Both icon handles, at +28 and +32, are released.
     /// </summary>
     internal static unsafe void ReleasePegIconHandles(PegIconData* self) {
-        euu(*(GhRecord**)(((nint)self) + 28));
-        euu(*(GhRecord**)(((nint)self) + 32));
+        DeleteArray(*(GhRecord**)(((nint)self) + 28));
+        DeleteArray(*(GhRecord**)(((nint)self) + 32));
     }
     internal static unsafe SLine* GetLineSegmentAt16(CRawLineAttributes* self) {
         return (SLine*)(((nint)self) + 16);

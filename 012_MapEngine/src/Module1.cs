@@ -1076,13 +1076,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// This returns a new zero-terminated UTF-8 buffer from eux, one byte longer than the encoded
+    /// This returns a new zero-terminated UTF-8 buffer from NewArray, one byte longer than the encoded
     /// text. The caller owns the buffer. An empty string gives a single terminating zero byte.
     /// </summary>
     internal static unsafe sbyte *ToUtf8Pointer(string @string)
     {
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(@string);
-        sbyte* ptr = (sbyte*)eux((uint)(bytes.Length + 1));
+        sbyte* ptr = (sbyte*)NewArray((uint)(bytes.Length + 1));
         IntPtr destination = new IntPtr(ptr);
         Marshal.Copy(bytes, 0, destination, bytes.Length);
         *(sbyte*)(bytes.Length + (nint)ptr) = 0;
@@ -1125,7 +1125,7 @@ internal partial class Module1
     internal static unsafe sbyte *ToAnsiPointer(string @string)
     {
         byte[] array = System.Text.Encoding.GetEncoding(0).GetBytes(@string);
-        sbyte* ptr = (sbyte*)eux((uint)(array.Length + 1));
+        sbyte* ptr = (sbyte*)NewArray((uint)(array.Length + 1));
         IntPtr destination = new IntPtr(ptr);
         Marshal.Copy(array, 0, destination, array.Length);
         *(sbyte*)(array.Length + (nint)ptr) = 0;

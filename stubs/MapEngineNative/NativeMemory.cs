@@ -64,9 +64,9 @@ internal partial class Module1
 	internal static unsafe void* AllocateArray(uint size) { return NativeObjects.Alloc(size); }
 	internal static unsafe void FreeArray(void* p) { NativeObjects.Free(p); }
 	/// <summary>operator new[]</summary>
-	internal static unsafe void* eux(uint size) { return NativeObjects.Alloc(size); }
+	internal static unsafe void* NewArray(uint size) { return NativeObjects.Alloc(size); }
 	/// <summary>operator delete[]</summary>
-	internal static unsafe void euu(void* p) { NativeObjects.Free(p); }
+	internal static unsafe void DeleteArray(void* p) { NativeObjects.Free(p); }
 }
 
 internal static partial class MapEngineWrapper

@@ -100,13 +100,13 @@ namespace MapEngine
         {
             uint num = (uint)points.Count;
             uint cb = (num > 0x3fffffff) ? uint.MaxValue : (num * 4);
-            uint* pTarget = (uint*)Module1.eux(cb);
+            uint* pTarget = (uint*)Module1.NewArray(cb);
             for (uint i = 0; i < num; i++)
             {
                 pTarget[i] = (uint)points[(int)i];
             }
             Module1.ecp(segmentNative, pTarget, num);
-            Module1.euu(pTarget);
+            Module1.DeleteArray(pTarget);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -275,25 +275,25 @@ namespace MapEngine
         {
             int num = selectedPoints.Count;
             int cb = (num > 0x3fffffff) ? -1 : (num * 4);
-            int* pTarget = (int*)Module1.eux((uint)cb);
+            int* pTarget = (int*)Module1.NewArray((uint)cb);
             for (int i = 0; i < num; i++)
             {
                 pTarget[i] = selectedPoints[i];
             }
             Module1.ecx(this.lineNative, pTarget, num);
-            Module1.euu(pTarget);
+            Module1.DeleteArray(pTarget);
         }
         public unsafe void DeletePoints(List<int> points)
         {
             uint num = (uint) points.Count;
             uint cb = (num > 0x3fffffff) ? uint.MaxValue : (num*4);
-            uint* pTarget = (uint*) Module1.eux(cb);
+            uint* pTarget = (uint*) Module1.NewArray(cb);
             for (uint i = 0; i < num; i++)
             {
                 pTarget[i] = (uint)points[(int) i];
             }
             Module1.ecy(this.lineNative, pTarget, num);
-            Module1.euu(pTarget);
+            Module1.DeleteArray(pTarget);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Simplify(int count)
