@@ -9,7 +9,7 @@ using MapEngine;
 internal partial class Module1
 {
 	/// <summary>MemoryLineSegmentNative constructor.</summary>
-	internal static unsafe MemoryLineSegmentNative* ecl(MemoryLineSegmentNative* seg)
+	internal static unsafe MemoryLineSegmentNative* MemoryLineSegment_Construct(MemoryLineSegmentNative* seg)
 	{
 		seg->points = 0;
 		seg->count = 0;
@@ -19,7 +19,7 @@ internal partial class Module1
 	}
 
 	/// <summary>MemoryLineSegmentNative destructor.</summary>
-	internal static unsafe void ecm(MemoryLineSegmentNative* seg)
+	internal static unsafe void MemoryLineSegment_Destroy(MemoryLineSegmentNative* seg)
 	{
 		NativeObjects.Free((void*)seg->points);
 		seg->points = 0;
@@ -27,7 +27,7 @@ internal partial class Module1
 	}
 
 	/// <summary>MemoryLineNative constructor.</summary>
-	internal static unsafe MemoryLineNative* ect(MemoryLineNative* line)
+	internal static unsafe MemoryLineNative* MemoryLine_Construct(MemoryLineNative* line)
 	{
 		line->segments = 0;
 		line->count = 0;
@@ -36,12 +36,12 @@ internal partial class Module1
 	}
 
 	/// <summary>MemoryLineNative destructor: destroys and frees its segments.</summary>
-	internal static unsafe void ecu(MemoryLineNative* line)
+	internal static unsafe void MemoryLine_Destroy(MemoryLineNative* line)
 	{
 		MemoryLineSegmentNative** segs = (MemoryLineSegmentNative**)line->segments;
 		for (int i = 0; i < line->count; i++)
 		{
-			ecm(segs[i]);
+			MemoryLineSegment_Destroy(segs[i]);
 			NativeObjects.Free(segs[i]);
 		}
 		NativeObjects.Free(segs);
@@ -63,7 +63,7 @@ internal partial class Module1
 			line->segments = (long)grown;
 			line->capacity = capacity;
 		}
-		MemoryLineSegmentNative* seg = ecl((MemoryLineSegmentNative*)NativeObjects.Alloc((uint)sizeof(MemoryLineSegmentNative)));
+		MemoryLineSegmentNative* seg = MemoryLineSegment_Construct((MemoryLineSegmentNative*)NativeObjects.Alloc((uint)sizeof(MemoryLineSegmentNative)));
 		((MemoryLineSegmentNative**)line->segments)[line->count++] = seg;
 		return seg;
 	}
@@ -95,7 +95,7 @@ internal partial class Module1
 	}
 
 	/// <summary>Segment DeletePoints: removes the points at the given indices.</summary>
-	internal static unsafe void ecp(MemoryLineSegmentNative* seg, uint* indices, uint num)
+	internal static unsafe void MemoryLineSegment_DeletePoints(MemoryLineSegmentNative* seg, uint* indices, uint num)
 	{
 		HashSet<int> doomed = new HashSet<int>();
 		for (uint i = 0; i < num; i++)
@@ -119,7 +119,7 @@ internal partial class Module1
 	}
 
 	/// <summary>Line DeletePoints: indices run over all segments in order.</summary>
-	internal static unsafe void ecy(MemoryLineNative* line, uint* indices, uint num)
+	internal static unsafe void MemoryLine_DeletePoints(MemoryLineNative* line, uint* indices, uint num)
 	{
 		HashSet<int> doomed = new HashSet<int>();
 		for (uint i = 0; i < num; i++)
@@ -131,7 +131,7 @@ internal partial class Module1
 	}
 
 	/// <summary>SetSelectedPoints: the selection (indices over all segments) is kept for drawing.</summary>
-	internal static unsafe void ecx(MemoryLineNative* line, int* indices, int num)
+	internal static unsafe void MemoryLine_SetSelectedPoints(MemoryLineNative* line, int* indices, int num)
 	{
 		List<int> selected = new List<int>(num);
 		for (int i = 0; i < num; i++)
@@ -145,42 +145,42 @@ internal partial class Module1
 	}
 
 	/// <summary>Draws the line through the 3-D device; the GDI+ map view draws it instead.</summary>
-	internal static unsafe void ecw(MemoryLineNative* line, IDirect3DDevice9* device, CCoordTransform* cnv, ScreenRect* sr)
+	internal static unsafe void MemoryLine_Draw(MemoryLineNative* line, IDirect3DDevice9* device, CCoordTransform* cnv, ScreenRect* sr)
 	{
 	}
 
 	/// <summary>Segment Simplify to a tolerance (degrees).</summary>
-	internal static unsafe bool ecs(MemoryLineSegmentNative* seg, double eps)
+	internal static unsafe bool MemoryLineSegment_Simplify(MemoryLineSegmentNative* seg, double eps)
 	{
 		double[] rank = RankPoints(seg);
 		return KeepRanked(new[] { (IntPtr)seg }, new[] { rank }, r => r > eps);
 	}
 
 	/// <summary>Segment Simplify to at most count points.</summary>
-	internal static unsafe bool ecs(MemoryLineSegmentNative* seg, int count)
+	internal static unsafe bool MemoryLineSegment_Simplify(MemoryLineSegmentNative* seg, int count)
 	{
-		return ecz(new[] { (IntPtr)seg }, count);
+		return SimplifySegments(new[] { (IntPtr)seg }, count);
 	}
 
 	/// <summary>Line Simplify to a tolerance (degrees), segment by segment.</summary>
-	internal static unsafe bool ecz(MemoryLineNative* line, double eps)
+	internal static unsafe bool MemoryLine_Simplify(MemoryLineNative* line, double eps)
 	{
 		bool changed = false;
 		for (int s = 0; s < line->count; s++)
-			changed |= ecs(MemoryLine_GetSegment(line, s), eps);
+			changed |= MemoryLineSegment_Simplify(MemoryLine_GetSegment(line, s), eps);
 		return changed;
 	}
 
 	/// <summary>Line Simplify to at most count points over all segments; segment ends stay.</summary>
-	internal static unsafe bool ecz(MemoryLineNative* line, int count)
+	internal static unsafe bool MemoryLine_Simplify(MemoryLineNative* line, int count)
 	{
 		IntPtr[] segs = new IntPtr[line->count];
 		for (int s = 0; s < line->count; s++)
 			segs[s] = (IntPtr)MemoryLine_GetSegment(line, s);
-		return ecz(segs, count);
+		return SimplifySegments(segs, count);
 	}
 
-	private static unsafe bool ecz(IntPtr[] segs, int count)
+	private static unsafe bool SimplifySegments(IntPtr[] segs, int count)
 	{
 		double[][] ranks = new double[segs.Length][];
 		List<double> all = new List<double>();

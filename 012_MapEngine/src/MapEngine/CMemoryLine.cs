@@ -39,7 +39,7 @@ namespace MapEngine
         }
 
         /// <summary>
-        /// Allocates its own 24-byte native segment and owns it. If ecl throws, the raw block is
+        /// Allocates its own 24-byte native segment and owns it. If MemoryLineSegment_Construct throws, the raw block is
         /// deleted before rethrowing so nothing leaks; a null allocation leaves segmentNative null.
         /// </summary>
         public unsafe MemoryLineSegment()
@@ -47,7 +47,7 @@ namespace MapEngine
             MemoryLineSegmentNative* native = (MemoryLineSegmentNative*)Module1.@new(24u);
             try
             {
-                segmentNative = (native != null) ? Module1.ecl(native) : null;
+                segmentNative = (native != null) ? Module1.MemoryLineSegment_Construct(native) : null;
             }
             catch
             {
@@ -72,7 +72,7 @@ namespace MapEngine
                 MemoryLineSegmentNative* native = this.segmentNative;
                 if (native != null)
                 {
-                    Module1.ecm(native);
+                    Module1.MemoryLineSegment_Destroy(native);
                     Module1.delete(native);
                     this.segmentNative = null;
                 }
@@ -93,7 +93,7 @@ namespace MapEngine
         /// <summary>
         /// Copies the indices into a native buffer of 4 bytes each, for example 3 indices give 12
         /// bytes. A count above 0x3fffffff would overflow num*4, so the size is clamped to
-        /// uint.MaxValue instead of wrapping to a small buffer. The buffer is freed after ecp
+        /// uint.MaxValue instead of wrapping to a small buffer. The buffer is freed after MemoryLineSegment_DeletePoints
         /// returns.
         /// </summary>
         public unsafe void DeletePoints(List<int> points)
@@ -105,20 +105,20 @@ namespace MapEngine
             {
                 pTarget[i] = (uint)points[(int)i];
             }
-            Module1.ecp(segmentNative, pTarget, num);
+            Module1.MemoryLineSegment_DeletePoints(segmentNative, pTarget, num);
             Module1.DeleteArray(pTarget);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Simplify(int count)
         {
-            return Module1.ecs(this.segmentNative, count);
+            return Module1.MemoryLineSegment_Simplify(this.segmentNative, count);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Simplify(double eps)
         {
-            return Module1.ecs(this.segmentNative, eps);
+            return Module1.MemoryLineSegment_Simplify(this.segmentNative, eps);
         }
         #region IDisposable Members
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -149,7 +149,7 @@ namespace MapEngine
 
         private unsafe MemoryLineNative* lineNative;
         /// <summary>
-        /// Owns a 16-byte native line; if ect throws, the raw block is deleted before rethrowing.
+        /// Owns a 16-byte native line; if MemoryLine_Construct throws, the raw block is deleted before rethrowing.
         /// TID uint.MaxValue marks a line with no track ID.
         /// </summary>
         public unsafe MemoryLine()
@@ -157,7 +157,7 @@ namespace MapEngine
             MemoryLineNative* native = (MemoryLineNative*)Module1.@new(16u);
             try
             {
-                lineNative = (native != null) ? Module1.ect(native) : null;
+                lineNative = (native != null) ? Module1.MemoryLine_Construct(native) : null;
             }
             catch
             {
@@ -181,7 +181,7 @@ namespace MapEngine
             MemoryLineNative* native = (MemoryLineNative*)Module1.@new(16u);
             try
             {
-                this.lineNative = (native != null) ? Module1.ect(native) : null;
+                this.lineNative = (native != null) ? Module1.MemoryLine_Construct(native) : null;
             }
             catch
             {
@@ -210,7 +210,7 @@ namespace MapEngine
             MemoryLineNative* native = (MemoryLineNative*)Module1.@new(16u);
             try
             {
-                lineNative = (native != null) ? Module1.ect(native) : null;
+                lineNative = (native != null) ? Module1.MemoryLine_Construct(native) : null;
             }
             catch
             {
@@ -241,7 +241,7 @@ namespace MapEngine
             MemoryLineNative* native = this.lineNative;
             if (native != null)
             {
-                Module1.ecu(native);
+                Module1.MemoryLine_Destroy(native);
                 Module1.delete(native);
                 this.lineNative = null;
             }
@@ -261,11 +261,11 @@ namespace MapEngine
 
         public unsafe void Draw(IDirect3DDevice9* device, CCoordTransform* cnv, ScreenRect* sr)
         {
-            Module1.ecw(this.lineNative, device, cnv, sr);
+            Module1.MemoryLine_Draw(this.lineNative, device, cnv, sr);
         }
         public unsafe void Draw(IDirect3DDevice9* device, ManagedCoordSystem cs, ScreenRect* sr)
         {
-            Module1.ecw(this.lineNative, device, (CCoordTransform*)cs.GetNativeObject(), sr);
+            Module1.MemoryLine_Draw(this.lineNative, device, (CCoordTransform*)cs.GetNativeObject(), sr);
         }
         /// <summary>
         /// Same buffer rule as DeletePoints, but signed: a count over 0x3fffffff gives -1, which
@@ -280,7 +280,7 @@ namespace MapEngine
             {
                 pTarget[i] = selectedPoints[i];
             }
-            Module1.ecx(this.lineNative, pTarget, num);
+            Module1.MemoryLine_SetSelectedPoints(this.lineNative, pTarget, num);
             Module1.DeleteArray(pTarget);
         }
         public unsafe void DeletePoints(List<int> points)
@@ -292,19 +292,19 @@ namespace MapEngine
             {
                 pTarget[i] = (uint)points[(int) i];
             }
-            Module1.ecy(this.lineNative, pTarget, num);
+            Module1.MemoryLine_DeletePoints(this.lineNative, pTarget, num);
             Module1.DeleteArray(pTarget);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Simplify(int count)
         {
-            return Module1.ecz(this.lineNative, count);
+            return Module1.MemoryLine_Simplify(this.lineNative, count);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Simplify(double eps)
         {
-            return Module1.ecz(this.lineNative, eps);
+            return Module1.MemoryLine_Simplify(this.lineNative, eps);
         }
         #region IDisposable Members
 
