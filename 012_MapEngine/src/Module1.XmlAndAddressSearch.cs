@@ -16,11 +16,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// djy runs on the current state before the new session pointer replaces it.
+    /// ResetAddrSearchImpl runs on the current state before the new session pointer replaces it.
     /// </summary>
     internal static unsafe void SetMapSession(UnmanagedAddrSearchImpl* self, CMapSession* p_new_map_session) {
         {
-            djy(self);
+            ResetAddrSearchImpl(self);
             *(CMapSession**)(((nint)self) + 0) = p_new_map_session;
         }
     }
@@ -30,42 +30,42 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint GetAddressMatchCount(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
         if (is_address_searching) {
-            return fax((AddressSearcher*)(((nint)self) + 8));
+            return AddressSearcher_GetMatchCount((AddressSearcher*)(((nint)self) + 8));
         }
         else {
-            return fax((AddressSearcher*)(((nint)self) + 144));
+            return AddressSearcher_GetMatchCount((AddressSearcher*)(((nint)self) + 144));
         }
     }
     internal static unsafe uint GetAddressPageCount(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
         if (is_address_searching) {
-            return faw((AddressSearcher*)(((nint)self) + 8));
+            return AddressSearcher_GetPageCount((AddressSearcher*)(((nint)self) + 8));
         }
         else {
-            return faw((AddressSearcher*)(((nint)self) + 144));
+            return AddressSearcher_GetPageCount((AddressSearcher*)(((nint)self) + 144));
         }
     }
     internal static unsafe bool IsAddressSearchComplete(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
         if (is_address_searching) {
-            return fav((AddressSearcher*)(((nint)self) + 8));
+            return AddressSearcher_IsComplete((AddressSearcher*)(((nint)self) + 8));
         }
         else {
-            return fav((AddressSearcher*)(((nint)self) + 144));
+            return AddressSearcher_IsComplete((AddressSearcher*)(((nint)self) + 144));
         }
     }
     internal static unsafe bool IsAddressSearchCanceled(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
         if (is_address_searching) {
-            return fau((AddressSearcher*)(((nint)self) + 8));
+            return AddressSearcher_IsCanceled((AddressSearcher*)(((nint)self) + 8));
         }
         else {
-            return fau((AddressSearcher*)(((nint)self) + 144));
+            return AddressSearcher_IsCanceled((AddressSearcher*)(((nint)self) + 144));
         }
     }
     internal static unsafe uint GetAddressSearchProgress(UnmanagedAddrSearchImpl* self, bool is_address_searching) {
         if (is_address_searching) {
-            return fat((AddressSearcher*)(((nint)self) + 8));
+            return AddressSearcher_GetProgress((AddressSearcher*)(((nint)self) + 8));
         }
         else {
-            return fat((AddressSearcher*)(((nint)self) + 144));
+            return AddressSearcher_GetProgress((AddressSearcher*)(((nint)self) + 144));
         }
     }
 }

@@ -36,15 +36,15 @@ internal partial class Module1
 	internal static unsafe void StopAddressSearcher(AddressSearcher* searcher) { }
 
 	/// <summary>Resets a searcher before its session changes.</summary>
-	internal static unsafe void djy(UnmanagedAddrSearchImpl* impl) { }
+	internal static unsafe void ResetAddrSearchImpl(UnmanagedAddrSearchImpl* impl) { }
 	/// <summary>Number of matches found: none, as there is no address index.</summary>
-	internal static unsafe uint fax(AddressSearcher* searcher) { return 0; }
+	internal static unsafe uint AddressSearcher_GetMatchCount(AddressSearcher* searcher) { return 0; }
 	/// <summary>Number of result pages.</summary>
-	internal static unsafe uint faw(AddressSearcher* searcher) { return 0; }
+	internal static unsafe uint AddressSearcher_GetPageCount(AddressSearcher* searcher) { return 0; }
 	/// <summary>Whether the search has ended: it ends at once.</summary>
-	internal static unsafe bool fav(AddressSearcher* searcher) { return true; }
+	internal static unsafe bool AddressSearcher_IsComplete(AddressSearcher* searcher) { return true; }
 	/// <summary>Whether the search was cancelled.</summary>
-	internal static unsafe bool fau(AddressSearcher* searcher) { return false; }
+	internal static unsafe bool AddressSearcher_IsCanceled(AddressSearcher* searcher) { return false; }
 	/// <summary>Search progress: the number of items looked at.</summary>
-	internal static unsafe uint fat(AddressSearcher* searcher) { return 0; }
+	internal static unsafe uint AddressSearcher_GetProgress(AddressSearcher* searcher) { return 0; }
 }
