@@ -214,7 +214,7 @@ internal partial class Module1
 	internal static double GetElevationAxis() { return MapEngineWrapper.GetElevationAxis(); }
 	internal static bool GetColorMap() { return MapEngineWrapper.TopoGetColorMap(); }
 	/// <summary>The renderer's device (for the position model).</summary>
-	internal static unsafe IDirect3DDevice9* ewx() { return MapEngineWrapper.GetD3DDevice(); }
+	internal static unsafe IDirect3DDevice9* GetD3DDevice() { return MapEngineWrapper.GetD3DDevice(); }
 
 	internal static unsafe VectorMapOptions* VectorMapOptionsConstruct(VectorMapOptions* options)
 	{

@@ -97,7 +97,7 @@ namespace MapEngine
 internal partial class Module1
 {
 	/// <summary>PolylineBreakerImpl Clear: forgets the outline.</summary>
-	internal static unsafe void fkk(PolylineBreakerImpl* impl)
+	internal static unsafe void PolylineBreakerImpl_Clear(PolylineBreakerImpl* impl)
 	{
 		List<MapEngine.MPoint> points = NativeObjects.Get<List<MapEngine.MPoint>>(impl);
 		if (points != null)

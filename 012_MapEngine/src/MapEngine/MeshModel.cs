@@ -42,7 +42,7 @@ namespace MapEngine
 
             // The mesh is built here, so any failure in CreateMesh only shows as IsVisible staying
             // false; the constructor itself does not throw for it.
-            CreateMesh(Module1.ewx());
+            CreateMesh(Module1.GetD3DDevice());
         }
 
         ~MeshModel()
@@ -65,13 +65,13 @@ namespace MapEngine
             return this.angle;
         }
         /// <summary>
-        /// Stores the position and angle only; the call to ewx is made but its result is not used,
+        /// Stores the position and angle only; the call to GetD3DDevice is made but its result is not used,
         /// and the method always returns true.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool SetPos(MPoint position, float angle)
         {
-            Module1.ewx();
+            Module1.GetD3DDevice();
             this.position = position;
             this.angle = angle;
             
@@ -90,7 +90,7 @@ namespace MapEngine
             // Changing the model path rebuilds the mesh at once, so setting both paths one after
             // the other builds it twice.
             set { model_file = value;
-            CreateMesh(Module1.ewx());
+            CreateMesh(Module1.GetD3DDevice());
             }
         }
 
@@ -99,7 +99,7 @@ namespace MapEngine
         {
             get { return texture_file; }
             set { texture_file = value;
-            CreateMesh(Module1.ewx());  
+            CreateMesh(Module1.GetD3DDevice());  
             }
         }
 

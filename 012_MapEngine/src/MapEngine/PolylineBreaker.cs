@@ -18,11 +18,11 @@ namespace MapEngine
         }
 
         /// <summary>
-        /// Passes impl to fkk without a null check.
+        /// Passes impl to PolylineBreakerImpl_Clear without a null check.
         /// </summary>
         public unsafe void Clear()
         {
-            Module1.fkk(this.impl);
+            Module1.PolylineBreakerImpl_Clear(this.impl);
         }
         #region IDisposable Members
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
