@@ -5,7 +5,7 @@ namespace MapEngine
         /// <summary>
         /// Releases the three textures.
         /// </summary>
-        private unsafe void fqz()
+        private unsafe void ReleaseTextures()
         {
             Module1.delete(this.texture_16x16);
             Module1.delete(this.texture_32x32);

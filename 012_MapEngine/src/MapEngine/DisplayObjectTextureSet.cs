@@ -26,7 +26,7 @@ namespace MapEngine
 
         private void ReleaseTextureSet()
         {
-            this.fqz();
+            this.ReleaseTextures();
         }
 
         public unsafe IDirect3DTexture9* GetTexture64x64()
@@ -56,14 +56,14 @@ namespace MapEngine
 
         protected virtual void Dispose(bool disposing)
         {
-            // The disposing flag is ignored; the finalizer and Dispose both end in fqz.
-            this.fqz();
+            // The disposing flag is ignored; the finalizer and Dispose both end in ReleaseTextures.
+            this.ReleaseTextures();
         }
 
         public void Dispose()
         {
             this.Dispose(true);
-            // After an explicit Dispose the finalizer is skipped, so fqz is not reached again from
+            // After an explicit Dispose the finalizer is skipped, so ReleaseTextures is not reached again from
             // it.
             GC.SuppressFinalize(this);
         }
