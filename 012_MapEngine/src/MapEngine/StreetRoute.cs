@@ -132,7 +132,7 @@ namespace MapEngine
         {
             get
             {
-                return (UInt32)(*(UInt16*)((byte*)m_man_list + 20));
+                return *(UInt16*)((byte*)m_man_list + 20);
             }
         }
 
@@ -306,7 +306,7 @@ namespace MapEngine
                 }
 
                 // Freed on every pass, whether or not the vectors were fetched.
-                Module1.FreeArray((void*)vectors);
+                Module1.FreeArray(vectors);
 
                 ++man_index;
 
@@ -348,7 +348,7 @@ namespace MapEngine
 
             if (m_man_to_ip_accordance != null)
             {
-                Module1.delete((void*)m_man_to_ip_accordance);
+                Module1.delete(m_man_to_ip_accordance);
             }
 
             // Four bytes per entry. Counts above 0x3FFFFFFF would overflow the byte size, so the
