@@ -150,9 +150,8 @@ namespace MapEngine
     /// </summary>
     private double GetRoundDeg(double value, int accuracy)
     {
-      double baseTen = (double)accuracy;
-      double t1 = Math.Floor(Math.Pow(10, baseTen) * Math.Abs(value) + 0.5);
-      double newVal = t1 / Math.Pow(10, baseTen);
+      double t1 = Math.Floor(Math.Pow(10, accuracy) * Math.Abs(value) + 0.5);
+      double newVal = t1 / Math.Pow(10, accuracy);
       if (newVal < 0.0001)
       {
         newVal = 0;
@@ -166,13 +165,11 @@ namespace MapEngine
     /// </summary>
     private double GetRoundMin(double value, int accuracy)
     {
-      double baseTen = (double)accuracy;
-
       double temp = Math.Abs(value);
       int wholeDeg = (int)temp;
       double minutes = (temp - wholeDeg) * 60;
-      double t1 = Math.Floor(Math.Pow(10, baseTen) * minutes + 0.5);
-      minutes = t1 / Math.Pow(10, baseTen);
+      double t1 = Math.Floor(Math.Pow(10, accuracy) * minutes + 0.5);
+      minutes = t1 / Math.Pow(10, accuracy);
       return minutes;
     }
 
@@ -644,20 +641,15 @@ namespace MapEngine
     /// </summary>
     public static string GetDefaultCSName(string baseName)
     {
-      int n = 1;
       int num = 1;
       string left = baseName + " ";
-      int num2 = num;
-      string text = left + num2.ToString();
+      string text = left + num.ToString();
       if (CSNameIsUsed(text))
       {
         do
         {
           num++;
-          n = num;
-          left = baseName + " ";
-          num2 = n;
-          text = left + num2.ToString();
+          text = left + num.ToString();
         }
         while (CSNameIsUsed(text));
       }
