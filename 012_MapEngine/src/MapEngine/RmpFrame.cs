@@ -75,8 +75,7 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if ((location.X >= scrRect.Left) && (location.X <= scrRect.Right) && (location.Y >= scrRect.Top))
             {
-                Rectangle rectangle = this.ScrRect;
-                if (location.Y <= rectangle.Bottom)
+                if (location.Y <= scrRect.Bottom)
                 {
                     return true;
                 }
@@ -122,11 +121,9 @@ namespace MapEngine
         public bool CursorOnLeftTopAngle(System.Drawing.Point location)
         {
             Rectangle scrRect = this.ScrRect;
-            int num2 = scrRect.Top - 3;
-            if ((location.Y >= num2) && (location.Y <= scrRect.Top))
+            if ((location.Y >= scrRect.Top - 3) && (location.Y <= scrRect.Top))
             {
-                int num3 = scrRect.Left - 3;
-                if ((location.X >= num3) && (location.X <= scrRect.Left))
+                if ((location.X >= scrRect.Left - 3) && (location.X <= scrRect.Left))
                 {
                     return true;
                 }
@@ -138,15 +135,11 @@ namespace MapEngine
         public bool CursorOnRightTopAngle(System.Drawing.Point location)
         {
             Rectangle scrRect = this.ScrRect;
-            int num = scrRect.Top - 3;
-            if ((location.Y >= num) && (location.Y <= scrRect.Top))
+            if ((location.Y >= scrRect.Top - 3) && (location.Y <= scrRect.Top))
             {
-                Rectangle rectangle2 = this.ScrRect;
-                if (location.X >= rectangle2.Right)
+                if (location.X >= scrRect.Right)
                 {
-                    Rectangle rectangle3 = this.ScrRect;
-                    int num3 = rectangle3.Right + 3;
-                    if (location.X <= num3)
+                    if (location.X <= scrRect.Right + 3)
                     {
                         return true;
                     }
@@ -161,15 +154,11 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if (location.Y >= scrRect.Bottom)
             {
-                int num2 = scrRect.Bottom + 3;
-                if (location.Y <= num2)
+                if (location.Y <= scrRect.Bottom + 3)
                 {
-                    Rectangle rectangle2 = this.ScrRect;
-                    if (location.X >= rectangle2.Right)
+                    if (location.X >= scrRect.Right)
                     {
-                        Rectangle rectangle3 = this.ScrRect;
-                        int num3 = rectangle3.Right + 3;
-                        if (location.X <= num3)
+                        if (location.X <= scrRect.Right + 3)
                         {
                             return true;
                         }
@@ -185,11 +174,9 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if (location.Y >= scrRect.Bottom)
             {
-                int num2 = scrRect.Bottom + 3;
-                if (location.Y <= num2)
+                if (location.Y <= scrRect.Bottom + 3)
                 {
-                    int num3 = scrRect.Left - 3;
-                    if ((location.X >= num3) && (location.X <= scrRect.Left))
+                    if ((location.X >= scrRect.Left - 3) && (location.X <= scrRect.Left))
                     {
                         return true;
                     }
@@ -212,11 +199,9 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if (location.Y >= scrRect.Top)
             {
-                Rectangle rectangle2 = this.ScrRect;
-                if (location.Y <= rectangle2.Bottom)
+                if (location.Y <= scrRect.Bottom)
                 {
-                    int num = scrRect.Left - 3;
-                    if ((location.X >= num) && (location.X <= scrRect.Left))
+                    if ((location.X >= scrRect.Left - 3) && (location.X <= scrRect.Left))
                     {
                         return true;
                     }
@@ -235,15 +220,11 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if (location.Y >= scrRect.Top)
             {
-                Rectangle rectangle2 = this.ScrRect;
-                if (location.Y <= rectangle2.Bottom)
+                if (location.Y <= scrRect.Bottom)
                 {
-                    Rectangle rectangle3 = this.ScrRect;
-                    if (location.X >= rectangle3.Right)
+                    if (location.X >= scrRect.Right)
                     {
-                        Rectangle rectangle4 = this.ScrRect;
-                        int num3 = rectangle4.Right + 3;
-                        if (location.X <= num3)
+                        if (location.X <= scrRect.Right + 3)
                         {
                             return true;
                         }
@@ -263,11 +244,9 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if (location.X >= scrRect.Left)
             {
-                Rectangle rectangle2 = this.ScrRect;
-                if (location.X <= rectangle2.Right)
+                if (location.X <= scrRect.Right)
                 {
-                    int num = scrRect.Top - 3;
-                    if ((location.Y >= num) && (location.Y <= scrRect.Top))
+                    if ((location.Y >= scrRect.Top - 3) && (location.Y <= scrRect.Top))
                     {
                         return true;
                     }
@@ -286,15 +265,11 @@ namespace MapEngine
             Rectangle scrRect = this.ScrRect;
             if (location.X >= scrRect.Left)
             {
-                Rectangle rectangle2 = this.ScrRect;
-                if (location.X <= rectangle2.Right)
+                if (location.X <= scrRect.Right)
                 {
-                    Rectangle rectangle3 = this.ScrRect;
-                    if (location.Y >= rectangle3.Bottom)
+                    if (location.Y >= scrRect.Bottom)
                     {
-                        Rectangle rectangle4 = this.ScrRect;
-                        int num3 = rectangle4.Bottom + 3;
-                        if (location.Y <= num3)
+                        if (location.Y <= scrRect.Bottom + 3)
                         {
                             return true;
                         }
@@ -342,31 +317,25 @@ namespace MapEngine
         /// </summary>
         private Rectangle GetButtonRect(RmpFrame.ButtonType type)
         {
-            int num3;
+            int minWidth;
             if (type != RmpFrame.ButtonType.RmpCreate)
             {
-                num3 = 90;
+                minWidth = 90;
             }
             else
             {
-                num3 = 50;
+                minWidth = 50;
             }
-            int num2 = num3;
             if (this.isActive)
             {
                 Rectangle scrRect = this.ScrRect;
                 if (!scrRect.IsEmpty)
                 {
-                    Rectangle rectangle2 = this.ScrRect;
-                    if (rectangle2.Width >= num2)
+                    if (scrRect.Width >= minWidth)
                     {
-                        Rectangle rectangle3 = this.ScrRect;
-                        if (rectangle3.Height >= 0x19)
+                        if (scrRect.Height >= 0x19)
                         {
-                            Rectangle rectangle4 = this.ScrRect;
-                            Rectangle rectangle5 = this.ScrRect;
-                            Rectangle rectangle = new Rectangle((num2 + rectangle5.Left) - 30, rectangle4.Top - 0x10, 0x20, 0x20);
-                            return rectangle;
+                            return new Rectangle((minWidth + scrRect.Left) - 30, scrRect.Top - 0x10, 0x20, 0x20);
                         }
                     }
                 }
