@@ -45,8 +45,8 @@ namespace MapSend.GroundSpeakAPI
 		private DateTime lastFind = DateTime.Now;
 		private bool lastFindIsWebSearch;
 
-		private GroundSpeakAPIWebService.PartCachesDownloadCompleteEventHandler hp;
-		private EventHandler hq;
+		private GroundSpeakAPIWebService.PartCachesDownloadCompleteEventHandler partDownloadComplete;
+		private EventHandler fullDownloadComplete;
 
 		private PointRadiusFilter pointRadiusFilter;
 		private GeocacheTypeFilter geocacheTypeFilter;
@@ -313,8 +313,8 @@ namespace MapSend.GroundSpeakAPI
 		//закончен поиск в памяти получаем сообшение
 		private void LocalSearchFullDownloadComplete(object sender, EventArgs e)
 		{
-			if (hq != null)
-				hq.Invoke(sender, e);
+			if (fullDownloadComplete != null)
+				fullDownloadComplete.Invoke(sender, e);
 		}
 
 		//Формирование данных для фильтра
@@ -500,29 +500,29 @@ namespace MapSend.GroundSpeakAPI
 			mapSendContext.UpdateUserDataDisplayContainer(false);
 			mapSendContext.RaiseUserDataChanged(this, new UserDataChangedEventArgs(UserDataChangedState.FullUpdate, null));
 
-			if (hp != null)
-				hp(partCaches.Count);
+			if (partDownloadComplete != null)
+				partDownloadComplete(partCaches.Count);
 		}
 
 		#region Общие события
 
 		public event GroundSpeakAPIWebService.PartCachesDownloadCompleteEventHandler PartDownloadComplete
 		{
-			add { hp += value; }
-			remove { hp -= value; }
+			add { partDownloadComplete += value; }
+			remove { partDownloadComplete -= value; }
 		}
 
 		public event EventHandler FullDownloadComplete
 		{
-			add { hq += value; }
-			remove { hq -= value; }
+			add { fullDownloadComplete += value; }
+			remove { fullDownloadComplete -= value; }
 		}
 
 		public void CancelSearch()
 		{		
 			cancel = true;//для работающих асинхронных процессов
-			if (hq != null)
-				hq.Invoke(this, null); //для всех остальных создаем событие вручную	
+			if (fullDownloadComplete != null)
+				fullDownloadComplete.Invoke(this, null); //для всех остальных создаем событие вручную	
 		}
 
 		/// <summary>
@@ -539,8 +539,8 @@ namespace MapSend.GroundSpeakAPI
 			//поток завершен
 			if (cancel)
 			{
-				if (hq != null)
-					hq.Invoke(this, null); 
+				if (fullDownloadComplete != null)
+					fullDownloadComplete.Invoke(this, null); 
 				return;
 			}
 
@@ -548,8 +548,8 @@ namespace MapSend.GroundSpeakAPI
 			{
 				MessageBoxEx.Show(MainFrame2007.Instance, geocacheData.Status.StatusMessage, Properties.Resources.StringError, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-				if (hq != null)
-					hq.Invoke(this, null); //для всех остальных создаем событие вручную	
+				if (fullDownloadComplete != null)
+					fullDownloadComplete.Invoke(this, null); //для всех остальных создаем событие вручную	
 				return;
 			}
 
@@ -613,8 +613,8 @@ namespace MapSend.GroundSpeakAPI
 			}
 			else
 			{
-				if (hq != null)
-					hq.Invoke(this, null); //создаем событие вручную для окончания работы		
+				if (fullDownloadComplete != null)
+					fullDownloadComplete.Invoke(this, null); //создаем событие вручную для окончания работы		
 			}
 		}
 
