@@ -245,13 +245,13 @@ namespace MapSend.LeftControlPanel
 			}
 			// The column count is the number of satellite IDs minus 2, floored at 0. For example,
 			// 5 IDs give 3 columns. The control is redrawn only when the count changes.
-			int num = gpgsa.SatelliteId.Count - 2;
-			if (num < 0)
-				num = 0;
-			if (diagrammControl.columnCount == num)
+			int columnCount = gpgsa.SatelliteId.Count - 2;
+			if (columnCount < 0)
+				columnCount = 0;
+			if (diagrammControl.columnCount == columnCount)
 				return;
 
-			diagrammControl.columnCount = num;
+			diagrammControl.columnCount = columnCount;
             diagrammControl.Invalidate();
 		}
 
