@@ -46,7 +46,7 @@ namespace MapSend.Geocaches
                     }
                     toolTip.SetToolTip(pb, tooltip);
                     // True on every sixth visible icon, which ends the row.
-                    if ((int)(visCnt / 6) == ((double)visCnt / 6))
+                    if (visCnt / 6 == ((double)visCnt / 6))
                     {
                         x = 0;
                         y = y + 35;
@@ -75,7 +75,7 @@ namespace MapSend.Geocaches
                     pb.Image = GeocacheImagesManager.Instance.GetAttributeBlankImage();
                     Controls.Add(pb);
                     attributes.Add(pb);
-                    if ((int)(i / 6) == ((double)i / 6))
+                    if (i / 6 == ((double)i / 6))
                     {
                         x = 0;
                         y = y + 35;

@@ -69,7 +69,7 @@ namespace MapSend.Geocaches
                     item.TextLineAlignment = System.Drawing.StringAlignment.Center;
                     // The combo shows the translated value, not the key; buttonSave_Click maps it
                     // back to the key.
-                    item.Text = (string)(GeocacheLangHelper.Instance.TypesDict[type]);
+                    item.Text = GeocacheLangHelper.Instance.TypesDict[type];
                     item.ImageIndex = GeocacheLangHelper.Instance.GetImageLogIndex(type);
                     this.comboBoxType.Items.Add(item); 
                 }
