@@ -110,8 +110,7 @@ namespace MapSend.Communication
                 {
                     return null;
                 }
-                string str = GUIDString.Substring(6, 24);
-                return str;
+                return GUIDString.Substring(6, 24);
             }
         }
 

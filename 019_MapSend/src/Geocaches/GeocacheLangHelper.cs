@@ -160,8 +160,7 @@ namespace MapSend.Geocaches
         {
             try
             {
-                string locName = contSizesDict[engName];
-                return locName;
+                return contSizesDict[engName];
             }
             catch (KeyNotFoundException) { return null; }
         }
@@ -185,8 +184,7 @@ namespace MapSend.Geocaches
 
             try
             {
-                string locName = contSizesDict[UserObjectsBase.Utils.EnglishContSizes[index]];
-                return locName;
+                return contSizesDict[UserObjectsBase.Utils.EnglishContSizes[index]];
             }
             catch (KeyNotFoundException) { return null; }
         }
@@ -195,8 +193,7 @@ namespace MapSend.Geocaches
         {
             try
             {
-                int index = contSizesIndicesDict[engName];
-                return index;
+                return contSizesIndicesDict[engName];
             }
             catch (KeyNotFoundException) { return (-1); }
         }
