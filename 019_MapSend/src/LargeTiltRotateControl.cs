@@ -24,8 +24,7 @@ namespace MapSend
     double vectorFromCenterLength = 0;
     double controllerBallAngle = 0;
     /// <summary>
-    /// Radius reference for the ball; the clamps below use the literal 22 and must be kept equal to
-    /// this.
+    /// Radius in pixels that the ball may travel from the centre.
     /// </summary>
     const int radius = 22;
     Point ballPosition;
@@ -479,10 +478,10 @@ namespace MapSend
         vectorFromCenterLength = Math.Sqrt(Math.Pow((ballPosition.Y - elementList[1].Image.Height / 2), 2) + Math.Pow(((ballPosition.X - elementList[1].Image.Width / 2)), 2));
         controllerBallAngle = Math.Atan2(((ballPosition.Y - elementList[1].Image.Height / 2)), ((ballPosition.X - elementList[1].Image.Width / 2)));
         
-        // Caps the ball's travel at 22 px; the angle is kept, so the knob stops on the circle
+        // Caps the ball's travel at radius px; the angle is kept, so the knob stops on the circle
         // edge.
-        if (vectorFromCenterLength > 22)
-          vectorFromCenterLength = 22;
+        if (vectorFromCenterLength > radius)
+          vectorFromCenterLength = radius;
       }
       if (elementList[10].Active)
       {
@@ -553,8 +552,8 @@ namespace MapSend
         vectorFromCenterLength = Math.Sqrt(Math.Pow((ballPosition.Y - elementList[1].Image.Height / 2), 2) + Math.Pow(((ballPosition.X - elementList[1].Image.Width / 2)), 2));
         controllerBallAngle = Math.Atan2(((ballPosition.Y - elementList[1].Image.Height / 2)), ((ballPosition.X - elementList[1].Image.Width / 2)));
         
-        if (vectorFromCenterLength > 22)
-          vectorFromCenterLength = 22;
+        if (vectorFromCenterLength > radius)
+          vectorFromCenterLength = radius;
       }
       if (elementList[10].Active)
       {
