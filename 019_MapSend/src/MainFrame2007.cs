@@ -300,7 +300,7 @@ namespace MapSend
                     {
                         isJCPConnected = true;
                         buttonItemMyGPSToolsReconnect.Enabled = true;
-                        if (((TimeSpan)(DateTime.Now - forceDisconnectTime)).CompareTo(TimeSpan.FromSeconds(5)) > 0)
+                        if ((DateTime.Now - forceDisconnectTime).CompareTo(TimeSpan.FromSeconds(5)) > 0)
                         {
                             MapSend.Communication.CurrentDevice.StartCheckForJCPDevice();
                         }
@@ -399,7 +399,7 @@ namespace MapSend
         {
             if (!isAutoUpdate)
             {
-                PlannerManager plannerManager = mainControl.PlannerManager as PlannerManager;
+                PlannerManager plannerManager = mainControl.PlannerManager;
                 if (plannerManager != null && !plannerManager.CloseApplication())
                     e.Cancel = true;
 
@@ -627,7 +627,7 @@ namespace MapSend
                 mainPanel.Controls.Add(value);
                 if (value == mainControl)
                 {
-                    (mainControl as MainWindowControl2).MainView.MapView.DrawMap(true);
+                    mainControl.MainView.MapView.DrawMap(true);
                 }
                 else
                 {

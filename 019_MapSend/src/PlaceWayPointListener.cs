@@ -28,7 +28,7 @@ namespace MapSend
                 if (point.IsValid())
                 {
                     string name = UDSAccess.GetDefaultWPTName(mapsendContext.UserObjectsManager, null);
-                    WaypointCreate form = new WaypointCreate(point, name, mapsendContext, (string)null);
+                    WaypointCreate form = new WaypointCreate(point, name, mapsendContext, null);
                     form.StartPosition = FormStartPosition.CenterScreen;
                     form.ShowDialog();
                 }

@@ -423,7 +423,7 @@ namespace MapSend
             if (img.Height > imageHeight)
             {
                 Size max = new Size((int)(img.Width * imageHeight / img.Height), (int)imageHeight);
-                img = new Bitmap((Image)img, max);
+                img = new Bitmap(img, max);
             }
 
              // The logo sits on the bottom margin edge, with the band height above it.

@@ -336,7 +336,7 @@ namespace MapSend
             // otherwise produce the form d.hh:mm:ss.
             if (dt.Days > 0)
             {
-                time = ((int)dt.Days).ToString() + " " + Properties.Resources.stringTimeDays + " ";
+                time = dt.Days.ToString() + " " + Properties.Resources.stringTimeDays + " ";
                 dt = dt.Subtract(new TimeSpan(dt.Days, 0, 0, 0));
             }
 

@@ -614,7 +614,7 @@ namespace MapSend
 		{
 			MPoint3D point = new MPoint3D(0, 0, 0);
 			string defaultName = Utils.UDSAccess.GetDefaultWPTName(mapsendContext.UserObjectsManager, null);
-			WaypointCreate waypointCreate = new WaypointCreate(point, defaultName, mapsendContext, (string)null);
+			WaypointCreate waypointCreate = new WaypointCreate(point, defaultName, mapsendContext, null);
 			waypointCreate.ShowDialog();
 
 		}

@@ -411,7 +411,7 @@ namespace MapSend.Search
                 string mapName = GetMapName(map_id);
                 ManPoiInMapInfo poiInfo = mapsInfo.GetPOIInfoForMap(map_id);
 			    List<CategoryInfo> buffer = new List<CategoryInfo>();
-                uint searchGroupsQty = (uint)mapsInfo.GetSearchGroupsQtyInMap(poiInfo.MapId);
+                uint searchGroupsQty = mapsInfo.GetSearchGroupsQtyInMap(poiInfo.MapId);
 			    for (uint srchGrpInd = 0; srchGrpInd < searchGroupsQty; srchGrpInd++)
 			    {
                     uint groupInd = mapsInfo.GetGroupIndexRelInMap(poiInfo.MapId, srchGrpInd);
@@ -563,7 +563,7 @@ namespace MapSend.Search
         /// </summary>
         private bool IsAnyValidSearchGroupExist(uint map_id)
         {
-            uint searchGroupsQty = (uint)mapsInfo.GetSearchGroupsQtyInMap(map_id);
+            uint searchGroupsQty = mapsInfo.GetSearchGroupsQtyInMap(map_id);
             for (uint i = 0; i < searchGroupsQty; i++)
 		    {
                 uint groupInd = mapsInfo.GetGroupIndexRelInMap(map_id, i);

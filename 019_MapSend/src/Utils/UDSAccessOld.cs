@@ -241,7 +241,7 @@ namespace MapSend.Utils
             }
             else
             {
-                mgnCUdsWayPointList wayPointList = mgnCUdsWayPoint.FindByName(udsContext, mgnUds.IndexSeekType.Equal, name as object);
+                mgnCUdsWayPointList wayPointList = mgnCUdsWayPoint.FindByName(udsContext, mgnUds.IndexSeekType.Equal, name);
                 if (wayPointList.MoveNext())
                 {
                     return wayPointList.Get();
@@ -400,7 +400,7 @@ namespace MapSend.Utils
 
         public static mgnCUdsAddress GetUdsAddressByName(mgnCUdsGpxExchange udsContext, string name)
         {
-            mgnCUdsAddressList addrList = ((mgnUdsContext)udsContext).Address();
+            mgnCUdsAddressList addrList = udsContext.Address();
             foreach (mgnCUdsAddress addr in addrList)
             {
                 if (!addr.Name.IsNull() && (string)addr.Name == name)

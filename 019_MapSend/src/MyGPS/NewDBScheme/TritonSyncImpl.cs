@@ -239,7 +239,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 					udsFix.Altitude = 0;
 				}
 				udsFix.GeoPoint = udsGeo;
-			    udsWpt.Name = (string)wpt.Name;
+			    udsWpt.Name = wpt.Name;
 			    // DateTime.MinValue means no time, so the device timestamp is left unset.
 			    if (wpt.time != DateTime.MinValue)
 			      udsWpt.TimeStamp = wpt.time;
@@ -302,7 +302,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 			    }
 			    udsFix.GeoPoint = udsGeo;
 			    
-			    udsWpt.Name = (string)cache.WaypointName;
+			    udsWpt.Name = cache.WaypointName;
 			    if (cache.time != DateTime.MinValue)
 			      udsWpt.TimeStamp = cache.time;
 			    udsWpt.SymbolName = cache.SymbolName;
@@ -314,7 +314,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 			    udsCache.WayPoint = udsWpt;
 			    
 			    udsCache.CacheType = cache.GeocacheType;
-			    udsCache.CacheName = (string)cache.Name;
+			    udsCache.CacheName = cache.Name;
 			    udsCache.CacheID = cache.CacheID;
 			    udsCache.Archived = cache.Archived;
 			    udsCache.Available = cache.Available;
@@ -398,7 +398,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 		private static mgnCUdsRoute AddUserObjectToUDS(mgnCUdsGpxExchange udsContext, UserObjectsBase.Route route)
 		{
 			// if route with same name already exists delete in and write new one with same name
-			mgnCUdsRoute udsRoute = UDSAccessOld.GetRouteByName(udsContext, (string)route.Name);
+			mgnCUdsRoute udsRoute = UDSAccessOld.GetRouteByName(udsContext, route.Name);
 			if (udsRoute != null)
 			{
 				using (mgnCUdsRouteSegmentList segs = udsRoute.RouteSegments())
@@ -425,7 +425,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 		    	udsRoute = new mgnCUdsRoute(udsContext);
 			    udsRoute.Comment = route.Comment;
 			    udsRoute.Description = route.Description;
-			    udsRoute.Name = (string)route.Name;
+			    udsRoute.Name = route.Name;
 			    udsRoute.Source = route.Source;
 			    
 			    // All route points go into a single segment, whatever the local route holds.
@@ -453,7 +453,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 				    	locProcessed = false;
 				    	if (rtept.Waypoint != null)
 				    	{
-				    		wpt = UDSAccessOld.GetWaypointByName(udsContext, (string)rtept.Waypoint.Name, true);
+				    		wpt = UDSAccessOld.GetWaypointByName(udsContext, rtept.Waypoint.Name, true);
 				    		if (wpt != null)
 				    		{
 				    			viaPt.DerivedFrom = wpt;
@@ -520,7 +520,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 		private static mgnCUdsTrack AddUserObjectToUDS(mgnCUdsGpxExchange udsContext, UserObjectsBase.Track track)
 		{
 			// if track with same name already exists delete in and write new one with same name
-			mgnCUdsTrack udsTrk = UDSAccessOld.GetTrackByName(udsContext, (string)track.Name);
+			mgnCUdsTrack udsTrk = UDSAccessOld.GetTrackByName(udsContext, track.Name);
 			if (udsTrk != null)
 			{
 				using (mgnCUdsTrackSegmentList segs = udsTrk.TrackSegments())
@@ -545,7 +545,7 @@ namespace MapSend.MyGPS.NewDBScheme {
 			    udsTrk.Color = track.Color;
 			    udsTrk.Comment = track.Comment;			    
 			    udsTrk.Flags = track.Flags;
-			    udsTrk.Name = (string)track.Name;
+			    udsTrk.Name = track.Name;
 			    // The track is written before the segment is linked to it, and the segment is
 			    // written before any point references it.
 			    udsTrk.Write();
