@@ -1763,8 +1763,7 @@ namespace MapSend.MapControls
         /// </summary>
         private string GetTimeStringFromDouble(double hours)
         {
-            string time = ((int)(hours * 100) / 100d).ToString() + " " + Properties.Resources.stringTimeHour;
-            return time;
+            return ((int)(hours * 100) / 100d).ToString() + " " + Properties.Resources.stringTimeHour;
         }
 
         protected override void Dispose(bool disposing)

@@ -87,14 +87,12 @@ namespace MapSend.Multimedia
         {
             // MediaFolder is expected to end with a separator, since the type name is appended
             // directly, e.g. "...\Image\".
-            string path = MapSend.UserProfile.CurrentProfile.MediaFolder + type.ToString() + "\\";
-            return path;
+            return MapSend.UserProfile.CurrentProfile.MediaFolder + type.ToString() + "\\";
         }
 
         public static String GetLocalMediaFolderForOldVer(MediaType type)//вернет "StartupPath\Attach\Image\" например
         {
-            string path = Application.StartupPath + "\\Attach\\" + type.ToString() + "\\";
-            return path;
+            return Application.StartupPath + "\\Attach\\" + type.ToString() + "\\";
         }
 
         public static String GetRemoteMediaFolder(MediaType type)
