@@ -291,29 +291,29 @@ namespace MapSend.Utils {
         /// 212 x 138 bitmap, and an empty last cell.
         /// </summary>
         private static Bitmap CreateComplexBitmap(List<Bitmap> srcBitmaps, int maxCols) {
-            int num = srcBitmaps.Count;
+            int count = srcBitmaps.Count;
             // An empty list gives null, so callers leave the footer without an image.
-            if( num < 1 )
+            if( count < 1 )
                 return null;
 
-            int n1 = 1;
-            if( maxCols > 1 && num > 1 )
-                n1 = Math.Min(maxCols, num);
+            int cols = 1;
+            if( maxCols > 1 && count > 1 )
+                cols = Math.Min(maxCols, count);
             // Rounds up, so a partial last row still gets a row.
-            int n2 = num / n1;
-            if( n2 * n1 < num )
-                n2++;
+            int rows = count / cols;
+            if( rows * cols < count )
+                rows++;
 
             // Subtracts one padding because there is no gap after the last column or row.
-            int width = n1 * MM_IMAGE_CELL_SIZE - MM_IMAGE_CELL_PADDING;
-            int height = n2 * MM_IMAGE_CELL_SIZE - MM_IMAGE_CELL_PADDING;
+            int width = cols * MM_IMAGE_CELL_SIZE - MM_IMAGE_CELL_PADDING;
+            int height = rows * MM_IMAGE_CELL_SIZE - MM_IMAGE_CELL_PADDING;
             Bitmap res = new Bitmap(width, height);
             Graphics g = Graphics.FromImage(res);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
-            for( int r = 0; r < n2; r++ )
-                for( int c = 0; c < n1; c++ ) {
-                    int i = r * n1 + c;
-                    if( i < num ) {
+            for( int r = 0; r < rows; r++ )
+                for( int c = 0; c < cols; c++ ) {
+                    int i = r * cols + c;
+                    if( i < count ) {
                         Size s = srcBitmaps[i].Size;
 
                         int max = Math.Max(s.Width, s.Height);
