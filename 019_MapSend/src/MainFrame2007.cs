@@ -692,7 +692,7 @@ namespace MapSend
         public void SetInstrumentStates()
         {
             UserInputListener instrument = mainMap.InputListener;
-            bool flag = true;
+            bool flagSelect = true;
             bool flagZoomIn = instrument is ZoomInListener;
             bool flagZoomOut = instrument is ZoomOutListener;
             bool flagPan = instrument is PanListener;
@@ -707,8 +707,8 @@ namespace MapSend
             bool isRMP = rmpListener != null;
             if (flagZoomIn || flagZoomOut || flagPan
                 || flagPlaceWP || flagPlaceGeo || flagPlaceContact || flagMeasureDist || isRoutePlannerMap || flagObjectProfile || isRMP)
-                flag = false;
-            buttonItemMapToolsSelect.Checked = flag;
+                flagSelect = false;
+            buttonItemMapToolsSelect.Checked = flagSelect;
             buttonItemMapToolsPan.Checked = flagPan;
             buttonItemMapToolsZoomIn.Checked = flagZoomIn;
             buttonItemMapToolsZoomOut.Checked = flagZoomOut;
