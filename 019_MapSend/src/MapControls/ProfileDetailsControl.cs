@@ -1286,19 +1286,15 @@ namespace MapSend.MapControls
         {
             Rectangle drawRect = new Rectangle(profileRect.X + 1, profileRect.Y + 1, profileRect.Width - 2, profileRect.Height - 2);
 
-            Point min = new Point(-10000, -10000);
-            Point max = new Point(10000, 10000);
-            double t1 = 0;
-            double t2 = 0;
-            // The locals are passed in crossed order. DrawGraph takes (max, min, maxText,
-            // minText), so after this call `min` holds the point of the maximum and `t1` holds the
-            // maximum value. `max` and `t2` hold the minimum.
-            DrawGraph(graphics, drawRect, ref min, ref max, ref t1, ref t2);
+            Point max = new Point(-10000, -10000);
+            Point min = new Point(10000, 10000);
+            double maxText = 0;
+            double minText = 0;
+            DrawGraph(graphics, drawRect, ref max, ref min, ref maxText, ref minText);
 
-            // The arguments are crossed back here, so DrawTextBoxes gets the minimum point and
-            // value as p1/t1 and the maximum as p2/t2.
+            // DrawTextBoxes gets the minimum point and value as p1/t1 and the maximum as p2/t2.
             if (showLabels)
-                DrawTextBoxes(graphics, drawRect, max, min, t2, t1);
+                DrawTextBoxes(graphics, drawRect, min, max, minText, maxText);
         }
 
         /// <summary>
