@@ -170,28 +170,28 @@ namespace MapSend.MapControls
             if (!topAvailable)
                 return false;
 
-            // Despite its name, geometryChanged ends up true only when coords match the current
-            // geometry point for point. In that case the existing nodes are kept.
-            bool geometryChanged = false;
+            // sameGeometry ends up true only when coords match the current geometry point for
+            // point. In that case the existing nodes are kept.
+            bool sameGeometry = false;
             if (geometry != null)
             {
                 if(geometry.Count == coords.Count)
                 {
-                    geometryChanged = true;
+                    sameGeometry = true;
                     for (int index = 0; index < geometry.Count; index++)
                     {
                         if(geometry[index].X == coords[index].X && geometry[index].Y == coords[index].Y)
                             continue;
                         else
                         {
-                            geometryChanged = false;
+                            sameGeometry = false;
                             break;
                         }
                     }
                 }
             }
 
-            if (coords != null && !geometryChanged)
+            if (coords != null && !sameGeometry)
             {
                 geometry = coords;
                 track = null;
