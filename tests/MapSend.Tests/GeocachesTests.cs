@@ -14,7 +14,7 @@ using static MapSend.Tests.MyItemsTests;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 18: the geocache tools of the geocaches list (local filter, logs, travel bugs,
+    /// The geocache tools of the geocaches list (local filter, logs, travel bugs,
     /// trackables, photos, child waypoints, date found) on a GPX file of geocaches with logs, a
     /// travel bug and child waypoints, driven through the controls' own handlers.
     /// </summary>

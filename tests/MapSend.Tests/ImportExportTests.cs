@@ -16,7 +16,7 @@ using Xunit;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 22: files read into the user's data (drop, the import wizard) and written from it
+    /// Files read into the user's data (drop, the import wizard) and written from it
     /// (the export wizard, Save).
     /// </summary>
     public class ImportExportTests : IDisposable

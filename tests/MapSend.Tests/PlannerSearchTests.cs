@@ -14,7 +14,7 @@ using Xunit;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 21: the route planner, the search panel, the go-to dialog and the coordinate inputs,
+    /// The route planner, the search panel, the go-to dialog and the coordinate inputs,
     /// on the data of MyItemsTests (waypoint A at 47.5N 8.25E, a traditional and an unknown
     /// cache, a two-point route), driven through the controls' own handlers.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 14: the user-data helpers (UDSAccess) and the media catalogue (MediaContainer).
+    /// The user-data helpers (UDSAccess) and the media catalogue (MediaContainer).
     /// </summary>
     public class UtilsTests
     {
@@ -282,7 +282,7 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// Issue 32: a picture hidden from the map is still hidden after a restart, when the
+        /// A picture hidden from the map is still hidden after a restart, when the
         /// library has read the saved set back and found the picture again in its folder; imported
         /// again then, it is listed once.
         /// </summary>
