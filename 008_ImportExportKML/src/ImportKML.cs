@@ -129,8 +129,7 @@ namespace ImportExportKML
             }
 
             string name = ""; 
-            XmlNode nameNodeX = nameNode;
-            name = nameNodeX.InnerText;
+            name = nameNode.InnerText;
 
             XmlNode descriptionNode = placemarkNode.SelectSingleNode("root:description",manager);
             string description = descriptionNode == null ? "" : descriptionNode.InnerText;
@@ -170,8 +169,7 @@ namespace ImportExportKML
 
             //Name of object.
             string name = ""; 
-            XmlNode nameNodeX = nameNode;
-            name = nameNodeX.InnerText;
+            name = nameNode.InnerText;
             
             //Description.
             XmlNode descriptionNode = placemarkNode.SelectSingleNode("root:description",manager);
@@ -199,7 +197,7 @@ namespace ImportExportKML
             Waypoint wpt = new Waypoint();
             wpt.Longitude = longitude;
             wpt.Latitude = latitude;
-            wpt.Elevation = (double)elevation;
+            wpt.Elevation = elevation;
             wpt.Name = name;
             wpt.SymbolName = iconName;
             wpt.Comment = comment;
@@ -233,7 +231,7 @@ namespace ImportExportKML
                     double latitude = Convert.ToDouble(coordsStr[1], gpxFormatProvider);
                     RoutePoint rtept = new RoutePoint(latitude, longitude);
                     // Same half-up rounding as for waypoints, stored back as a double.
-                    rtept.Elevation = (double)(int)Math.Floor(Convert.ToDouble(coordsStr[2], gpxFormatProvider) + 0.5);
+                    rtept.Elevation = (int)Math.Floor(Convert.ToDouble(coordsStr[2], gpxFormatProvider) + 0.5);
                     // Every point gets the placemark's single timestamp, because LineString has no
                     // per-point times.
                     if (dateTime != DateTime.MinValue)
