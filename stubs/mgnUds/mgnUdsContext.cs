@@ -19,16 +19,16 @@ namespace mgnUds
         internal UdsVolume m_volume;
 
         /// <summary>
-        /// Opens (or creates) the volume file: on the PC, or on the unit when arg5 is the device
+        /// Opens (or creates) the volume file: on the PC, or on the unit when deviceLink is the device
         /// link (a tnCRemoteAPIWrapper) and volumeName a path on the unit. Cluster size and count,
         /// and the other arguments, are the native engine's tuning and are not used here.
         /// </summary>
         public void Open(string volumeName, string schemaName, int clusterSize, int clusters,
-            object arg5 = null, bool arg6 = false, object arg7 = null, object arg8 = null)
+            object deviceLink = null, bool arg6 = false, object arg7 = null, object arg8 = null)
         {
             if (m_volume != null)
                 m_volume.Close();
-            RAPIWrapper.tnCRemoteAPIWrapper link = arg5 as RAPIWrapper.tnCRemoteAPIWrapper;
+            RAPIWrapper.tnCRemoteAPIWrapper link = deviceLink as RAPIWrapper.tnCRemoteAPIWrapper;
             m_volume = UdsVolume.Open(link != null ? link.LocalPath(volumeName) : volumeName);
         }
 
