@@ -19,8 +19,7 @@ namespace MUTWrapper
         {
             unsafe
             {
-                UInt32 ret = Module1.MUTCreateFile(m_CMUTRuby, (UInt16 *)m_conversion.ConvertStringToLPCWSTR(lpszFileName), Convert.ToUInt32(dwDesiredAccess), Convert.ToUInt32(dwShareMode), Convert.ToUInt32(dwCreateionDisposition), ref lphFile);
-                return ret;
+                return Module1.MUTCreateFile(m_CMUTRuby, m_conversion.ConvertStringToLPCWSTR(lpszFileName), Convert.ToUInt32(dwDesiredAccess), Convert.ToUInt32(dwShareMode), Convert.ToUInt32(dwCreateionDisposition), ref lphFile);
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
@@ -41,14 +40,14 @@ namespace MUTWrapper
                     // branch, so that branch always writes between 1 and 100,000 bytes.
                     if (i + chunkSize < Convert.ToUInt32(NumberOfBytesToWrite))
                     {
-                        if (Module1.MUTWriteFile(m_CMUTRuby, Convert.ToUInt32(hFile), (void *)(unsafePointer + i), chunkSize, Convert.ToUInt32(pNumberOfBytesWritten)) == 0)
+                        if (Module1.MUTWriteFile(m_CMUTRuby, Convert.ToUInt32(hFile), unsafePointer + i, chunkSize, Convert.ToUInt32(pNumberOfBytesWritten)) == 0)
                         {
                             // A failed chunk does not stop the loop; later chunks are still
                             // written, and the result is false if any chunk failed.
                             ret = false;
                         }
                     }
-                    else if (Module1.MUTWriteFile(m_CMUTRuby, Convert.ToUInt32(hFile), (void *)(unsafePointer + i), Convert.ToUInt32(NumberOfBytesToWrite) - i, Convert.ToUInt32(pNumberOfBytesWritten)) == 0)
+                    else if (Module1.MUTWriteFile(m_CMUTRuby, Convert.ToUInt32(hFile), unsafePointer + i, Convert.ToUInt32(NumberOfBytesToWrite) - i, Convert.ToUInt32(pNumberOfBytesWritten)) == 0)
                     {
                         ret = false;
                     }
