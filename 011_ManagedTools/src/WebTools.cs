@@ -70,7 +70,7 @@ namespace ManagedTools
 
                 for (int row = 0; row < tableSize; row ++)
                 {
-                    RectangleF srcRect = new RectangleF(0, (float)row * rowHeaderSize, 256, rowHeaderSize);
+                    RectangleF srcRect = new RectangleF(0, row * rowHeaderSize, 256, rowHeaderSize);
 
                     float rowEnd;
 
