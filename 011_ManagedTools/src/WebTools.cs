@@ -56,9 +56,9 @@ namespace ManagedTools
                 return data;
             }
             
-                MemoryStream s1 = new MemoryStream(data);
+                MemoryStream stream = new MemoryStream(data);
             
-                Image i1 = Image.FromStream(s1);
+                Image image = Image.FromStream(stream);
             
                 Bitmap newPhoto = new Bitmap(256,256);
 
@@ -87,23 +87,23 @@ namespace ManagedTools
                     RectangleF destRect = new RectangleF(0, pixelsTable[row], 256, rowHeight);
 
 
-                    newPhoto_graphics.DrawImage(i1, destRect, srcRect, GraphicsUnit.Pixel);
+                    newPhoto_graphics.DrawImage(image, destRect, srcRect, GraphicsUnit.Pixel);
                 }
 
                 newPhoto_graphics.Dispose();
-                i1.Dispose();
-                s1.Dispose();
+                image.Dispose();
+                stream.Dispose();
 
                 // Remapped output is always a 256x256 PNG.
-                s1 = new MemoryStream();
+                stream = new MemoryStream();
 
-                newPhoto.Save(s1, System.Drawing.Imaging.ImageFormat.Png);
+                newPhoto.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
 
-                newSize = (int)s1.Length;
+                newSize = (int)stream.Length;
 
                 newPhoto.Dispose();
 
-                return s1.ToArray();
+                return stream.ToArray();
 
         }
 
