@@ -298,7 +298,7 @@ namespace MapInfoAccess
         private static Dictionary<string, string> ParseFile(Stream inFile)
         {
             string line;
-            int dot_position;
+            int equals_position;
             Dictionary<string, string> result = null;
             if (inFile == null)
                 return null;
@@ -318,13 +318,13 @@ namespace MapInfoAccess
                 line = sr.ReadLine();
                 if (line == null)
                     break;
-                dot_position = line.IndexOf("=");
-                if (dot_position != -1)
+                equals_position = line.IndexOf("=");
+                if (equals_position != -1)
                 {
                     // Splits on the first "=" only, so values may themselves contain "="; lines
                     // without "=" are skipped and an empty key is accepted.
-                    key = line.Substring(0, dot_position).Trim();
-                    value = line.Substring(dot_position + 1).Trim();
+                    key = line.Substring(0, equals_position).Trim();
+                    value = line.Substring(equals_position + 1).Trim();
                     // Add throws ArgumentException on a repeated key, so a file with a duplicate
                     // key fails the whole parse instead of keeping either value.
                     result.Add(key, value);
