@@ -63,11 +63,9 @@ namespace ImportExportConverter
             if (!File.Exists(fileName))
                 return EInputFormat.IF_UNKNOWN;
 
-			string str0 = fileName;
-            
-            if(str0.Length > 4 )
+            if(fileName.Length > 4 )
             {
-                string endString = str0.Substring(str0.Length - 4);
+                string endString = fileName.Substring(fileName.Length - 4);
                 // The last four characters must equal ".OV2"; IndexOf(...) == 0 on a
                 // four-character string checks exactly that, case-insensitively.
                 if (endString.ToUpper().IndexOf(".OV2") == 0)
