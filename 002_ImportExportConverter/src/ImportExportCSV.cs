@@ -185,9 +185,8 @@ namespace ImportExportConverter
 
             destination.AppendChild(destination.CreateXmlDeclaration("1.0", Encoding.UTF8.BodyName, null));
             XmlNode xmlnode = destination.AppendChild(destination.CreateElement("gpx"));
-            String line = fieldsLine;
             // The column list is always split on commas, whatever separator the data uses.
-            String[] lineStr = line.Split(new Char[]{','});
+            String[] lineStr = fieldsLine.Split(new Char[]{','});
             StreamReader streamCsv = new StreamReader(CSVFile);
 
             while(true)
