@@ -459,7 +459,7 @@ namespace MapUpdate.Communication
             try
             {
                 IntPtr findHandle = rapiWrapper.FindFirstFileW(searchPattern, findData);
-                if ((int)findHandle != (int)tnCRemoteAPIWrapper.invalid_nandle_value)
+                if ((int)findHandle != tnCRemoteAPIWrapper.invalid_nandle_value)
                 {
                     do
                     {
