@@ -21,7 +21,7 @@ namespace UserObjectsBase
         /// Stored as a plain int so the value can be passed to the GPX track and serialized
         /// unchanged.
         /// </summary>
-        private int color = unchecked((int) 0x880000);
+        private int color = 0x880000;
         /// <summary>
         /// unchecked is needed because 0x80000000 exceeds int.MaxValue; the stored value is
         /// negative with only the top bit set.
