@@ -614,12 +614,11 @@ namespace MapSend.MyGPS
 
 			if (copyNeeded)
 				{
-				long total, used, free;
-				Common.GetDiskFreeSpace(dstDir, out total, out used, out free);
+				long available, total, free;
+				Common.GetDiskFreeSpace(dstDir, out available, out total, out free);
 
-				// The size is compared with the total capacity of the destination drive, not with
-				// its free space.
-				if (total < fileSize)
+				// The size is compared with the space available on the destination drive.
+				if (available < fileSize)
 					return TouchSynchronization.SynchResult.NotEnoughSpace;
 
 				try
