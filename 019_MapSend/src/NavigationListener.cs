@@ -18,7 +18,7 @@ namespace MapSend
     public class NavigationListener : MapSend.UserInputListener
     {
         // Текущая позиция, вокруг которой осуществляется поворот.
-        protected MPoint3D l = new MPoint3D();
+        protected MPoint3D rotationCenter = new MPoint3D();
         /// <summary>
         /// Starts off-screen so that the first move event normally counts as a change.
         /// </summary>
@@ -43,7 +43,7 @@ namespace MapSend
             mainMapView = view;
             mapsendContext = context;
             // Starts invalid, so the first rotation key asks the view for a centre point.
-            l.pos.Invalidate();
+            rotationCenter.pos.Invalidate();
             // Position changes drop the cached rotation centre and cancel coasting (see
             // onMapPositionChanged).
             mainMapView.MapView.coordinateSystem.MapPositionChanged += 
@@ -135,7 +135,7 @@ namespace MapSend
             if (e.State != MapEngine.MapPositionChangedState.Other)
             {
                 // Сбросить центр поворота.
-                l.pos.Invalidate();
+                rotationCenter.pos.Invalidate();
             }
             if (e.State != MapEngine.MapPositionChangedState.Scroll)
             {
@@ -286,20 +286,20 @@ namespace MapSend
                 // Поворот.
                 case Keys.Home:
                 // Rotation keys move by 3 in one of the two RotateAbout angles around the cached
-                // centre l. The centre stays the same until a non-idle position change.
+                // rotationCenter. The centre stays the same until a non-idle position change.
                 case Keys.Shift | Keys.Up:
                     {
                         // Если в качестве центра нет позиции - запрашиваем её у графического документа.
-                        if (l.IsValid() != true)
+                        if (rotationCenter.IsValid() != true)
                         {
-                            l = mainMapView.GetCenterPoint();
+                            rotationCenter = mainMapView.GetCenterPoint();
                         }
                         // Если не получилось запросить -выходим.
-                        if (l.IsValid() == false)
+                        if (rotationCenter.IsValid() == false)
                         {
                             break;
                         }
-                        mainMapView.MapView.coordinateSystem.RotateAbout(0, -3, l);
+                        mainMapView.MapView.coordinateSystem.RotateAbout(0, -3, rotationCenter);
                     }
                     break;
                 // Поворот.
@@ -307,16 +307,16 @@ namespace MapSend
                 case Keys.Shift | Keys.Left:
                     {
                         // Если в качестве центра нет позиции - запрашиваем её у графического документа.
-                        if (l.IsValid() != true)
+                        if (rotationCenter.IsValid() != true)
                         {
-                            l = mainMapView.GetCenterPoint();
+                            rotationCenter = mainMapView.GetCenterPoint();
                         }
                         // Если не получилось запросить -выходим.
-                        if (l.IsValid() == false)
+                        if (rotationCenter.IsValid() == false)
                         {
                             break;
                         }
-                        mainMapView.MapView.coordinateSystem.RotateAbout(3, 0, l);
+                        mainMapView.MapView.coordinateSystem.RotateAbout(3, 0, rotationCenter);
                     }
                     break;
                 // Поворот.
@@ -324,16 +324,16 @@ namespace MapSend
                 case Keys.Shift | Keys.Right:
                     {
                         // Если в качестве центра нет позиции - запрашиваем её у графического документа.
-                        if (l.IsValid() != true)
+                        if (rotationCenter.IsValid() != true)
                         {
-                            l = mainMapView.GetCenterPoint();
+                            rotationCenter = mainMapView.GetCenterPoint();
                         }
                         // Если не получилось запросить -выходим.
-                        if (l.IsValid() == false)
+                        if (rotationCenter.IsValid() == false)
                         {
                             break;
                         }
-                        mainMapView.MapView.coordinateSystem.RotateAbout(-3, 0, l);
+                        mainMapView.MapView.coordinateSystem.RotateAbout(-3, 0, rotationCenter);
                     }
                     break;
                 // Поворот.
@@ -341,52 +341,52 @@ namespace MapSend
                 case Keys.End:
                     {
                         // Если в качестве центра нет позиции - запрашиваем её у графического документа.
-                        if (l.IsValid() != true)
+                        if (rotationCenter.IsValid() != true)
                         {
-                            l = mainMapView.GetCenterPoint();
+                            rotationCenter = mainMapView.GetCenterPoint();
                         }
                         // Если не получилось запросить -выходим.
-                        if (l.IsValid() == false)
+                        if (rotationCenter.IsValid() == false)
                         {
                             break;
                         }
-                        mainMapView.MapView.coordinateSystem.RotateAbout(0, 3, l);
+                        mainMapView.MapView.coordinateSystem.RotateAbout(0, 3, rotationCenter);
                     }
                     break;
                 // Поворот к северу
                 case Keys.Insert:
                     {
                         // Если в качестве центра нет позиции - запрашиваем её у графического документа.
-                        if (l.IsValid() != true)
+                        if (rotationCenter.IsValid() != true)
                         {
-                            l = mainMapView.GetCenterPoint();
+                            rotationCenter = mainMapView.GetCenterPoint();
                         }
                         // Если не получилось запросить -выходим.
-                        if (l.IsValid() == false)
+                        if (rotationCenter.IsValid() == false)
                         {
                             break;
                         }
                         // Rotating by 360 - theta brings theta to 360, the same as 0, and leaves
                         // the second angle alone. For example, theta 45 gives a turn of 315.
-                        mainMapView.MapView.coordinateSystem.RotateAbout(360 - mainMapView.MapView.coordinateSystem.cameraParams.theta, 0, l);
+                        mainMapView.MapView.coordinateSystem.RotateAbout(360 - mainMapView.MapView.coordinateSystem.cameraParams.theta, 0, rotationCenter);
                     }
                     break;
                 // Восстановление "северного" направления карты
                 case Keys.PageUp:
                     {
                         // Если в качестве центра нет позиции - запрашиваем её у графического документа.
-                        if (l.IsValid() != true)
+                        if (rotationCenter.IsValid() != true)
                         {
-                            l = mainMapView.GetCenterPoint();
+                            rotationCenter = mainMapView.GetCenterPoint();
                         }
                         // Если не получилось запросить -выходим.
-                        if (l.IsValid() == false)
+                        if (rotationCenter.IsValid() == false)
                         {
                             break;
                         }
                         // Also subtracts phi, which resets the second angle to 0 along with the
                         // heading.
-                        mainMapView.MapView.coordinateSystem.RotateAbout(360 - mainMapView.MapView.coordinateSystem.cameraParams.theta, -mainMapView.MapView.coordinateSystem.cameraParams.phi, l);
+                        mainMapView.MapView.coordinateSystem.RotateAbout(360 - mainMapView.MapView.coordinateSystem.cameraParams.theta, -mainMapView.MapView.coordinateSystem.cameraParams.phi, rotationCenter);
                     }
                     break;
             }

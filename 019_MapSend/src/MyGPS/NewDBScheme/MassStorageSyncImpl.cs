@@ -493,7 +493,7 @@ namespace MapSend.MyGPS.NewDBScheme
         /// Gets the number of images expected. Return false to skip downloading them.
         /// </summary>
         public delegate bool BeforeDownloadingImagesHandler(int imagesCount);
-        private BeforeDownloadingImagesHandler hb;
+        private BeforeDownloadingImagesHandler beforeDownloadingImages;
 
         private GPXProcessingWrapper gpxProcessor = new GPXProcessingWrapper();
 
@@ -505,9 +505,9 @@ namespace MapSend.MyGPS.NewDBScheme
             // Synchronized locks on this instance, so concurrent subscribe and unsubscribe calls
             // do not lose handlers.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { hb += value; }
+            add { beforeDownloadingImages += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { hb -= value; }
+            remove { beforeDownloadingImages -= value; }
         }
 
         /// <summary>
@@ -517,11 +517,11 @@ namespace MapSend.MyGPS.NewDBScheme
         private void DownloadGeocacheImages(List<String> gpxFiles)
         {
             // if beforeDownloading handler is set - check if downloading images is necessary:
-            if (imagesInDescriptionQty > 0 && hb != null)
+            if (imagesInDescriptionQty > 0 && beforeDownloadingImages != null)
             {
                 // The handler is asked only when at least one image is expected. A false answer
                 // skips all downloading. With no handler subscribed, downloading goes ahead.
-                if (hb(imagesInDescriptionQty) == false)
+                if (beforeDownloadingImages(imagesInDescriptionQty) == false)
                     return;
             }
 
