@@ -56,9 +56,9 @@ namespace ManagedTools
                 return data;
             }
             
-                MemoryStream s1 = new MemoryStream(data);
+                MemoryStream stream = new MemoryStream(data);
             
-                Image i1 = Image.FromStream(s1);
+                Image image = Image.FromStream(stream);
             
                 Bitmap newPhoto = new Bitmap(256,256);
 
@@ -70,7 +70,7 @@ namespace ManagedTools
 
                 for (int row = 0; row < tableSize; row ++)
                 {
-                    RectangleF srcRect = new RectangleF(0, (float)row * rowHeaderSize, 256, rowHeaderSize);
+                    RectangleF srcRect = new RectangleF(0, row * rowHeaderSize, 256, rowHeaderSize);
 
                     float rowEnd;
 
@@ -87,17 +87,23 @@ namespace ManagedTools
                     RectangleF destRect = new RectangleF(0, pixelsTable[row], 256, rowHeight);
 
 
-                    newPhoto_graphics.DrawImage(i1, destRect, srcRect, GraphicsUnit.Pixel);
+                    newPhoto_graphics.DrawImage(image, destRect, srcRect, GraphicsUnit.Pixel);
                 }
 
+                newPhoto_graphics.Dispose();
+                image.Dispose();
+                stream.Dispose();
+
                 // Remapped output is always a 256x256 PNG.
-                s1 = new MemoryStream();
+                stream = new MemoryStream();
 
-                newPhoto.Save(s1, System.Drawing.Imaging.ImageFormat.Png);
+                newPhoto.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
 
-                newSize = (int)s1.Length;
+                newSize = (int)stream.Length;
 
-                return s1.ToArray();
+                newPhoto.Dispose();
+
+                return stream.ToArray();
 
         }
 

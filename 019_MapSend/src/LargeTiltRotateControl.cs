@@ -24,8 +24,7 @@ namespace MapSend
     double vectorFromCenterLength = 0;
     double controllerBallAngle = 0;
     /// <summary>
-    /// Radius reference for the ball; the clamps below use the literal 22 and must be kept equal to
-    /// this.
+    /// Radius in pixels that the ball may travel from the centre.
     /// </summary>
     const int radius = 22;
     Point ballPosition;
@@ -43,6 +42,7 @@ namespace MapSend
     ToolTip tooltip;
     bool tooltipShow = false;
     Timer tooltipTimer;
+    Bitmap offscreen;
 
 
     public LargeTiltRotateControl(MainMapView mapView, MapSendContext context):base(mapView)
@@ -376,7 +376,10 @@ namespace MapSend
     /// </summary>
     protected override void Paint()
     {
-      Bitmap offscreen = new Bitmap(controlRect.Width, controlRect.Height);
+      // The map draws the image after this handler returns, so the last one is released only now.
+      if (offscreen != null)
+        offscreen.Dispose();
+      offscreen = new Bitmap(controlRect.Width, controlRect.Height);
       Graphics g = Graphics.FromImage(offscreen);
       foreach(TiltRotateElement element in elementList)
       {        
@@ -433,6 +436,7 @@ namespace MapSend
       if (elementList[12].Active)
         g.DrawRectangle(Pens.Orange, new Rectangle(new Point(elementList[12].Position.X - 1, elementList[12].Position.Y - 1), elementList[12].Image.Size));
     
+      g.Dispose();
       mainMapView.MapView.DrawImage(offscreen, controlRect);
     }
 
@@ -474,10 +478,10 @@ namespace MapSend
         vectorFromCenterLength = Math.Sqrt(Math.Pow((ballPosition.Y - elementList[1].Image.Height / 2), 2) + Math.Pow(((ballPosition.X - elementList[1].Image.Width / 2)), 2));
         controllerBallAngle = Math.Atan2(((ballPosition.Y - elementList[1].Image.Height / 2)), ((ballPosition.X - elementList[1].Image.Width / 2)));
         
-        // Caps the ball's travel at 22 px; the angle is kept, so the knob stops on the circle
+        // Caps the ball's travel at radius px; the angle is kept, so the knob stops on the circle
         // edge.
-        if (vectorFromCenterLength > 22)
-          vectorFromCenterLength = 22;
+        if (vectorFromCenterLength > radius)
+          vectorFromCenterLength = radius;
       }
       if (elementList[10].Active)
       {
@@ -548,8 +552,8 @@ namespace MapSend
         vectorFromCenterLength = Math.Sqrt(Math.Pow((ballPosition.Y - elementList[1].Image.Height / 2), 2) + Math.Pow(((ballPosition.X - elementList[1].Image.Width / 2)), 2));
         controllerBallAngle = Math.Atan2(((ballPosition.Y - elementList[1].Image.Height / 2)), ((ballPosition.X - elementList[1].Image.Width / 2)));
         
-        if (vectorFromCenterLength > 22)
-          vectorFromCenterLength = 22;
+        if (vectorFromCenterLength > radius)
+          vectorFromCenterLength = radius;
       }
       if (elementList[10].Active)
       {

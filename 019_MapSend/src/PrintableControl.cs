@@ -263,7 +263,7 @@ namespace MapSend
                     }
                     Font headerFont = new Font(family, 12, FontStyle.Underline | FontStyle.Bold);
                     groupHeader = listToPrint.Items[i].Group.Header;
-                    graph.DrawString(groupHeader, headerFont, myBrush, new PointF(page_width + leftBorder, maxStringHeight + leftBorder));
+                    graph.DrawString(groupHeader, headerFont, myBrush, new PointF(page_width + page.MarginBounds.Left + leftBorder, maxStringHeight + leftBorder));
                     
                     maxStringHeight += 30;
                 }
@@ -423,7 +423,7 @@ namespace MapSend
             if (img.Height > imageHeight)
             {
                 Size max = new Size((int)(img.Width * imageHeight / img.Height), (int)imageHeight);
-                img = new Bitmap((Image)img, max);
+                img = new Bitmap(img, max);
             }
 
              // The logo sits on the bottom margin edge, with the band height above it.

@@ -102,6 +102,59 @@ namespace MapSend.Tests
                 context.Dispose();
             }
         }
+
+        /// <summary>
+        /// A contact whose category is not in the category list (none is selected) is saved.
+        /// </summary>
+        [Fact]
+        public void ContactOfAnUnlistedCategoryIsSaved()
+        {
+            string name = "AddressBookTests" + Guid.NewGuid().ToString("N");
+            MapSendContext context = new MapSendContext(null);
+            try
+            {
+                Contact contact = new Contact() { Name = name, Category = "Gone " + name };
+                context.UserObjectsManager.AddUserObject(contact, OperationsForEqualObjects.Skip);
+                ContactCreate edit = new ContactCreate(context, contact, ContactCreate.CreateMode.Edit);
+                DeviceTests.Field<TextBox>(edit, "textBoxCompany").Text = "Acme";
+                Assert.Null(PressCreate(edit));
+                Assert.Equal("Acme", contact.Company);
+                Assert.Equal("Gone " + name, contact.Category);
+                context.UserObjectsManager.DeleteUserObject(contact);
+            }
+            finally
+            {
+                context.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Renaming a folder renames the category of its subfolder too.
+        /// </summary>
+        [Fact]
+        public void RenamedFolderTakesItsSubfolderAlong()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            DeviceTests.RunInMainWindow(frame =>
+            {
+                ContactCategoriesManager categories = frame.MapsendContext.ContactCategoriesManager;
+                AddressBook book = DeviceTests.Field<AddressBook>(frame.MainWindowControl, "addressBook");
+                TreeView tree = DeviceTests.Field<TreeView>(book, "treeViewItems");
+                categories.AddCategory("Old " + id);
+                categories.AddCategory("Old " + id + @"\Sub");
+                typeof(AddressBook).GetMethod("SetData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(book, null);
+                TreeNode folder = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Old " + id);
+                folder.BeginEdit();
+                typeof(AddressBook).GetMethod("treeViewItems_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(book, new object[] { tree, new NodeLabelEditEventArgs(folder, "New " + id) });
+                Assert.True(categories.IsCategoryUsed("New " + id + @"\Sub"));
+                Assert.False(categories.IsCategoryUsed("Old " + id + @"\Sub"));
+                categories.RemoveCategory("New " + id + @"\Sub");
+                categories.RemoveCategory("New " + id);
+                categories.Save();
+            });
+        }
+
         /// <summary>
         /// In the address book pane: a folder is made and named, a contact is added into it through
         /// the contact dialog, renamed, shown on the map, and deleted with the folder.

@@ -14,7 +14,7 @@ using static MapSend.Tests.MyItemsTests;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 18: the geocache tools of the geocaches list (local filter, logs, travel bugs,
+    /// The geocache tools of the geocaches list (local filter, logs, travel bugs,
     /// trackables, photos, child waypoints, date found) on a GPX file of geocaches with logs, a
     /// travel bug and child waypoints, driven through the controls' own handlers.
     /// </summary>
@@ -285,6 +285,20 @@ namespace MapSend.Tests
                 Assert.Single(cache.Logs, l => l.finderText == "Carol" && l.text == "Quick find");
                 Assert.Equal("In the old oak", cache.Logs.Single(l => l.finderText == "Alice").text);
                 Assert.DoesNotContain(cache.Logs, l => l.finderText == "Bob");
+            });
+        }
+
+        /// <summary>
+        /// A log's plain text with "&" and "<" in it shows as written on the page of the logs.
+        /// </summary>
+        [Fact]
+        public void LogTextIsShownAsWritten()
+        {
+            Run(new DialogScript(), (frame, list, id) =>
+            {
+                Geocache cache = CacheOf(frame, id + "1");
+                cache.Logs.Single(l => l.finderText == "Alice").text = "Tea & cake <3";
+                Assert.Contains("Tea &amp; cake &lt;3", GeocachesControl.DumpCurrentPointLogs(cache));
             });
         }
 

@@ -188,6 +188,29 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// The sync's object tree lists a media file of a kind it does not know under Multimedia.
+        /// </summary>
+        [Fact]
+        public void MediaFileOfUnknownKindIsListed()
+        {
+            MapSendContext context = new MapSendContext(null);
+            try
+            {
+                MapSend.Utils.UserObjectsList list = new MapSend.Utils.UserObjectsList();
+                list.Add("notes.txt", 10);
+                using (ObjectsTreeView tree = new ObjectsTreeView(context))
+                {
+                    tree.SetData(list);
+                    Assert.Equal("notes.txt", tree.Nodes[0].Nodes[0].Text);
+                }
+            }
+            finally
+            {
+                context.Dispose();
+            }
+        }
+
+        /// <summary>
         /// To GPS puts a waypoint of the PC onto the unit's store; once the PC has lost it, To PC
         /// brings it back from the unit.
         /// </summary>
@@ -219,6 +242,61 @@ namespace MapSend.Tests
             Assert.Equal(47.5, back.Latitude, 6);
             Assert.Equal(8.25, back.Longitude, 6);
             Directory.Delete(unit, true);
+        }
+
+        /// <summary>
+        /// To GPS onto a Compass (a drive holding SYS\USBTRANS\UNIT_ID.DAT) writes the PC's
+        /// waypoint into the unit's Waypoints folder and leaves the unit's field notes
+        /// (Geocaches\newlogs.txt) where they are.
+        /// </summary>
+        [Fact]
+        public void ToGpsOntoACompassKeepsItsFieldNotes()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "MyGPSTests" + Guid.NewGuid().ToString("N"));
+            string drive = Path.Combine(root, "E:");
+            Directory.CreateDirectory(Path.Combine(drive, "SYS", "USBTRANS"));
+            Directory.CreateDirectory(Path.Combine(drive, "Geocaches"));
+            File.WriteAllText(Path.Combine(drive, "SYS", "USBTRANS", "UNIT_ID.DAT"),
+                "Model name=Compass\r\nID=147\r\nSerial Number=14700001\r\nFirmware version=2.1\r\n");
+            string notes = Path.Combine(drive, "Geocaches", "newlogs.txt");
+            File.WriteAllText(notes, "GC1234,2024-05-01T10:00Z,Found it,\"TFTC\"\r\n");
+            string name = "MyGPS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Environment.SetEnvironmentVariable("GPS_DRIVE_FOLDER", drive);
+            string[] written = null;
+            Action<Form> accept = AcceptSync();
+            try
+            {
+                DeviceTests.RunInMainWindow(frame =>
+                {
+                    DeviceTests.WaitFor(() => Communication.CurrentDevice.DeviceModel == Communication.DeviceProtocol.DeviceModel.Compass);
+                    UserObjectsManager pc = frame.MapsendContext.UserObjectsManager;
+                    Waypoint waypoint = new Waypoint() { Name = name, Latitude = 47.5, Longitude = 8.25 };
+                    pc.AddUserObject(waypoint, OperationsForEqualObjects.Duplicate);
+                    try
+                    {
+                        Click(frame, "buttonItemTransfertoGPS");
+                        written = Directory.GetFiles(Path.Combine(drive, "Waypoints"), "*.gpx").Select(File.ReadAllText).ToArray();
+                    }
+                    finally
+                    {
+                        pc.DeleteUserObject(waypoint);
+                        ForgetDevice();
+                    }
+                }, form =>
+                {
+                    // The sync's wait dialog closes itself.
+                    if (!(form is WaitDialog))
+                        accept(form);
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GPS_DRIVE_FOLDER", null);
+            }
+
+            Assert.Contains(written, gpx => gpx.Contains(name));
+            Assert.True(File.Exists(notes));
+            Directory.Delete(root, true);
         }
 
         /// <summary>

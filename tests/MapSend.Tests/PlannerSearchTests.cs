@@ -14,7 +14,7 @@ using Xunit;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 21: the route planner, the search panel, the go-to dialog and the coordinate inputs,
+    /// The route planner, the search panel, the go-to dialog and the coordinate inputs,
     /// on the data of MyItemsTests (waypoint A at 47.5N 8.25E, a traditional and an unknown
     /// cache, a two-point route), driven through the controls' own handlers.
     /// </summary>
@@ -110,6 +110,37 @@ namespace MapSend.Tests
                 finally
                 {
                     // A route left unsaved by a failure would hold the closing window with its question.
+                    panel.Clear();
+                    frame.MainWindowControl.PlannerManager.ClosePlanner();
+                }
+            });
+        }
+
+        /// <summary>
+        /// A via point selected with no row focused moves up a place.
+        /// </summary>
+        [Fact]
+        public void PlannerMovesAPointSelectedButNotFocused()
+        {
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                MyItemsTests.Click(frame, "buttonItemPlannerCreatePlanNewRoute_Click");
+                RoutePlannerAddListener tool = Assert.IsType<RoutePlannerAddListener>(view.InputListener);
+                int cx = view.ClientSize.Width / 2, cy = view.ClientSize.Height / 2;
+                tool.OnMouseClick(view, LeftClick(cx - 100, cy));
+                tool.OnMouseClick(view, LeftClick(cx + 100, cy));
+                RoutePlannerPanel2 panel = (RoutePlannerPanel2)frame.MainWindowControl.Controls.Find("RoutePlannerPanel2", true)[0];
+                try
+                {
+                    ListView points = MyItemsTests.Get<ListView>(panel, "listViewEx1");
+                    object second = points.Items[1].Tag;
+                    points.Items[1].Selected = true;
+                    Assert.Null(points.FocusedItem);
+                    MyItemsTests.Click(panel, "buttonUp_Click");
+                    Assert.Same(second, points.Items[0].Tag);
+                }
+                finally
+                {
                     panel.Clear();
                     frame.MainWindowControl.PlannerManager.ClosePlanner();
                 }

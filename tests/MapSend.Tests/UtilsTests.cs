@@ -11,7 +11,7 @@ using Xunit;
 namespace MapSend.Tests
 {
     /// <summary>
-    /// Issue 14: the user-data helpers (UDSAccess) and the media catalogue (MediaContainer).
+    /// The user-data helpers (UDSAccess) and the media catalogue (MediaContainer).
     /// </summary>
     public class UtilsTests
     {
@@ -168,6 +168,33 @@ namespace MapSend.Tests
             Assert.Equal(2, cache.Logs.Count);
         }
 
+        /// <summary>
+        /// A long description with a stray closing iframe marker before a map iframe is shown
+        /// with the iframe cut out.
+        /// </summary>
+        [Fact]
+        public void CacheDescriptionCutsTheIframeAfterAStrayClosingMarker()
+        {
+            Geocache cache = new Geocache();
+            cache.LongDescription = "Park here.</iframe> <iframe src=\"map.html\"></iframe>Walk north.";
+
+            Assert.Equal("Park here.</iframe> Walk north.", UDSAccess.GetCacheDescription(cache));
+        }
+
+        /// <summary>
+        /// With no icons loaded (icon folder missing), a lookup falls back to its type's default
+        /// icon once and then finds none.
+        /// </summary>
+        [Fact]
+        public void IconLookupWithoutIconsFindsNone()
+        {
+            IconsImageListCommon icons = new IconsImageListCommon(new System.Drawing.Size(16, 16));
+
+            Assert.Equal(-1, icons.GetIconIndex(UserDataType.Waypoint, "Summit"));
+            Assert.Equal(-1, icons.GetIconIndex(UserDataType.AddressBookContact, "Friend"));
+            Assert.Equal(-1, icons.GetIconIndex(UserDataType.MovingMap, "Car"));
+        }
+
         private static string NewPicture(string folder)
         {
             string file = Path.Combine(folder, "UtilsTests" + Guid.NewGuid().ToString("N") + ".png");
@@ -255,7 +282,7 @@ namespace MapSend.Tests
         }
 
         /// <summary>
-        /// Issue 32: a picture hidden from the map is still hidden after a restart, when the
+        /// A picture hidden from the map is still hidden after a restart, when the
         /// library has read the saved set back and found the picture again in its folder; imported
         /// again then, it is listed once.
         /// </summary>

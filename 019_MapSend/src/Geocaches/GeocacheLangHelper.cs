@@ -128,7 +128,7 @@ namespace MapSend.Geocaches
             summary += "<table border=\"0\" cellspacing=\"0\" width=\"100%\"><td align=\"left\"><img src=\"" + WebUtility.HtmlEncode(iconPath) + "\" border=\"0\" alt=\"" + WebUtility.HtmlEncode(type) + "\" /img><B>  " + foundDate.ToShortDateString() + "  " + transmitter + "</B></td></table>";
             summary += "</td></tr><tr><td valign = \"top\" bgcolor = \"FFFFFF\">";
             if (comment != null)
-                summary += comment;
+                summary += WebUtility.HtmlEncode(comment);
             summary += "<p></p></td></tr>";
 
             return summary;
@@ -160,8 +160,7 @@ namespace MapSend.Geocaches
         {
             try
             {
-                string locName = contSizesDict[engName];
-                return locName;
+                return contSizesDict[engName];
             }
             catch (KeyNotFoundException) { return null; }
         }
@@ -185,8 +184,7 @@ namespace MapSend.Geocaches
 
             try
             {
-                string locName = contSizesDict[UserObjectsBase.Utils.EnglishContSizes[index]];
-                return locName;
+                return contSizesDict[UserObjectsBase.Utils.EnglishContSizes[index]];
             }
             catch (KeyNotFoundException) { return null; }
         }
@@ -195,8 +193,7 @@ namespace MapSend.Geocaches
         {
             try
             {
-                int index = contSizesIndicesDict[engName];
-                return index;
+                return contSizesIndicesDict[engName];
             }
             catch (KeyNotFoundException) { return (-1); }
         }

@@ -141,6 +141,7 @@ namespace MapSend.MapControls
             {
                 track = value;
                 geometry = null;
+                intermediateNodes = new ProfileNode[0];
                 InitializeProfileNodes();
                 changeBackgroundImage = true;
             }
@@ -169,28 +170,28 @@ namespace MapSend.MapControls
             if (!topAvailable)
                 return false;
 
-            // Despite its name, geometryChanged ends up true only when coords match the current
-            // geometry point for point. In that case the existing nodes are kept.
-            bool geometryChanged = false;
+            // sameGeometry ends up true only when coords match the current geometry point for
+            // point. In that case the existing nodes are kept.
+            bool sameGeometry = false;
             if (geometry != null)
             {
                 if(geometry.Count == coords.Count)
                 {
-                    geometryChanged = true;
+                    sameGeometry = true;
                     for (int index = 0; index < geometry.Count; index++)
                     {
                         if(geometry[index].X == coords[index].X && geometry[index].Y == coords[index].Y)
                             continue;
                         else
                         {
-                            geometryChanged = false;
+                            sameGeometry = false;
                             break;
                         }
                     }
                 }
             }
 
-            if (coords != null && !geometryChanged)
+            if (coords != null && !sameGeometry)
             {
                 geometry = coords;
                 track = null;
@@ -335,14 +336,13 @@ namespace MapSend.MapControls
                 foreach (TrackPoint point in segment.trackPoints)
                 {
                     // The first point becomes its own predecessor, so its distance and speed are
-                    // 0. If it has no timestamp, previousTime stays MinValue and every node's time
-                    // is 0.
+                    // 0. Time counts from the first point that has a timestamp.
                     if (previousPoint == null)
                     {
                         previousPoint = point;
-                        if (previousPoint.timeStamp != DateTime.MinValue)
-                            previousTime = previousPoint.timeStamp;
                     }
+                    if (previousTime == DateTime.MinValue && point.timeStamp != DateTime.MinValue)
+                        previousTime = point.timeStamp;
                     ProfileNode node = new ProfileNode();
                     // Latitude is stored negated. The distance call below uses the same negation,
                     // so both stay in one convention.
@@ -403,7 +403,7 @@ namespace MapSend.MapControls
                 profileRect.Width = (int)graphics.VisibleClipBounds.Width - 6;
                 profileRect.Height = (int)graphics.VisibleClipBounds.Height - 15;   
             }
-            if (profileRect.Width <= 0 || profileRect.Height <= 0)
+            if (profileRect.Width <= 0 || profileRect.Height <= 0 || profileNodes.Count < 2)
                 return;
 
             if(showLabels)
@@ -980,6 +980,7 @@ namespace MapSend.MapControls
             bool isMaxValue = false;
 
             int shift = startPoint;
+            int counted = startPoint;
             // For each column, first fold in the original nodes passed since the previous column,
             // then interpolate the column itself at x.
             for (int point = 0; point < width; point++)
@@ -989,8 +990,9 @@ namespace MapSend.MapControls
 
                     // The startPoint node lies before the window, so it is walked for positioning
                     // but not counted.
-                    if (node != startPoint)
+                    if (node > counted)
                     {
+                        counted = node;
                         isMinValue = false;
                         isMaxValue = false;
 
@@ -1140,8 +1142,11 @@ namespace MapSend.MapControls
                     
                 if (profileCondition == ProfileCondition.TIME_DISTANCE)
                 {
-                    intermediatePoints[x].Y = (int)(rect.Y + (rect.Height -
-                        rect.Height * (intermediateNodes[x].distance - intermediateNodes[0].distance) / (maxDistance - minDistance)));
+                    if (maxDistance == minDistance)
+                        intermediatePoints[x].Y = (rect.Bottom + rect.Top) / 2;
+                    else
+                        intermediatePoints[x].Y = (int)(rect.Y + (rect.Height -
+                            rect.Height * (intermediateNodes[x].distance - intermediateNodes[0].distance) / (maxDistance - minDistance)));
                 }
                 else
                 {
@@ -1281,19 +1286,15 @@ namespace MapSend.MapControls
         {
             Rectangle drawRect = new Rectangle(profileRect.X + 1, profileRect.Y + 1, profileRect.Width - 2, profileRect.Height - 2);
 
-            Point min = new Point(-10000, -10000);
-            Point max = new Point(10000, 10000);
-            double t1 = 0;
-            double t2 = 0;
-            // The locals are passed in crossed order. DrawGraph takes (max, min, maxText,
-            // minText), so after this call `min` holds the point of the maximum and `t1` holds the
-            // maximum value. `max` and `t2` hold the minimum.
-            DrawGraph(graphics, drawRect, ref min, ref max, ref t1, ref t2);
+            Point max = new Point(-10000, -10000);
+            Point min = new Point(10000, 10000);
+            double maxText = 0;
+            double minText = 0;
+            DrawGraph(graphics, drawRect, ref max, ref min, ref maxText, ref minText);
 
-            // The arguments are crossed back here, so DrawTextBoxes gets the minimum point and
-            // value as p1/t1 and the maximum as p2/t2.
+            // DrawTextBoxes gets the minimum point and value as p1/t1 and the maximum as p2/t2.
             if (showLabels)
-                DrawTextBoxes(graphics, drawRect, max, min, t2, t1);
+                DrawTextBoxes(graphics, drawRect, min, max, minText, maxText);
         }
 
         /// <summary>
@@ -1303,7 +1304,7 @@ namespace MapSend.MapControls
         /// </summary>
         private void Paint()
         {
-            if (Width == 0 || Height == 0 || profileNodes.Count == 0)
+            if (Width == 0 || Height == 0 || profileNodes.Count < 2)
                 return;
 
             if (changeBackgroundImage)
@@ -1370,6 +1371,9 @@ namespace MapSend.MapControls
             // Drawing goes straight to the window handle, outside the Paint event.
             Graphics destGraphics = Graphics.FromHwnd(Handle);
             destGraphics.DrawImage(bitmap, 0, 0);
+            destGraphics.Dispose();
+            graphicsForBitmap.Dispose();
+            bitmap.Dispose();
         }
 
         private void Distance_Elevation_Click(object sender, EventArgs e)
@@ -1578,6 +1582,8 @@ namespace MapSend.MapControls
 
         public bool ResetEnabled()
         {
+            if (intermediateNodes.Length == 0)
+                return false;
             return LeftEnabled() || RightEnabled();
         }
         public bool LeftEnabled()
@@ -1603,6 +1609,8 @@ namespace MapSend.MapControls
         /// </summary>
         public bool ZoomInEnabled()
         {
+            if (intermediateNodes.Length == 0)
+                return false;
             if (profileCondition == ProfileCondition.DISTANCE_ELEVATION || profileCondition == ProfileCondition.DISTANCE_SPEED)
             {
                 if (intermediateNodes[intermediateNodes.Length - 1].distance - intermediateNodes[0].distance < 10)
@@ -1751,8 +1759,7 @@ namespace MapSend.MapControls
         /// </summary>
         private string GetTimeStringFromDouble(double hours)
         {
-            string time = ((int)(hours * 100) / 100d).ToString() + " " + Properties.Resources.stringTimeHour;
-            return time;
+            return ((int)(hours * 100) / 100d).ToString() + " " + Properties.Resources.stringTimeHour;
         }
 
         protected override void Dispose(bool disposing)
