@@ -659,7 +659,7 @@ namespace MapSend.MyGPS
 
             cachesIDCopiedToVP.Clear();
 
-            // Keep media bindings in current local UDS unchanged, especially for geocaches (bug #846)
+            // Keep media bindings in current local UDS unchanged, especially for geocaches
             KeepLocalMedia();
 
             localContext.ClearEnabledTypes();
@@ -718,7 +718,7 @@ namespace MapSend.MyGPS
                 returnResult = result == SynchResult.OK ? true : false;
             }
 
-            // Restore media bindings in current local UDS unchanged, especially for geocaches (bug #846)
+            // Restore media bindings in current local UDS unchanged, especially for geocaches
             RestoreLocalMedia();
 
             return returnResult;
