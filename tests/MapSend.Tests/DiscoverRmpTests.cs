@@ -214,6 +214,20 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// The MyValnotix site password is saved in the profile file encoded, as the other site
+        /// passwords are, and the next profile reads it back.
+        /// </summary>
+        [Fact]
+        public void SavedSitePasswordIsNotPlainTextAndLoadsBack()
+        {
+            MyProfile profile = new MyProfile();
+            profile.MyValnotixPassword = "secret";
+            Assert.True(profile.Save());
+            Assert.DoesNotContain("secret", File.ReadAllText(Field<string>(profile, "xmlFilePath")));
+            Assert.Equal("secret", new MyProfile().MyValnotixPassword);
+        }
+
+        /// <summary>
         /// Behind the subscription check: the account's subscribed unit is chosen, an area is
         /// selected on the map and created with the settings form's levels; its tiles are downloaded
         /// from the tile server into an RMP package, which is copied to the connected unit.

@@ -377,12 +377,26 @@ namespace MapSend.Discover
 		{
 			get
 			{
-				return myValnotixPassword;
+				try
+				{
+					return Decode(myValnotixPassword);
+				}
+				catch
+				{
+					return null;
+				}
 			}
 
 			set
 			{
-				myValnotixPassword = value;
+				try
+				{
+					myValnotixPassword = Encode(value);
+				}
+				catch
+				{
+					myValnotixPassword = null;
+				}
 			}
 		}
 
