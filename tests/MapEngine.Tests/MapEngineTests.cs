@@ -125,6 +125,13 @@ namespace MapEngine.Tests
             Assert.Equal(-50.0, y, 4);
             Assert.Equal(CoordinatesError.UTMZoneError, ct.ParseCoordinates("99Z 500000E 5538631N", ref x, ref y));
         }
+
+        [Fact]
+        public void UtmBandXBetween21And33EastIsZone35()
+        {
+            // 25E 75N lies in the widened zone 35X.
+            Assert.Equal("35X", new UTMCoordinateTransform().GetCoordinatesInfo(25.0, -75.0)[2]);
+        }
     }
 
     public class CalculationsTests

@@ -346,7 +346,7 @@ namespace MapEngine
         {
           int zoneNum = 0;
           // Index 0 (band X) uses the widened zones 31, 33, 35, 37 exceptions as coded here: 0–9
-          // gives 31, 9–21 gives 33, 21–33 gives 36 and 33–42 gives 37.
+          // gives 31, 9–21 gives 33, 21–33 gives 35 and 33–42 gives 37.
           if (num == 0)
           {	
             if (coordX > 0 && coordX <= 9)
@@ -359,7 +359,7 @@ namespace MapEngine
             }
             else if (coordX > 21 && coordX <= 33)
             {
-              zoneNum = 36;
+              zoneNum = 35;
             }
             else if (coordX > 33 && coordX <= 42)
             {
