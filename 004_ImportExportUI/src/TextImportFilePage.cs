@@ -138,9 +138,10 @@ namespace ImportExportUI
 			}
 
 			// Every loaded line ends with "\n", so Lines has one extra empty entry at the end;
-			// subtracting one caps the first line at the number of file lines. If loading fails,
-			// the text is empty, Lines has one entry and the maximum becomes zero.
-			m_nudFirstLine.Maximum = m_rtbContents.Lines.Length - 1;
+			// subtracting one caps the first line at the number of file lines. If the file is
+			// empty or loading fails, the text is empty, Lines has no entry and the maximum stays
+			// at the first line.
+			m_nudFirstLine.Maximum = Math.Max(1, m_rtbContents.Lines.Length - 1);
 		}
 
 		/// <summary>

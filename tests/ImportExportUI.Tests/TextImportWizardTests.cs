@@ -85,5 +85,24 @@ namespace ImportExportUI.Tests
                             .Select(w => string.Join("|", w.Attributes["lat"].Value, w.Attributes["lon"].Value,
                                                      w["name"].InnerText, w["ele"].InnerText, w["cmt"].InnerText)).ToArray());
         }
+
+        /// <summary>
+        /// An empty file shows no lines and leaves the first line at one.
+        /// </summary>
+        [Fact]
+        public void FilePage_EmptyFileKeepsFirstLineAtOne()
+        {
+            string csv = Path.Combine(dir, "empty.csv");
+            File.WriteAllText(csv, "");
+
+            using (TextImportForm form = new TextImportForm(csv, false))
+            {
+                form.Show();
+                Application.DoEvents();
+
+                Assert.Equal(1, Find<NumericUpDown>(form, "m_nudFirstLine").Value);
+                Assert.Empty(form.Lines);
+            }
+        }
     }
 }
