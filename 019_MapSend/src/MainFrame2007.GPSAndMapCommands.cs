@@ -515,9 +515,9 @@ namespace MapSend
          if( dlg.ShowDialog() == DialogResult.OK )
          {
             SaveFileDialog sfd = mapsendContext.CreateSaveFileDialog();
-            // Routes are offered the .caldarel extension, and everything else is offered .gpx.
+            // Routes, like everything else, are offered .gpx: the objects are written as GPX.
             if( dlg.SelectedResult == MapEngine.UserDataType.Route )
-               sfd.Filter = Properties.Resources.stringFileFormatCALDAREL + "|*.caldarel";
+               sfd.Filter = Properties.Resources.stringFileFormatGPX + "|*.gpx";
             else
                sfd.Filter = Properties.Resources.stringFileFormatGPX + "|*.gpx";
             // CheckFileAccess can cancel closing the dialog, so a path the user cannot write to is

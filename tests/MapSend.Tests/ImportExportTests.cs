@@ -309,5 +309,35 @@ namespace MapSend.Tests
             Assert.Empty(back.Waypoints);
             Assert.Empty(messages);
         }
+
+        /// <summary>
+        /// Save of routes alone offers GPX, the format they are written in: a name typed without
+        /// an extension gets .gpx, and the file reads back with the route.
+        /// </summary>
+        [Fact]
+        public void SaveOfRoutesAloneWritesAGpxFile()
+        {
+            string myItems = MyItemsTests.NewTag();
+            string saved = Path.Combine(dir, "routes");
+            DialogScript script = new DialogScript();
+            script.Allow<UserDataSaveForm>();
+            script.Expect<MapSend.CommonControls.SelectUserObjectsForm>(form =>
+            {
+                foreach (TreeNode group in Find<TreeView>(form, "treeViewUserObjects").Nodes)
+                    group.Checked = (MapEngine.UserDataType)group.Tag == MapEngine.UserDataType.Route;
+                form.DialogResult = DialogResult.OK;
+            });
+            script.Expect<Form>(form =>
+            {
+                FileDialog dialog = MyItemsTests.Get<FileDialog>(form, "owner");
+                MyItemsTests.Get<ComboBox>(dialog, "fileNameComboBox").Text = saved;
+                MyItemsTests.Get<Button>(dialog, "openSaveButton").PerformClick();
+            });
+            MyItemsTests.Run(myItems, script, frame => MyItemsTests.Click(frame, "buttonItemSave_Click"));
+
+            UserObjectsManager back = new UserObjectsManager();
+            Assert.True(back.Import(saved + ".gpx", ImportDirection.FromGPXFile, false, true, true, true, true));
+            Assert.Contains(back.Routes, r => r.Name == myItems + " Route");
+        }
     }
 }
