@@ -123,11 +123,11 @@ namespace MapSend.MyGPS
         {
             MapSend.Utils.UDSObjectsList ret = new MapSend.Utils.UDSObjectsList();
 
-            // Used as a set of names. Add throws if two waypoints in the list share a name.
+            // Used as a set of names; a name shared by two waypoints is kept once.
             Dictionary<string, string> waypointNames = new Dictionary<string, string>();
             foreach (MapSend.Utils.UDSObjectsList.UDSObjectInfo info in VPObjects.Items)
                 if (info.Type == MapEngine.UserDataType.Waypoint)
-                    waypointNames.Add(info.Name, "");
+                    waypointNames[info.Name] = "";
 
 
             foreach (MapSend.Utils.UDSObjectsList.UDSObjectInfo info in VPObjects.Items)

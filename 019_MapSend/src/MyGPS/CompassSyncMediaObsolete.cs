@@ -104,7 +104,7 @@ namespace MapSend.MyGPS
             Dictionary<string, string> waypoints = new Dictionary<string, string>();
             foreach (UserObjectsList.UserObjectInfo info in VPObjects.Items)
                 if (info.Type == MapEngine.UserDataType.Waypoint)
-                    waypoints.Add(info.Name, "");
+                    waypoints[info.Name] = "";
 
             // add all waypoints and media bound to them to new list
             foreach (UserObjectsList.UserObjectInfo info in VPObjects.Items)
