@@ -526,7 +526,7 @@ namespace MapSend.MyGPS
                 localMediaFiles = new List<string>(Directory.GetFiles(UserProfile.CurrentProfile.MediaFolder, "*.*", SearchOption.AllDirectories));
                 localMediaFileNameToPath = new Dictionary<string, string>(localMediaFiles.Count);
                 foreach (string path in localMediaFiles)
-                    localMediaFileNameToPath.Add(Path.GetFileName(path), path);
+                    localMediaFileNameToPath[Path.GetFileName(path)] = path;
             }
             catch { return CompassSynchronization.SynchResult.UnknownError; }
 

@@ -407,7 +407,7 @@ namespace MapSend.MyGPS
                 // create map : [fileName without path - fileName]
                 mediaMap = new Dictionary<string, string>(mediaFiles.Count);
                 foreach (string name in mediaFiles)
-                    mediaMap.Add(Path.GetFileName(name), name);
+                    mediaMap[Path.GetFileName(name)] = name;
             }
             catch { return CompassSynchronizationObsolete.SynchResult.UnknownError; }
 
