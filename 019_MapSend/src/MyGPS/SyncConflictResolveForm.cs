@@ -44,8 +44,8 @@ namespace MapSend.MyGPS
 			mgnUds.mgnUdsObjectBaseRoot local,
 			mgnUds.mgnUdsObjectBaseRoot remote)
 		{
-			UserObjectHolder localHolder = null;
-			UserObjectHolder remoteHolder = null;
+			UserObjectHolder localHolder = new UserObjectHolder(local);
+			UserObjectHolder remoteHolder = new UserObjectHolder(remote);
 
 		    if (localHolder.Initialized && remoteHolder.Initialized)
 			{
