@@ -261,6 +261,26 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// Of two geographic inputs, as the region dialog has, one switched to decimal degrees
+        /// leaves the other reading the degrees, minutes and seconds it shows.
+        /// </summary>
+        [Fact]
+        public void GeographicInputKeepsItsFormatWhenAnotherSwitches()
+        {
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                MPoint point = new MPoint(8.5125, -47.25);
+                CoordInputGeographic first = new CoordInputGeographic(), second = new CoordInputGeographic();
+                GeographicCoordinatesFormat start = first.InputType;
+                MyItemsTests.Get<CheckBoxX>(second, "radioButtonDegMinSec").Checked = true;
+                second.MapPoint = point;
+                MyItemsTests.Get<CheckBoxX>(first, "radioButtonDecimalDeg").Checked = true;
+                AssertNear(point.x, second.MapPoint.x, 1.0 / 3600);
+                first.InputType = start;
+            });
+        }
+
+        /// <summary>
         /// The search panel's Go to link: in UTM a wrong zone is refused with its message and the
         /// dialog stays; with the right zone the map centres on the point entered.
         /// </summary>

@@ -7,11 +7,12 @@ namespace MapSend.Search
   public partial class CoordInputGeographic : UserControl, ICoordinatesInput
   {
     /// <summary>
-    /// Static, so every instance shares one format: switching the format on one panel changes how
-    /// all others display and read. The starting value comes from the geographic transform's
-    /// configured format.
+    /// Static, so the format last chosen on any panel is the one each new panel starts with; each
+    /// panel displays and reads in its own inputType. The first value comes from the geographic
+    /// transform's configured format.
     /// </summary>
-    private static GeographicCoordinatesFormat inputType = CoordinateTransformFactory.GeographicCT.format;
+    private static GeographicCoordinatesFormat lastInputType = CoordinateTransformFactory.GeographicCT.format;
+    private GeographicCoordinatesFormat inputType;
     private MPoint currentCoords;
 
     public CoordInputGeographic()
@@ -20,7 +21,7 @@ namespace MapSend.Search
 
       // Checking a radio button fires its CheckedChanged handler, which runs the InputType setter
       // and sets the spinner ranges for that format.
-      switch (inputType)
+      switch (lastInputType)
       {
         case GeographicCoordinatesFormat.DegMinSec:
           this.radioButtonDegMinSec.Checked = true;
@@ -44,7 +45,7 @@ namespace MapSend.Search
       }
       set
       {
-        inputType = value;
+        lastInputType = inputType = value;
 
         switch(inputType)
         {
