@@ -289,6 +289,25 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// A log without a finder, which the logs editor does not list, stays on the cache when the
+        /// editor is closed with OK.
+        /// </summary>
+        [Fact]
+        public void UnlistedLogStaysWhenTheLogsEditorCloses()
+        {
+            DialogScript script = new DialogScript();
+            Run(script, (frame, list, id) =>
+            {
+                Geocache cache = CacheOf(frame, id + "2");
+                cache.AddLog(new GeocacheLog() { logID = "13", text = "No name" });
+                SelectCache(list, id + "2");
+                script.Expect<GeocacheLogsEditor>(editor => Click(editor, "buttonOK_Click"));
+                Call(list, "EditLogs_LinkClicked", null, null);
+                Assert.Single(cache.Logs, l => l.text == "No name");
+            });
+        }
+
+        /// <summary>
         /// A log's plain text with "&" and "<" in it shows as written on the page of the logs.
         /// </summary>
         [Fact]

@@ -195,11 +195,11 @@ namespace MapSend.Geocaches
         private void buttonOK_Click(object sender, EventArgs e)
         {
             // A stored log whose id matches a remaining entry's GCLID is replaced by a copy that
-            // carries the edited fields. A stored log with no match is deleted. The loop runs over
-            // a snapshot, since adding and deleting change the cache's own list.
+            // carries the edited fields. A stored log that was offered and has no match is deleted.
+            // The loop runs over a snapshot, since adding and deleting change the cache's own list.
             foreach (GeocacheLog log in new List<GeocacheLog>(geoCache.Logs))
             {
-                bool toDel = true;
+                bool toDel = log.logID == "VPID" || log.finderText != "";
                 foreach (GeocacheLogDetails.LogInfo info in logsInfo)
                 {
                     if (log.id == info.GCLID)
