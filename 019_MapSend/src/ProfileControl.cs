@@ -73,6 +73,7 @@ namespace MapSend
         private ProfileCondition profileCondition;
 
         private bool changeImage = true;
+        private Bitmap image;
         private Rectangle profileRect;
 
         private SolidBrush brush1 = new SolidBrush(Color.FromArgb(101, 144, 101));
@@ -1528,7 +1529,10 @@ namespace MapSend
                 return; 
             }
 
-            Bitmap image = new Bitmap(backgroundImage);
+            // The map draws the image after this handler returns, so the last one is released only now.
+            if (image != null)
+                image.Dispose();
+            image = new Bitmap(backgroundImage);
 
             Graphics newGraph = Graphics.FromImage(image);
 
@@ -1551,6 +1555,7 @@ namespace MapSend
 
                 }
             }
+            newGraph.Dispose();
 
             mainMapView.MapView.DrawImage(image, controlRect);
         }
