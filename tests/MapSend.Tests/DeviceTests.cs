@@ -224,6 +224,53 @@ namespace MapSend.Tests
             Assert.Equal(drive + "\\Geocaches", device.GetSpecialFolderPath(DeviceProtocol.SpecialFolder.Geocaches));
         }
 
+        /// <summary>
+        /// A Touch keeps its base maps in its own MAP folder: their space is the unit's drive's,
+        /// also with the unit's card in (a small file system of its own), which holds the detail maps.
+        /// </summary>
+        [Fact]
+        public void TouchBaseMapsSpaceIsTheUnitsWithItsCardIn()
+        {
+            Drive("SYS/USBTRANS/UNIT_ID.DAT", TouchUnitId);
+            TouchDevice device = TouchDevice.Create();
+            string image = Path.Combine(root, "card.img"), disk = Path.Combine(root, "card"), card = Path.Combine(disk, "F:");
+            Directory.CreateDirectory(disk);
+            using (FileStream file = File.Create(image))
+                file.SetLength(2 << 20);
+            bool mounted;
+            try
+            {
+                mounted = MyGPSTests.RunTool("mke2fs", "-q -F \"" + image + "\"") == 0 && MyGPSTests.RunTool("mount", "-o loop \"" + image + "\" \"" + disk + "\"") == 0;
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // No such tool here.
+                mounted = false;
+            }
+            // A machine that can't make and mount a small file system can't give the card a disk of its own.
+            if (!mounted)
+            {
+                Console.WriteLine("TouchBaseMapsSpaceIsTheUnitsWithItsCardIn: no card file system could be mounted here; not run.");
+                return;
+            }
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(card, "USBTRANS"));
+                File.WriteAllText(Path.Combine(card, "USBTRANS", "UNIT_ID.DAT"), TouchUnitId);
+                Environment.SetEnvironmentVariable("GPS_DRIVE_FOLDER", card);
+                ulong free, total, totalFree;
+
+                Assert.True(device.GetDiskFreeSpace(DeviceProtocol.SpecialFolder.DetailMaps, out free, out total, out totalFree));
+                Assert.Equal((ulong)new DriveInfo(disk).TotalSize, total);
+                Assert.True(device.GetDiskFreeSpace(DeviceProtocol.SpecialFolder.BaseMaps, out free, out total, out totalFree));
+                Assert.Equal((ulong)new DriveInfo(root).TotalSize, total);
+            }
+            finally
+            {
+                MyGPSTests.RunTool("umount", "\"" + disk + "\"");
+            }
+        }
+
         [Fact]
         public void MiniULCIsFoundByItsUnitXml()
         {

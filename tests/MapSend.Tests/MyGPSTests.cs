@@ -172,7 +172,7 @@ namespace MapSend.Tests
             };
         }
 
-        private static int RunTool(string tool, string arguments)
+        internal static int RunTool(string tool, string arguments)
         {
             using (Process process = Process.Start(new ProcessStartInfo(tool, arguments) { UseShellExecute = false }))
             {

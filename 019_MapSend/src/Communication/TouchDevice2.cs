@@ -354,9 +354,9 @@ namespace MapSend.Communication
         }
 
         /// <summary>
-        /// Returns false with all sizes zero on an IOException or for USBUpdate. Map folders report
-        /// the card's space when a matching card is found, and every other folder reports the
-        /// unit's own drive.
+        /// Returns false with all sizes zero on an IOException or for USBUpdate. Detail maps report
+        /// the card's space when a matching card is found, and every other folder (base maps too)
+        /// reports the unit's own drive.
         /// </summary>
         public override bool GetDiskFreeSpace(SpecialFolder folder, out ulong freeSpace, out ulong totalSpace, out ulong totalFreeSpace)
         {
@@ -396,6 +396,7 @@ namespace MapSend.Communication
             switch (folder)
             {
                 case SpecialFolder.UDSData:
+                case SpecialFolder.BaseMaps:
                     freeSpace = FreeByte;
                     totalSpace = TotalByte;
                     totalFreeSpace = TotalFreeByte;
@@ -408,7 +409,6 @@ namespace MapSend.Communication
                     return false;
 
                 case SpecialFolder.DetailMaps:
-                case SpecialFolder.BaseMaps:
                     if ((SDDriveLetter != null))
                     {
                         freeSpace = SDFreeByte;
