@@ -271,6 +271,7 @@ namespace MapSend.Communication
             switch (folder)
             {
                 case SpecialFolder.UDSData:
+                case SpecialFolder.BaseMaps:
                     freeSpace = internalFreeSpace;
                     totalSpace = internalTotalSpace;
                     totalFreeSpace = internalTotalFreeSpace;
@@ -281,9 +282,8 @@ namespace MapSend.Communication
                     totalFreeSpace = 0;
                     return false;
                 case SpecialFolder.DetailMaps:
-                // Both map kinds report card space when this unit's card is present, otherwise
+                // Detail maps report card space when this unit's card is present, otherwise
                 // internal space.
-                case SpecialFolder.BaseMaps:
                     if (sdCardDriveLetter != null)
                     {
                         freeSpace = sdFreeSpace;
