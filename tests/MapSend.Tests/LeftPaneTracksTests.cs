@@ -193,6 +193,109 @@ namespace MapSend.Tests
             });
         }
 
+        /// <summary>A GGA sentence of the given fix quality.</summary>
+        private const string Gga = "$GPGGA,120000,4807.038,N,01131.000,E,{0},08,0.9,545.4,M,46.9,M,,*47\r\n";
+
+        /// <summary>
+        /// Runs the test in the main window with a serial GPS that sends the sentences (from their
+        /// start at each recording). The GPS log of an earlier window, which draws on that window's
+        /// map, is dropped before and after.
+        /// </summary>
+        private static void WithSerialGps(string sentences, Action<MainFrame2007, MainMapView> test)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "LeftPaneTracks" + Guid.NewGuid().ToString("N"));
+            string unit = Path.Combine(root, "unit");
+            Directory.CreateDirectory(unit);
+            File.WriteAllText(Path.Combine(unit, "MudPort.txt"), "COM7");
+            File.WriteAllText(Path.Combine(root, "gps.nmea"), sentences);
+            bool checking = CurrentDevice.CheckForJCPDevice;
+            MapWorkspaceTests.InMainWindow((frame, view) =>
+            {
+                CurrentDevice.CheckForJCPDevice = false;
+                Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
+                Environment.SetEnvironmentVariable("GPS_NMEA_FILE", Path.Combine(root, "gps.nmea"));
+                ForgetGPSLog();
+                try
+                {
+                    test(frame, view);
+                }
+                finally
+                {
+                    ForgetGPSLog();
+                    Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", null);
+                    Environment.SetEnvironmentVariable("GPS_NMEA_FILE", null);
+                    CurrentDevice.CheckForJCPDevice = checking;
+                    Directory.Delete(root, true);
+                }
+            });
+        }
+
+        private static void ForgetGPSLog()
+        {
+            FieldInfo field = typeof(GPSLog).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            object log = field.GetValue(null);
+            if (log == null)
+                return;
+            NMEA.GPSFixReceived -= (NMEA.GPSFixEventHandler)Delegate.CreateDelegate(typeof(NMEA.GPSFixEventHandler), log,
+                typeof(GPSLog).GetMethod("GPSFixReceived", BindingFlags.NonPublic | BindingFlags.Instance));
+            NMEA.NoNMEAMessages -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), log,
+                typeof(GPSLog).GetMethod("NoNMEAMessages", BindingFlags.NonPublic | BindingFlags.Instance));
+            field.SetValue(null, null);
+        }
+
+        /// <summary>Records what the serial GPS sends in a second and a half, then stops.</summary>
+        private static void Record(MainFrame2007 frame, MainMapView view)
+        {
+            GPSLog.Start(frame.MapsendContext, view, false);
+            DateTime end = DateTime.Now.AddSeconds(1.5);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            GPSLog.Stop();
+            ((Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Join(5000);
+            Application.DoEvents();
+        }
+
+        /// <summary>Saves the GPS log; a save dialog takes the default name.</summary>
+        private static void SaveGPSLog()
+        {
+            System.Windows.Forms.Timer save = new System.Windows.Forms.Timer() { Interval = 200 };
+            save.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is GPSLogSaveForm)
+                    {
+                        Click(form, "buttonSave_Click");
+                        return;
+                    }
+            };
+            save.Start();
+            Assert.True(GPSLog.Save());
+            save.Stop();
+        }
+
+        /// <summary>
+        /// A GPS log saved, recorded on and saved again updates the track that it was saved to.
+        /// </summary>
+        [Fact]
+        public void GPSLogSavedAgainUpdatesItsTrack()
+        {
+            WithSerialGps(string.Format(Gga, 1) + string.Format(Gga, 1), (frame, view) =>
+            {
+                UserObjectsManager manager = frame.MapsendContext.UserObjectsManager;
+                int tracks = manager.Tracks.Count;
+                Record(frame, view);
+                SaveGPSLog();
+                Record(frame, view);
+                SaveGPSLog();
+
+                Assert.Equal(tracks + 1, manager.Tracks.Count);
+                Assert.Equal(4, manager.Tracks[tracks].TrackSegments[0].trackPoints.Count);
+            });
+        }
+
         /// <summary>
         /// Opens the full-screen profile's chart on the track in a window, runs the test, closes it.
         /// </summary>

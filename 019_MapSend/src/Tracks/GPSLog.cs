@@ -162,10 +162,6 @@ namespace MapSend.Tracks
 
         private bool SaveInternal()
         {
-            // currentTrack is reset first, so the branch below never runs and every save asks for
-            // a new track through the dialog.
-            currentTrack = null;
-
             // Re-read Track if it deleted
             if (currentTrack != null)
                 currentTrack = UDSAccess.GetTrackByID(mapsendContext.UserObjectsManager, currentTrack.ID);
