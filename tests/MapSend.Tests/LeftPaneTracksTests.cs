@@ -297,6 +297,26 @@ namespace MapSend.Tests
         }
 
         /// <summary>
+        /// Fixes of quality 0, which a receiver sends while it has no satellite lock, are not
+        /// recorded.
+        /// </summary>
+        [Fact]
+        public void GPSLogRecordsNoFixOfQualityZero()
+        {
+            WithSerialGps(string.Format(Gga, 0) + string.Format(Gga, 0), (frame, view) =>
+            {
+                int fixes = 0;
+                NMEA.GPSFixEventHandler count = delegate { Interlocked.Increment(ref fixes); };
+                NMEA.GPSFixReceived += count;
+                Record(frame, view);
+                NMEA.GPSFixReceived -= count;
+
+                Assert.Equal(2, fixes);
+                Assert.False(GPSLog.HasPoints);
+            });
+        }
+
+        /// <summary>
         /// Opens the full-screen profile's chart on the track in a window, runs the test, closes it.
         /// </summary>
         private static void InProfile(Track track, Action<ProfileDetailsControl> test)

@@ -115,8 +115,7 @@ namespace MapSend.Tracks
         /// <value><c>true</c> if track is not empty; otherwise, <c>false</c>.</value>
         public static bool HasPoints
         {
-            // HasPoints counts every received position, including fixes with quality 0 that were
-            // not added to the drawn line.
+            // HasPoints counts the recorded positions; fixes with quality 0 are not among them.
             get { return instance != null ? instance.modelManager.Positions.Count > 0 : false; }
         }
 
@@ -265,16 +264,16 @@ namespace MapSend.Tracks
         {
             MPoint pos = new MPoint(currentFix.longitude, currentFix.latitude);
 
-            // Only fixes with quality other than 0 extend the drawn line and mark the track
-            // unsaved. Every fix is still added to the model positions.
+            // Only fixes with quality other than 0 extend the drawn line, mark the track unsaved
+            // and are added to the model positions.
             if(currentFix.fixQuality != 0)
             {
                 line3D.AddNode(pos);
                 isSaved = false;
-            }
 
-            ModelManager.PositionInfo posInfo = new ModelManager.PositionInfo(pos);
-            modelManager.AddPos(posInfo, true);
+                ModelManager.PositionInfo posInfo = new ModelManager.PositionInfo(pos);
+                modelManager.AddPos(posInfo, true);
+            }
         }
 
 
