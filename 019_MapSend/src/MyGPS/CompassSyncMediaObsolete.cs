@@ -104,7 +104,7 @@ namespace MapSend.MyGPS
             Dictionary<string, string> waypoints = new Dictionary<string, string>();
             foreach (UserObjectsList.UserObjectInfo info in VPObjects.Items)
                 if (info.Type == MapEngine.UserDataType.Waypoint)
-                    waypoints.Add(info.Name, "");
+                    waypoints[info.Name] = "";
 
             // add all waypoints and media bound to them to new list
             foreach (UserObjectsList.UserObjectInfo info in VPObjects.Items)
@@ -407,7 +407,7 @@ namespace MapSend.MyGPS
                 // create map : [fileName without path - fileName]
                 mediaMap = new Dictionary<string, string>(mediaFiles.Count);
                 foreach (string name in mediaFiles)
-                    mediaMap.Add(Path.GetFileName(name), name);
+                    mediaMap[Path.GetFileName(name)] = name;
             }
             catch { return CompassSynchronizationObsolete.SynchResult.UnknownError; }
 
