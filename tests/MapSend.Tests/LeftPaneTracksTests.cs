@@ -151,24 +151,7 @@ namespace MapSend.Tests
                     Assert.False(GPSLog.IsActive());
                     Assert.True(GPSLog.NeedToSave);
 
-                    // The save dialog takes the default name.
-                    System.Windows.Forms.Timer save = new System.Windows.Forms.Timer();
-                    save.Interval = 200;
-                    save.Tick += delegate
-                    {
-                        foreach (Form form in Application.OpenForms)
-                        {
-                            if (form is GPSLogSaveForm)
-                            {
-                                save.Stop();
-                                Click(form, "buttonSave_Click");
-                                return;
-                            }
-                        }
-                    };
-                    save.Start();
-                    Assert.True(GPSLog.Save());
-                    save.Stop();
+                    SaveGPSLog();
                     Assert.False(GPSLog.NeedToSave);
 
                     Assert.Equal(tracks + 1, manager.Tracks.Count);
