@@ -108,9 +108,8 @@ namespace MapSend.Tests
         [Fact]
         public void GPSLogSavesTheEmulatedPositionsAsATrack()
         {
-            string root = Path.Combine(Path.GetTempPath(), "LeftPaneTracks" + Guid.NewGuid().ToString("N"));
-            bool checking = CurrentDevice.CheckForJCPDevice;
-            MapWorkspaceTests.InMainWindow((frame, view) =>
+            // The unit on the device link names its NMEA port; the emulator needs the port open.
+            WithSerialGps("", (frame, view) =>
             {
                 UserObjectsManager manager = frame.MapsendContext.UserObjectsManager;
                 if (manager.Tracks.Count == 0)
@@ -127,15 +126,6 @@ namespace MapSend.Tests
                 foreach (TrackSegment segment in manager.Tracks[0].TrackSegments)
                     source.AddRange(segment.trackPoints);
                 int tracks = manager.Tracks.Count;
-
-                // The unit on the device link names its NMEA port; the emulator needs the port open.
-                CurrentDevice.CheckForJCPDevice = false;
-                string unit = Path.Combine(root, "unit");
-                Directory.CreateDirectory(unit);
-                File.WriteAllText(Path.Combine(unit, "MudPort.txt"), "COM7");
-                File.WriteAllText(Path.Combine(root, "gps.nmea"), "");
-                Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", unit);
-                Environment.SetEnvironmentVariable("GPS_NMEA_FILE", Path.Combine(root, "gps.nmea"));
                 try
                 {
                     GPSLog.Start(frame.MapsendContext, view, true);
@@ -168,10 +158,6 @@ namespace MapSend.Tests
                     Thread reader = (Thread)typeof(NMEA).GetField("readThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                     if (reader != null)
                         reader.Join(5000);
-                    Environment.SetEnvironmentVariable("GPS_UNIT_FOLDER", null);
-                    Environment.SetEnvironmentVariable("GPS_NMEA_FILE", null);
-                    CurrentDevice.CheckForJCPDevice = checking;
-                    Directory.Delete(root, true);
                 }
             });
         }
